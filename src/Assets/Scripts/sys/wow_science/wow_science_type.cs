@@ -1,0 +1,18 @@
+    public class wow_science_type
+    {
+        public wow_science_type()
+        {
+        }
+
+        public int id
+        {
+            get;
+            set;
+        }
+
+        public string des
+        {
+            get;
+            set;
+        }
+    }
