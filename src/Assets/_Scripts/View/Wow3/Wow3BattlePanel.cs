@@ -5,7 +5,7 @@ using System.Text;
 using DG.Tweening;
 using Valbero.Modules.Sockets;
 using UnityEngine;
-using WorldWarData;
+using static WorldWarData;
 using Translate;
 
 /// <summary>

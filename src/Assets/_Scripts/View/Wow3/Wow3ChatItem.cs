@@ -5,7 +5,7 @@ using Valbero.Modules.Sockets;
 using UnityEngine;
 
 using Translate;
-using WorldWarChatData;
+using static WorldWarChatData;
 using Tips;
 public class Wow3ChatItem : BaseMonoBehaviour
 {
