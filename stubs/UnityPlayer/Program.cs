@@ -71,6 +71,7 @@ public static class Program
         if (!target.activeInHierarchy) return "not active: " + path;
         if (command == "click")
         {
+            if (target.GetComponents<Collider>().Any(c => !c.enabled)) return "not clickable (disabled): " + path;
             target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
             return "clicked " + path;
         }
