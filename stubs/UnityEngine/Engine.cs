@@ -149,11 +149,10 @@ namespace UnityEngine
         /// <summary>Calls a method by name, as Unity's messages do: with the value when it takes one.</summary>
         internal static bool Call(MonoBehaviour mb, string name, object value)
         {
-            MethodInfo m = Method(mb.GetType(), name, 1);
-            if (m != null) { Invoke(mb, m, new[] { value }); return true; }
-            m = Method(mb.GetType(), name, 0);
-            if (m != null) { Invoke(mb, m, null); return true; }
-            return false;
+            MethodInfo m = Method(mb.GetType(), name, value == null ? 0 : 1) ?? Method(mb.GetType(), name, value == null ? 1 : 0);
+            if (m == null) return false;
+            Invoke(mb, m, m.GetParameters().Length == 0 ? null : new[] { value });
+            return true;
         }
 
         internal static object Call(MonoBehaviour mb, string name)

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using LitJson;
 using System;
-using Debuger;
+using static Debuger;
 
 public class CollectPanel : BaseMonoBehaviour
 {

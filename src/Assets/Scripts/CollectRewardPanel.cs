@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using LitJson;
-using Debuger;
+using static Debuger;
 using System;
 
 public class CollectRewardPanel : BaseMonoBehaviour
@@ -36,7 +36,7 @@ public class CollectRewardPanel : BaseMonoBehaviour
 
     private void onClick(GameObject go) {
         SoundUtils.PlaySFX(SoundUtils.effect.click);
-        this.main.showCollectPanel();
+        main.showCollectPanel();
     }
 
     public void show(int chapter) {

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using LitJson;
-using Debuger;
+using static Debuger;
 
 public class CollectRewardScrollItem : BaseMonoBehaviour
 {

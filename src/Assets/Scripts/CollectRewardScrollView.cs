@@ -1,6 +1,6 @@
 using UnityEngine;
 using LitJson;
-using Debuger;
+using static Debuger;
 
 public class CollectRewardScrollView : DynamicScrollView
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Debuger;
+using static Debuger;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -75,7 +75,7 @@ using UnityEngine.UI;
 
 			if (go == smallCloseBtn)
 			{
-				base.main.hideLuckySharePanel();
+				main.hideLuckySharePanel();
 			}
 			else if (go == weChatBtn)
 			{

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Debuger;
+using static Debuger;
 using System;
 using LitJson;
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Debuger;
+using static Debuger;
 
 public class ActGoldSignPanel : BaseMonoBehaviour {
 	public ActGoldSignScrollView scrollView;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Debuger;
+using static Debuger;
 
 public class ActGoldWishItem : BaseMonoBehaviour {
 	private ItemBox itemBox;

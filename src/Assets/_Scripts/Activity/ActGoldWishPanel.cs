@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Debuger;
+using static Debuger;
 
 public class ActGoldWishPanel : BaseMonoBehaviour {
 	private UILabel titleTxt;

@@ -49,14 +49,14 @@ public class WorldPanel : BaseMonoBehaviour
 			}
 		}
 
-		if(BaseMonoBehaviour.Socket){
-			BaseMonoBehaviour.Socket.addCallBack(CMD.RoleExplore_start,onStartBack);
+		if(Socket){
+			Socket.addCallBack(CMD.RoleExplore_start,onStartBack);
 		}
 	}
 
 	public void OnDisable(){
-		if(BaseMonoBehaviour.Socket){
-			BaseMonoBehaviour.Socket.removeCallBack(CMD.RoleExplore_start,onStartBack);
+		if(Socket){
+			Socket.removeCallBack(CMD.RoleExplore_start,onStartBack);
 		}
 	}
 

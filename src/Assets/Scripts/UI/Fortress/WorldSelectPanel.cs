@@ -107,7 +107,7 @@ public class WorldSelectPanel : BaseMonoBehaviour
 
 		JsonData sendData = new JsonData ();
 		sendData ["areaid"] = count;
-		BaseMonoBehaviour.Socket.Send (CMD.RoleExplore_getlist, sendData, null);
+		Socket.Send (CMD.RoleExplore_getlist, sendData, null);
 
 		ArrayList list = Data.adventure.getMapList(count);
 		int listLen = list.Count;

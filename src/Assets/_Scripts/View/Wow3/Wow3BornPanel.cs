@@ -7,7 +7,7 @@ using Wszw;
 using Valbero.Modules.Sockets;
 using UnityEngine;
 using Translate;
-using Tips;
+using static Tips;
 
 public class Wow3BornPanel : BaseMonoBehaviour
 {

@@ -6,7 +6,7 @@ using Valbero.Modules.Sockets;
 using UnityEngine;
 
 using Translate;
-using Tips;
+using static Tips;
 public class Wow3ChatEditPanel : BaseMonoBehaviour
 {
      

@@ -6,7 +6,7 @@ using UnityEngine;
 
 using Translate;
 using static WorldWarChatData;
-using Tips;
+using static Tips;
 public class Wow3ChatItem : BaseMonoBehaviour
 {
     public GameObject emotion;

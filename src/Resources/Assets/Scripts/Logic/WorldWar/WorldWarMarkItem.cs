@@ -1,4 +1,4 @@
-using Debuger;
+using static Debuger;
 using LitJson;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-using Debuger;
+using static Debuger;
 using UnityEngine;
 using LitJson;
 

@@ -1,0 +1,56 @@
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// 所有游戏数据
+/// </summary>
+public class DataManager : UnitySingleton<DataManager> {
+    public RoleData role = new RoleData();
+
+    /// <summary>
+    /// 服务器列表: 全部、分区1/2/3、自己的
+    /// </summary>
+    public ArrayList serverAllList = new ArrayList();
+    public ArrayList serverAllList1 = new ArrayList();
+    public ArrayList serverAllList2 = new ArrayList();
+    public ArrayList serverAllList3 = new ArrayList();
+    public ArrayList serverSelfList = new ArrayList();
+
+    /// <summary>
+    /// 本次登录不再提示的钻石消耗
+    /// </summary>
+    private readonly List<string> diamondsTips = new List<string>();
+
+    void Start() {
+        InvokeRepeating("tick", 1, 1);
+    }
+
+    /// <summary>
+    /// 服务器时间每秒前进
+    /// </summary>
+    void tick() {
+        role.local_time++;
+    }
+
+    public bool checkDiamondsTip(string tip) {
+        return diamondsTips.Contains(tip);
+    }
+
+    public void addDiamondsTip(string tip) {
+        if (!diamondsTips.Contains(tip)) {
+            diamondsTips.Add(tip);
+        }
+    }
+
+    /// <summary>
+    /// 退出登录时清空所有数据
+    /// </summary>
+    public void clearAllData() {
+        foreach (System.Reflection.FieldInfo field in GetType().GetFields()) {
+            if (typeof(BaseData).IsAssignableFrom(field.FieldType)) {
+                field.SetValue(this, System.Activator.CreateInstance(field.FieldType));
+            }
+        }
+        diamondsTips.Clear();
+    }
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+
+/// <summary>
+/// 全局设置与场景切换
+/// </summary>
+public class GlobalTools {
+    public static bool GameDebug;
+    public static bool LoadLocal;
+    public static string GameIP = string.Empty;
+    public static short GamePort;
+    public static string LogIP = string.Empty;
+    public static short LogPort;
+    public static string GameUrl = string.Empty;
+    public static string CacheUrl = string.Empty;
+    public static int CacheVer;
+    public static int ClientVer;
+    public static long ClientTime;
+    public static string serverid = string.Empty;
+    public static string pf = string.Empty;
+    public static string newpf = string.Empty;
+
+    /// <summary>
+    /// 版署版本
+    /// </summary>
+    public static bool isBanshu;
+    public static bool isUpToDate;
+    public static bool isNewUser;
+    public static bool create;
+    public static bool VIP;
+    public static bool HasShare = true;
+    public static bool THRID_SUPPORT;
+    public static bool btn;
+    public static bool ret;
+
+    /// <summary>
+    /// 下一个场景
+    /// </summary>
+    public static string NextStage = string.Empty;
+
+    /// <summary>
+    /// 经由加载界面切换场景
+    /// </summary>
+    public static void GotoStage(string stage) {
+        NextStage = stage;
+        Object.Instantiate(Resources.Load("PreLoading"));
+    }
+
+    /// <summary>
+    /// 资源未初始化时回到下载场景
+    /// </summary>
+    public static bool GotoInitDate() {
+        if (!isUpToDate) {
+            NextStage = "DownLoad";
+            UnityEngine.SceneManagement.SceneManager.LoadScene(NextStage);
+            return false;
+        }
+        return true;
+    }
+}

@@ -1,0 +1,59 @@
+/// <summary>
+/// 需要确认的钻石消耗
+/// </summary>
+public class DiamondsTip {
+    public const string ActFestivalCalendarSign = "ActFestivalCalendarSign";
+    public const string ActGoldSignExchange = "ActGoldSignExchange";
+    public const string ActGoldSignProSign = "ActGoldSignProSign";
+    public const string ActGoldSignSign = "ActGoldSignSign";
+    public const string ActGoldSignWish = "ActGoldSignWish";
+    public const string ActGuideBuy = "ActGuideBuy";
+    public const string ActMallExchange = "ActMallExchange";
+    public const string ActMallSpecialExchange = "ActMallSpecialExchange";
+    public const string ActSpecialBuy = "ActSpecialBuy";
+    public const string AddPayBuy = "AddPayBuy";
+    public const string ArenaBuy = "ArenaBuy";
+    public const string ArenaCD = "ArenaCD";
+    public const string CallPay = "CallPay";
+    public const string CallPay10 = "CallPay10";
+    public const string CardCollectSign = "CardCollectSign";
+    public const string CatBuy = "CatBuy";
+    public const string CatchupBuy = "CatchupBuy";
+    public const string FirendFightFresh = "FirendFightFresh";
+    public const string GoldDice = "GoldDice";
+    public const string HeroLock = "HeroLock";
+    public const string KeepBuy = "KeepBuy";
+    public const string KingWarExchange = "KingWarExchange";
+    public const string KingWarGoldExchange = "KingWarGoldExchange";
+    public const string KnightDonate1 = "KnightDonate1";
+    public const string KnightDonate2 = "KnightDonate2";
+    public const string KnightMarketFresh = "KnightMarketFresh";
+    public const string LandWarCD = "LandWarCD";
+    public const string LeagueDonate = "LeagueDonate";
+    public const string LeagueWarClearCD = "LeagueWarClearCD";
+    public const string LeagueWarLife = "LeagueWarLife";
+    public const string LeagueWarMorale = "LeagueWarMorale";
+    public const string LeagurDonate10 = "LeagurDonate10";
+    public const string LuckCardExplore1 = "LuckCardExplore1";
+    public const string LuckCardExplore2 = "LuckCardExplore2";
+    public const string MazeCD = "MazeCD";
+    public const string MazeClear = "MazeClear";
+    public const string MazeLight = "MazeLight";
+    public const string MazeSearch = "MazeSearch";
+    public const string MerchantBuy = "MerchantBuy";
+    public const string MerchantFresh = "MerchantFresh";
+    public const string RoleChangeLeague = "RoleChangeLeague";
+    public const string RoleChangeName = "RoleChangeName";
+    public const string SevenDaysBuy = "SevenDaysBuy";
+    public const string SignIn = "SignIn";
+    public const string TavernFresh = "TavernFresh";
+    public const string WitchChallengeBuy = "WitchChallengeBuy";
+    public const string WitchPillageBuy1 = "WitchPillageBuy1";
+    public const string WitchPillageBuy2 = "WitchPillageBuy2";
+    public const string WorkShopHaveAcc = "WorkShopHaveAcc";
+    public const string WorkShopNoAcc = "WorkShopNoAcc";
+    public const string Wow3FortUp = "Wow3FortUp";
+    public const string Wow3LicenseBuy = "Wow3LicenseBuy";
+    public const string Wow3QuickBack = "Wow3QuickBack";
+    public const string Wow3ScienceMission = "Wow3ScienceMission";
+}

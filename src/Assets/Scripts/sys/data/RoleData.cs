@@ -1,0 +1,64 @@
+using System.Collections;
+
+/// <summary>
+/// 角色数据
+/// </summary>
+public class RoleData : BaseData {
+    public string uid { get; set; }
+    public string role_name { get; set; }
+    public int level { get; set; }
+    public long exp { get; set; }
+    public int quality { get; set; }
+    public string mod { get; set; }
+    public string icon { get; set; }
+    public int vip { get; set; }
+    public int gold { get; set; }
+    public long coin { get; set; }
+    public int cpi { get; set; }
+    public int food { get; set; }
+    public int wood { get; set; }
+    public int iron { get; set; }
+    public int rock { get; set; }
+    public int server_id { get; set; }
+    public string server_name { get; set; }
+    public int server_day { get; set; }
+    public int server_time { get; set; }
+    public int reg_time { get; set; }
+    public int league_id { get; set; }
+    public string union_id { get; set; }
+    public int fight_max { get; set; }
+    public int kingwar { get; set; }
+    public int act_goldsign { get; set; }
+    public bool isGm { get; set; }
+    public bool isSuper { get; set; }
+    public string zone_id { get; set; }
+    public string zone_name { get; set; }
+
+    /// <summary>
+    /// 收到服务器时间时的本地时间戳
+    /// </summary>
+    public long record_server_time { get; set; }
+
+    /// <summary>
+    /// 当前的服务器时间, 每秒前进
+    /// </summary>
+    public int local_time { get; set; }
+
+    public void init() {
+        local_time = server_time;
+    }
+
+    /// <summary>
+    /// 英雄是否为新开放(开放后的兑换期内)
+    /// </summary>
+    public bool checkNewHero(hero_info hero) {
+        return hero.server_day > 0 && hero.server_day <= server_day && server_day < hero.server_day + hero.exchange_day;
+    }
+
+    /// <summary>
+    /// 英雄是否在兑换期内
+    /// </summary>
+    public bool checkExchangeHero(hero_info hero) {
+        return hero.exchange_day > 0 && server_day >= hero.exchange_start && server_day < hero.exchange_start + hero.exchange_day;
+    }
+}
