@@ -244,10 +244,11 @@ namespace UnityEngine
                 }
                 object current = top.Current;
                 int frame = Time.frameCount;
-                if (current is WaitForSeconds ws) { float until = Time.time + ws.seconds; co.wait = () => Time.time >= until; }
-                else if (current is CustomYieldInstruction cy) co.wait = () => !cy.keepWaiting;
-                else if (current is AsyncOperation op) co.wait = () => op.isDone;
-                else if (current is Coroutine other) co.wait = () => other.done;
+                // every yield but a nested routine resumes in a later frame at the earliest
+                if (current is WaitForSeconds ws) { float until = Time.time + ws.seconds; co.wait = () => Time.frameCount > frame && Time.time >= until; }
+                else if (current is CustomYieldInstruction cy) co.wait = () => Time.frameCount > frame && !cy.keepWaiting;
+                else if (current is AsyncOperation op) co.wait = () => Time.frameCount > frame && op.isDone;
+                else if (current is Coroutine other) co.wait = () => Time.frameCount > frame && other.done;
                 else if (current is IEnumerator nested) co.stack.Push(nested);
                 else co.wait = () => Time.frameCount > frame;
             }
@@ -355,6 +356,13 @@ namespace UnityEngine
 
         private static object PlaceholderFor(string name, Type type, Transform parent)
         {
+            // a reference back to a component above it (its panel) points there, as prefabs are built
+            if (type != typeof(GameObject) && type != typeof(Transform))
+                for (Transform t = parent; t != null; t = t.parentRef)
+                {
+                    Component above = t.gameObject.GetComponentStrict(type);
+                    if (above != null) return above;
+                }
             GameObject go = parent.Find(name) != null ? parent.Find(name).gameObject : Placeholder(name, parent);
             return type == typeof(GameObject) ? (object)go : go.GetComponent(type);
         }
@@ -517,6 +525,8 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
+    using System;
+
     public struct Scene
     {
         public string name { get; internal set; }
@@ -531,11 +541,19 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             var op = new AsyncOperation();
-            int frame = Time.frameCount;
-            op.done = () => Time.frameCount > frame;
-            Engine.LoadScene(sceneName);
+            bool loaded = false;
+            op.done = () => loaded;
+            Engine.Later(Time.time, () => Activate(op, sceneName, () => loaded = true));
             return op;
         }
         public static Scene GetActiveScene() { return new Scene { name = activeScene }; }
+
+        /// <summary>The scene loads at the end of the first frame in which its activation is allowed.</summary>
+        private static void Activate(AsyncOperation op, string sceneName, Action loaded)
+        {
+            if (!op.allowSceneActivation) { Engine.Later(Time.time, () => Activate(op, sceneName, loaded)); return; }
+            Engine.LoadScene(sceneName);
+            loaded();
+        }
     }
 }

@@ -61,7 +61,8 @@ public class FrameworkTests
     [Fact]
     public void GameSocketJoinsAMessageSplitAcrossReadsAndSplitsTwoSentTogether()
     {
-        TcpListener listener = Listen();
+        var listener = new TcpListener(IPAddress.Loopback, FreePortPair());
+        listener.Start();
         GlobalTools.GameIP = "127.0.0.1";
         GlobalTools.GamePort = (short)((IPEndPoint)listener.LocalEndpoint).Port;
         GameSocket socket = GameSocket.Instance;
@@ -92,19 +93,26 @@ public class FrameworkTests
         listener.Stop();
     }
 
-    /// <summary>A listener on a free port that fits the game's short port number.</summary>
-    internal static TcpListener Listen()
+    /// <summary>A free port and the one after it, below 32768 (the game keeps ports in a short).</summary>
+    internal static int FreePortPair()
     {
-        for (int port = 20000 + Environment.ProcessId % 5000; ; port++)
+        for (int port = 20000 + Environment.ProcessId % 5000 * 2; ; port += 2)
         {
-            var listener = new TcpListener(IPAddress.Loopback, port);
+            var a = new TcpListener(IPAddress.Loopback, port);
+            var b = new TcpListener(IPAddress.Loopback, port + 1);
             try
             {
-                listener.Start();
-                return listener;
+                a.Start();
+                b.Start();
+                return port;
             }
             catch (SocketException)
             {
+            }
+            finally
+            {
+                a.Stop();
+                b.Stop();
             }
         }
     }

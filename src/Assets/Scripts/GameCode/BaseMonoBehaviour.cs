@@ -58,7 +58,6 @@ public class BaseMonoBehaviour : MonoBehaviour {
     /// 连接游戏服务器
     /// </summary>
     public void ConnectSocket(System.Action<bool> successBack = null) {
-        Socket.InitHandler();
         Socket.SocketInit(successBack);
     }
 }

@@ -147,10 +147,10 @@ public class GameSocket : UnitySingleton<GameSocket> {
                 SocketStateObject state = (SocketStateObject) ar.AsyncState;
 
                 int read = clientSocket.EndReceive(ar);
-                Receive();
                 if (read <= 0) {
                     clientSocket.Close();
                 }
+                Receive();
                 byte[] bytes = new byte[read];
                 Array.Copy(state.buffer, 0, bytes, 0, read);
                 SplitPackage(bytes, 0);

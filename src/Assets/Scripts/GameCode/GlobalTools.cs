@@ -25,7 +25,7 @@ public class GlobalTools {
     public static bool isBanshu;
     public static bool isUpToDate;
     public static bool isNewUser;
-    public static bool create;
+    public static bool create = true;
     public static bool VIP;
     public static bool HasShare = true;
     public static bool THRID_SUPPORT;

@@ -26,6 +26,10 @@ public class IndexMain : BaseMonoBehaviour {
         GameSocket.main = this;
     }
 
+    void Start() {
+        showIndexPanel();
+    }
+
     void OnDestroy() {
         if (GameSocket.main == this) {
             GameSocket.main = null;
@@ -63,6 +67,10 @@ public class IndexMain : BaseMonoBehaviour {
         tapLight.transform.localPosition = Input.mousePosition;
         tapLight.SetActive(false);
         tapLight.SetActive(true);
+    }
+
+    public void showIndexPanel() {
+        showPanel("IndexPanel");
     }
 
     public void showOpenMoviePanel() {

@@ -400,6 +400,7 @@ public class ServerSelectPanel : BaseMonoBehaviour
         Data.role.level = level;
         Data.role.role_name = role_name;
         reportBraleza();
+        Socket.Send(CMD.Role_logins, Manager.loginMsg);
     }
 
     private void reportBraleza()
