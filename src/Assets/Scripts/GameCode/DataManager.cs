@@ -6,6 +6,9 @@ using System.Collections.Generic;
 /// </summary>
 public class DataManager : UnitySingleton<DataManager> {
     public RoleData role = new RoleData();
+    public HeroData hero = new HeroData();
+    public MysteryData mystery = new MysteryData();
+    public ActivityData activity = new ActivityData();
 
     /// <summary>
     /// 服务器列表: 全部、分区1/2/3、自己的

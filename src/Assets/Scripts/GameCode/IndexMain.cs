@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Collections.Generic;
+using LitJson;
 using UnityEngine;
 
 /// <summary>
@@ -20,6 +22,18 @@ public class IndexMain : BaseMonoBehaviour {
     /// </summary>
     public GameObject tapLight;
 
+    /// <summary>
+    /// 网络状态与电量
+    /// </summary>
+    public UISprite netState;
+    public UISprite powerLine;
+
+    /// <summary>
+    /// 主界面与当前打开的界面
+    /// </summary>
+    public IndexPanel indexPanel;
+    public GameObject nowPanel;
+
     private readonly Dictionary<string, GameObject> panels = new Dictionary<string, GameObject>();
 
     void Awake() {
@@ -30,6 +44,28 @@ public class IndexMain : BaseMonoBehaviour {
         showIndexPanel();
     }
 
+    void OnEnable() {
+        Socket.addCallBack(CMD.Change, onChange);
+    }
+
+    void OnDisable() {
+        Socket.removeCallBack(CMD.Change, onChange);
+    }
+
+    /// <summary>
+    /// 服务器推送的数据变化: 更新角色与主界面
+    /// </summary>
+    void onChange(JsonData msg) {
+        IDictionary change = msg["change"];
+        if (change.Contains("role")) {
+            Data.role.initData(msg["change"]["role"]);
+            if (indexPanel != null) {
+                indexPanel.show();
+            }
+        }
+    }
+
+
     void OnDestroy() {
         if (GameSocket.main == this) {
             GameSocket.main = null;
@@ -39,13 +75,14 @@ public class IndexMain : BaseMonoBehaviour {
     /// <summary>
     /// 打开界面: 加载预设(已打开则复用), 调用它的 show
     /// </summary>
-    private GameObject showPanel(string name, object arg = null) {
+    public GameObject showPanel(string name, object arg = null) {
         GameObject go;
         if (!panels.TryGetValue(name, out go) || go == null) {
             go = ToolKit.loadPrefab<Transform>("panles/" + name, parent, name).gameObject;
             panels[name] = go;
         }
         go.SetActive(true);
+        nowPanel = go;
         go.SendMessage("show", arg, SendMessageOptions.DontRequireReceiver);
         return go;
     }
@@ -70,8 +107,16 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     public void showIndexPanel() {
-        showPanel("IndexPanel");
+        indexPanel = showPanel("IndexPanel").GetComponent<IndexPanel>();
     }
+
+    public void showPlayerInfoPanel(string uid) {
+        showPanel("PlayerInfoPanel", uid);
+    }
+
+
+
+
 
     public void showOpenMoviePanel() {
         showPanel("OpenMoviePanel");

@@ -68,7 +68,7 @@ public class IniFile {
     }
 
     private bool tryGet(string key, out string value) {
-        if (key != null && current.TryGetValue(key, out value)) {
+        if (key != null && current.TryGetValue(key.Trim(), out value)) {
             return true;
         }
         error_code error = errorList == null || key == null ? null : errorList[key] as error_code;

@@ -4,11 +4,35 @@ using UnityEngine;
 /// 主界面: 角色的名字与等级
 /// </summary>
 public class IndexPanel : BaseMonoBehaviour {
+    /// <summary>
+    /// 主界面的活动气泡提示
+    /// </summary>
+    public class tipInfo {
+        public bool isClickClose;
+    }
+
     public UILabel nameTxt;
     public UILabel levelTxt;
+    public TipSign redPacketTipSign;
+
+    /// <summary>
+    /// 气泡提示正在收起
+    /// </summary>
+    public bool inHideMovie;
 
     public void show() {
         nameTxt.text = Data.role.role_name;
         levelTxt.text = "Lv." + Data.role.level;
+    }
+
+    /// <summary>
+    /// 按菜单名打开界面(菜单名如 HerosPanel_ExpPanel, 取第一段为界面名)
+    /// </summary>
+    public bool showPanelByMenu(string menu) {
+        if (string.IsNullOrEmpty(menu)) {
+            return false;
+        }
+        main.showPanel(menu.Split('_')[0]);
+        return true;
     }
 }
