@@ -66,6 +66,8 @@ public class FrameworkTests
         GlobalTools.GameIP = "127.0.0.1";
         GlobalTools.GamePort = (short)((IPEndPoint)listener.LocalEndpoint).Port;
         GameSocket socket = GameSocket.Instance;
+        socket.Closed();
+        System.Threading.Thread.Sleep(100);
         socket.InitHandler();
         var got = new System.Collections.Generic.List<string>();
         socket.addCallBack("Role.loginr", msg => got.Add((string)msg["data"]["name"]));

@@ -9,6 +9,10 @@ public class DataManager : UnitySingleton<DataManager> {
     public HeroData hero = new HeroData();
     public MysteryData mystery = new MysteryData();
     public ActivityData activity = new ActivityData();
+    public ChatData chat = new ChatData();
+    public BagData bag = new BagData();
+    public LevelGiftData levelGift = new LevelGiftData();
+    public LadderData ladder = new LadderData();
 
     /// <summary>
     /// 服务器列表: 全部、分区1/2/3、自己的

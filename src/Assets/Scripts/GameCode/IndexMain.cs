@@ -28,11 +28,26 @@ public class IndexMain : BaseMonoBehaviour {
     public UISprite netState;
     public UISprite powerLine;
 
+    public GuideManager gameGuide;
+    public ChatPanel chatPanel;
+    public AwardGivePanel awardGivePanel;
+    public LevelUpPanel levelUpPanel;
+
     /// <summary>
     /// 主界面与当前打开的界面
     /// </summary>
     public IndexPanel indexPanel;
     public GameObject nowPanel;
+
+    /// <summary>
+    /// 等级礼包是升级后的最后一个提示
+    /// </summary>
+    public bool isLevelGiftLast;
+
+    /// <summary>
+    /// 依次显示的提示(奖励、升级...)
+    /// </summary>
+    private readonly List<System.Action> showList = new List<System.Action>();
 
     private readonly Dictionary<string, GameObject> panels = new Dictionary<string, GameObject>();
 
@@ -42,6 +57,7 @@ public class IndexMain : BaseMonoBehaviour {
 
     void Start() {
         showIndexPanel();
+        gameGuide.checkShow("level:" + Data.role.level);
     }
 
     void OnEnable() {
@@ -53,18 +69,47 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     /// <summary>
-    /// 服务器推送的数据变化: 更新角色与主界面
+    /// 服务器推送的数据变化: 更新角色, 升级时显示升级界面与等级引导
     /// </summary>
     void onChange(JsonData msg) {
         IDictionary change = msg["change"];
         if (change.Contains("role")) {
+            int level = Data.role.level;
             Data.role.initData(msg["change"]["role"]);
+            if (Data.role.level > level) {
+                levelUpPanel.show(true);
+                gameGuide.checkShow("level:" + Data.role.level);
+            }
             if (indexPanel != null) {
                 indexPanel.show();
             }
         }
     }
 
+    public void addShowList(System.Action show) {
+        showList.Add(show);
+        if (!awardGivePanel.gameObject.activeSelf && !levelUpPanel.gameObject.activeSelf) {
+            checkShowList();
+        }
+    }
+
+    /// <summary>
+    /// 显示下一个提示
+    /// </summary>
+    public void checkShowList() {
+        if (showList.Count > 0) {
+            System.Action show = showList[0];
+            showList.RemoveAt(0);
+            show();
+        }
+    }
+
+    /// <summary>
+    /// 引导只在没有奖励、升级提示时显示
+    /// </summary>
+    public bool canShowGuide() {
+        return !inBattle && !awardGivePanel.gameObject.activeSelf && !levelUpPanel.gameObject.activeSelf;
+    }
 
     void OnDestroy() {
         if (GameSocket.main == this) {
@@ -110,13 +155,37 @@ public class IndexMain : BaseMonoBehaviour {
         indexPanel = showPanel("IndexPanel").GetComponent<IndexPanel>();
     }
 
+    public void showCardPanel(object card) {
+        showPanel("CardPanel", card);
+    }
+
+    public void showVipWarningPanel(int vipLevel) {
+        showPanel("VipWarningPanel", vipLevel);
+    }
+
     public void showPlayerInfoPanel(string uid) {
         showPanel("PlayerInfoPanel", uid);
     }
 
+    public void showGiftAward1Panel(act_level_gift info, bool isShowNow, bool isShow1) {
+        showPanel("GiftAward1Panel").GetComponent<GiftAward1Panel>().show(info.reward, isShowNow, isShow1);
+    }
 
+    public void hideGiftAward1() {
+        hidePanel("GiftAward1Panel");
+    }
 
+    public void showNewChangeMajorPanel(weapon_type_change info) {
+        showPanel("NewChangeMajorPanel", info);
+    }
 
+    public void hideChestPanel() {
+        hidePanel("ChestPanel");
+    }
+
+    public void hideTalkPanel() {
+        hidePanel("TalkPanel");
+    }
 
     public void showOpenMoviePanel() {
         showPanel("OpenMoviePanel");

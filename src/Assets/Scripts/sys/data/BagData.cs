@@ -1,0 +1,71 @@
+using System.Collections;
+using LitJson;
+
+/// <summary>
+/// 背包: 服务器的物品列表
+/// </summary>
+public class BagData : BaseData {
+    public ArrayList itemList = new ArrayList();
+
+    /// <summary>
+    /// 新碎片的提示数
+    /// </summary>
+    public int pieceTip { get; set; }
+
+    private JsonData[] _list;
+
+    /// <summary>
+    /// 服务器的物品列表, 赋值时生成物品
+    /// </summary>
+    public JsonData[] list {
+        get { return _list; }
+        set {
+            _list = value;
+            itemList = new ArrayList();
+            foreach (JsonData row in value) {
+                ItemInfo info = json2info<ItemInfo>(row);
+                info.initItem();
+                itemList.Add(info);
+            }
+        }
+    }
+
+    /// <summary>
+    /// 某类物品, TypeNotEquip 为装备以外的全部物品
+    /// </summary>
+    public ArrayList getItemByType(int type) {
+        ArrayList result = new ArrayList();
+        foreach (ItemInfo info in itemList) {
+            if (type == ItemInfo.TypeNotEquip ? info.baseInfo.type != ItemInfo.TypeEquip : info.baseInfo.type == type) {
+                result.Add(info);
+            }
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// 可以使用的物品
+    /// </summary>
+    public ArrayList getUseItems() {
+        ArrayList result = new ArrayList();
+        foreach (ItemInfo info in itemList) {
+            if (info.baseInfo.can_use == 1) {
+                result.Add(info);
+            }
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// 某个部位的装备, EquipAll 为全部装备
+    /// </summary>
+    public ArrayList getEquipByType(string type) {
+        ArrayList result = new ArrayList();
+        foreach (ItemInfo info in itemList) {
+            if (info.baseInfo.type == ItemInfo.TypeEquip && (type == ItemInfo.EquipAll || info.baseInfo.equip_type == type)) {
+                result.Add(info);
+            }
+        }
+        return result;
+    }
+}
