@@ -19,6 +19,7 @@ namespace UnityEngine
         private static readonly List<Object> pendingDestroy = new List<Object>();
         private static readonly List<KeyValuePair<float, Action>> timers = new List<KeyValuePair<float, Action>>();
         private static string pendingScene;
+        internal static List<Component> building;
         private static Assembly gameAssembly;
 
         /// <summary>The root objects of the scene, in order.</summary>

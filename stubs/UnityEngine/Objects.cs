@@ -133,8 +133,17 @@ namespace UnityEngine
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type t in new[] { req.m_Type0, req.m_Type1 })
                     if (t != null && GetComponentStrict(t) == null && !t.IsAbstract) AddComponent(t);
+            // prefab content is built whole before it wakes, the owner first (as Unity wakes a loaded prefab)
+            bool outer = Engine.building == null;
+            if (outer) Engine.building = new List<Component>();
+            Engine.building.Add(c);
             if (placeholder) Engine.FillSerializedFields(c);
-            if (activeInHierarchy) Engine.Wake(c);
+            if (outer)
+            {
+                List<Component> built = Engine.building;
+                Engine.building = null;
+                foreach (Component b in built) if (b.gameObject.activeInHierarchy) Engine.Wake(b);
+            }
             return c;
         }
 

@@ -65,9 +65,8 @@ public class FrameworkTests
         listener.Start();
         GlobalTools.GameIP = "127.0.0.1";
         GlobalTools.GamePort = (short)((IPEndPoint)listener.LocalEndpoint).Port;
+        foreach (GameObject root in Engine.Roots) UnityEngine.Object.DestroyImmediate(root);
         GameSocket socket = GameSocket.Instance;
-        socket.Closed();
-        System.Threading.Thread.Sleep(100);
         socket.InitHandler();
         var got = new System.Collections.Generic.List<string>();
         socket.addCallBack("Role.loginr", msg => got.Add((string)msg["data"]["name"]));

@@ -36,8 +36,8 @@ public class IndexMain : BaseMonoBehaviour {
     /// <summary>
     /// 主界面与当前打开的界面
     /// </summary>
-    public IndexPanel indexPanel;
-    public GameObject nowPanel;
+    public IndexPanel indexPanel { get; private set; }
+    public GameObject nowPanel { get; private set; }
 
     /// <summary>
     /// 等级礼包是升级后的最后一个提示
@@ -53,6 +53,9 @@ public class IndexMain : BaseMonoBehaviour {
 
     void Awake() {
         GameSocket.main = this;
+        chatPanel.gameObject.SetActive(false);
+        awardGivePanel.gameObject.SetActive(false);
+        levelUpPanel.gameObject.SetActive(false);
     }
 
     void Start() {
@@ -151,8 +154,25 @@ public class IndexMain : BaseMonoBehaviour {
         tapLight.SetActive(true);
     }
 
+    /// <summary>
+    /// 回到主界面: 关闭其他打开的界面
+    /// </summary>
     public void showIndexPanel() {
+        foreach (string name in new List<string>(panels.Keys)) {
+            if (name != "IndexPanel") {
+                hidePanel(name);
+            }
+        }
         indexPanel = showPanel("IndexPanel").GetComponent<IndexPanel>();
+    }
+
+    public void showChatPanel() {
+        chatPanel.gameObject.SetActive(true);
+        chatPanel.show();
+    }
+
+    public void showBagPanel() {
+        showPanel("Bag");
     }
 
     public void showCardPanel(object card) {

@@ -14,11 +14,27 @@ public class IndexPanel : BaseMonoBehaviour {
     public UILabel nameTxt;
     public UILabel levelTxt;
     public TipSign redPacketTipSign;
+    public GameObject chatBtn;
+    public GameObject bagBtn;
 
     /// <summary>
     /// 气泡提示正在收起
     /// </summary>
     public bool inHideMovie;
+
+    void Awake() {
+        UIEventListener.Get(chatBtn).onClick = onClick;
+        UIEventListener.Get(bagBtn).onClick = onClick;
+    }
+
+    void onClick(GameObject go) {
+        SoundUtils.PlaySFX(SoundUtils.effect.click);
+        if (go == chatBtn) {
+            main.showChatPanel();
+        } else if (go == bagBtn) {
+            main.showBagPanel();
+        }
+    }
 
     public void show() {
         nameTxt.text = Data.role.role_name;

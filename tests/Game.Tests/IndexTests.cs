@@ -1,0 +1,75 @@
+using Xunit;
+
+public class IndexTests
+{
+    private static GameServer LoginToIndex(int level, string more)
+    {
+        GameServer server = Play.Start("{" + Play.Servers + "\"Role.getUid\": {\"uid\": \"10001\", \"level\": " + level + ", \"role_name\": \"勇者小明\"}, " +
+            "\"Role.logins\": {\"version\": 1, \"client\": 0, \"cache_url\": \"\", \"server_id\": \"1\", \"uid\": \"10001\", \"role_name\": \"勇者小明\", \"level\": " + level + "}, " + more + "}");
+        Play.Login("xiaoming");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/IndexPanel") != null));
+        return server;
+    }
+
+    [Fact]
+    public void J4TheChatAndTheBagOpenFromIndexShowTheServersAnswerAndCloseBackToIndex()
+    {
+        GameServer server = LoginToIndex(5, "\"Chat.logs\": {\"list1\": [{\"type\": 1, \"uid\": \"20001\", \"name\": \"路人甲\", \"msg\": \"大家好\"}]}, " +
+            "\"RoleItem.list\": {\"list\": [{\"id\": 1, \"sysid\": \"1001\", \"num\": 5}, {\"id\": 2, \"sysid\": \"2001\", \"num\": 1}]}");
+
+        Play.Click("IndexMain/parent/IndexPanel/chatBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/chatPanel/list1/grid/leftObject(Clone)/msgTxt") == "[383838]大家好[-]"));
+        Play.Click("IndexMain/chatPanel/closeBtn");
+        Assert.Null(Play.Find("IndexMain/chatPanel"));
+
+        Play.Click("IndexMain/parent/IndexPanel/bagBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/Bag/detail/nameTxt") == "[00FF00]体力药水[-]"), (Play.Find("IndexMain/parent/Bag") != null) + " " + string.Join(",", server.Requests) + " " + string.Join(";", UnityEngine.Engine.Errors));
+        Assert.Equal("2", Play.Text("IndexMain/parent/Bag/bagText"));
+        Play.Click("IndexMain/parent/Bag/returnBtn");
+        Play.Wait(0.1f);
+        Assert.Null(Play.Find("IndexMain/parent/Bag"));
+        Assert.NotNull(Play.Find("IndexMain/parent/IndexPanel"));
+        Assert.Contains("Chat.logs {\"type\":1}", server.Requests);
+        Assert.Contains("RoleItem.list", server.Requests);
+    }
+
+    [Fact]
+    public void J5ALevelUpInAnAnswerShowsLevelUpPanelAndThenTheLevelGiftsItemsToFetch()
+    {
+        GameServer server = LoginToIndex(2, "\"RoleItem.list\": {\"data\": {\"list\": []}, \"change\": {\"role\": {\"level\": 3}}}, " +
+            "\"ActLevelGift.reward\": {}");
+        DataManagerLevelGifts(0);
+
+        Play.Click("IndexMain/parent/IndexPanel/bagBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/levelUpPanel/levelTxt") == "恭喜升到 3 级"));
+        Assert.Equal("解锁了聊天频道", Play.Text("IndexMain/levelUpPanel/openTxt"));
+        Assert.Equal("Lv.3", Play.Text("IndexMain/parent/IndexPanel/levelTxt"));
+
+        Play.Click("IndexMain/levelUpPanel/ok");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/GiftAward1Panel/itembox2") != null));
+        Assert.Equal("x5", Play.Text("IndexMain/parent/GiftAward1Panel/itembox1/countTxt"));
+        Assert.Null(Play.Find("IndexMain/parent/GiftAward1Panel/itembox3"));
+        Play.Click("IndexMain/parent/GiftAward1Panel/okBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("ActLevelGift.reward {\"level\":2}")));
+    }
+
+    [Fact]
+    public void J6ANewRoleIsGuidedThroughItsFirstTalkLineByLineToTheEnd()
+    {
+        LoginToIndex(1, "\"RoleItem.list\": {\"list\": []}");
+
+        Assert.True(Play.Until(() => Play.Text("IndexMain/gameGuide/msgBox/msgTxt") == "欢迎来到这片大陆, 勇者!"));
+        Play.Click("IndexMain/gameGuide/black");
+        Assert.Equal("我是你的向导莉娜。", Play.Text("IndexMain/gameGuide/msgBox/msgTxt"));
+        Play.Click("IndexMain/gameGuide/black");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/gameGuide/msgBox/msgTxt") == "点击背包, 看看你带了什么吧。"));
+        Play.Click("IndexMain/gameGuide/black");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/gameGuide") == null));
+        Assert.False(UnitySingleton<DataManager>.Instance.role.level > 1);
+    }
+
+    private static void DataManagerLevelGifts(int count)
+    {
+        UnitySingleton<DataManager>.Instance.levelGift.list = new LitJson.JsonData[count];
+    }
+}
