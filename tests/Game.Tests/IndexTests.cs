@@ -34,9 +34,9 @@ public class IndexTests
     }
 
     [Fact]
-    public void J5ALevelUpInAnAnswerShowsLevelUpPanelAndThenTheLevelGiftsItemsToFetch()
+    public void J5ALevelUpInAnAnswerUpdatesIndexShowsLevelUpPanelAndThenTheLevelGiftsItemsToFetch()
     {
-        GameServer server = LoginToIndex(2, "\"RoleItem.list\": {\"data\": {\"list\": []}, \"change\": {\"role\": {\"level\": 3}}}, " +
+        GameServer server = LoginToIndex(2, "\"RoleItem.list\": {\"data\": {\"list\": []}, \"change\": {\"role\": {\"level\": 3, \"coin\": 123456}}}, " +
             "\"ActLevelGift.reward\": {}");
         DataManagerLevelGifts(0);
 
@@ -44,6 +44,7 @@ public class IndexTests
         Assert.True(Play.Until(() => Play.Text("IndexMain/levelUpPanel/levelTxt") == "恭喜升到 3 级"));
         Assert.Equal("解锁了聊天频道", Play.Text("IndexMain/levelUpPanel/openTxt"));
         Assert.Equal("Lv.3", Play.Text("IndexMain/parent/IndexPanel/levelTxt"));
+        Assert.Equal("12万", Play.Text("IndexMain/parent/IndexPanel/resPanel/coinTxt"));
 
         Play.Click("IndexMain/levelUpPanel/ok");
         Assert.True(Play.Until(() => Play.Find("IndexMain/parent/GiftAward1Panel/itembox2") != null));

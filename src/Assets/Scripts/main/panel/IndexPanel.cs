@@ -14,6 +14,11 @@ public class IndexPanel : BaseMonoBehaviour {
     public UILabel nameTxt;
     public UILabel levelTxt;
     public TipSign redPacketTipSign;
+
+    /// <summary>
+    /// 金币、钻石、门票与时间
+    /// </summary>
+    public CommonResPanel resPanel;
     public GameObject chatBtn;
     public GameObject bagBtn;
 

@@ -14,6 +14,7 @@ public class RoleData : BaseData {
     public int vip { get; set; }
     public int gold { get; set; }
     public long coin { get; set; }
+    public int ticket { get; set; }
     public int cpi { get; set; }
     public int food { get; set; }
     public int wood { get; set; }
