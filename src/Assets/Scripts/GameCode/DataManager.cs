@@ -11,6 +11,7 @@ public class DataManager : UnitySingleton<DataManager> {
     public ActivityData activity = new ActivityData();
     public ChatData chat = new ChatData();
     public BagData bag = new BagData();
+    public CollectData collect = new CollectData();
     public LevelGiftData levelGift = new LevelGiftData();
     public LadderData ladder = new LadderData();
 

@@ -68,4 +68,17 @@ public class BagData : BaseData {
         }
         return result;
     }
+
+    /// <summary>
+    /// 某种物品的数量
+    /// </summary>
+    public long getItemCount(string sysid) {
+        long count = 0;
+        foreach (ItemInfo info in itemList) {
+            if (info.sysid == sysid) {
+                count += info.num;
+            }
+        }
+        return count;
+    }
 }
