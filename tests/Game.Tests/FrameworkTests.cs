@@ -44,6 +44,25 @@ public class FrameworkTests
     }
 
     [Fact]
+    public void DataTakesTheServersFieldsAndTellsTheBoundScreensUntilUnbound()
+    {
+        var role = new RoleData();
+        var seen = new System.Collections.Generic.List<object>();
+        BaseData.UpdateCallback show = value => seen.Add(value);
+        role.bind("coin", show);
+        Assert.False(role.Init);
+
+        role.initData(JsonMapper.ToObject("{\"coin\": 5, \"role_name\": \"甲\", \"not_a_field\": 1}"));
+        role.unbind("coin", show);
+        role.update("coin", 7L);
+
+        Assert.Equal(new object[] { 5L }, seen);
+        Assert.Equal(7L, role.coin);
+        Assert.Equal("甲", role.role_name);
+        Assert.True(role.Init);
+    }
+
+    [Fact]
     public void StringUtilSplitsAndFormatsCountsAndTimes()
     {
         UnitySingleton<GameManager>.Instance.Language = Ini("[Language]\nStringUtil.formatCount.wan={0}万\nStringUtil.timeFormat.day={0}天\n");
