@@ -34,7 +34,7 @@ public class IndexTests
     }
 
     [Fact]
-    public void J5ALevelUpInAnAnswerUpdatesIndexShowsLevelUpPanelAndThenTheLevelGiftsItemsToFetch()
+    public void J5ALevelUpInAnAnswerShowsLevelUpPanelThenTheLevelGiftWhoseAwardAnswerShowsItsItems()
     {
         GameServer server = LoginToIndex(2, "\"RoleItem.list\": {\"data\": {\"list\": []}, \"change\": {\"role\": {\"level\": 3, \"coin\": 123456}}}, " +
             "\"ActLevelGift.reward\": {}");
@@ -51,7 +51,11 @@ public class IndexTests
         Assert.Equal("x5", Play.Text("IndexMain/parent/GiftAward1Panel/itembox1/countTxt"));
         Assert.Null(Play.Find("IndexMain/parent/GiftAward1Panel/itembox3"));
         Play.Click("IndexMain/parent/GiftAward1Panel/okBtn");
-        Assert.True(Play.Until(() => server.Requests.Contains("ActLevelGift.reward {\"level\":2}")));
+        Assert.True(Play.Until(() => Play.Find("IndexMain/awardGivePanel/itembox2") != null));
+        Assert.Equal("x1", Play.Text("IndexMain/awardGivePanel/itembox2/countTxt"));
+        Assert.Null(Play.Find("IndexMain/parent/GiftAward1Panel"));
+        Assert.Contains("ActLevelGift.reward {\"level\":2}", server.Requests);
+        Assert.Single(UnitySingleton<DataManager>.Instance.levelGift.list);
     }
 
     [Fact]

@@ -65,10 +65,24 @@ public class IndexMain : BaseMonoBehaviour {
 
     void OnEnable() {
         Socket.addCallBack(CMD.Change, onChange);
+        Socket.addCallBack(CMD.ActLevelGift_reward, onLevelGift);
     }
 
     void OnDisable() {
         Socket.removeCallBack(CMD.Change, onChange);
+        Socket.removeCallBack(CMD.ActLevelGift_reward, onLevelGift);
+    }
+
+    /// <summary>
+    /// 等级礼包已领取: 记下, 关闭礼包界面, 显示获得的奖励
+    /// </summary>
+    void onLevelGift(JsonData msg) {
+        act_level_gift info = (act_level_gift)Cache.ActLevelGiftList[Data.levelGift.list.Length + 1];
+        List<JsonData> list = new List<JsonData>(Data.levelGift.list);
+        list.Add(info.id);
+        Data.levelGift.list = list.ToArray();
+        hideGiftAward1();
+        awardGivePanel.show(info.reward);
     }
 
     /// <summary>
