@@ -31,6 +31,7 @@ public class IndexTests
         Assert.NotNull(Play.Find("IndexMain/parent/IndexPanel"));
         Assert.Contains("Chat.logs {\"type\":1}", server.Requests);
         Assert.Contains("RoleItem.list", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
     }
 
     [Fact]
@@ -56,6 +57,7 @@ public class IndexTests
         Assert.Null(Play.Find("IndexMain/parent/GiftAward1Panel"));
         Assert.Contains("ActLevelGift.reward {\"level\":2}", server.Requests);
         Assert.Single(UnitySingleton<DataManager>.Instance.levelGift.list);
+        Assert.Empty(UnityEngine.Engine.Errors);
     }
 
     [Fact]
@@ -71,6 +73,7 @@ public class IndexTests
         Play.Click("IndexMain/gameGuide/black");
         Assert.True(Play.Until(() => Play.Find("IndexMain/gameGuide") == null));
         Assert.False(UnitySingleton<DataManager>.Instance.role.level > 1);
+        Assert.Empty(UnityEngine.Engine.Errors);
     }
 
     private static void DataManagerLevelGifts(int count)

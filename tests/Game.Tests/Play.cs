@@ -29,6 +29,7 @@ public static class Play
         server = new GameServer(scenario.Replace("{port}", Port.ToString()), Port) { Output = null };
         server.Start();
         foreach (GameObject root in Engine.Roots) UnityEngine.Object.DestroyImmediate(root);
+        Engine.Errors.Clear();
         Engine.LoadSceneNow(scene);
         return server;
     }

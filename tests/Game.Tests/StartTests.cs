@@ -13,6 +13,7 @@ public class StartTests
         Assert.Equal("账号", Play.Text("LoginMain/bg/debugObj/username/Label"));
         Assert.True(GlobalTools.GameDebug);
         Assert.Equal(8001, GlobalTools.GamePort);
+        Assert.Empty(UnityEngine.Engine.Errors);
     }
 
     [Fact]
@@ -28,6 +29,7 @@ public class StartTests
         Assert.Contains("POST /Tool_Version/getServers/pf/hoolaien3/name/xiaoming/g/1 getServerList=hehe", server.Requests);
         Assert.Contains("Role.getUid {\"userName\":\"xiaoming\"}", server.Requests);
         Assert.Contains(server.Requests, r => r.StartsWith("Role.logins {") && r.Contains("\"userName\":\"xiaoming\""));
+        Assert.Empty(UnityEngine.Engine.Errors);
     }
 
     [Fact]
@@ -46,6 +48,7 @@ public class StartTests
         Assert.Equal("新勇者", Play.Text("IndexMain/parent/IndexPanel/nameTxt"));
         Assert.Contains("Role.register {\"userName\":\"newbie\",\"roleName\":\"新勇者\",\"major\":1}", server.Requests);
         Assert.Equal(2, server.Requests.FindAll(r => r.StartsWith("Role.logins")).Count);
+        Assert.Empty(UnityEngine.Engine.Errors);
     }
 
     [Fact]
@@ -59,5 +62,6 @@ public class StartTests
         Play.Wait(3);
         Assert.Null(Play.Find("IndexMain"));
         Assert.NotNull(Play.Find("LoginMain"));
+        Assert.Empty(UnityEngine.Engine.Errors);
     }
 }
