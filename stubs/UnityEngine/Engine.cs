@@ -47,9 +47,9 @@ namespace UnityEngine
                 object r = Call(mb, "Start");
                 if (r is IEnumerator e) mb.StartCoroutine(e);
             }
-            List<MonoBehaviour> live = Behaviours();
+            List<MonoBehaviour> live = Behaviours(false);
             foreach (MonoBehaviour mb in live) if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Call(mb, "Update");
-            foreach (MonoBehaviour mb in AllBehaviours())
+            foreach (MonoBehaviour mb in Behaviours(true))
                 foreach (Invocation inv in mb.invokes.ToArray())
                 {
                     if (mb.destroyed || Time.time < inv.at || !mb.invokes.Contains(inv)) continue;
@@ -57,7 +57,7 @@ namespace UnityEngine
                     else inv.at += Math.Max(inv.rate, Time.deltaTime);
                     Call(mb, inv.method);
                 }
-            foreach (MonoBehaviour mb in AllBehaviours())
+            foreach (MonoBehaviour mb in Behaviours(true))
             {
                 foreach (Coroutine co in mb.coroutines.ToArray()) if (!mb.destroyed) Step(mb, co);
                 mb.coroutines.RemoveAll(c => c.done);
@@ -95,20 +95,11 @@ namespace UnityEngine
             return found;
         }
 
-        private static List<MonoBehaviour> Behaviours()
+        private static List<MonoBehaviour> Behaviours(bool includeInactive)
         {
             var list = new List<MonoBehaviour>();
             foreach (GameObject root in roots.ToArray())
-                foreach (Transform t in Descendants(root.transform, false))
-                    foreach (Component c in t.gameObject.components) if (c is MonoBehaviour mb) list.Add(mb);
-            return list;
-        }
-
-        private static List<MonoBehaviour> AllBehaviours()
-        {
-            var list = new List<MonoBehaviour>();
-            foreach (GameObject root in roots.ToArray())
-                foreach (Transform t in Descendants(root.transform, true))
+                foreach (Transform t in Descendants(root.transform, includeInactive))
                     foreach (Component c in t.gameObject.components) if (c is MonoBehaviour mb) list.Add(mb);
             return list;
         }
