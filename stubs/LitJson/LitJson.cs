@@ -48,14 +48,7 @@ namespace LitJson
         }
 
         public bool IsArray { get { return type == JsonType.Array; } }
-        public bool IsBoolean { get { return type == JsonType.Boolean; } }
-        public bool IsDouble { get { return type == JsonType.Double; } }
-        public bool IsInt { get { return type == JsonType.Int; } }
-        public bool IsLong { get { return type == JsonType.Long; } }
         public bool IsObject { get { return type == JsonType.Object; } }
-        public bool IsString { get { return type == JsonType.String; } }
-
-        public JsonType GetJsonType() { return type; }
 
         public void SetJsonType(JsonType t)
         {

@@ -26,7 +26,6 @@ public abstract class UITweener : MonoBehaviour
     private float mDelayLeft;
 
     /// <summary>Where the tween is, from 0 (from) to 1 (to); setting it applies the value at once.</summary>
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); Sample(mFactor, false); } }
 
     /// <summary>Whether there is anything to animate; a tween with nothing to do does not start on its own.</summary>
     protected virtual bool Changes { get { return true; } }
@@ -94,7 +93,6 @@ public abstract class UITweener : MonoBehaviour
     protected abstract void OnUpdate(float factor, bool isFinished);
 
     public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
 
     /// <summary>Plays from where the tween is, towards "to" (forward) or "from".</summary>
     public void Play(bool forward = true)

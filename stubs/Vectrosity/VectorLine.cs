@@ -1,4 +1,4 @@
-// Stand-in for Vectrosity, the line-drawing add-on: VectorLine keeps its points, color, width and texture
+// Stand-in for Vectrosity, the line-drawing add-on: VectorLine keeps its points and color
 // settings, and the canvas it would draw on; no line is drawn, as there is no renderer.
 using System.Collections.Generic;
 using UnityEngine;
@@ -32,11 +32,9 @@ namespace Vectrosity
         public VectorLine(string name, List<Vector3> points, Texture texture, float width, LineType lineType)
         {
             points3 = points;
-            lineWidth = width;
         }
 
         public List<Vector3> points3 { get; set; }
-        public float lineWidth { get; set; }
         public Color color { get; set; } = Color.white;
         public float textureScale { get; set; }
         public float textureOffset { get; set; }

@@ -28,8 +28,6 @@ public class GlobalTools {
     public static bool create = true;
     public static bool VIP;
     public static bool HasShare = true;
-    public static bool THRID_SUPPORT;
-    public static bool btn;
     public static bool ret;
 
     /// <summary>

@@ -213,9 +213,6 @@ public class IndexMain : BaseMonoBehaviour {
         showPanel("NewChangeMajorPanel", info);
     }
 
-    public void hideChestPanel() {
-        hidePanel("ChestPanel");
-    }
 
     public void hideTalkPanel() {
         hidePanel("TalkPanel");

@@ -7,8 +7,6 @@ public class RoleData : BaseData {
     public string uid { get; set; }
     public string role_name { get; set; }
     public int level { get; set; }
-    public long exp { get; set; }
-    public int quality { get; set; }
     public string mod { get; set; }
     public string icon { get; set; }
     public int vip { get; set; }
@@ -16,10 +14,6 @@ public class RoleData : BaseData {
     public long coin { get; set; }
     public int ticket { get; set; }
     public int cpi { get; set; }
-    public int food { get; set; }
-    public int wood { get; set; }
-    public int iron { get; set; }
-    public int rock { get; set; }
     public int server_id { get; set; }
     public string server_name { get; set; }
     public int server_day { get; set; }
@@ -28,8 +22,6 @@ public class RoleData : BaseData {
     public int league_id { get; set; }
     public string union_id { get; set; }
     public int fight_max { get; set; }
-    public int kingwar { get; set; }
-    public int act_goldsign { get; set; }
     public bool isGm { get; set; }
     public bool isSuper { get; set; }
     public string zone_id { get; set; }
