@@ -29,6 +29,10 @@ public class IndexTests
         Play.Wait(0.1f);
         Assert.Null(Play.Find("IndexMain/parent/Bag"));
         Assert.NotNull(Play.Find("IndexMain/parent/IndexPanel"));
+
+        Assert.Equal("背包整理开放啦!\n去看看吧", Play.Text("IndexMain/parent/IndexPanel/tipPanel/tipDescTxt"));
+        Play.Click("IndexMain/parent/IndexPanel/tipPanel/tipGotoBtn");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/Bag") != null && Play.Find("IndexMain/parent/IndexPanel/tipPanel") == null));
         Assert.Contains("Chat.logs {\"type\":1}", server.Requests);
         Assert.Contains("RoleItem.list", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
@@ -73,6 +77,7 @@ public class IndexTests
         Play.Click("IndexMain/gameGuide/black");
         Assert.True(Play.Until(() => Play.Find("IndexMain/gameGuide") == null));
         Assert.False(UnitySingleton<DataManager>.Instance.role.level > 1);
+        Assert.Null(Play.Find("IndexMain/parent/IndexPanel/tipPanel"));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 

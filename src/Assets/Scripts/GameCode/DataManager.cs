@@ -14,6 +14,7 @@ public class DataManager : UnitySingleton<DataManager> {
     public CollectData collect = new CollectData();
     public LevelGiftData levelGift = new LevelGiftData();
     public LadderData ladder = new LadderData();
+    public AdventureData adventure = new AdventureData();
 
     /// <summary>
     /// 服务器列表: 全部、分区1/2/3、自己的

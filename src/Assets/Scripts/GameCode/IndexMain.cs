@@ -36,7 +36,7 @@ public class IndexMain : BaseMonoBehaviour {
     /// <summary>
     /// 主界面与当前打开的界面
     /// </summary>
-    public IndexPanel indexPanel { get; private set; }
+    public IndexPanel indexPanel { get; set; }
     public GameObject nowPanel { get; private set; }
 
     /// <summary>
@@ -177,7 +177,7 @@ public class IndexMain : BaseMonoBehaviour {
                 hidePanel(name);
             }
         }
-        indexPanel = showPanel("IndexPanel").GetComponent<IndexPanel>();
+        showPanel("IndexPanel");
     }
 
     public void showChatPanel() {
@@ -213,6 +213,26 @@ public class IndexMain : BaseMonoBehaviour {
         showPanel("NewChangeMajorPanel", info);
     }
 
+
+    public void showAwardPanel(int type) {
+        showPanel("AwardPanel", type);
+    }
+
+    public void showTalkPanel(string showStr, string modelLeft, string model, System.Action back) {
+        showPanel("TalkPanel").GetComponent<TalkPanel>().show(showStr, modelLeft, model, back);
+    }
+
+    public void showGivePanel(main_event info) {
+        showPanel("GivePanel", info);
+    }
+
+    public void showChestPanel(main_event info) {
+        showPanel("ChestPanel", info);
+    }
+
+    public void hideChestPanel() {
+        hidePanel("ChestPanel");
+    }
 
     public void hideTalkPanel() {
         hidePanel("TalkPanel");

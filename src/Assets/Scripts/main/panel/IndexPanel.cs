@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -23,11 +24,19 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject bagBtn;
 
     /// <summary>
+    /// 活动气泡: 每个活动一条, 点过关闭或前往后本次登录不再显示
+    /// </summary>
+    public IndexTipPanel tipPanel;
+    private readonly Hashtable tipList = new Hashtable();
+
+    /// <summary>
     /// 气泡提示正在收起
     /// </summary>
     public bool inHideMovie;
 
     void Awake() {
+        main.indexPanel = this;
+        tipPanel.gameObject.SetActive(false);
         UIEventListener.Get(chatBtn).onClick = onClick;
         UIEventListener.Get(bagBtn).onClick = onClick;
     }
@@ -44,6 +53,24 @@ public class IndexPanel : BaseMonoBehaviour {
     public void show() {
         nameTxt.text = Data.role.role_name;
         levelTxt.text = "Lv." + Data.role.level;
+        showTip();
+    }
+
+    /// <summary>
+    /// 显示第一个到了等级、今天开放的活动气泡
+    /// </summary>
+    void showTip() {
+        string week = StringUtil.TimeWeek(Data.role.local_time).ToString();
+        foreach (DictionaryEntry entry in Cache.ActBubbleUpList) {
+            act_bubble_up info = (act_bubble_up)entry.Value;
+            tipInfo tip = (tipInfo)tipList[info.id] ?? new tipInfo();
+            tipList[info.id] = tip;
+            if (!tip.isClickClose && Data.role.level >= info.level && System.Array.IndexOf(info.week.Split(','), week) >= 0) {
+                tipPanel.show(tip, info);
+                tipPanel.showMovie();
+                return;
+            }
+        }
     }
 
     /// <summary>
