@@ -56,7 +56,7 @@ public class FrameworkTests
         role.unbind("coin", show);
         role.update("coin", 7L);
 
-        Assert.Equal(new object[] { 5L }, seen);
+        Assert.Equal(new object[] { 0L, 5L }, seen);
         Assert.Equal(7L, role.coin);
         Assert.Equal("甲", role.role_name);
         Assert.True(role.Init);

@@ -5,7 +5,7 @@ public class IndexTests
     private static GameServer LoginToIndex(int level, string more)
     {
         GameServer server = Play.Start("{" + Play.Servers + "\"Role.getUid\": {\"uid\": \"10001\", \"level\": " + level + ", \"role_name\": \"勇者小明\"}, " +
-            "\"Role.logins\": {\"version\": 1, \"client\": 0, \"cache_url\": \"\", \"server_id\": \"1\", \"uid\": \"10001\", \"role_name\": \"勇者小明\", \"level\": " + level + "}, " + more + "}");
+            "\"Role.logins\": {\"version\": 1, \"client\": 0, \"cache_url\": \"\", \"server_id\": \"1\", \"uid\": \"10001\", \"role_name\": \"勇者小明\", \"level\": " + level + ", \"coin\": 18000}, " + more + "}");
         Play.Login("xiaoming");
         Assert.True(Play.Until(() => Play.Find("IndexMain/parent/IndexPanel") != null));
         return server;
@@ -16,6 +16,8 @@ public class IndexTests
     {
         GameServer server = LoginToIndex(5, "\"Chat.logs\": {\"list1\": [{\"type\": 1, \"uid\": \"20001\", \"name\": \"路人甲\", \"msg\": \"大家好\"}]}, " +
             "\"RoleItem.list\": {\"list\": [{\"id\": 1, \"sysid\": \"1001\", \"num\": 5}, {\"id\": 2, \"sysid\": \"2001\", \"num\": 1}]}");
+        Assert.Equal("勇者小明", Play.Text("IndexMain/parent/IndexPanel/nameTxt"));
+        Assert.Equal("18000", Play.Text("IndexMain/parent/IndexPanel/resPanel/coinTxt"));
 
         Play.Click("IndexMain/parent/IndexPanel/chatBtn");
         Assert.True(Play.Until(() => Play.Text("IndexMain/chatPanel/list1/grid/leftObject(Clone)/msgTxt") == "[383838]大家好[-]"));

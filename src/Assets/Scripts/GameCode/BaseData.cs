@@ -72,7 +72,7 @@ public class BaseData {
         return toObject.Invoke(null, new object[] { json.ToJson() });
     }
 
-    public void bind(string key, UpdateCallback callback, bool callNow = false) {
+    public void bind(string key, UpdateCallback callback, bool callNow = true) {
         ArrayList list = (ArrayList) callbacks[key];
         if (list == null) {
             list = new ArrayList();
