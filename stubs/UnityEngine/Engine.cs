@@ -75,13 +75,14 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Opens a scene at once: what LoadScene does at the end of a frame.</summary>
+        /// <summary>Opens a scene at once: what LoadScene does at the end of a frame. Its root carries the scene's camera.</summary>
         public static void LoadSceneNow(string scene)
         {
             foreach (GameObject root in roots.ToArray()) if (!root.keepOnLoad) DestroyNow(root);
             SceneManagement.SceneManager.activeScene = scene;
             Type main = FindType(scene + "Main");
             GameObject go = Placeholder(scene + "Main", null);
+            go.AddComponent<Camera>();
             if (main != null) go.AddComponent(main);
         }
 

@@ -67,7 +67,7 @@ public class IndexTests
     }
 
     [Fact]
-    public void J6ANewRoleIsGuidedThroughItsFirstTalkLineByLineToTheEnd()
+    public void J6ANewRoleIsGuidedLineByLineToTheBagButtonWhichOpensTheBag()
     {
         LoginToIndex(1, "\"RoleItem.list\": {\"list\": []}");
 
@@ -77,7 +77,9 @@ public class IndexTests
         Play.Click("IndexMain/gameGuide/black");
         Assert.True(Play.Until(() => Play.Text("IndexMain/gameGuide/msgBox/msgTxt") == "点击背包, 看看你带了什么吧。"));
         Play.Click("IndexMain/gameGuide/black");
-        Assert.True(Play.Until(() => Play.Find("IndexMain/gameGuide") == null));
+        Assert.NotNull(Play.Find("IndexMain/gameGuide/arrow"));
+        Play.Click("IndexMain/gameGuide/bagBtn(Clone)");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/gameGuide") == null && Play.Find("IndexMain/parent/Bag") != null));
         Assert.False(UnitySingleton<DataManager>.Instance.role.level > 1);
         Assert.Null(Play.Find("IndexMain/parent/IndexPanel/tipPanel"));
         Assert.Empty(UnityEngine.Engine.Errors);

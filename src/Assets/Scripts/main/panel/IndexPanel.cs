@@ -39,6 +39,7 @@ public class IndexPanel : BaseMonoBehaviour {
         tipPanel.gameObject.SetActive(false);
         UIEventListener.Get(chatBtn).onClick = onClick;
         UIEventListener.Get(bagBtn).onClick = onClick;
+        main.gameGuide.bind(bagBtn, 2);
     }
 
     void onClick(GameObject go) {
