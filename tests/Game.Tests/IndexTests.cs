@@ -35,6 +35,9 @@ public class IndexTests
         Assert.Equal("背包整理开放啦!\n去看看吧", Play.Text("IndexMain/parent/IndexPanel/tipPanel/tipDescTxt"));
         Play.Click("IndexMain/parent/IndexPanel/tipPanel/tipGotoBtn");
         Assert.True(Play.Until(() => Play.Find("IndexMain/parent/Bag") != null && Play.Find("IndexMain/parent/IndexPanel/tipPanel") == null));
+        Play.Click("IndexMain/parent/Bag/returnBtn");
+        Play.Wait(0.5f);
+        Assert.Null(Play.Find("IndexMain/parent/IndexPanel/tipPanel"));
         Assert.Contains("Chat.logs {\"type\":1}", server.Requests);
         Assert.Contains("RoleItem.list", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
