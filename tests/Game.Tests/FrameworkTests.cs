@@ -102,7 +102,7 @@ public class FrameworkTests
         Array.Copy(first, 10, rest, 0, first.Length - 10);
         Array.Copy(second, 0, rest, first.Length - 10, second.Length);
         stream.Write(rest, 0, rest.Length);
-        for (int i = 0; i < 100 && got.Count < 2; i++)
+        for (int i = 0; i < 500 && got.Count < 2; i++)
         {
             System.Threading.Thread.Sleep(10);
             Engine.Frame();

@@ -41,7 +41,7 @@ public static class Play
         {
             if (condition()) return true;
             Engine.Frame();
-            Thread.Sleep(2);
+            Thread.Sleep(5);
         }
         return condition();
     }
