@@ -3,15 +3,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>Lays its children out in cells of a fixed size, row by row (or column by column).</summary>
-public class UIGrid : MonoBehaviour
+/// <summary>What a grid and a table share: the children they lay out, again when asked (repositionNow).</summary>
+public abstract class UIWidgetContainer : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
-    public int maxPerLine;
-    public float cellWidth = 200f;
-    public float cellHeight = 200f;
     public bool hideInactive = true;
     public bool repositionNow;
 
@@ -24,8 +18,8 @@ public class UIGrid : MonoBehaviour
         Reposition();
     }
 
-    /// <summary>The children that take a cell, in order.</summary>
-    private List<Transform> GetChildList()
+    /// <summary>The children that take a place, in order.</summary>
+    protected List<Transform> GetChildList()
     {
         var children = new List<Transform>();
         foreach (Transform child in transform)
@@ -33,8 +27,20 @@ public class UIGrid : MonoBehaviour
         return children;
     }
 
+    public abstract void Reposition();
+}
+
+/// <summary>Lays its children out in cells of a fixed size, row by row (or column by column).</summary>
+public class UIGrid : UIWidgetContainer
+{
+    public enum Arrangement { Horizontal, Vertical }
+
+    public Arrangement arrangement = Arrangement.Horizontal;
+    public int maxPerLine;
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
     /// <summary>Puts each child in its cell.</summary>
-    public void Reposition()
+    public override void Reposition()
     {
         int x = 0, y = 0;
         foreach (Transform child in GetChildList())
@@ -61,29 +67,10 @@ public class UIGrid : MonoBehaviour
 }
 
 /// <summary>Lays its children out in columns, each row as tall and each column as wide as its largest child.</summary>
-public class UITable : MonoBehaviour
+public class UITable : UIWidgetContainer
 {
     public int columns;
     public Vector2 padding = Vector2.zero;
-    public bool hideInactive = true;
-    public bool repositionNow;
-
-    private void Start() { Reposition(); }
-
-    private void Update()
-    {
-        if (!repositionNow) return;
-        repositionNow = false;
-        Reposition();
-    }
-
-    private List<Transform> GetChildList()
-    {
-        var children = new List<Transform>();
-        foreach (Transform child in transform)
-            if (!hideInactive || child.gameObject.activeSelf) children.Add(child);
-        return children;
-    }
 
     /// <summary>The size of a child: the largest widget in it.</summary>
     private static Vector2 SizeOf(Transform t)
@@ -97,7 +84,7 @@ public class UITable : MonoBehaviour
         return new Vector2(w, h);
     }
 
-    public void Reposition()
+    public override void Reposition()
     {
         List<Transform> children = GetChildList();
         int cols = columns > 0 ? columns : children.Count;

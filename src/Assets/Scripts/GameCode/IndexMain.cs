@@ -214,22 +214,6 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
 
-    public void showAwardPanel(int type) {
-        showPanel("AwardPanel", type);
-    }
-
-    public void showTalkPanel(string showStr, string modelLeft, string model, System.Action back) {
-        showPanel("TalkPanel").GetComponent<TalkPanel>().show(showStr, modelLeft, model, back);
-    }
-
-    public void showGivePanel(main_event info) {
-        showPanel("GivePanel", info);
-    }
-
-    public void showChestPanel(main_event info) {
-        showPanel("ChestPanel", info);
-    }
-
     public void hideChestPanel() {
         hidePanel("ChestPanel");
     }

@@ -58,7 +58,7 @@ public class IndexPanel : BaseMonoBehaviour {
     }
 
     /// <summary>
-    /// 显示第一个到了等级、今天开放的活动气泡
+    /// 显示一个到了等级、今天开放、还没关闭的活动气泡
     /// </summary>
     void showTip() {
         string week = StringUtil.TimeWeek(Data.role.local_time).ToString();
