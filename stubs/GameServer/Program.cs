@@ -6,7 +6,7 @@
 // Scenario: a JSON object. Keys are commands ("Role.loginr") or HTTP paths ("/Tool_Version/getServers", matched
 // as the longest prefix of the request path). Values: a plain value is the data; an array answers successive
 // requests in turn (the last element repeats); {"error": E} answers with that error; {"change": C, "data": D}
-// adds a change block; for HTTP, {"gzip": X} answers with the gzip-compressed JSON of X. Unnamed commands get
+// adds a change block; {"push": {"C.m": D, ...}} (beside "data") then sends those messages as the server's own; for HTTP, {"gzip": X} answers with the gzip-compressed JSON of X. Unnamed commands get
 // {"data":{}}, unnamed paths 404.
 using System;
 using System.Collections.Generic;
@@ -124,15 +124,16 @@ public class GameServer
                 if (buffer.Count < 4 + length) break;
                 string text = Encoding.UTF8.GetString(buffer.Skip(4).Take(length).ToArray());
                 buffer.RemoveRange(0, 4 + length);
-                byte[] answer = Answer(text);
-                if (answer == null) continue;
-                var frame = BitConverter.GetBytes(IPAddress.HostToNetworkOrder(answer.Length)).Concat(answer).ToArray();
-                stream.Write(frame, 0, frame.Length);
+                foreach (byte[] answer in Answer(text))
+                {
+                    var frame = BitConverter.GetBytes(IPAddress.HostToNetworkOrder(answer.Length)).Concat(answer).ToArray();
+                    stream.Write(frame, 0, frame.Length);
+                }
             }
         }
     }
 
-    private byte[] Answer(string text)
+    private List<byte[]> Answer(string text)
     {
         string c, m;
         try
@@ -144,18 +145,25 @@ public class GameServer
             string data = root.TryGetProperty("data", out var de) ? " " + de.GetRawText().Replace("\r", "").Replace("\n", " ") : "";
             Print(c + "." + m + data);
         }
-        catch (JsonException) { Print("(not JSON) " + text); return null; }
+        catch (JsonException) { Print("(not JSON) " + text); return new List<byte[]>(); }
 
         var reply = new JsonObject { ["c"] = c, ["m"] = m };
         JsonNode value = Next(c + "." + m);
         if (value is JsonObject o && o.ContainsKey("error")) reply["error"] = o["error"]?.DeepClone();
-        else if (value is JsonObject oc && oc.ContainsKey("change"))
+        else if (value is JsonObject oc && (oc.ContainsKey("change") || oc.ContainsKey("push")))
         {
             reply["data"] = oc["data"]?.DeepClone() ?? new JsonObject();
-            reply["change"] = oc["change"]?.DeepClone();
+            if (oc.ContainsKey("change")) reply["change"] = oc["change"]?.DeepClone();
         }
         else reply["data"] = scenario.ContainsKey(c + "." + m) ? value : new JsonObject();
-        return Gzip(reply.ToJsonString(Relaxed));
+        var answers = new List<byte[]> { Gzip(reply.ToJsonString(Relaxed)) };
+        if (value is JsonObject op && op["push"] is JsonObject pushes)
+            foreach (var push in pushes)
+            {
+                string[] cm = push.Key.Split('.', 2);
+                answers.Add(Gzip(new JsonObject { ["c"] = cm[0], ["m"] = cm[1], ["data"] = push.Value?.DeepClone() }.ToJsonString(Relaxed)));
+            }
+        return answers;
     }
 
     private static byte[] Gzip(string json)

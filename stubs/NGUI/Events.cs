@@ -123,8 +123,8 @@ public class UIEventListener : MonoBehaviour
     /// <summary>The listener of an object, added when it has none.</summary>
     public static UIEventListener Get(GameObject go)
     {
-        UIEventListener listener = go.GetComponent<UIEventListener>();
-        if (listener == null) listener = go.AddComponent<UIEventListener>();
+        UIEventListener listener;
+        if (!go.TryGetComponent(out listener)) listener = go.AddComponent<UIEventListener>();
         return listener;
     }
 }

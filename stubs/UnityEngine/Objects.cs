@@ -84,6 +84,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true;
         internal bool placeholder;
+        internal int grown;
         internal bool asset;
         internal bool keepOnLoad;
 
@@ -146,6 +147,15 @@ namespace UnityEngine
             return c;
         }
 
+        // a component that a placeholder grows is prefab content: it stands before those the game adds at run time
+        private Component Grow(Type type)
+        {
+            Component c = AddComponent(type);
+            components.Remove(c);
+            components.Insert(Math.Min(1 + grown++, components.Count), c);
+            return c;
+        }
+
         internal Component GetComponentStrict(Type type)
         {
             foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
@@ -155,7 +165,7 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             Component c = GetComponentStrict(type);
-            if (c == null && placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) c = AddComponent(type);
+            if (c == null && placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) c = Grow(type);
             return c;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
@@ -173,7 +183,7 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             Component found = GetComponentsInChildren(type, includeInactive).FirstOrDefault();
-            if (found == null && placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) found = AddComponent(type);
+            if (found == null && placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) found = Grow(type);
             return found;
         }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -271,7 +281,12 @@ namespace UnityEngine
         public Transform parent { get { return parentRef; } set { SetParent(value); } }
         public Transform root { get { Transform t = this; while (t.parentRef != null) t = t.parentRef; return t; } }
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
+        public Transform GetChild(int index)
+        {
+            // prefab content asked for by index grows on a placeholder, as a path does
+            while (gameObject.placeholder && children.Count <= index) Engine.Placeholder("child" + children.Count, this);
+            return children[index];
+        }
         public void SetAsLastSibling()
         {
             if (parentRef == null) return;

@@ -21,6 +21,7 @@ public class BaseData {
     public bool Init;
 
     private readonly Hashtable callbacks = new Hashtable();
+    private readonly Hashtable labels = new Hashtable();
 
     /// <summary>
     /// 用服务器数据的同名字段赋值
@@ -84,6 +85,19 @@ public class BaseData {
             FieldInfo field = property == null ? GetType().GetField(key) : null;
             callback(property != null ? property.GetValue(this, null) : field != null ? field.GetValue(this) : null);
         }
+    }
+
+    /// <summary>
+    /// 绑定一个文本: 显示属性的值
+    /// </summary>
+    public void bind(string key, UILabel label, bool callNow = true) {
+        UpdateCallback callback = value => label.text = value + string.Empty;
+        labels[label] = callback;
+        bind(key, callback, callNow);
+    }
+
+    public void unbind(string key, UILabel label) {
+        unbind(key, (UpdateCallback) labels[label]);
     }
 
     public void unbind(string key, UpdateCallback callback) {

@@ -15,6 +15,11 @@ public class DataManager : UnitySingleton<DataManager> {
     public LevelGiftData levelGift = new LevelGiftData();
     public LadderData ladder = new LadderData();
     public AdventureData adventure = new AdventureData();
+    public EmailData email = new EmailData();
+    public BBSData bbs = new BBSData();
+    public FirendData firend = new FirendData();
+    public FirendFightData firendFight = new FirendFightData();
+    public LeagueData league = new LeagueData();
 
     /// <summary>
     /// 服务器列表: 全部、分区1/2/3、自己的

@@ -32,6 +32,7 @@ public class IndexMain : BaseMonoBehaviour {
     public ChatPanel chatPanel;
     public AwardGivePanel awardGivePanel;
     public LevelUpPanel levelUpPanel;
+    public EmailPanel emailPanel { get; private set; }
 
     /// <summary>
     /// 主界面与当前打开的界面
@@ -138,6 +139,15 @@ public class IndexMain : BaseMonoBehaviour {
     /// 打开界面: 加载预设(已打开则复用), 调用它的 show
     /// </summary>
     public GameObject showPanel(string name, object arg = null) {
+        GameObject go = openPanel(name);
+        go.SendMessage("show", arg, SendMessageOptions.DontRequireReceiver);
+        return go;
+    }
+
+    /// <summary>
+    /// 打开界面: 加载预设(已打开则复用)并激活, 界面在 OnEnable 里自己请求数据
+    /// </summary>
+    public GameObject openPanel(string name) {
         GameObject go;
         if (!panels.TryGetValue(name, out go) || go == null) {
             go = ToolKit.loadPrefab<Transform>("panles/" + name, parent, name).gameObject;
@@ -145,7 +155,6 @@ public class IndexMain : BaseMonoBehaviour {
         }
         go.SetActive(true);
         nowPanel = go;
-        go.SendMessage("show", arg, SendMessageOptions.DontRequireReceiver);
         return go;
     }
 
@@ -185,12 +194,59 @@ public class IndexMain : BaseMonoBehaviour {
         chatPanel.show();
     }
 
+    public void showEmailPanel() {
+        emailPanel = openPanel("EmailPanel").GetComponent<EmailPanel>();
+    }
+
+    public void showFirendPanel() {
+        openPanel("FirendPanel");
+    }
+
+    public void showFriendFightPanel() {
+        openPanel("FriendFightPanel");
+    }
+
+    public void hideFriendFightPanel() {
+        hidePanel("FriendFightPanel");
+    }
+
+    public void showExchangePanel() {
+        showPanel("ExchangePanel");
+    }
+
+    public void showSharePanel() {
+        openPanel("SharePanel");
+    }
+
+    public void showLuckySharePanel(ActivityData.ShareInfo info) {
+        showPanel("LuckySharePanel", info);
+    }
+
+    public void hideLuckySharePanel() {
+        hidePanel("LuckySharePanel");
+    }
+
+    public void showHeadPicturePanel() {
+        openPanel("HeadPicturePanel");
+    }
+
     public void showBagPanel() {
         showPanel("Bag");
     }
 
     public void showCardPanel(object card) {
         showPanel("CardPanel", card);
+    }
+
+    public void showBBSPanel(hero_info info) {
+        openPanel("BBSPanel").GetComponent<BBSPanel>().show(info);
+    }
+
+    /// <summary>
+    /// 关闭英雄卡片后继续显示排队的提示
+    /// </summary>
+    public void checkNewHeroShow() {
+        checkShowList();
     }
 
     public void showVipWarningPanel(int vipLevel) {

@@ -22,6 +22,15 @@ public class IndexPanel : BaseMonoBehaviour {
     public CommonResPanel resPanel;
     public GameObject chatBtn;
     public GameObject bagBtn;
+    public GameObject emailBtn;
+    public GameObject friendBtn;
+    public GameObject friendFightBtn;
+    public GameObject shareBtn;
+
+    /// <summary>
+    /// 角色头像, 点击更换
+    /// </summary>
+    public UISprite headIcon;
 
     /// <summary>
     /// 活动气泡: 每个活动一条, 点过关闭或前往后本次登录不再显示
@@ -39,6 +48,11 @@ public class IndexPanel : BaseMonoBehaviour {
         tipPanel.gameObject.SetActive(false);
         UIEventListener.Get(chatBtn).onClick = onClick;
         UIEventListener.Get(bagBtn).onClick = onClick;
+        UIEventListener.Get(emailBtn).onClick = onClick;
+        UIEventListener.Get(friendBtn).onClick = onClick;
+        UIEventListener.Get(friendFightBtn).onClick = onClick;
+        UIEventListener.Get(shareBtn).onClick = onClick;
+        UIEventListener.Get(headIcon.gameObject).onClick = onClick;
         main.gameGuide.bind(bagBtn, 2);
     }
 
@@ -48,12 +62,23 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showChatPanel();
         } else if (go == bagBtn) {
             main.showBagPanel();
+        } else if (go == emailBtn) {
+            main.showEmailPanel();
+        } else if (go == friendBtn) {
+            main.showFirendPanel();
+        } else if (go == friendFightBtn) {
+            main.showFriendFightPanel();
+        } else if (go == shareBtn) {
+            main.showSharePanel();
+        } else if (go == headIcon.gameObject) {
+            main.showHeadPicturePanel();
         }
     }
 
     public void show() {
         nameTxt.text = Data.role.role_name;
         levelTxt.text = "Lv." + Data.role.level;
+        Res.showHeadIcon(headIcon, Data.role.mod, true);
         showTip();
     }
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using LitJson;
 using System.Collections;
 
 /// <summary>
@@ -36,6 +38,27 @@ public class RoleData : BaseData {
     /// 当前的服务器时间, 每秒前进
     /// </summary>
     public int local_time { get; set; }
+
+    /// <summary>
+    /// 友情点, 好友切磋与分享的提示
+    /// </summary>
+    public int friendship { get; set; }
+    public int friendwar { get; set; }
+    public int fbless { get; set; }
+    public int act_share { get; set; }
+
+    /// <summary>
+    /// 选用的头像(0 为默认), 可选的英雄头像与特殊头像
+    /// </summary>
+    public int custom { get; set; }
+    public List<int> headPictureList = new List<int>();
+    public List<string> exheadPictureList = new List<string>();
+
+    public void initHeadPicture(JsonData data) {
+        headPictureList = JsonMapper.ToObject<List<int>>(data["list"].ToJson());
+        exheadPictureList = JsonMapper.ToObject<List<string>>(data["exlist"].ToJson());
+        custom = (int)data["custom"];
+    }
 
     public void init() {
         local_time = server_time;
