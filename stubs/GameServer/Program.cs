@@ -29,6 +29,7 @@ public class GameServer
     private readonly Dictionary<string, int> turns = new Dictionary<string, int>();
     private readonly List<string> requests = new List<string>();
     private readonly List<TcpClient> clients = new List<TcpClient>();
+    private readonly List<NetworkStream> games = new List<NetworkStream>();
     private TcpListener gameListener, httpListener;
 
     /// <summary>Where the request lines are printed too (standard output by default; null for nowhere).</summary>
@@ -112,6 +113,7 @@ public class GameServer
     private void ServeGame(TcpClient client)
     {
         var stream = client.GetStream();
+        lock (games) games.Add(stream);
         var buffer = new List<byte>();
         var chunk = new byte[8192];
         int read;
@@ -124,11 +126,7 @@ public class GameServer
                 if (buffer.Count < 4 + length) break;
                 string text = Encoding.UTF8.GetString(buffer.Skip(4).Take(length).ToArray());
                 buffer.RemoveRange(0, 4 + length);
-                foreach (byte[] answer in Answer(text))
-                {
-                    var frame = BitConverter.GetBytes(IPAddress.HostToNetworkOrder(answer.Length)).Concat(answer).ToArray();
-                    stream.Write(frame, 0, frame.Length);
-                }
+                foreach (byte[] answer in Answer(text)) Write(stream, answer);
             }
         }
     }
@@ -164,6 +162,22 @@ public class GameServer
                 answers.Add(Gzip(new JsonObject { ["c"] = cm[0], ["m"] = cm[1], ["data"] = push.Value?.DeepClone() }.ToJsonString(Relaxed)));
             }
         return answers;
+    }
+
+    private static void Write(Stream stream, byte[] answer)
+    {
+        var frame = BitConverter.GetBytes(IPAddress.HostToNetworkOrder(answer.Length)).Concat(answer).ToArray();
+        lock (stream) stream.Write(frame, 0, frame.Length);
+    }
+
+    /// <summary>Sends a message of the server's own ("C.m" with its data) to every game client connected.</summary>
+    public void Push(string command, string dataJson)
+    {
+        string[] cm = command.Split('.', 2);
+        byte[] message = Gzip(new JsonObject { ["c"] = cm[0], ["m"] = cm[1], ["data"] = JsonNode.Parse(dataJson) }.ToJsonString(Relaxed));
+        lock (games)
+            foreach (var stream in games)
+                try { Write(stream, message); } catch (Exception e) when (e is IOException || e is ObjectDisposedException) { } // gone
     }
 
     private static byte[] Gzip(string json)

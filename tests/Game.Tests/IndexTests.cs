@@ -2,7 +2,7 @@ using Xunit;
 
 public class IndexTests
 {
-    private static GameServer LoginToIndex(int level, string more)
+    internal static GameServer LoginToIndex(int level, string more)
     {
         GameServer server = Play.Start("{" + Play.Servers + "\"Role.getUid\": {\"uid\": \"10001\", \"level\": " + level + ", \"role_name\": \"勇者小明\"}, " +
             "\"Role.logins\": {\"version\": 1, \"client\": 0, \"cache_url\": \"\", \"server_id\": \"1\", \"uid\": \"10001\", \"role_name\": \"勇者小明\", \"level\": " + level + ", \"coin\": 18000}, " + more + "}");

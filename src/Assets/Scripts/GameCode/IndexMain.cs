@@ -67,11 +67,13 @@ public class IndexMain : BaseMonoBehaviour {
     void OnEnable() {
         Socket.addCallBack(CMD.Change, onChange);
         Socket.addCallBack(CMD.ActLevelGift_reward, onLevelGift);
+        Socket.addCallBack(CMD.Chat_msg, chatPanel.onMsg);
     }
 
     void OnDisable() {
         Socket.removeCallBack(CMD.Change, onChange);
         Socket.removeCallBack(CMD.ActLevelGift_reward, onLevelGift);
+        Socket.removeCallBack(CMD.Chat_msg, chatPanel.onMsg);
     }
 
     /// <summary>
