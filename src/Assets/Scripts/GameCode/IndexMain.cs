@@ -104,6 +104,9 @@ public class IndexMain : BaseMonoBehaviour {
                 indexPanel.show();
             }
         }
+        if (change.Contains("bag")) {
+            Data.bag.initData(msg["change"]["bag"]);
+        }
     }
 
     public void addShowList(System.Action show) {
