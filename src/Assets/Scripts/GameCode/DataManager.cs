@@ -20,6 +20,8 @@ public class DataManager : UnitySingleton<DataManager> {
     public FirendData firend = new FirendData();
     public FirendFightData firendFight = new FirendFightData();
     public LeagueData league = new LeagueData();
+    public MagicData magic = new MagicData();
+    public QuestData quest = new QuestData();
 
     /// <summary>
     /// 服务器列表: 全部、分区1/2/3、自己的

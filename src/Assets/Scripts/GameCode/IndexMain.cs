@@ -33,6 +33,7 @@ public class IndexMain : BaseMonoBehaviour {
     public AwardGivePanel awardGivePanel;
     public LevelUpPanel levelUpPanel;
     public EmailPanel emailPanel { get; private set; }
+    public QuestAndHeroPanel questAndHeroPanel { get; private set; }
 
     /// <summary>
     /// 主界面与当前打开的界面
@@ -233,6 +234,18 @@ public class IndexMain : BaseMonoBehaviour {
 
     public void showHeadPicturePanel() {
         openPanel("HeadPicturePanel");
+    }
+
+    public void hideMagicAndProfile() {
+        hidePanel("MagicAndProfilePanel");
+    }
+
+    public void showMagicDetailPanel(string id) {
+        openPanel("MagicDetailPanel").GetComponent<MagicDetailPanel>().show(id);
+    }
+
+    public void hideMagicDetail() {
+        hidePanel("MagicDetailPanel");
     }
 
     public void showBagPanel() {

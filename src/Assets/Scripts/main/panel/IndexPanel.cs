@@ -12,6 +12,14 @@ public class IndexPanel : BaseMonoBehaviour {
         public bool isClickClose;
     }
 
+    /// <summary>
+    /// 配置里的菜单名(guide_menu), 即界面名
+    /// </summary>
+    public enum Menu {
+        ChatPanel,
+        SettingPanel
+    }
+
     public UILabel nameTxt;
     public UILabel levelTxt;
     public TipSign redPacketTipSign;

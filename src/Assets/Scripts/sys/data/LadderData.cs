@@ -13,6 +13,30 @@ public class LadderData : BaseData {
     public int reward { get; set; }
 
     /// <summary>
+    /// 今天还能用的卡片数, 当前要用的卡片
+    /// </summary>
+    public int cardRest { get; set; }
+    public int nowCardId { get; set; }
+
+    /// <summary>
+    /// 天梯成员: 可以对其用卡
+    /// </summary>
+    public class Member {
+        public string id { get; set; }
+        public string name { get; set; }
+        public int quality { get; set; }
+        public int good { get; set; }
+        public int bad { get; set; }
+    }
+
+    /// <summary>
+    /// 天梯事件
+    /// </summary>
+    public class Event {
+        public int id { get; set; }
+    }
+
+    /// <summary>
     /// 有上赛季的奖励可以领取
     /// </summary>
     public bool getCanReward() {
