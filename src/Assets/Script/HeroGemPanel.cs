@@ -370,7 +370,7 @@ public class HeroGemPanel : BaseMonoBehaviour {
 
             lItemBox1.countTxt.gameObject.SetActive(true);
             lItemBox2.countTxt.gameObject.SetActive(true);
-            lItemBox1.countTxt.text = getTypeColor(Data.bag.getItemCount(upItem.sysid), upItem.num);
+            lItemBox1.countTxt.text = this.getTypeColor(Data.bag.getItemCount(upItem.sysid), upItem.num);
             string getTypeColor = Data.role.coin >= coinItem.num ? "[00ff00]" : "[ff0000]";
             lItemBox2.countTxt.text = getTypeColor + StringUtil.formatCount(coinItem.num) + "[-]";
         } else {

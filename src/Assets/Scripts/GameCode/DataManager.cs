@@ -21,6 +21,8 @@ public class DataManager : UnitySingleton<DataManager> {
     public FirendFightData firendFight = new FirendFightData();
     public LeagueData league = new LeagueData();
     public MagicData magic = new MagicData();
+    public MergyData mergy = new MergyData();
+    public EquipData equip = new EquipData();
     public QuestData quest = new QuestData();
 
     /// <summary>

@@ -248,6 +248,63 @@ public class IndexMain : BaseMonoBehaviour {
         hidePanel("MagicDetailPanel");
     }
 
+    public void showMergePanel1(int count = 0) {
+        openPanel("MergyPanel").GetComponent<MergyPanel>().show(count);
+    }
+
+    public void hideMergePanel1() {
+        hidePanel("MergyPanel");
+    }
+
+    public void showMergyGuidePanel(string str) {
+        showPanel("MergyGuidePanel", str);
+    }
+
+    public void hideMergyGuidePanel() {
+        hidePanel("MergyGuidePanel");
+    }
+
+    public void hideAdventureGuidePanel() {
+        hidePanel("AdventureGuidePanel");
+    }
+
+    public void showTavernPanel() {
+        showPanel("TavernPanel");
+    }
+
+    public void showEquipPanel() {
+        showPanel("EquipPanel");
+    }
+
+    public void showEquipInfoPanel(ItemInfo info) {
+        showPanel("EquipInfoPanel", info);
+    }
+
+    /// <summary>
+    /// 宝石、觉醒石有变化: 主界面重新检查提示
+    /// </summary>
+    public void checkGemTip() {
+        if (indexPanel != null) {
+            indexPanel.show();
+        }
+    }
+
+    public void checkHeroStone() {
+        checkGemTip();
+    }
+
+    public void hideMajor() {
+        hidePanel("HeroMajorPanel1");
+    }
+
+    public void showMysteryPanel(int index) {
+        showPanel("MysteryPanel", index);
+    }
+
+    public void hideEquipExchangePanel() {
+        hidePanel("EquipExchangePanel");
+    }
+
     public void showBagPanel() {
         showPanel("Bag");
     }

@@ -17,7 +17,8 @@ public class IndexPanel : BaseMonoBehaviour {
     /// </summary>
     public enum Menu {
         ChatPanel,
-        SettingPanel
+        SettingPanel,
+        CallPanel
     }
 
     public UILabel nameTxt;

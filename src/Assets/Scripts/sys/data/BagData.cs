@@ -70,6 +70,53 @@ public class BagData : BaseData {
     }
 
     /// <summary>
+    /// 选择装备时的全部装备(穿着的也在背包里)
+    /// </summary>
+    public ArrayList getAllEquipByType(string type) {
+        return getEquipByType(type);
+    }
+
+    /// <summary>
+    /// 有足够数量的这种物品
+    /// </summary>
+    public bool getItemHas(string sysid, long num) {
+        return getItemCount(sysid) >= num;
+    }
+
+    /// <summary>
+    /// 合成它的材料(配置的 compose)够数量
+    /// </summary>
+    public bool getItemMergy(string sysid, long num) {
+        item_info info = (item_info)Cache.ItemList[sysid];
+        return info != null && !string.IsNullOrEmpty(info.compose) && getItemCount(info.compose) >= num;
+    }
+
+    /// <summary>
+    /// 背包里这一件物品(按物品的唯一 id), 没有为 null
+    /// </summary>
+    public ItemInfo getFlagItem(int id) {
+        foreach (ItemInfo info in itemList) {
+            if (info.id == id) {
+                return info;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// id 以此开头的物品(如各级觉醒石 wake_stone_)
+    /// </summary>
+    public ArrayList getItemBySysId(string prefix) {
+        ArrayList result = new ArrayList();
+        foreach (ItemInfo info in itemList) {
+            if (info.sysid.StartsWith(prefix, System.StringComparison.Ordinal)) {
+                result.Add(info);
+            }
+        }
+        return result;
+    }
+
+    /// <summary>
     /// 某种物品的数量
     /// </summary>
     public long getItemCount(string sysid) {

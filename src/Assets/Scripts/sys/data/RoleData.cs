@@ -42,6 +42,8 @@ public class RoleData : BaseData {
     /// <summary>
     /// 友情点, 好友切磋与分享的提示
     /// </summary>
+    public int quality { get; set; }
+    public int rich_maxid { get; set; }
     public int friendship { get; set; }
     public int friendwar { get; set; }
     public int fbless { get; set; }

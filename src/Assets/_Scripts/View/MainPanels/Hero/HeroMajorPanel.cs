@@ -226,7 +226,7 @@ public class HeroMajorPanel : BaseMonoBehaviour {
 				needTxt.text = "职业专精满级了";
 			}
 
-			major.spriteName = "type" + type + "2";
+			this.major.spriteName = "type" + type + "2";
 			mainSign.spriteName = Data.equip.majorInfo.master != type ? "auxiliarymark" : "mainmark";
 			okBtn.isEnabled = !(Data.equip.majorInfo.master == type);
 		}
