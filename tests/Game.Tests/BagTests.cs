@@ -28,7 +28,7 @@ public class BagTests
         Play.Click(B + "/detail/sellBtn");
         Play.Click("DialogManager/okBtn");
         Assert.True(Play.Until(() => Play.Text(B + "/bagText") == "2"));
-        Assert.Equal(new[] { "RoleItem.list", "RoleItem.use {\"id\":1,\"num\":\"1\"}", "RoleItem.sell {\"id\":1,\"num\":4}" }, server.Requests.FindAll(r => r.StartsWith("RoleItem")));
+        Assert.Equal(new[] { "RoleItem.use {\"id\":1,\"num\":\"1\"}", "RoleItem.sell {\"id\":1,\"num\":4}" }, server.Requests.FindAll(r => r.StartsWith("RoleItem.use") || r.StartsWith("RoleItem.sell")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
@@ -36,5 +36,27 @@ public class BagTests
     {
         for (int i = 0; ; i++)
             if (Play.Find("IndexMain/parent/Bag/scroll/item" + i + "/icon").GetComponent<UISprite>().spriteName == icon) return "IndexMain/parent/Bag/scroll/item" + i;
+    }
+
+    [Fact]
+    public void J18EquipmentIsTakenOffAndWornAndThePropertiesFollow()
+    {
+        string team = "{\"list\": [{\"type\": 1, \"equip\": EQUIP, \"effect\": {\"atk\": ATK}, \"cpi\": 980}]}";
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 2, \"sysid\": \"2001\", \"num\": 1}]}, " +
+            "\"RoleTeam.getinfo\": " + team.Replace("EQUIP", "{\"s1\": \"2\"}").Replace("ATK", "170") + ", " +
+            "\"RoleTeam.takeoff2\": " + team.Replace("EQUIP", "{}").Replace("ATK", "150") + ", \"RoleTeam.takeon2\": " + team.Replace("EQUIP", "{\"s1\": \"2\"}").Replace("ATK", "170"));
+        const string E = "IndexMain/parent/EquipPanel";
+        Play.Click("IndexMain/parent/IndexPanel/equipBtn");
+        Assert.True(Play.Until(() => Play.Text(E + "/atkTxt") == "170"));
+        Play.Click(E + "/weapon");
+        Play.Click(E + "/selectPanel/scroll/grid/itemObject(Clone)/downBtn");
+        Assert.True(Play.Until(() => Play.Text(E + "/atkTxt") == "150"));
+        Play.Click(E + "/weapon");
+        Assert.Equal("攻击+20", Play.Text(E + "/selectPanel/scroll/grid/itemObject(Clone)/propTxt1"));
+        Play.Click(E + "/selectPanel/scroll/grid/itemObject(Clone)/equipBtn");
+        Assert.True(Play.Until(() => Play.Text(E + "/atkTxt") == "170"));
+        Assert.Equal(new[] { "RoleTeam.getinfo", "RoleTeam.takeoff2 {\"type\":1,\"pos\":\"weapon\"}", "RoleTeam.takeon2 {\"type\":1,\"pos\":\"weapon\",\"itemid\":2}" },
+            server.Requests.FindAll(r => r.StartsWith("RoleTeam")));
+        Assert.Empty(UnityEngine.Engine.Errors);
     }
 }

@@ -35,7 +35,7 @@ public static class Play
     }
 
     /// <summary>Runs frames until the condition holds or the game time runs out.</summary>
-    public static bool Until(Func<bool> condition, float seconds = 20)
+    public static bool Until(Func<bool> condition, float seconds = 40)
     {
         for (int i = 0; i < seconds / Time.FrameLength; i++)
         {

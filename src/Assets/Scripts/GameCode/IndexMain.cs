@@ -61,6 +61,7 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     void Start() {
+        Socket.Send(CMD.RoleItem_list);
         showIndexPanel();
         gameGuide.checkShow("level:" + Data.role.level);
     }
@@ -69,12 +70,21 @@ public class IndexMain : BaseMonoBehaviour {
         Socket.addCallBack(CMD.Change, onChange);
         Socket.addCallBack(CMD.ActLevelGift_reward, onLevelGift);
         Socket.addCallBack(CMD.Chat_msg, chatPanel.onMsg);
+        Socket.addCallBack(CMD.RoleItem_list, onItemList);
     }
 
     void OnDisable() {
         Socket.removeCallBack(CMD.Change, onChange);
         Socket.removeCallBack(CMD.ActLevelGift_reward, onLevelGift);
         Socket.removeCallBack(CMD.Chat_msg, chatPanel.onMsg);
+        Socket.removeCallBack(CMD.RoleItem_list, onItemList);
+    }
+
+    /// <summary>
+    /// 进入主场景时取背包: 装备、英雄等界面按背包里的物品显示
+    /// </summary>
+    void onItemList(JsonData msg) {
+        Data.bag.initData(msg["data"]);
     }
 
     /// <summary>

@@ -34,9 +34,8 @@ public class ResourceManager : UnitySingleton<ResourceManager> {
         PropertyInfo[] segments = Array.FindAll(typeof(CacheData).GetProperties(), p => p.PropertyType == typeof(JsonData) && p.DeclaringType == typeof(CacheData));
         for (int i = 0; i < segments.Length; i++) {
             TextAsset table = Resources.Load("cache/" + segments[i].Name) as TextAsset;
-            if (table != null) {
-                cache.setSegment(segments[i].Name, table.bytes);
-            }
+            // 没有随包发布的表为空表
+            cache.setSegment(segments[i].Name, table != null ? table.bytes : System.Text.Encoding.UTF8.GetBytes("[]"));
             if (i % 20 == 0) {
                 tipTxt.text = string.Format(Manager.Language.GetString("ResourceManager.syncCache"), i * 100 / segments.Length);
                 progress(i * 100 / segments.Length);

@@ -35,6 +35,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject friendBtn;
     public GameObject friendFightBtn;
     public GameObject shareBtn;
+    public GameObject equipBtn;
 
     /// <summary>
     /// 角色头像, 点击更换
@@ -61,6 +62,7 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(friendBtn).onClick = onClick;
         UIEventListener.Get(friendFightBtn).onClick = onClick;
         UIEventListener.Get(shareBtn).onClick = onClick;
+        UIEventListener.Get(equipBtn).onClick = onClick;
         UIEventListener.Get(headIcon.gameObject).onClick = onClick;
         main.gameGuide.bind(bagBtn, 2);
     }
@@ -79,6 +81,8 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showFriendFightPanel();
         } else if (go == shareBtn) {
             main.showSharePanel();
+        } else if (go == equipBtn) {
+            main.showEquipPanel();
         } else if (go == headIcon.gameObject) {
             main.showHeadPicturePanel();
         }
