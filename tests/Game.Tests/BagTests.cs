@@ -59,4 +59,25 @@ public class BagTests
             server.Requests.FindAll(r => r.StartsWith("RoleTeam")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J23AFormationWithAllItsTreasuresOpensAndShowsTheNewPowerButNotWithOneMissing()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, "\"Magic.getinfo\": [{\"id\": 1, \"list\": {\"1\": \"treasure_1\"}}, {\"id\": 1, \"list\": {\"1\": \"treasure_1\", \"2\": \"treasure_2\"}}], " +
+            "\"Magic.open\": {\"id\": 1, \"oldcpi\": 980, \"newcpi\": 1030}");
+        const string G = "IndexMain/parent/MagicAndProfilePanel";
+        Play.Click("IndexMain/parent/IndexPanel/magicBtn");
+        Assert.True(Play.Until(() => Play.Find(G + "/frame1/balltreasure_1") != null));
+        Assert.False(Play.Find(G + "/okBtn").GetComponent<UIButton>().isEnabled);
+        Play.Click(G + "/frame1/balltreasure_1");
+        Assert.Equal("获取途径: 冒险第 1 关", Play.Text("IndexMain/parent/MagicDetailPanel/getTxt"));
+        Play.Click("IndexMain/parent/MagicAndProfilePanel/backBtn");
+        Play.Click("IndexMain/parent/IndexPanel/magicBtn");
+        Assert.True(Play.Until(() => Play.Find(G + "/frame1/balltreasure_2") != null));
+        Assert.True(Play.Find(G + "/okBtn").GetComponent<UIButton>().isEnabled);
+        Play.Click(G + "/okBtn");
+        Assert.True(Play.Until(() => Play.Text(G + "/success/cpiTxt") == "980 → 1030"));
+        Assert.Equal(new[] { "Magic.getinfo", "Magic.getinfo", "Magic.open {\"id\":1}" }, server.Requests.FindAll(r => r.StartsWith("Magic.")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }

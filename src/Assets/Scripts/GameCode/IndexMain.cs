@@ -246,6 +246,13 @@ public class IndexMain : BaseMonoBehaviour {
         openPanel("HeadPicturePanel");
     }
 
+    /// <summary>
+    /// 宝物阵法与档案: 其中的阵法页(MagicPanel)激活时自己取阵法信息
+    /// </summary>
+    public void showMagicAndProfilePanel() {
+        openPanel("MagicAndProfilePanel").GetComponentInChildren<MagicPanel>(true);
+    }
+
     public void hideMagicAndProfile() {
         hidePanel("MagicAndProfilePanel");
     }

@@ -36,6 +36,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject friendFightBtn;
     public GameObject shareBtn;
     public GameObject equipBtn;
+    public GameObject magicBtn;
 
     /// <summary>
     /// 角色头像, 点击更换
@@ -63,6 +64,7 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(friendFightBtn).onClick = onClick;
         UIEventListener.Get(shareBtn).onClick = onClick;
         UIEventListener.Get(equipBtn).onClick = onClick;
+        UIEventListener.Get(magicBtn).onClick = onClick;
         UIEventListener.Get(headIcon.gameObject).onClick = onClick;
         main.gameGuide.bind(bagBtn, 2);
     }
@@ -83,6 +85,8 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showSharePanel();
         } else if (go == equipBtn) {
             main.showEquipPanel();
+        } else if (go == magicBtn) {
+            main.showMagicAndProfilePanel();
         } else if (go == headIcon.gameObject) {
             main.showHeadPicturePanel();
         }
