@@ -45,6 +45,19 @@ public class SocialTests
     }
 
     [Fact]
+    public void J22AHeroCardShowsItsSkillWithTheFormulaWorkedOutAndItsCombination()
+    {
+        IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 3, \"sysid\": \"4101\", \"num\": 1}]}, \"Comment.getCount\": {\"count\": 3}");
+        Play.Click("IndexMain/parent/IndexPanel/bagBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/Bag/detail/nameTxt") == "[E040FF]骑士艾伦卡[-]"));
+        Play.Click("IndexMain/parent/Bag/detail/detailBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/CardPanel/countTxt") == "评论 5"));
+        Assert.Equal("[e5e5e5]对前排敌人造成 310 点伤害[-]", Play.Text("IndexMain/parent/CardPanel/sroll/grid/skillItem(Clone)/skillDescTxt"));
+        Assert.Equal("攻击+5%", Play.Text("IndexMain/parent/CardPanel/comboScrollView/grid/itemObject(Clone)/effectTxt1"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
     public void J9AShareRewardOpensLuckySharePanelWhichTheServersRewardCloses()
     {
         GameServer server = IndexTests.LoginToIndex(5, "\"ActShare.getinfo\": {\"image\": \"\", \"list\": [{\"id\": 1, \"name\": \"分享五星英雄\", \"res\": \"3:1001:10\", \"num\": \"1\", \"max\": \"1\", \"state\": 1, \"desc_1\": \"获得五星英雄后分享\"}]}");
