@@ -290,7 +290,8 @@ namespace LitJson
         bool ICollection.IsSynchronized { get { return false; } }
         object ICollection.SyncRoot { get { return this; } }
         void ICollection.CopyTo(Array array, int index) { EnsureCollection().CopyTo(array, index); }
-        IEnumerator IEnumerable.GetEnumerator() { return EnsureCollection().GetEnumerator(); }
+        // an object enumerates its entries as DictionaryEntry, as the game's foreach over a JsonData expects
+        IEnumerator IEnumerable.GetEnumerator() { return type == JsonType.Object ? ((IDictionary)inst_object).GetEnumerator() : EnsureCollection().GetEnumerator(); }
     }
 
     public class JsonMapper

@@ -80,4 +80,22 @@ public class BagTests
         Assert.Equal(new[] { "Magic.getinfo", "Magic.getinfo", "Magic.open {\"id\":1}" }, server.Requests.FindAll(r => r.StartsWith("Magic.")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J19ASummonShowsTheHeroItBroughtButAGoldSummonWithoutGoldOnlyOffersTheRecharge()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, "\"Tavern.getinfo\": {\"freenum_1\": 1, \"freenum_2\": 0, \"expire\": 1765040000, \"all_num\": 40, \"list\": [101, 102]}, " +
+            "\"Tavern.start\": {\"type\": 1, \"batch\": 0, \"freenum\": 0, \"list\": {\"102\": 0}}");
+        const string C = "IndexMain/parent/CallPanel";
+        Play.Click("IndexMain/parent/IndexPanel/callBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("Tavern.getinfo")));
+        Play.Wait(0.2f);
+        Play.Click(C + "/goldBtn1");
+        Assert.Equal("钻石不足, 是否前往充值?", Play.Text("DialogManager/context"));
+        Play.Click("DialogManager/cancelBtn");
+        Play.Click(C + "/coinBtn1");
+        Assert.True(Play.Until(() => Play.Text(C + "/showPanel/hero/heroName") == "[00C0FF]莉娜[-]"));
+        Assert.Equal(new[] { "Tavern.start {\"type\":1,\"batch\":0}" }, server.Requests.FindAll(r => r.StartsWith("Tavern.start")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }

@@ -21,6 +21,7 @@ public class DataManager : UnitySingleton<DataManager> {
     public FirendFightData firendFight = new FirendFightData();
     public LeagueData league = new LeagueData();
     public MagicData magic = new MagicData();
+    public CallData call = new CallData();
     public MergyData mergy = new MergyData();
     public EquipData equip = new EquipData();
     public QuestData quest = new QuestData();

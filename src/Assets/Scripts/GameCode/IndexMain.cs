@@ -322,6 +322,33 @@ public class IndexMain : BaseMonoBehaviour {
         hidePanel("EquipExchangePanel");
     }
 
+    public void showCallPanel() {
+        showPanel("CallPanel");
+    }
+
+    public void hideCallPanel() {
+        hidePanel("CallPanel");
+    }
+
+    public void showRechargePanel() {
+        showPanel("RechargePanel");
+    }
+
+    /// <summary>
+    /// 英雄列表: 英雄界面的第一页
+    /// </summary>
+    public void showHeroListPanel() {
+        showHerosPanel(0);
+    }
+
+    /// <summary>
+    /// 打开着的新英雄界面, 没有为 null
+    /// </summary>
+    public NewHeroPanel getNewHeroPanel() {
+        GameObject go;
+        return panels.TryGetValue("NewHeroPanel", out go) && go != null ? go.GetComponent<NewHeroPanel>() : null;
+    }
+
     public void showBagPanel() {
         showPanel("Bag");
     }

@@ -37,6 +37,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject shareBtn;
     public GameObject equipBtn;
     public GameObject magicBtn;
+    public GameObject callBtn;
 
     /// <summary>
     /// 角色头像, 点击更换
@@ -65,6 +66,7 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(shareBtn).onClick = onClick;
         UIEventListener.Get(equipBtn).onClick = onClick;
         UIEventListener.Get(magicBtn).onClick = onClick;
+        UIEventListener.Get(callBtn).onClick = onClick;
         UIEventListener.Get(headIcon.gameObject).onClick = onClick;
         main.gameGuide.bind(bagBtn, 2);
     }
@@ -87,6 +89,8 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showEquipPanel();
         } else if (go == magicBtn) {
             main.showMagicAndProfilePanel();
+        } else if (go == callBtn) {
+            main.showCallPanel();
         } else if (go == headIcon.gameObject) {
             main.showHeadPicturePanel();
         }

@@ -43,6 +43,12 @@ public class RoleData : BaseData {
     /// 友情点, 好友切磋与分享的提示
     /// </summary>
     public int quality { get; set; }
+
+    /// <summary>
+    /// 召唤之魂, 开服时间
+    /// </summary>
+    public int summon_soul { get; set; }
+    public int open_time { get; set; }
     public int rich_maxid { get; set; }
     public int friendship { get; set; }
     public int friendwar { get; set; }
