@@ -119,8 +119,8 @@ namespace UnityEngine
         {
             if (active == value) return;
             bool was = activeInHierarchy;
+            active = value; // already inactive in OnDisable, as in Unity (a SetActive(false) there changes nothing)
             if (!value) Engine.SetHierarchyActive(this, false, was);
-            active = value;
             if (value && activeInHierarchy) Engine.SetHierarchyActive(this, true, true);
         }
 
