@@ -28,7 +28,7 @@ public class SocialTests
     public void J8TheBoardOfAHeroCardListsItsCommentsAndPostsATypedOneButNotAnEmptyOne()
     {
         GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 3, \"sysid\": \"4101\", \"num\": 1}]}, \"Comment.getCount\": {\"count\": 3}, " +
-            "\"Comment.getTops\": {\"can\": 1, \"list\": [{\"id\": 11, \"uid\": \"20001\", \"role_name\": \"路人甲\", \"msg\": \"很帅\", \"like\": 5}]}");
+            "\"Comment.getTops\": {\"can\": 1, \"list\": [{\"id\": 11, \"uid\": \"20001\", \"role_name\": \"路人甲\", \"msg\": \"很帅\", \"like\": 5}]}, \"Comment.getNews\": {\"can\": 1, \"list\": []}");
         Play.Click("IndexMain/parent/IndexPanel/bagBtn");
         Assert.True(Play.Until(() => Play.Text("IndexMain/parent/Bag/detail/nameTxt") == "[E040FF]骑士艾伦卡[-]"));
         Play.Click("IndexMain/parent/Bag/detail/detailBtn");
