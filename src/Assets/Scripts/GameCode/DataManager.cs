@@ -22,6 +22,7 @@ public class DataManager : UnitySingleton<DataManager> {
     public LeagueData league = new LeagueData();
     public MagicData magic = new MagicData();
     public CallData call = new CallData();
+    public RecuitData recuit = new RecuitData();
     public MergyData mergy = new MergyData();
     public EquipData equip = new EquipData();
     public QuestData quest = new QuestData();
