@@ -23,6 +23,7 @@ public class DataManager : UnitySingleton<DataManager> {
     public MagicData magic = new MagicData();
     public CallData call = new CallData();
     public RecuitData recuit = new RecuitData();
+    public ArenaData arena = new ArenaData();
     public MergyData mergy = new MergyData();
     public EquipData equip = new EquipData();
     public QuestData quest = new QuestData();

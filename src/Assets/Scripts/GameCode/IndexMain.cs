@@ -349,6 +349,21 @@ public class IndexMain : BaseMonoBehaviour {
         return panels.TryGetValue("NewHeroPanel", out go) && go != null ? go.GetComponent<NewHeroPanel>() : null;
     }
 
+    public void hideArenaPanel() {
+        hidePanel("ArenaPanel");
+    }
+
+    public void hideArena2Panel() {
+        hidePanel("Arena2Panel");
+    }
+
+    /// <summary>
+    /// 排名奖励(1: 天梯)
+    /// </summary>
+    public void showAwardPanel(int type) {
+        showPanel("AwardPanel", type);
+    }
+
     public void showBagPanel() {
         showPanel("Bag");
     }

@@ -48,6 +48,15 @@ public class RoleData : BaseData {
     /// 召唤之魂, 开服时间
     /// </summary>
     public int summon_soul { get; set; }
+
+    /// <summary>
+    /// 竞技场: 荣誉、积分、成就提示; 天梯提示; 特殊头像
+    /// </summary>
+    public int arena_glory { get; set; }
+    public int arena_point { get; set; }
+    public int arena_tips { get; set; }
+    public int ladder { get; set; }
+    public string icon_ex { get; set; }
     public int open_time { get; set; }
     public int rich_maxid { get; set; }
     public int friendship { get; set; }
