@@ -98,4 +98,22 @@ public class BagTests
         Assert.Equal(new[] { "Tavern.start {\"type\":1,\"batch\":0}" }, server.Requests.FindAll(r => r.StartsWith("Tavern.start")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J24AnArenaFightIsSentAndTheNewRankShownButWithoutFreeFightsItAsksForDiamonds()
+    {
+        string info = "{\"id\": 1, \"rank\": RANK, \"fight_num\": FIGHTS, \"members\": [{\"uid\": \"20001\", \"role_name\": \"路人甲\", \"cpi\": 3200, \"rank\": 98}], \"reward\": {}}";
+        GameServer server = IndexTests.LoginToIndex(12, "\"Arena.getinfo\": " + info.Replace("RANK", "120").Replace("FIGHTS", "4") + ", \"Arena.logs\": {\"list\": []}, " +
+            "\"Arena.fight\": " + info.Replace("RANK", "98").Replace("FIGHTS", "5"));
+        const string A = "IndexMain/parent/Arena2Panel";
+        Play.Click("IndexMain/parent/IndexPanel/arenaBtn");
+        Assert.True(Play.Until(() => Play.Text(A + "/selfPlayer/rankTxt") == "120"));
+        Play.Click(A + "/player1/atkBtn");
+        Assert.True(Play.Until(() => Play.Text(A + "/selfPlayer/rankTxt") == "98"));
+        Play.Click(A + "/player1/atkBtn");
+        Assert.True(Play.Until(() => System.Array.Exists(UnityEngine.Object.FindObjectsOfType<DiamondsDialog>(), d => d.context.text == "今日免费挑战已用完, 花费 20 钻石再战一次?")));
+        Assert.Single(server.Requests.FindAll(r => r.StartsWith("Arena.fight")));
+        Assert.Contains("Arena.fight {\"data\":\"20001\"}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }

@@ -353,6 +353,10 @@ public class IndexMain : BaseMonoBehaviour {
         hidePanel("ArenaPanel");
     }
 
+    public void showArena2Panel() {
+        openPanel("Arena2Panel");
+    }
+
     public void hideArena2Panel() {
         hidePanel("Arena2Panel");
     }

@@ -38,6 +38,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject equipBtn;
     public GameObject magicBtn;
     public GameObject callBtn;
+    public GameObject arenaBtn;
 
     /// <summary>
     /// 角色头像, 点击更换
@@ -67,6 +68,7 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(equipBtn).onClick = onClick;
         UIEventListener.Get(magicBtn).onClick = onClick;
         UIEventListener.Get(callBtn).onClick = onClick;
+        UIEventListener.Get(arenaBtn).onClick = onClick;
         UIEventListener.Get(headIcon.gameObject).onClick = onClick;
         main.gameGuide.bind(bagBtn, 2);
     }
@@ -91,6 +93,8 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showMagicAndProfilePanel();
         } else if (go == callBtn) {
             main.showCallPanel();
+        } else if (go == arenaBtn) {
+            main.showArena2Panel();
         } else if (go == headIcon.gameObject) {
             main.showHeadPicturePanel();
         }
