@@ -148,7 +148,7 @@ public class GameServer
         var reply = new JsonObject { ["c"] = c, ["m"] = m };
         JsonNode value = Next(c + "." + m);
         if (value is JsonObject o && o.ContainsKey("error")) reply["error"] = o["error"]?.DeepClone();
-        else if (value is JsonObject oc && (oc.ContainsKey("change") || oc.ContainsKey("push")))
+        else if (value is JsonObject oc && (oc["change"] is JsonObject || oc["push"] is JsonObject)) // not a data field named so
         {
             reply["data"] = oc["data"]?.DeepClone() ?? new JsonObject();
             if (oc.ContainsKey("change")) reply["change"] = oc["change"]?.DeepClone();

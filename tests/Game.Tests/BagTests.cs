@@ -100,7 +100,7 @@ public class BagTests
     }
 
     [Fact]
-    public void J24AnArenaFightIsSentAndTheNewRankShownButWithoutFreeFightsItAsksForDiamonds()
+    public void J26AnArena2FightIsSentAndTheNewRankShownButWithoutFreeFightsItAsksForDiamonds()
     {
         string info = "{\"id\": 1, \"rank\": RANK, \"fight_num\": FIGHTS, \"members\": [{\"uid\": \"20001\", \"role_name\": \"路人甲\", \"cpi\": 3200, \"rank\": 98}], \"reward\": {}}";
         GameServer server = IndexTests.LoginToIndex(12, "\"Arena.getinfo\": " + info.Replace("RANK", "120").Replace("FIGHTS", "4") + ", \"Arena.logs\": {\"list\": []}, " +
@@ -114,6 +114,28 @@ public class BagTests
         Assert.True(Play.Until(() => System.Array.Exists(UnityEngine.Object.FindObjectsOfType<DiamondsDialog>(), d => d.context.text == "今日免费挑战已用完, 花费 20 钻石再战一次?")));
         Assert.Single(server.Requests.FindAll(r => r.StartsWith("Arena.fight")));
         Assert.Contains("Arena.fight {\"data\":\"20001\"}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J24ALadderFightIsSentAndTheRankChangeShownAndACardNeedsCardsLeft()
+    {
+        string info = "{\"id\": 1, \"rank\": RANK, \"gid\": 3, \"change\": CHANGE, \"cardRest\": REST, \"nowCardId\": 1, " +
+            "\"members\": [{\"id\": \"20001\", \"name\": \"路人甲\", \"quality\": 3, \"cpi\": 3200, \"rank\": 1, \"good\": 2}], \"events\": []}";
+        GameServer server = IndexTests.LoginToIndex(12, "\"Ladder.getinfo\": [" + info.Replace("RANK", "5").Replace("CHANGE", "0").Replace("REST", "0") + ", " +
+            info.Replace("RANK", "1").Replace("CHANGE", "1").Replace("REST", "0") + "], \"Ladder.getCardLog\": {\"list\": []}, \"Ladder.getFightLog\": {\"list\": []}, " +
+            "\"Ladder.fight\": {\"data\": {}, \"push\": {\"Ladder.getinfo\": " + info.Replace("RANK", "1").Replace("CHANGE", "1").Replace("REST", "0") + "}}");
+        const string L = "IndexMain/parent/ArenaPanel";
+        Play.Click("IndexMain/parent/IndexPanel/ladderBtn");
+        Assert.True(Play.Until(() => Play.Text(L + "/player1/cpiTxt") == "3200"));
+        Assert.Equal("青铜天梯 第 3 组", Play.Text(L + "/titleTxt"));
+        Play.Click(L + "/player1");
+        Play.Click(L + "/cardBtn");
+        Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "今日卡牌已用完");
+        Play.Click(L + "/player1");
+        Play.Click(L + "/atkBtn");
+        Assert.True(Play.Until(() => Play.Text(L + "/rankTxt") == "第 1 名"));
+        Assert.Equal(new[] { "Ladder.fight {\"id\":\"20001\"}" }, server.Requests.FindAll(r => r.StartsWith("Ladder.fight") || r.StartsWith("Ladder.card ")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 }

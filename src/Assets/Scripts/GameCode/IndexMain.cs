@@ -349,6 +349,10 @@ public class IndexMain : BaseMonoBehaviour {
         return panels.TryGetValue("NewHeroPanel", out go) && go != null ? go.GetComponent<NewHeroPanel>() : null;
     }
 
+    public void showArenaPanel() {
+        openPanel("ArenaPanel");
+    }
+
     public void hideArenaPanel() {
         hidePanel("ArenaPanel");
     }

@@ -39,6 +39,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject magicBtn;
     public GameObject callBtn;
     public GameObject arenaBtn;
+    public GameObject ladderBtn;
 
     /// <summary>
     /// 角色头像, 点击更换
@@ -69,6 +70,7 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(magicBtn).onClick = onClick;
         UIEventListener.Get(callBtn).onClick = onClick;
         UIEventListener.Get(arenaBtn).onClick = onClick;
+        UIEventListener.Get(ladderBtn).onClick = onClick;
         UIEventListener.Get(headIcon.gameObject).onClick = onClick;
         main.gameGuide.bind(bagBtn, 2);
     }
@@ -95,6 +97,8 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showCallPanel();
         } else if (go == arenaBtn) {
             main.showArena2Panel();
+        } else if (go == ladderBtn) {
+            main.showArenaPanel();
         } else if (go == headIcon.gameObject) {
             main.showHeadPicturePanel();
         }
