@@ -107,6 +107,19 @@ public class BaseData {
         }
     }
 
+    /// <summary>
+    /// 服务器的列表, 每行转成 T(不是列表时为空)
+    /// </summary>
+    public ArrayList json2list<T>(IEnumerable rows) {
+        ArrayList list = new ArrayList();
+        if (rows != null && (!(rows is JsonData) || ((JsonData) rows).IsArray)) {
+            foreach (JsonData row in rows) {
+                list.Add(json2info<T>(row));
+            }
+        }
+        return list;
+    }
+
     public T json2info<T>(JsonData json) {
         return CacheData.json2info<T>(json);
     }

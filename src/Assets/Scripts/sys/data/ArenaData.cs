@@ -37,7 +37,7 @@ public class ArenaData : BaseData
     /// </summary>
     public void init(bool isNew)
     {
-        membersList = toList<PlayerInfo>(members);
+        membersList = json2list<PlayerInfo>(members);
         rewardInfo = reward != null && reward.IsObject ? json2info<RewardInfo>(reward) : new RewardInfo();
     }
 
@@ -51,35 +51,22 @@ public class ArenaData : BaseData
 
     public void initRank(JsonData list)
     {
-        rankList = toList<RankList>(list);
+        rankList = json2list<RankList>(list);
     }
 
     public void initLogs(JsonData list)
     {
-        logList = toList<ReplayList>(list);
+        logList = json2list<ReplayList>(list);
     }
 
     public void initShopList(JsonData list)
     {
-        shopList = new List<ShopList>((ShopList[])toList<ShopList>(list).ToArray(typeof(ShopList)));
+        shopList = new List<ShopList>((ShopList[])json2list<ShopList>(list).ToArray(typeof(ShopList)));
     }
 
     public void initContributeList(JsonData list)
     {
-        contributeList = new List<ContributeList>((ContributeList[])toList<ContributeList>(list).ToArray(typeof(ContributeList)));
-    }
-
-    private ArrayList toList<T>(IEnumerable rows)
-    {
-        ArrayList list = new ArrayList();
-        if (rows != null && (!(rows is JsonData) || ((JsonData)rows).IsArray))
-        {
-            foreach (JsonData row in rows)
-            {
-                list.Add(json2info<T>(row));
-            }
-        }
-        return list;
+        contributeList = new List<ContributeList>((ContributeList[])json2list<ContributeList>(list).ToArray(typeof(ContributeList)));
     }
 
     public class RewardInfo

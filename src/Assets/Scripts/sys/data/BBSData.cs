@@ -16,25 +16,12 @@ public class BBSData : BaseData
 
     public void initNewList(JsonData list)
     {
-        this.newList = this.toList(list);
+        this.newList = base.json2list<BBSData.Msg>(list);
     }
 
     public void initHotList(JsonData list)
     {
-        this.hotList = this.toList(list);
-    }
-
-    private ArrayList toList(JsonData list)
-    {
-        ArrayList arr = new ArrayList();
-        if (list != null && list.IsArray)
-        {
-            for (int i = 0; i < list.Count; i++)
-            {
-                arr.Add(base.json2info<BBSData.Msg>(list[i]));
-            }
-        }
-        return arr;
+        this.hotList = base.json2list<BBSData.Msg>(list);
     }
 
     public class Msg

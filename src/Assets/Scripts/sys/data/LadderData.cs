@@ -42,8 +42,8 @@ public class LadderData : BaseData {
     public ArrayList cardHisList = new ArrayList();
 
     public void init() {
-        membersList = toList<Member>(members);
-        eventsList = toList<Event>(events);
+        membersList = json2list<Member>(members);
+        eventsList = json2list<Event>(events);
     }
 
     public void initCardInfo() {
@@ -51,18 +51,18 @@ public class LadderData : BaseData {
     }
 
     public void initRankData(JsonData data) {
-        rankList = toList<RankMember>(data["list"]);
+        rankList = json2list<RankMember>(data["list"]);
     }
 
     /// <summary>
     /// 战报(与竞技场的战报同样的条目)
     /// </summary>
     public void initLogs(JsonData list) {
-        logList = toList<ArenaData.ReplayList>(list);
+        logList = json2list<ArenaData.ReplayList>(list);
     }
 
     public void initCardLogs(JsonData list) {
-        cardHisList = toList<CardHis>(list);
+        cardHisList = json2list<CardHis>(list);
     }
 
     public Member getMember(string uid) {
@@ -72,16 +72,6 @@ public class LadderData : BaseData {
             }
         }
         return null;
-    }
-
-    private ArrayList toList<T>(IEnumerable rows) {
-        ArrayList list = new ArrayList();
-        if (rows != null && (!(rows is JsonData) || ((JsonData)rows).IsArray)) {
-            foreach (JsonData row in rows) {
-                list.Add(json2info<T>(row));
-            }
-        }
-        return list;
     }
 
     /// <summary>
