@@ -24,6 +24,9 @@ public class DataManager : UnitySingleton<DataManager> {
     public CallData call = new CallData();
     public RecuitData recuit = new RecuitData();
     public ArenaData arena = new ArenaData();
+    public KnightData knight = new KnightData();
+    public KingWarData kingwar = new KingWarData();
+    public KnightDuelData knightDuel = new KnightDuelData();
     public MergyData mergy = new MergyData();
     public EquipData equip = new EquipData();
     public QuestData quest = new QuestData();

@@ -372,6 +372,34 @@ public class IndexMain : BaseMonoBehaviour {
         showPanel("AwardPanel", type);
     }
 
+    public void showKnightPanel() {
+        showPanel("KnightPanel");
+    }
+
+    public void hideKnightPanel() {
+        hidePanel("KnightPanel");
+    }
+
+    public void hideKnightApplyPanel() {
+        hidePanel("KnightApplyPanel");
+    }
+
+    public void showKnightDuelPanel() {
+        showPanel("KnightDuelPanl");
+    }
+
+    public void hideKnightDuelPanel() {
+        hidePanel("KnightDuelPanl");
+    }
+
+    public void hideKnightWarPanel() {
+        hidePanel("KnightWarPanel");
+    }
+
+    public void showLandWarFirstPanel() {
+        showPanel("LandWarFirstPanel");
+    }
+
     public void showBagPanel() {
         showPanel("Bag");
     }

@@ -18,7 +18,8 @@ public class IndexPanel : BaseMonoBehaviour {
     public enum Menu {
         ChatPanel,
         SettingPanel,
-        CallPanel
+        CallPanel,
+        knightMarriagePanel
     }
 
     public UILabel nameTxt;
@@ -102,6 +103,13 @@ public class IndexPanel : BaseMonoBehaviour {
         } else if (go == headIcon.gameObject) {
             main.showHeadPicturePanel();
         }
+    }
+
+    /// <summary>
+    /// 给一个动态生成的按钮注册点击
+    /// </summary>
+    public static void RegistUIButton(GameObject go, UIEventListener.VoidDelegate onClick) {
+        UIEventListener.Get(go).onClick = onClick;
     }
 
     public void show() {

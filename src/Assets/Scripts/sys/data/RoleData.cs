@@ -57,6 +57,18 @@ public class RoleData : BaseData {
     public int arena_tips { get; set; }
     public int ladder { get; set; }
     public string icon_ex { get; set; }
+
+    /// <summary>
+    /// 骑士团: 水晶, 王权战提示, 申请、驻地、邀请、勋章、职位、争霸
+    /// </summary>
+    public int crystal { get; set; }
+    public int kingwar { get; set; }
+    public int union_apply { get; set; }
+    public int union_home { get; set; }
+    public int union_invite { get; set; }
+    public int union_medal { get; set; }
+    public int union_pos { get; set; }
+    public int union_race { get; set; }
     public int open_time { get; set; }
     public int rich_maxid { get; set; }
     public int friendship { get; set; }
