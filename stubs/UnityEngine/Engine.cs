@@ -333,6 +333,12 @@ namespace UnityEngine
             foreach (FieldInfo f in Fields(c.GetType()))
             {
                 if (f.DeclaringType.Assembly != GameAssembly || !Serialized(f) || f.GetValue(c) != null) continue;
+                // a serialized list is never null in Unity: the prefab's (unknown) items stand for none
+                if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                {
+                    f.SetValue(c, Activator.CreateInstance(f.FieldType));
+                    continue;
+                }
                 Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
                 if (!(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) || type.IsAbstract) continue;
                 if (!f.FieldType.IsArray)

@@ -373,7 +373,7 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     public void showKnightPanel() {
-        showPanel("KnightPanel");
+        openPanel("KnightPanel");
     }
 
     public void hideKnightPanel() {

@@ -41,6 +41,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject callBtn;
     public GameObject arenaBtn;
     public GameObject ladderBtn;
+    public GameObject knightBtn;
 
     /// <summary>
     /// 角色头像, 点击更换
@@ -72,6 +73,7 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(callBtn).onClick = onClick;
         UIEventListener.Get(arenaBtn).onClick = onClick;
         UIEventListener.Get(ladderBtn).onClick = onClick;
+        UIEventListener.Get(knightBtn).onClick = onClick;
         UIEventListener.Get(headIcon.gameObject).onClick = onClick;
         main.gameGuide.bind(bagBtn, 2);
     }
@@ -100,6 +102,8 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showArena2Panel();
         } else if (go == ladderBtn) {
             main.showArenaPanel();
+        } else if (go == knightBtn) {
+            main.showKnightPanel();
         } else if (go == headIcon.gameObject) {
             main.showHeadPicturePanel();
         }
