@@ -168,4 +168,24 @@ public class SocialTests
         Assert.Equal(new[] { "Role.setmod {\"heroid\":102}", "Role.setmod {\"heroid\":0}" }, server.Requests.FindAll(r => r.StartsWith("Role.setmod")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J30TheKnightsShowTheirOrderAndLeavingIsSentOnlyWhenConfirmed()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, "\"Union.getinfo\": {\"id\": \"u1\", \"name\": \"晨星骑士团\", \"short_name\": \"晨星\", \"level\": 3, \"exp\": 120, \"next_exp\": 500, " +
+            "\"num\": 2, \"max\": 20, \"owner\": \"10001\", \"owner_name\": \"勇者小明\", \"notice\": \"集合\", \"check\": 0, \"lands\": {}}");
+        const string K = "IndexMain/parent/KnightPanel";
+        Play.Click("IndexMain/parent/IndexPanel/knightBtn");
+        Assert.True(Play.Until(() => Play.Text(K + "/knightNameTxt") == "骑士团: 晨星骑士团"));
+        Assert.Equal("(2/20)", Play.Text(K + "/memberNumTxt"));
+        Assert.Equal("团长: 勇者小明", Play.Text(K + "/LeaderNameTxt"));
+        Play.Click(K + "/exitKnightBtn");
+        Assert.Equal("退出后 24 小时内不能加入其他骑士团, 确定退出?", Play.Text("DialogManager/context"));
+        Play.Click("DialogManager/cancelBtn");
+        Play.Click(K + "/exitKnightBtn");
+        Play.Click("DialogManager/okBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("Union.quit")));
+        Assert.Single(server.Requests.FindAll(r => r == "Union.quit"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
