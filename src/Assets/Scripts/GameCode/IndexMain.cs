@@ -32,6 +32,12 @@ public class IndexMain : BaseMonoBehaviour {
     public ChatPanel chatPanel;
     public AwardGivePanel awardGivePanel;
     public LevelUpPanel levelUpPanel;
+
+    /// <summary>
+    /// 获得钻石的飞入效果
+    /// </summary>
+    public Diamond diamond;
+    public KnightWarPanel _knightWarPanel { get; private set; }
     public EmailPanel emailPanel { get; private set; }
     public QuestAndHeroPanel questAndHeroPanel { get; private set; }
 
@@ -398,6 +404,42 @@ public class IndexMain : BaseMonoBehaviour {
 
     public void showLandWarFirstPanel() {
         showPanel("LandWarFirstPanel");
+    }
+
+    public void showKnightWarPanel() {
+        _knightWarPanel = showPanel("KnightWarPanel").GetComponent<KnightWarPanel>();
+    }
+
+    public void hideMagicGirlPanel() {
+        hidePanel("MagicGirlPanel");
+    }
+
+    public void hideActGoldheroPanel() {
+        hidePanel("ActGoldheroPanel");
+    }
+
+    public void hideActFourPanel() {
+        hidePanel("ActFourPanel");
+    }
+
+    public void hideCardCollectPanel() {
+        hidePanel("CardCollectPanel");
+    }
+
+    public void hideColorDiamond() {
+        hidePanel("ColorDiamondWelfarePanel");
+    }
+
+    public void hideActFestivalPanel() {
+        hidePanel("ActFestivalPanel");
+    }
+
+    public void hidAnniversaryPanel() {
+        hidePanel("AnniversaryPanel");
+    }
+
+    public void hideActGoldPanel() {
+        hidePanel("ActGoldPanel");
     }
 
     public void showBagPanel() {

@@ -44,6 +44,14 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject knightBtn;
 
     /// <summary>
+    /// 活动入口(按活动排在一个格子里)
+    /// </summary>
+    public UIGrid giftGrid;
+    public GameObject giftBtn1;
+    public GameObject giftBtn11;
+    public GameObject giftBtn14;
+
+    /// <summary>
     /// 角色头像, 点击更换
     /// </summary>
     public UISprite headIcon;

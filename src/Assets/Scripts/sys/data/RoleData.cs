@@ -69,6 +69,16 @@ public class RoleData : BaseData {
     public int union_medal { get; set; }
     public int union_pos { get; set; }
     public int union_race { get; set; }
+
+    /// <summary>
+    /// 活动的提示与状态(按位)、渠道
+    /// </summary>
+    public int act_festival { get; set; }
+    public int act_goldsign { get; set; }
+    public int act_neko { get; set; }
+    public int mgirl_type { get; set; }
+    public int kingwar_open { get; set; }
+    public string channel { get; set; }
     public int open_time { get; set; }
     public int rich_maxid { get; set; }
     public int friendship { get; set; }
