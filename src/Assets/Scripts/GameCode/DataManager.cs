@@ -27,6 +27,7 @@ public class DataManager : UnitySingleton<DataManager> {
     public KnightData knight = new KnightData();
     public KingWarData kingwar = new KingWarData();
     public KnightDuelData knightDuel = new KnightDuelData();
+    public SignInData signIn = new SignInData();
     public MergyData mergy = new MergyData();
     public EquipData equip = new EquipData();
     public QuestData quest = new QuestData();

@@ -442,6 +442,26 @@ public class IndexMain : BaseMonoBehaviour {
         hidePanel("ActGoldPanel");
     }
 
+    public void hideSignIn() {
+        hidePanel("SignInPanel");
+    }
+
+    public void hideDailyPanel() {
+        hidePanel("DailyPanel");
+    }
+
+    public void hideMonsterPanel() {
+        hidePanel("MonsterAttackPanel");
+    }
+
+    public void showCollectPanel() {
+        showPanel("CollectPanel");
+    }
+
+    public void showCollectRewardPanel(int chapter) {
+        showPanel("CollectRewardPanel", chapter);
+    }
+
     public void showBagPanel() {
         showPanel("Bag");
     }

@@ -37,7 +37,7 @@ public class DailyActiveItem : BaseMonoBehaviour {
         roundTxt.text = string.Format(Manager.Language.GetString("DailyActiveItem.roundTxt"), round);
 
         if (info == Cache.ActActiveDayList[4]) {
-            setting_info endInfo= Cache.SettingInfo["league_war_endorse_time"];
+            setting_info endInfo= (setting_info)Cache.SettingInfo["league_war_endorse_time"];
             string[] str = StringUtil.Split(endInfo.value,",");
 
             if (round < 2) {

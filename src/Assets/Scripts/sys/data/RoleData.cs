@@ -79,6 +79,15 @@ public class RoleData : BaseData {
     public int mgirl_type { get; set; }
     public int kingwar_open { get; set; }
     public string channel { get; set; }
+
+    /// <summary>
+    /// 改名次数, 换联盟次数, 签名, 今日已签到, 活跃度提示
+    /// </summary>
+    public int rename_num { get; set; }
+    public int league_change { get; set; }
+    public string sign { get; set; }
+    public int signin { get; set; }
+    public int act_active { get; set; }
     public int open_time { get; set; }
     public int rich_maxid { get; set; }
     public int friendship { get; set; }
