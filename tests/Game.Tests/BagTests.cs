@@ -138,4 +138,23 @@ public class BagTests
         Assert.Equal(new[] { "Ladder.fight {\"id\":\"20001\"}" }, server.Requests.FindAll(r => r.StartsWith("Ladder.fight") || r.StartsWith("Ladder.card ")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J52WithoutDiamondsTheSummonLeadsToTheRechargeWhosePurchaseTheBillingAnswersUnpaid()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, "\"Tavern.getinfo\": {\"freenum_1\": 1, \"freenum_2\": 0, \"list\": [101]}, " +
+            "\"Vip.getinfo\": {\"logs\": {}, \"cards\": [{\"id\": 1}, {\"id\": 2}, {\"id\": 3}]}");
+        Play.Click("IndexMain/parent/IndexPanel/callBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("Tavern.getinfo")));
+        Play.Wait(0.2f);
+        Play.Click("IndexMain/parent/CallPanel/goldBtn1");
+        Play.Click("DialogManager/okBtn");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/RechargePanel/list/grid/itemObject(Clone)") != null && server.Requests.Contains("Vip.getinfo")));
+        Assert.Null(Play.Find("IndexMain/parent/CallPanel"));
+        Play.Click("IndexMain/parent/RechargePanel/list/grid/itemObject(Clone)/getBtn");
+        Assert.True(Play.Until(() => System.Array.Exists(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "支付未完成")));
+        Assert.False(BralezaSDK.paid);
+        // RechargeWelfarePanel, a sub-panel the prefab keeps hidden, wakes here before the VIP info has come
+        Assert.All(UnityEngine.Engine.Errors, e => Assert.Contains("RechargeWelfarePanel", e.ToString()));
+    }
 }

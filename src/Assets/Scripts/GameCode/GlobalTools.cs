@@ -6,6 +6,11 @@ using UnityEngine;
 public class GlobalTools {
     public static bool GameDebug;
     public static bool LoadLocal;
+
+    /// <summary>
+    /// 支持第三方(网页)充值
+    /// </summary>
+    public static bool THRID_SUPPORT;
     public static string GameIP = string.Empty;
     public static short GamePort;
     public static string LogIP = string.Empty;

@@ -340,6 +340,18 @@ public class IndexMain : BaseMonoBehaviour {
         showPanel("RechargePanel");
     }
 
+    public void hideRechargePanel() {
+        hidePanel("RechargePanel");
+    }
+
+    public void hideRechargeReturn() {
+        hidePanel("RechargeReturnPanel");
+    }
+
+    public void hideLuckCardPanel() {
+        hidePanel("LuckCardPanel");
+    }
+
     /// <summary>
     /// 英雄列表: 英雄界面的第一页
     /// </summary>
