@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Reflection;
 using LitJson;
 
@@ -110,8 +111,8 @@ public class BaseData {
     /// <summary>
     /// 服务器的列表, 每行转成 T(不是列表时为空)
     /// </summary>
-    public ArrayList json2list<T>(IEnumerable rows) {
-        ArrayList list = new ArrayList();
+    public List<T> json2list<T>(IEnumerable rows) {
+        List<T> list = new List<T>();
         if (rows != null && (!(rows is JsonData) || ((JsonData) rows).IsArray)) {
             foreach (JsonData row in rows) {
                 list.Add(json2info<T>(row));

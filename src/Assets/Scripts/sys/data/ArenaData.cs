@@ -37,7 +37,7 @@ public class ArenaData : BaseData
     /// </summary>
     public void init(bool isNew)
     {
-        membersList = json2list<PlayerInfo>(members);
+        membersList = new ArrayList(json2list<PlayerInfo>(members));
         rewardInfo = reward != null && reward.IsObject ? json2info<RewardInfo>(reward) : new RewardInfo();
     }
 
@@ -51,22 +51,22 @@ public class ArenaData : BaseData
 
     public void initRank(JsonData list)
     {
-        rankList = json2list<RankList>(list);
+        rankList = new ArrayList(json2list<RankList>(list));
     }
 
     public void initLogs(JsonData list)
     {
-        logList = json2list<ReplayList>(list);
+        logList = new ArrayList(json2list<ReplayList>(list));
     }
 
     public void initShopList(JsonData list)
     {
-        shopList = new List<ShopList>((ShopList[])json2list<ShopList>(list).ToArray(typeof(ShopList)));
+        shopList = json2list<ShopList>(list);
     }
 
     public void initContributeList(JsonData list)
     {
-        contributeList = new List<ContributeList>((ContributeList[])json2list<ContributeList>(list).ToArray(typeof(ContributeList)));
+        contributeList = json2list<ContributeList>(list);
     }
 
     public class RewardInfo

@@ -16,12 +16,12 @@ public class BBSData : BaseData
 
     public void initNewList(JsonData list)
     {
-        this.newList = base.json2list<BBSData.Msg>(list);
+        this.newList = new ArrayList(base.json2list<BBSData.Msg>(list));
     }
 
     public void initHotList(JsonData list)
     {
-        this.hotList = base.json2list<BBSData.Msg>(list);
+        this.hotList = new ArrayList(base.json2list<BBSData.Msg>(list));
     }
 
     public class Msg

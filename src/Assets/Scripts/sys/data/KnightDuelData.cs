@@ -41,11 +41,11 @@ public class KnightDuelData : BaseData
 
     public void initInfo()
     {
-        race1List = toList<RaceInfo>(race1);
-        race2List = toList<RaceInfo>(race2);
-        race3List = toList<RaceInfo>(race3);
-        race4List = toList<RaceInfo>(race4);
-        memberList = toList<MemberInfo>(members);
+        race1List = json2list<RaceInfo>(race1);
+        race2List = json2list<RaceInfo>(race2);
+        race3List = json2list<RaceInfo>(race3);
+        race4List = json2list<RaceInfo>(race4);
+        memberList = json2list<MemberInfo>(members);
         if (race5 == null)
         {
             race5 = new JsonData[0];
@@ -57,7 +57,7 @@ public class KnightDuelData : BaseData
     /// </summary>
     public void initRaceList(JsonData data)
     {
-        racerList = toList<RacerInfo>(data["list"]);
+        racerList = json2list<RacerInfo>(data["list"]);
         selectList.Clear();
         foreach (MemberInfo m in memberList)
         {
@@ -67,7 +67,7 @@ public class KnightDuelData : BaseData
 
     public void initAwardList(JsonData list)
     {
-        awardList = toList<AwardInfo>(list);
+        awardList = json2list<AwardInfo>(list);
     }
 
     public void addList(int type, MemberInfo info)
@@ -118,11 +118,6 @@ public class KnightDuelData : BaseData
             uids.AddRange(list.ConvertAll(m => m.uid));
         }
         return string.Join(",", uids.ToArray());
-    }
-
-    private List<T> toList<T>(IEnumerable rows)
-    {
-        return new List<T>((T[])json2list<T>(rows).ToArray(typeof(T)));
     }
 
     public class RaceInfo

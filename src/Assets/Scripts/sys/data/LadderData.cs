@@ -42,8 +42,8 @@ public class LadderData : BaseData {
     public ArrayList cardHisList = new ArrayList();
 
     public void init() {
-        membersList = json2list<Member>(members);
-        eventsList = json2list<Event>(events);
+        membersList = new ArrayList(json2list<Member>(members));
+        eventsList = new ArrayList(json2list<Event>(events));
     }
 
     public void initCardInfo() {
@@ -51,18 +51,18 @@ public class LadderData : BaseData {
     }
 
     public void initRankData(JsonData data) {
-        rankList = json2list<RankMember>(data["list"]);
+        rankList = new ArrayList(json2list<RankMember>(data["list"]));
     }
 
     /// <summary>
     /// 战报(与竞技场的战报同样的条目)
     /// </summary>
     public void initLogs(JsonData list) {
-        logList = json2list<ArenaData.ReplayList>(list);
+        logList = new ArrayList(json2list<ArenaData.ReplayList>(list));
     }
 
     public void initCardLogs(JsonData list) {
-        cardHisList = json2list<CardHis>(list);
+        cardHisList = new ArrayList(json2list<CardHis>(list));
     }
 
     public Member getMember(string uid) {

@@ -2,7 +2,7 @@ using System.Collections;
 using LitJson;
 
 /// <summary>
-/// 合成: 选中的材料, 装备兑换列表, 炼装记录与幸运值, 酒馆留存的英雄
+/// 合成: 选中的材料, 装备兑换列表, 炼装记录与幸运值
 /// </summary>
 public class MergyData : BaseData
 {
@@ -21,11 +21,6 @@ public class MergyData : BaseData
     /// 服务器的兑换列表
     /// </summary>
     public JsonData[] list { get; set; }
-
-    /// <summary>
-    /// 酒馆: 已购买的留存位
-    /// </summary>
-    public TavernInfo tavernInfo { get; set; }
 
     /// <summary>
     /// 选中的材料: 已选数量, 最多可选, 选中的物品
@@ -50,10 +45,6 @@ public class MergyData : BaseData
                 info.item_info.initItem();
                 changeList.Add(info);
             }
-        }
-        if (tavernInfo == null)
-        {
-            tavernInfo = new TavernInfo();
         }
     }
 
@@ -95,17 +86,5 @@ public class MergyData : BaseData
     {
         public int key { get; set; }
         public int value { get; set; }
-    }
-
-    public class THeroInfo
-    {
-        public int uid { get; set; }
-        public int expire { get; set; }
-        public int price { get; set; }
-    }
-
-    public class TavernInfo
-    {
-        public int buy_num { get; set; }
     }
 }
