@@ -122,8 +122,7 @@ public class BagTests
     {
         string info = "{\"id\": 1, \"rank\": RANK, \"gid\": 3, \"change\": CHANGE, \"cardRest\": REST, \"nowCardId\": 1, " +
             "\"members\": [{\"id\": \"20001\", \"name\": \"路人甲\", \"quality\": 3, \"cpi\": 3200, \"rank\": 1, \"good\": 2}], \"events\": []}";
-        GameServer server = IndexTests.LoginToIndex(12, "\"Ladder.getinfo\": [" + info.Replace("RANK", "5").Replace("CHANGE", "0").Replace("REST", "0") + ", " +
-            info.Replace("RANK", "1").Replace("CHANGE", "1").Replace("REST", "0") + "], \"Ladder.getCardLog\": {\"list\": []}, \"Ladder.getFightLog\": {\"list\": []}, " +
+        GameServer server = IndexTests.LoginToIndex(12, "\"Ladder.getinfo\": " + info.Replace("RANK", "5").Replace("CHANGE", "0").Replace("REST", "0") + ", \"Ladder.getCardLog\": {\"list\": []}, \"Ladder.getFightLog\": {\"list\": []}, " +
             "\"Ladder.fight\": {\"data\": {}, \"push\": {\"Ladder.getinfo\": " + info.Replace("RANK", "1").Replace("CHANGE", "1").Replace("REST", "0") + "}}");
         const string L = "IndexMain/parent/ArenaPanel";
         Play.Click("IndexMain/parent/IndexPanel/ladderBtn");

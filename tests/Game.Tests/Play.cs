@@ -25,7 +25,11 @@ public static class Play
     /// <summary>Starts the game-server stand-in with a scenario ({port} stands for its port) and the game from a scene.</summary>
     public static GameServer Start(string scenario, string scene = "Empty")
     {
-        if (server != null) server.Stop();
+        if (server != null)
+        {
+            server.Stop();
+            Thread.Sleep(200); // the old connection's closing reaches the game before a new one opens
+        }
         server = new GameServer(scenario.Replace("{port}", Port.ToString()), Port) { Output = null };
         server.Start();
         foreach (GameObject root in Engine.Roots) UnityEngine.Object.DestroyImmediate(root);
