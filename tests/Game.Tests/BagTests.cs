@@ -92,7 +92,6 @@ public class BagTests
         Play.Wait(0.2f);
         Play.Click(C + "/goldBtn1");
         Assert.Equal("钻石不足, 是否前往充值?", Play.Text("DialogManager/context"));
-        Play.Click("DialogManager/cancelBtn");
         Play.Click(C + "/coinBtn1");
         Assert.True(Play.Until(() => Play.Text(C + "/showPanel/hero/heroName") == "[00C0FF]莉娜[-]"));
         Assert.Equal(new[] { "Tavern.start {\"type\":1,\"batch\":0}" }, server.Requests.FindAll(r => r.StartsWith("Tavern.start")));
@@ -104,7 +103,8 @@ public class BagTests
     {
         string info = "{\"id\": 1, \"rank\": RANK, \"fight_num\": FIGHTS, \"members\": [{\"uid\": \"20001\", \"role_name\": \"路人甲\", \"cpi\": 3200, \"rank\": 98}], \"reward\": {}}";
         GameServer server = IndexTests.LoginToIndex(12, "\"Arena.getinfo\": " + info.Replace("RANK", "120").Replace("FIGHTS", "4") + ", \"Arena.logs\": {\"list\": []}, " +
-            "\"Arena.fight\": " + info.Replace("RANK", "98").Replace("FIGHTS", "5"));
+            "\"Arena.fight\": " + info.Replace("RANK", "98").Replace("FIGHTS", "5") + ", \"Arena.exchange\": {}, " +
+            "\"Arena.shop\": {\"data\": {\"list\": [{\"id\": 1, \"res\": \"3:1001:5\", \"req\": \"9:arena_point:100\", \"num\": 0, \"max\": 3}]}, \"change\": {\"role\": {\"arena_glory\": 300}}}");
         const string A = "IndexMain/parent/Arena2Panel";
         Play.Click("IndexMain/parent/IndexPanel/arenaBtn");
         Assert.True(Play.Until(() => Play.Text(A + "/selfPlayer/rankTxt") == "120"));
@@ -114,13 +114,17 @@ public class BagTests
         Assert.True(Play.Until(() => System.Array.Exists(UnityEngine.Object.FindObjectsOfType<DiamondsDialog>(), d => d.context.text == "今日免费挑战已用完, 花费 20 钻石再战一次?")));
         Assert.Single(server.Requests.FindAll(r => r.StartsWith("Arena.fight")));
         Assert.Contains("Arena.fight {\"data\":\"20001\"}", server.Requests);
+        Play.Click(A + "/shopBtn");
+        Assert.True(Play.Until(() => Play.Text(A + "/shopPanel/scrollView/grid/itemObject(Clone)/needTxt") == "需要 [00FF00]300[-]/100"));
+        Play.Click(A + "/shopPanel/scrollView/grid/itemObject(Clone)/exchangeBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("Arena.exchange {\"id\":1}")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
     [Fact]
     public void J24ALadderFightIsSentAndTheRankChangeShownAndACardNeedsCardsLeft()
     {
-        string info = "{\"id\": 1, \"rank\": RANK, \"gid\": 3, \"change\": CHANGE, \"cardRest\": REST, \"nowCardId\": 1, " +
+        string info = "{\"id\": 1, \"rank\": RANK, \"gid\": 3, \"last_id\": 1, \"change\": CHANGE, \"cardRest\": REST, \"nowCardId\": 1, " +
             "\"members\": [{\"id\": \"20001\", \"name\": \"路人甲\", \"quality\": 3, \"cpi\": 3200, \"rank\": 1, \"good\": 2}], \"events\": []}";
         GameServer server = IndexTests.LoginToIndex(12, "\"Ladder.getinfo\": " + info.Replace("RANK", "5").Replace("CHANGE", "0").Replace("REST", "0") + ", \"Ladder.getCardLog\": {\"list\": []}, \"Ladder.getFightLog\": {\"list\": []}, " +
             "\"Ladder.fight\": {\"data\": {}, \"push\": {\"Ladder.getinfo\": " + info.Replace("RANK", "1").Replace("CHANGE", "1").Replace("REST", "0") + "}}");
@@ -135,6 +139,15 @@ public class BagTests
         Play.Click(L + "/atkBtn");
         Assert.True(Play.Until(() => Play.Text(L + "/rankTxt") == "第 1 名"));
         Assert.Equal(new[] { "Ladder.fight {\"id\":\"20001\"}" }, server.Requests.FindAll(r => r.StartsWith("Ladder.fight") || r.StartsWith("Ladder.card ")));
+
+        // J24 rank award (last season's ladder, not yet claimed) and J25 the rank list the server sends
+        Play.Click(L + "/boxBtn");
+        Assert.Equal("第 1-10 名", Play.Text("IndexMain/parent/AwardPanel/list/grid/itemObject(Clone)/rankTxt"));
+        Play.Click("IndexMain/parent/AwardPanel/okBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("Ladder.reward")));
+        Assert.Null(Play.Find("IndexMain/parent/AwardPanel/okBtn"));
+        server.Push("Ladder.getrank", "{\"list\": [{\"id\": \"20001\", \"name\": \"路人甲\", \"quality\": 3, \"level\": 20, \"win\": 12, \"hurt\": 98000}]}");
+        Assert.True(Play.Until(() => Play.Text(L + "/rankPanel/list/grid/itemObject(Clone)/winTxt") == "12"));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
