@@ -86,11 +86,18 @@ public class UISprite : UIBasicSprite
 {
     [SerializeField] private UIAtlas mAtlas;
     [SerializeField] private string mSpriteName = "";
+    [SerializeField] private Material mMaterial;
     /// <summary>The game's own addition to its NGUI: the sprite drawn greyed out.</summary>
     public bool isGray;
 
     public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
     public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
+    /// <summary>The material it is drawn with (its atlas's); the game tints it.</summary>
+    public Material material
+    {
+        get { return mMaterial ?? (mMaterial = new Material(Shader.Find("Unlit/Transparent Colored"))); }
+        set { mMaterial = value; }
+    }
 }
 
 /// <summary>An image of a texture.</summary>

@@ -418,6 +418,40 @@ public class IndexMain : BaseMonoBehaviour {
         showPanel("LandWarFirstPanel");
     }
 
+    public void hideLandWarFirstPanel() {
+        hidePanel("LandWarFirstPanel");
+    }
+
+    /// <summary>
+    /// 军团战地图(send: 向服务器取地图信息)
+    /// </summary>
+    public void showLandListPanel(bool send) {
+        showPanel("LandWarList", send);
+    }
+
+    public void hideLandWarListPanel() {
+        hidePanel("LandWarList");
+    }
+
+    /// <summary>
+    /// 进入的地块: 界面在 Start 里按 Data.landWar.landInfo 显示
+    /// </summary>
+    public void showLandWarPanel() {
+        openPanel("LandWarPanel");
+    }
+
+    public void hideLandWarPanel() {
+        hidePanel("LandWarPanel");
+    }
+
+    public void showLandEndPanel() {
+        showPanel("LandWarEndPanel", Data.landWar.reportInfo);
+    }
+
+    public void hideLandWarEndPanel() {
+        hidePanel("LandWarEndPanel");
+    }
+
     public void showKnightWarPanel() {
         _knightWarPanel = showPanel("KnightWarPanel").GetComponent<KnightWarPanel>();
     }

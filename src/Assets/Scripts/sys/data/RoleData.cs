@@ -71,6 +71,11 @@ public class RoleData : BaseData {
     public int union_race { get; set; }
 
     /// <summary>
+    /// 军团战: 剩余的行军加速次数
+    /// </summary>
+    public int union_war_double { get; set; }
+
+    /// <summary>
     /// 活动的提示与状态(按位)、渠道
     /// </summary>
     public int act_festival { get; set; }
