@@ -23,6 +23,16 @@ public class TipsManager : UnitySingleton<TipsManager>
         }
     }
 
+    /// <summary>
+    /// 各类提示的字号
+    /// </summary>
+    public readonly TipType Type = new TipType();
+
+    public class TipType
+    {
+        public int LeagueWarAuto = 20;
+    }
+
     public class MsgInfo
     {
         public string msg;

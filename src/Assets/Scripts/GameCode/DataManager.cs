@@ -20,6 +20,7 @@ public class DataManager : UnitySingleton<DataManager> {
     public FirendData firend = new FirendData();
     public FirendFightData firendFight = new FirendFightData();
     public LeagueData league = new LeagueData();
+    public LeagueWarData leagueWar = new LeagueWarData();
     public MagicData magic = new MagicData();
     public CallData call = new CallData();
     public RecuitData recuit = new RecuitData();
@@ -35,6 +36,13 @@ public class DataManager : UnitySingleton<DataManager> {
     /// <summary>
     /// 服务器列表: 全部、分区1/2/3、自己的
     /// </summary>
+    /// <summary>
+    /// 数据管理器自身(界面里写作 Data.Data)
+    /// </summary>
+    public new DataManager Data {
+        get { return this; }
+    }
+
     public ArrayList serverAllList = new ArrayList();
     public ArrayList serverAllList1 = new ArrayList();
     public ArrayList serverAllList2 = new ArrayList();

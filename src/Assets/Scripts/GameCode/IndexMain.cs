@@ -38,6 +38,16 @@ public class IndexMain : BaseMonoBehaviour {
     /// </summary>
     public Diamond diamond;
     public KnightWarPanel _knightWarPanel { get; private set; }
+
+    /// <summary>
+    /// 聊天按钮所在的面板(联盟战斗中下移)
+    /// </summary>
+    public GameObject chatBtnPanel;
+
+    /// <summary>
+    /// 打开的联盟战界面
+    /// </summary>
+    public GameObject leagueWar { get; private set; }
     public EmailPanel emailPanel { get; private set; }
     public QuestAndHeroPanel questAndHeroPanel { get; private set; }
 
@@ -45,7 +55,7 @@ public class IndexMain : BaseMonoBehaviour {
     /// 主界面与当前打开的界面
     /// </summary>
     public IndexPanel indexPanel { get; set; }
-    public GameObject nowPanel { get; private set; }
+    public GameObject nowPanel { get; set; }
 
     /// <summary>
     /// 等级礼包是升级后的最后一个提示
@@ -412,6 +422,21 @@ public class IndexMain : BaseMonoBehaviour {
 
     public void hideKnightWarPanel() {
         hidePanel("KnightWarPanel");
+    }
+
+    /// <summary>
+    /// 联盟(type 1: 直接打开荣誉职位)
+    /// </summary>
+    public void showLeaguePanel(int type) {
+        showPanel("LeaguePanel", type);
+    }
+
+    public void showLeagueWar() {
+        leagueWar = openPanel("LeagueWar");
+    }
+
+    public void hideLeagueWar() {
+        hidePanel("LeagueWar");
     }
 
     public void showLandWarFirstPanel() {

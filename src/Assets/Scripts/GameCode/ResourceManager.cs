@@ -115,8 +115,8 @@ public class ResourceManager : UnitySingleton<ResourceManager> {
         return Resources.Load<Texture>("Textures/UIBg/" + name);
     }
 
-    public Texture getLeagueBg(string name) {
-        return Resources.Load<Texture>("Textures/League/" + name);
+    public Texture2D getLeagueBg(string name) {
+        return Resources.Load<Texture2D>("Textures/League/" + name);
     }
 
     public Texture getLeagueEventBg(string name) {

@@ -71,6 +71,25 @@ public class RoleData : BaseData {
     public int union_race { get; set; }
 
     /// <summary>
+    /// 联盟: 贡献、勋章; 礼包、祈福、猎魔、捐献、联盟战挂机的提示
+    /// </summary>
+    public long league_point { get; set; }
+    public long league_medal { get; set; }
+    public int league_gift { get; set; }
+    public int league_pray { get; set; }
+    public int league_boss { get; set; }
+    public int league_donate { get; set; }
+    public int league_auto { get; set; }
+
+    /// <summary>
+    /// 联盟战: 荣誉、爵位, 爵位奖励与城池奖励可领
+    /// </summary>
+    public int glory { get; set; }
+    public int glory_level { get; set; }
+    public int glory_get { get; set; }
+    public int city_get { get; set; }
+
+    /// <summary>
     /// 活动的提示与状态(按位)、渠道
     /// </summary>
     public int act_festival { get; set; }
