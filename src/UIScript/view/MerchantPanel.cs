@@ -117,7 +117,7 @@ public class MerchantPanel : BaseMonoBehaviour
 
     public void show()
     {
-        Hashtable arr = Cache.ActGoblinShopList;
+        CacheWrap<act_goblin_shop> arr = Cache.ActGoblinShopList;
 
         if (Data.activity.actgoblin.num > 0)
         {

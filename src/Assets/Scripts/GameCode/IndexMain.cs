@@ -37,9 +37,15 @@ public class IndexMain : BaseMonoBehaviour {
     /// 获得钻石的飞入效果
     /// </summary>
     public Diamond diamond;
+
+    /// <summary>
+    /// 顶部的资源栏
+    /// </summary>
+    public GameObject TopPanel;
     public KnightWarPanel _knightWarPanel { get; private set; }
     public EmailPanel emailPanel { get; private set; }
     public QuestAndHeroPanel questAndHeroPanel { get; private set; }
+    public ActivityPanel activityPanel { get; private set; }
 
     /// <summary>
     /// 主界面与当前打开的界面
@@ -556,5 +562,124 @@ public class IndexMain : BaseMonoBehaviour {
 
     public void hideActHeroLimitPanel() {
         hidePanel("ActHeroLimitPanel");
+    }
+
+    /// <summary>
+    /// 活动列表(showShop: 打开商店页)
+    /// </summary>
+    public void showActivityPanel(bool showShop) {
+        activityPanel = showPanel("ActivityPanel", showShop).GetComponent<ActivityPanel>();
+    }
+
+    public void showLimitwelfare() {
+        openPanel("LimitWelfarePanel");
+    }
+
+    public void hideLimitwelfare() {
+        hidePanel("LimitWelfarePanel");
+    }
+
+    public void showFirstwelfare() {
+        openPanel("FirstWelfarePanel");
+    }
+
+    public void hideFirstwelfare() {
+        hidePanel("FirstWelfarePanel");
+    }
+
+    public void showQuickRisePanel() {
+        openPanel("QuickRisePanel");
+    }
+
+    public void hideQuickRisePanel() {
+        hidePanel("QuickRisePanel");
+    }
+
+    public void showActForeverPanel() {
+        openPanel("ActForeverPanel");
+    }
+
+    public void hideActForeverPanel() {
+        hidePanel("ActForeverPanel");
+    }
+
+    public void showActSpecialPanel() {
+        openPanel("ActSpecialPanel");
+    }
+
+    public void hideActSpecialPanel() {
+        hidePanel("ActSpecialPanel");
+    }
+
+    public void showColorDiamond() {
+        openPanel("ColorDiamondWelfarePanel");
+    }
+
+    public void showMagicGirlPanel() {
+        openPanel("MagicGirlPanel");
+    }
+
+    public void showActGoldheroPanel() {
+        openPanel("ActGoldheroPanel");
+    }
+
+    public void showActRedpacketPanel() {
+        openPanel("ActRedpacketPanel");
+    }
+
+    public void hideActRedpacketPanel() {
+        hidePanel("ActRedpacketPanel");
+    }
+
+    public void showActTimedgfitPanel() {
+        openPanel("ActTimedgfitPanel");
+    }
+
+    public void hidActTimedgfitPanel() {
+        hidePanel("ActTimedgfitPanel");
+    }
+
+    public void showUpdateWelfarePanel() {
+        openPanel("UpdateWelfarePanel");
+    }
+
+    public void hideUpdateWelfarePanel() {
+        hidePanel("UpdateWelfarePanel");
+    }
+
+    public void showQuestionnairePanel() {
+        openPanel("QuestionnairePanel");
+    }
+
+    public void hideQuestionnairePanel() {
+        hidePanel("QuestionnairePanel");
+    }
+
+    public void showSevenDaysPanel() {
+        openPanel("SevenDaysPanel");
+    }
+
+    public void hideSevenDaysPanel() {
+        hidePanel("SevenDaysPanel");
+    }
+
+    public void showActHeroLimitPanel() {
+        openPanel("ActHeroLimitPanel");
+    }
+
+    public void showAdventureGuidePanel() {
+        openPanel("AdventureGuidePanel");
+    }
+
+    public void showAllStrategyPanel() {
+        openPanel("AllStrategyPanel");
+    }
+
+    public void hideAllStrategyPanel() {
+        hidePanel("AllStrategyPanel");
+    }
+
+    public void hideExchangePanel() {
+        hidePanel("ExchangePanel");
     }
 }

@@ -19,7 +19,16 @@ public class IndexPanel : BaseMonoBehaviour {
         ChatPanel,
         SettingPanel,
         CallPanel,
-        knightMarriagePanel
+        knightMarriagePanel,
+        MerchantPanel,
+        MealPanel,
+        TargetPanel,
+        FirstDayPanel,
+        VipPanel,
+        InputKeyPanel,
+        VersionPanel,
+        FortuneCatPanel,
+        SharePanel
     }
 
     public UILabel nameTxt;
@@ -42,14 +51,32 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject arenaBtn;
     public GameObject ladderBtn;
     public GameObject knightBtn;
+    public GameObject activityBtn;
+    public GameObject sevenDaysBtn;
+    public GameObject redpacketBtn;
+    public GameObject timedGiftBtn;
+    public GameObject updateWelfareBtn;
+    public GameObject questionnaireBtn;
+    public GameObject heroLimitBtn;
+    public GameObject guideBtn;
 
     /// <summary>
     /// 活动入口(按活动排在一个格子里)
     /// </summary>
     public UIGrid giftGrid;
     public GameObject giftBtn1;
+    public GameObject giftBtn6;
+    public GameObject giftBtn7;
+    public GameObject giftBtn10;
     public GameObject giftBtn11;
+    public GameObject giftBtn12;
+    public GameObject giftBtn13;
     public GameObject giftBtn14;
+
+    /// <summary>
+    /// 活动列表打开着
+    /// </summary>
+    public bool isInActivity;
 
     /// <summary>
     /// 角色头像, 点击更换
@@ -82,6 +109,23 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(arenaBtn).onClick = onClick;
         UIEventListener.Get(ladderBtn).onClick = onClick;
         UIEventListener.Get(knightBtn).onClick = onClick;
+        UIEventListener.Get(activityBtn).onClick = onClick;
+        UIEventListener.Get(sevenDaysBtn).onClick = onClick;
+        UIEventListener.Get(redpacketBtn).onClick = onClick;
+        UIEventListener.Get(timedGiftBtn).onClick = onClick;
+        UIEventListener.Get(updateWelfareBtn).onClick = onClick;
+        UIEventListener.Get(questionnaireBtn).onClick = onClick;
+        UIEventListener.Get(heroLimitBtn).onClick = onClick;
+        UIEventListener.Get(guideBtn).onClick = onClick;
+        UIEventListener.Get(giftBtn1).onClick = onClick;
+        UIEventListener.Get(giftBtn6).onClick = onClick;
+        UIEventListener.Get(giftBtn7).onClick = onClick;
+        UIEventListener.Get(giftBtn10).onClick = onClick;
+        UIEventListener.Get(giftBtn11).onClick = onClick;
+        UIEventListener.Get(giftBtn12).onClick = onClick;
+        UIEventListener.Get(giftBtn13).onClick = onClick;
+        UIEventListener.Get(giftBtn14).onClick = onClick;
+        giftBtn10.SetActive(false);
         UIEventListener.Get(headIcon.gameObject).onClick = onClick;
         main.gameGuide.bind(bagBtn, 2);
     }
@@ -112,6 +156,38 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showArenaPanel();
         } else if (go == knightBtn) {
             main.showKnightPanel();
+        } else if (go == activityBtn) {
+            main.showActivityPanel(false);
+        } else if (go == sevenDaysBtn) {
+            main.showSevenDaysPanel();
+        } else if (go == redpacketBtn) {
+            main.showActRedpacketPanel();
+        } else if (go == timedGiftBtn) {
+            main.showActTimedgfitPanel();
+        } else if (go == updateWelfareBtn) {
+            main.showUpdateWelfarePanel();
+        } else if (go == questionnaireBtn) {
+            main.showQuestionnairePanel();
+        } else if (go == heroLimitBtn) {
+            main.showActHeroLimitPanel();
+        } else if (go == guideBtn) {
+            main.showAdventureGuidePanel();
+        } else if (go == giftBtn1) {
+            main.showColorDiamond();
+        } else if (go == giftBtn6) {
+            main.showLimitwelfare();
+        } else if (go == giftBtn7) {
+            main.showFirstwelfare();
+        } else if (go == giftBtn10) {
+            main.showQuickRisePanel();
+        } else if (go == giftBtn11) {
+            main.showMagicGirlPanel();
+        } else if (go == giftBtn12) {
+            main.showActForeverPanel();
+        } else if (go == giftBtn13) {
+            main.showActSpecialPanel();
+        } else if (go == giftBtn14) {
+            main.showActGoldheroPanel();
         } else if (go == headIcon.gameObject) {
             main.showHeadPicturePanel();
         }
@@ -122,6 +198,31 @@ public class IndexPanel : BaseMonoBehaviour {
     /// </summary>
     public static void RegistUIButton(GameObject go, UIEventListener.VoidDelegate onClick) {
         UIEventListener.Get(go).onClick = onClick;
+    }
+
+    void OnEnable() {
+        Socket.addCallBack(CMD.ActCatchup_info, onActCatchupInfo);
+    }
+
+    void OnDisable() {
+        Socket.removeCallBack(CMD.ActCatchup_info, onActCatchupInfo);
+    }
+
+    /// <summary>
+    /// 追赶活动开放: 显示它的入口
+    /// </summary>
+    public void onActCatchupInfo(LitJson.JsonData msg) {
+        Data.activity.initActCatchupInfo(msg["data"]);
+        giftBtn10.SetActive(true);
+        giftGrid.Reposition();
+    }
+
+    /// <summary>
+    /// 菜单(guide_menu)已到开放等级
+    /// </summary>
+    public bool checkLevelOpen(string menu) {
+        menus info = (menus)Cache.MenusList[menu.Split('_')[0]];
+        return info != null && Data.role.level >= info.level;
     }
 
     public void show() {

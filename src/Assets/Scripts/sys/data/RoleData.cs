@@ -96,6 +96,32 @@ public class RoleData : BaseData {
     public int act_share { get; set; }
 
     /// <summary>
+    /// 活动列表的提示: 七日、次日、首充、VIP 礼包、美食、目标、版本、排行、永久、特惠
+    /// </summary>
+    public int act7 { get; set; }
+    public int act2 { get; set; }
+    public int firstaward { get; set; }
+    public int vip_gift { get; set; }
+    public int act_meal { get; set; }
+    public int act_target { get; set; }
+    public int act_version { get; set; }
+    public int act_rank { get; set; }
+    public int act_forever { get; set; }
+    public int act_special { get; set; }
+
+    /// <summary>
+    /// 七日狂欢: 今天已记下的打折提示, 有打折提示的天
+    /// </summary>
+    public int actCrazy7today { get; set; }
+    public List<int> act7_allList = new List<int>();
+
+    /// <summary>
+    /// 兑换用的勇气勋章与冠军勋章
+    /// </summary>
+    public int courage_medal { get; set; }
+    public int champion_medal { get; set; }
+
+    /// <summary>
     /// 选用的头像(0 为默认), 可选的英雄头像与特殊头像
     /// </summary>
     public int custom { get; set; }
