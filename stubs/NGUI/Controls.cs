@@ -99,6 +99,23 @@ public class UIToggle : MonoBehaviour
     }
 }
 
+/// <summary>Shows the objects of its activate list (hides those of deactivate) while the toggle beside it is on.</summary>
+public class UIToggledObjects : MonoBehaviour
+{
+    public List<GameObject> activate = new List<GameObject>();
+    public List<GameObject> deactivate = new List<GameObject>();
+
+    private void Awake() { EventDelegate.Add(GetComponent<UIToggle>().onChange, Toggle); }
+
+    public void Toggle()
+    {
+        bool val = UIToggle.current.value;
+        if (!enabled) return;
+        foreach (GameObject go in activate) go.SetActive(val);
+        foreach (GameObject go in deactivate) go.SetActive(!val);
+    }
+}
+
 /// <summary>A text field: keeps its value, shows it (or the default text) in its label, and reports changes and submits.</summary>
 public class UIInput : MonoBehaviour
 {

@@ -568,7 +568,32 @@ public class IndexMain : BaseMonoBehaviour {
     /// 活动列表(showShop: 打开商店页)
     /// </summary>
     public void showActivityPanel(bool showShop) {
+        GameObject go;
+        if (!panels.TryGetValue("ActivityPanel", out go) || go == null) {
+            go = openPanel("ActivityPanel");
+            activityPanel = go.GetComponent<ActivityPanel>();
+            // 预设里的页签: 菜单(parent 为 ActivityPanel)的 btn<order> 打开菜单名的页, 精彩活动与排行活动的页签打开它们的页
+            foreach (menus info in Cache.MenusList.Values) {
+                if (info.parent == "ActivityPanel") {
+                    GameObject page = go.transform.Find(info.id).gameObject;
+                    page.SetActive(false);
+                    page.AddComponent(System.Type.GetType(info.id));
+                    bindTab(go.transform.Find("btn" + info.order).gameObject, page);
+                }
+            }
+            bindTab(activityPanel.btn2, activityPanel.wonderfulPanel.gameObject);
+            bindTab(activityPanel.btn12, activityPanel.wonderRankPanel.gameObject);
+        }
         activityPanel = showPanel("ActivityPanel", showShop).GetComponent<ActivityPanel>();
+    }
+
+    /// <summary>
+    /// 页签: 选中时显示它的页, 同组的其他页签与页关闭
+    /// </summary>
+    private void bindTab(GameObject tab, GameObject page) {
+        page.SetActive(false);
+        tab.GetComponent<UIToggle>().group = 1;
+        tab.AddComponent<UIToggledObjects>().activate.Add(page);
     }
 
     public void showLimitwelfare() {

@@ -202,10 +202,19 @@ public class IndexPanel : BaseMonoBehaviour {
 
     void OnEnable() {
         Socket.addCallBack(CMD.ActCatchup_info, onActCatchupInfo);
+        Socket.addCallBack(CMD.ActSplendid_getinfo, onWonderInfo);
     }
 
     void OnDisable() {
         Socket.removeCallBack(CMD.ActCatchup_info, onActCatchupInfo);
+        Socket.removeCallBack(CMD.ActSplendid_getinfo, onWonderInfo);
+    }
+
+    /// <summary>
+    /// 精彩活动列表: 活动列表按它加页签
+    /// </summary>
+    void onWonderInfo(LitJson.JsonData msg) {
+        Data.activity.initWonder(msg["data"]);
     }
 
     /// <summary>
