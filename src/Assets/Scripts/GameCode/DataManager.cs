@@ -33,6 +33,7 @@ public class DataManager : UnitySingleton<DataManager> {
     public EquipData equip = new EquipData();
     public QuestData quest = new QuestData();
     public LandWarData landWar = new LandWarData();
+    public MallData mall = new MallData();
 
     /// <summary>
     /// 服务器列表: 全部、分区1/2/3、自己的

@@ -37,6 +37,11 @@ public class IndexMain : BaseMonoBehaviour {
     /// 获得钻石的飞入效果
     /// </summary>
     public Diamond diamond;
+
+    /// <summary>
+    /// 顶部的资源栏
+    /// </summary>
+    public GameObject TopPanel;
     public KnightWarPanel _knightWarPanel { get; private set; }
 
     /// <summary>
@@ -50,6 +55,7 @@ public class IndexMain : BaseMonoBehaviour {
     public GameObject leagueWar { get; private set; }
     public EmailPanel emailPanel { get; private set; }
     public QuestAndHeroPanel questAndHeroPanel { get; private set; }
+    public ActivityPanel activityPanel { get; private set; }
 
     /// <summary>
     /// 主界面与当前打开的界面
@@ -615,5 +621,149 @@ public class IndexMain : BaseMonoBehaviour {
 
     public void hideActHeroLimitPanel() {
         hidePanel("ActHeroLimitPanel");
+    }
+
+    /// <summary>
+    /// 活动列表(showShop: 打开商店页)
+    /// </summary>
+    public void showActivityPanel(bool showShop) {
+        GameObject go;
+        if (!panels.TryGetValue("ActivityPanel", out go) || go == null) {
+            go = openPanel("ActivityPanel");
+            activityPanel = go.GetComponent<ActivityPanel>();
+            // 预设里的页签: 菜单(parent 为 ActivityPanel)的 btn<order> 打开菜单名的页, 精彩活动与排行活动的页签打开它们的页
+            foreach (menus info in Cache.MenusList.Values) {
+                if (info.parent == "ActivityPanel") {
+                    GameObject page = go.transform.Find(info.id).gameObject;
+                    page.SetActive(false);
+                    page.AddComponent(System.Type.GetType(info.id));
+                    bindTab(go.transform.Find("btn" + info.order).gameObject, page);
+                }
+            }
+            bindTab(activityPanel.btn2, activityPanel.wonderfulPanel.gameObject);
+            bindTab(activityPanel.btn12, activityPanel.wonderRankPanel.gameObject);
+        }
+        activityPanel = showPanel("ActivityPanel", showShop).GetComponent<ActivityPanel>();
+    }
+
+    /// <summary>
+    /// 页签: 选中时显示它的页, 同组的其他页签与页关闭
+    /// </summary>
+    private void bindTab(GameObject tab, GameObject page) {
+        page.SetActive(false);
+        tab.GetComponent<UIToggle>().group = 1;
+        tab.AddComponent<UIToggledObjects>().activate.Add(page);
+    }
+
+    public void showLimitwelfare() {
+        openPanel("LimitWelfarePanel");
+    }
+
+    public void hideLimitwelfare() {
+        hidePanel("LimitWelfarePanel");
+    }
+
+    public void showFirstwelfare() {
+        openPanel("FirstWelfarePanel");
+    }
+
+    public void hideFirstwelfare() {
+        hidePanel("FirstWelfarePanel");
+    }
+
+    public void showQuickRisePanel() {
+        openPanel("QuickRisePanel");
+    }
+
+    public void hideQuickRisePanel() {
+        hidePanel("QuickRisePanel");
+    }
+
+    public void showActForeverPanel() {
+        openPanel("ActForeverPanel");
+    }
+
+    public void hideActForeverPanel() {
+        hidePanel("ActForeverPanel");
+    }
+
+    public void showActSpecialPanel() {
+        openPanel("ActSpecialPanel");
+    }
+
+    public void hideActSpecialPanel() {
+        hidePanel("ActSpecialPanel");
+    }
+
+    public void showColorDiamond() {
+        openPanel("ColorDiamondWelfarePanel");
+    }
+
+    public void showMagicGirlPanel() {
+        openPanel("MagicGirlPanel");
+    }
+
+    public void showActGoldheroPanel() {
+        openPanel("ActGoldheroPanel");
+    }
+
+    public void showActRedpacketPanel() {
+        openPanel("ActRedpacketPanel");
+    }
+
+    public void hideActRedpacketPanel() {
+        hidePanel("ActRedpacketPanel");
+    }
+
+    public void showActTimedgfitPanel() {
+        openPanel("ActTimedgfitPanel");
+    }
+
+    public void hidActTimedgfitPanel() {
+        hidePanel("ActTimedgfitPanel");
+    }
+
+    public void showUpdateWelfarePanel() {
+        openPanel("UpdateWelfarePanel");
+    }
+
+    public void hideUpdateWelfarePanel() {
+        hidePanel("UpdateWelfarePanel");
+    }
+
+    public void showQuestionnairePanel() {
+        openPanel("QuestionnairePanel");
+    }
+
+    public void hideQuestionnairePanel() {
+        hidePanel("QuestionnairePanel");
+    }
+
+    public void showSevenDaysPanel() {
+        openPanel("SevenDaysPanel");
+    }
+
+    public void hideSevenDaysPanel() {
+        hidePanel("SevenDaysPanel");
+    }
+
+    public void showActHeroLimitPanel() {
+        openPanel("ActHeroLimitPanel");
+    }
+
+    public void showAdventureGuidePanel() {
+        openPanel("AdventureGuidePanel");
+    }
+
+    public void showAllStrategyPanel() {
+        openPanel("AllStrategyPanel");
+    }
+
+    public void hideAllStrategyPanel() {
+        hidePanel("AllStrategyPanel");
+    }
+
+    public void hideExchangePanel() {
+        hidePanel("ExchangePanel");
     }
 }
