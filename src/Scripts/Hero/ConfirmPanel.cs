@@ -127,4 +127,13 @@ public class ConfirmPanel : BaseMonoBehaviour
             getItem.text = string.Empty;
         }
     }
+
+    /// <summary>
+    /// 酒馆留存的英雄: 以留存的价格签约, 或放弃留存
+    /// </summary>
+    public void show(hero_info info, string cost, int expire, int index)
+    {
+        show(info, true);
+        getPrice.text = cost;
+    }
 }

@@ -2937,6 +2937,17 @@ public class CacheData : JsonData
         }
     }
 
+    private CacheWrap<fb_event> _fbEventList;
+    public CacheWrap<fb_event> FbEventList
+    {
+        get
+        {
+            if (_fbEventList == null)
+                _fbEventList = this.getJsonData<fb_event>("fb_event", "id");
+            return _fbEventList;
+        }
+    }
+
     private Hashtable _chatRobotList;
     public Hashtable ChatRobotList
     {

@@ -321,7 +321,7 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     public void showMysteryPanel(int index) {
-        showPanel("MysteryPanel", index);
+        openPanel("MysteryPanel").GetComponent<MysteryPanel>().enter(index);
     }
 
     public void hideEquipExchangePanel() {
@@ -454,6 +454,14 @@ public class IndexMain : BaseMonoBehaviour {
         hidePanel("ActGoldPanel");
     }
 
+    public void showSignIn() {
+        showPanel("SignInPanel");
+    }
+
+    public void showDailyPanel() {
+        openPanel("DailyPanel");
+    }
+
     public void hideSignIn() {
         hidePanel("SignInPanel");
     }
@@ -556,5 +564,36 @@ public class IndexMain : BaseMonoBehaviour {
 
     public void hideActHeroLimitPanel() {
         hidePanel("ActHeroLimitPanel");
+    }
+
+    public void hideMystery() {
+        hidePanel("MysteryPanel");
+    }
+
+    public void showMazePanel() {
+        openPanel("MazePanel");
+    }
+
+    public void hideMazePanel() {
+        hidePanel("MazePanel");
+    }
+
+    /// <summary>
+    /// 回到主界面的音乐
+    /// </summary>
+    public void playIndexMusic() {
+        SoundManager.PlayConnection("Index", false, 0);
+    }
+
+    public void showTalkPanel(string showStr, string modelLeft, string model, System.Action back) {
+        openPanel("TalkPanel").GetComponent<TalkPanel>().show(showStr, modelLeft, model, back);
+    }
+
+    public void showBanlance() {
+        showPanel("BalancePanel");
+    }
+
+    public void hideBanlance() {
+        hidePanel("BalancePanel");
     }
 }

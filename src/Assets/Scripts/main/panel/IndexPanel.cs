@@ -19,7 +19,9 @@ public class IndexPanel : BaseMonoBehaviour {
         ChatPanel,
         SettingPanel,
         CallPanel,
-        knightMarriagePanel
+        knightMarriagePanel,
+        MazePanel2,
+        MazePanel3
     }
 
     public UILabel nameTxt;
@@ -42,6 +44,12 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject arenaBtn;
     public GameObject ladderBtn;
     public GameObject knightBtn;
+    public GameObject signInBtn;
+    public GameObject dailyBtn;
+    public GameObject collectBtn;
+    public GameObject mazeBtn;
+    public GameObject mysteryBtn;
+    public GameObject balanceBtn;
 
     /// <summary>
     /// 活动入口(按活动排在一个格子里)
@@ -82,8 +90,35 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(arenaBtn).onClick = onClick;
         UIEventListener.Get(ladderBtn).onClick = onClick;
         UIEventListener.Get(knightBtn).onClick = onClick;
+        UIEventListener.Get(signInBtn).onClick = onClick;
+        UIEventListener.Get(dailyBtn).onClick = onClick;
+        UIEventListener.Get(collectBtn).onClick = onClick;
+        UIEventListener.Get(mazeBtn).onClick = onClick;
+        UIEventListener.Get(mysteryBtn).onClick = onClick;
+        UIEventListener.Get(balanceBtn).onClick = onClick;
         UIEventListener.Get(headIcon.gameObject).onClick = onClick;
         main.gameGuide.bind(bagBtn, 2);
+    }
+
+    void OnEnable() {
+        if (Socket != null) {
+            Socket.addCallBack(CMD.Sign_getinfo, onSignInfo);
+        }
+    }
+
+    void OnDisable() {
+        if (Socket != null) {
+            Socket.removeCallBack(CMD.Sign_getinfo, onSignInfo);
+        }
+    }
+
+    /// <summary>
+    /// 签到信息到了才打开签到
+    /// </summary>
+    void onSignInfo(LitJson.JsonData msg) {
+        Data.signIn.initData(msg["data"]);
+        Data.signIn.init();
+        main.showSignIn();
     }
 
     void onClick(GameObject go) {
@@ -112,6 +147,18 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showArenaPanel();
         } else if (go == knightBtn) {
             main.showKnightPanel();
+        } else if (go == signInBtn) {
+            Socket.Send(CMD.Sign_getinfo);
+        } else if (go == dailyBtn) {
+            main.showDailyPanel();
+        } else if (go == collectBtn) {
+            main.showCollectPanel();
+        } else if (go == mazeBtn) {
+            main.showMazePanel();
+        } else if (go == mysteryBtn) {
+            main.showMysteryPanel(0);
+        } else if (go == balanceBtn) {
+            main.showBanlance();
         } else if (go == headIcon.gameObject) {
             main.showHeadPicturePanel();
         }

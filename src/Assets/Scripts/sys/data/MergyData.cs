@@ -2,7 +2,7 @@ using System.Collections;
 using LitJson;
 
 /// <summary>
-/// 合成: 选中的材料, 装备兑换列表, 炼装记录与幸运值
+/// 合成: 选中的材料, 装备兑换列表, 炼装记录与幸运值, 酒馆留存的英雄
 /// </summary>
 public class MergyData : BaseData
 {
@@ -21,6 +21,11 @@ public class MergyData : BaseData
     /// 服务器的兑换列表
     /// </summary>
     public JsonData[] list { get; set; }
+
+    /// <summary>
+    /// 酒馆: 已购买的留存位
+    /// </summary>
+    public TavernInfo tavernInfo = new TavernInfo();
 
     /// <summary>
     /// 选中的材料: 已选数量, 最多可选, 选中的物品
@@ -86,5 +91,18 @@ public class MergyData : BaseData
     {
         public int key { get; set; }
         public int value { get; set; }
+    }
+
+    public class THeroInfo
+    {
+        public int uid { get; set; }
+        public int expire { get; set; }
+        public int price { get; set; }
+    }
+
+    public class TavernInfo
+    {
+        public int buy_num { get; set; }
+        public JsonData[] list { get; set; }
     }
 }

@@ -96,6 +96,18 @@ public class RoleData : BaseData {
     public int act_share { get; set; }
 
     /// <summary>
+    /// 试炼三种地图剩余的免费探索次数
+    /// </summary>
+    public int maze1 { get; set; }
+    public int maze2 { get; set; }
+    public int maze3 { get; set; }
+
+    /// <summary>
+    /// 离线探索的结算(登录时服务器给出)
+    /// </summary>
+    public BalanceInfo balanceInfo { get; set; }
+
+    /// <summary>
     /// 选用的头像(0 为默认), 可选的英雄头像与特殊头像
     /// </summary>
     public int custom { get; set; }
@@ -124,5 +136,13 @@ public class RoleData : BaseData {
     /// </summary>
     public bool checkExchangeHero(hero_info hero) {
         return hero.exchange_day > 0 && server_day >= hero.exchange_start && server_day < hero.exchange_start + hero.exchange_day;
+    }
+
+    public class BalanceInfo {
+        public int time { get; set; }
+        public long exp { get; set; }
+        public long hero_exp { get; set; }
+        public long coin { get; set; }
+        public string res { get; set; }
     }
 }
