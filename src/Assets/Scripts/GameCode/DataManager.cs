@@ -34,6 +34,7 @@ public class DataManager : UnitySingleton<DataManager> {
     public QuestData quest = new QuestData();
     public LandWarData landWar = new LandWarData();
     public MallData mall = new MallData();
+    public MazeData maze = new MazeData();
 
     /// <summary>
     /// 服务器列表: 全部、分区1/2/3、自己的

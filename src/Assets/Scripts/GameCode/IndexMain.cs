@@ -337,7 +337,7 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     public void showMysteryPanel(int index) {
-        showPanel("MysteryPanel", index);
+        openPanel("MysteryPanel").GetComponent<MysteryPanel>().enter(index);
     }
 
     public void hideEquipExchangePanel() {
@@ -517,6 +517,14 @@ public class IndexMain : BaseMonoBehaviour {
 
     public void hideActGoldPanel() {
         hidePanel("ActGoldPanel");
+    }
+
+    public void showSignIn() {
+        showPanel("SignInPanel");
+    }
+
+    public void showDailyPanel() {
+        openPanel("DailyPanel");
     }
 
     public void hideSignIn() {
@@ -765,5 +773,36 @@ public class IndexMain : BaseMonoBehaviour {
 
     public void hideExchangePanel() {
         hidePanel("ExchangePanel");
+    }
+
+    public void hideMystery() {
+        hidePanel("MysteryPanel");
+    }
+
+    public void showMazePanel() {
+        openPanel("MazePanel");
+    }
+
+    public void hideMazePanel() {
+        hidePanel("MazePanel");
+    }
+
+    /// <summary>
+    /// 回到主界面的音乐
+    /// </summary>
+    public void playIndexMusic() {
+        SoundManager.PlayConnection("Index", false, 0);
+    }
+
+    public void showTalkPanel(string showStr, string modelLeft, string model, System.Action back) {
+        openPanel("TalkPanel").GetComponent<TalkPanel>().show(showStr, modelLeft, model, back);
+    }
+
+    public void showBanlance() {
+        showPanel("BalancePanel");
+    }
+
+    public void hideBanlance() {
+        hidePanel("BalancePanel");
     }
 }

@@ -28,7 +28,9 @@ public class IndexPanel : BaseMonoBehaviour {
         InputKeyPanel,
         VersionPanel,
         FortuneCatPanel,
-        SharePanel
+        SharePanel,
+        MazePanel2,
+        MazePanel3
     }
 
     public UILabel nameTxt;
@@ -59,6 +61,12 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject questionnaireBtn;
     public GameObject heroLimitBtn;
     public GameObject guideBtn;
+    public GameObject signInBtn;
+    public GameObject dailyBtn;
+    public GameObject collectBtn;
+    public GameObject mazeBtn;
+    public GameObject mysteryBtn;
+    public GameObject balanceBtn;
 
     /// <summary>
     /// 活动入口(按活动排在一个格子里)
@@ -126,8 +134,23 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(giftBtn13).onClick = onClick;
         UIEventListener.Get(giftBtn14).onClick = onClick;
         giftBtn10.SetActive(false);
+        UIEventListener.Get(signInBtn).onClick = onClick;
+        UIEventListener.Get(dailyBtn).onClick = onClick;
+        UIEventListener.Get(collectBtn).onClick = onClick;
+        UIEventListener.Get(mazeBtn).onClick = onClick;
+        UIEventListener.Get(mysteryBtn).onClick = onClick;
+        UIEventListener.Get(balanceBtn).onClick = onClick;
         UIEventListener.Get(headIcon.gameObject).onClick = onClick;
         main.gameGuide.bind(bagBtn, 2);
+    }
+
+    /// <summary>
+    /// 签到信息到了才打开签到
+    /// </summary>
+    void onSignInfo(LitJson.JsonData msg) {
+        Data.signIn.initData(msg["data"]);
+        Data.signIn.init();
+        main.showSignIn();
     }
 
     void onClick(GameObject go) {
@@ -188,6 +211,18 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showActSpecialPanel();
         } else if (go == giftBtn14) {
             main.showActGoldheroPanel();
+        } else if (go == signInBtn) {
+            Socket.Send(CMD.Sign_getinfo);
+        } else if (go == dailyBtn) {
+            main.showDailyPanel();
+        } else if (go == collectBtn) {
+            main.showCollectPanel();
+        } else if (go == mazeBtn) {
+            main.showMazePanel();
+        } else if (go == mysteryBtn) {
+            main.showMysteryPanel(0);
+        } else if (go == balanceBtn) {
+            main.showBanlance();
         } else if (go == headIcon.gameObject) {
             main.showHeadPicturePanel();
         }
@@ -203,11 +238,13 @@ public class IndexPanel : BaseMonoBehaviour {
     void OnEnable() {
         Socket.addCallBack(CMD.ActCatchup_info, onActCatchupInfo);
         Socket.addCallBack(CMD.ActSplendid_getinfo, onWonderInfo);
+        Socket.addCallBack(CMD.Sign_getinfo, onSignInfo);
     }
 
     void OnDisable() {
         Socket.removeCallBack(CMD.ActCatchup_info, onActCatchupInfo);
         Socket.removeCallBack(CMD.ActSplendid_getinfo, onWonderInfo);
+        Socket.removeCallBack(CMD.Sign_getinfo, onSignInfo);
     }
 
     /// <summary>
