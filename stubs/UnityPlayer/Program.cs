@@ -1,5 +1,5 @@
 // The player: the short program that does Unity's part. It loads the game assembly, opens the first scene and
-// runs the frame loop, taking typed commands (tree, click, input, submit, wait, quit) from standard input.
+// runs the frame loop, taking typed commands (tree, click, input, submit, wait, prefab, quit) from standard input.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -16,7 +16,7 @@ public static class Program
         string scene = args.Length > 0 ? args[0] : "Empty";
         Engine.LoadSceneNow(scene);
         Engine.Frame();
-        Console.WriteLine("scene " + scene + " opened; commands: tree [PATH], click PATH, input PATH TEXT, submit PATH, wait SECONDS, quit");
+        Console.WriteLine("scene " + scene + " opened; commands: tree [PATH], click PATH, input PATH TEXT, submit PATH, wait SECONDS, prefab RESOURCE [OBJECT/]FIELD PATH..., quit");
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -64,6 +64,7 @@ public static class Program
             }
             return sb.ToString().TrimEnd();
         }
+        if (command == "prefab") return Prefab(path, text);
         if (command != "click" && command != "input" && command != "submit") return "unknown command: " + command;
         if (path == null) return command + " needs a PATH";
         GameObject target = Find(path);
@@ -84,6 +85,39 @@ public static class Program
         }
         input.GetType().GetMethod("Submit", Type.EmptyTypes).Invoke(input, null);
         return "submitted " + path;
+    }
+
+    /// <summary>
+    /// Prefab content that placeholders cannot guess (the items of a serialized list): under the prefab RESOURCE, the
+    /// objects at the PATHs (grown as placeholders) are added to the list FIELD of the component at OBJECT that has
+    /// it ("prefab RESOURCE [OBJECT/]FIELD PATH...", a FIELD of "-" only grows them). Copies made later carry them.
+    /// </summary>
+    private static string Prefab(string resource, string text)
+    {
+        string[] words = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (resource == null || words.Length == 0) return "prefab needs RESOURCE [OBJECT/]FIELD PATH...";
+        if (!(Resources.Load(resource) is GameObject prefab)) return "not a prefab: " + resource;
+        int cut = words[0].LastIndexOf('/');
+        Transform owner = cut < 0 ? prefab.transform : prefab.transform.Find(words[0].Substring(0, cut));
+        string field = words[0].Substring(cut + 1);
+        System.Collections.IList list = null;
+        Type item = null;
+        foreach (Component c in field == "-" ? new Component[0] : owner.GetComponents<Component>())
+        {
+            FieldInfo f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (f == null || !(f.GetValue(c) is System.Collections.IList found)) continue;
+            list = found;
+            item = f.FieldType.GetGenericArguments()[0];
+            break;
+        }
+        if (field != "-" && list == null) return "no list " + field + " on " + words[0];
+        foreach (string p in words.Skip(1))
+        {
+            GameObject go = owner.Find(p).gameObject;
+            object o = item == typeof(GameObject) ? go : item != null ? go.GetComponent(item) : null;
+            if (list != null && !list.Contains(o)) list.Add(o);
+        }
+        return "prefab " + resource + ": " + (words.Length - 1) + " objects" + (list != null ? " in " + words[0] : "");
     }
 
     /// <summary>An object by names joined with '/' from a scene root; only what is there, nothing materialized.</summary>

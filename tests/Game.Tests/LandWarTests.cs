@@ -14,7 +14,8 @@ public class LandWarTests
         "\"my_rank\": 2, \"my_gem\": 300, \"my_score\": 600, \"limit\": 0, \"card_id\": 1, \"card_expire\": 600, \"card_used\": 0, \"fire_cd\": 0, \"gems\": [" +
         "{\"id\": 2, \"pos\": 1, \"gem\": 100, \"quality\": 3, \"owner\": \"暗影骑士团\", \"uname\": \"暗影\", \"rname\": \"黑骑士\", \"rmod\": \"hero1\", \"rquality\": 3, \"hp\": 800, \"hp_max\": 1000}, " +
         "{\"id\": 2, \"pos\": 2, \"gem\": 100, \"quality\": 2, \"owner\": \"\", \"hp\": 0, \"hp_max\": 1000}], " +
-        "\"logs\": [{\"id\": \"u2\", \"name\": \"暗影骑士团\", \"type\": 2, \"num\": 1}]}";
+        "\"logs\": [{\"id\": \"u2\", \"name\": \"暗影骑士团\", \"type\": 2, \"num\": 1}]}, " +
+        "\"UnionWar.ahead\": {\"first\": \"☆暗影☆\", \"first_gem\": 520, \"first_score\": 820, \"my\": \"☆晨星☆\", \"my_rank\": 2, \"my_gem\": 310, \"my_score\": 640}";
 
     private const string First = "IndexMain/parent/LandWarFirstPanel";
     private const string Map = "IndexMain/parent/LandWarList";
