@@ -200,4 +200,15 @@ public class LandWarTests
         Assert.Contains("UnionWar.leaveland", server.Requests);
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void BelowTheLandWarsMenuLevelTheKnightsLandWarButtonIsDisabledAndShowsTheLevel()
+    {
+        IndexTests.LoginToIndex(14, Union.TrimEnd(' ', ','));
+        Play.Click("IndexMain/parent/IndexPanel/knightBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/KnightPanel/limitLevelTxt") == "15 级开放领地战"));
+        Assert.False(Play.Find("IndexMain/parent/KnightPanel/bigBtn1").GetComponent<UIButton>().isEnabled);
+        Assert.NotNull(Play.Find("IndexMain/parent/KnightPanel/bigBtn1limitSign"));
+        Assert.Empty(Engine.Errors);
+    }
 }

@@ -145,10 +145,12 @@ public class LandWarData : BaseData
         }
     }
 
+    /// <summary>
+    /// 结算: 地块被占领后返回地图(其他为立即结算)
+    /// </summary>
     public enum LandType
     {
-        Type_Tear = 1,
-        Type_Immediate = 2
+        Type_Tear = 1
     }
 
     public class HeldInfo
