@@ -211,4 +211,26 @@ public class LandWarTests
         Assert.NotNull(Play.Find("IndexMain/parent/KnightPanel/bigBtn1limitSign"));
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void AMineTakenByTheRoleFollowsTheLandsSyncsAndHurtsAndAnEmptiedMineShowsSo()
+    {
+        GameServer server = ToLand("\"UnionWar.occupy\": {\"id\": 2, \"pos\": 2, \"gem\": 100, \"quality\": 2, \"owner\": \"晨星骑士团\", \"uname\": \"晨星\", " +
+            "\"rname\": \"勇者小明\", \"rmod\": \"hero1\", \"rquality\": 2, \"hp\": 1000, \"hp_max\": 1000, \"fly\": 0}");
+        const string Mine = War + "/minerals/mineral11";
+        Play.Click(Mine);
+        Assert.True(Play.Until(() => Play.Text(Mine + "/occupy/ShortNameTxt") == "晨星"));
+        Assert.Contains("UnionWar.occupy {\"id\":2,\"pos\":2}", server.Requests);
+
+        server.Push("UnionWar.sync", "{\"gems\": [{\"pos\": 1, \"hp\": 800, \"gem\": 0, \"score\": 0}, {\"pos\": 2, \"hp\": 600, \"gem\": 90, \"score\": 15}]}");
+        Assert.True(Play.Until(() => Play.Text(Mine + "/textPrefab(Clone)") == "积分+15"));
+        Assert.Equal(0.6f, Play.Find(Mine + "/occupy/hpProgress").GetComponent<UISprite>().fillAmount, 3);
+        Assert.Equal("已采空", Play.Text(War + "/minerals/mineral10/noneTxt"));
+        Assert.Null(Play.Find(War + "/minerals/mineral10/occupy/Avatar"));
+
+        server.Push("UnionWar.kill", "{\"pos\": 2, \"hp\": 450, \"role_name\": \"黑骑士\"}");
+        Assert.True(Play.Until(() => System.Array.Exists(Play.Find(Mine).GetComponentsInChildren<UILabel>(), l => l.text == "黑骑士 -150")));
+        Assert.Equal(0.45f, Play.Find(Mine + "/occupy/hpProgress").GetComponent<UISprite>().fillAmount, 3);
+        Assert.Empty(Engine.Errors);
+    }
 }
