@@ -7,7 +7,7 @@ public class HerosShowPanel : BaseMonoBehaviour
 	public GameObject formationBtn;
 	public GameObject returnBtn;
 
-	public FormationPanel formation;
+	public NewFormationPanel formation;
 	public HeroAwakeList awakelist;
 
 	public void OnEnable ()

@@ -31,6 +31,9 @@ public class DataManager : UnitySingleton<DataManager> {
     public MergyData mergy = new MergyData();
     public EquipData equip = new EquipData();
     public QuestData quest = new QuestData();
+    public WorldWarData worldWar = new WorldWarData();
+    public WorldWarChatData worldWarChat = new WorldWarChatData();
+    public WorldWarRuneData worldwarrune = new WorldWarRuneData();
 
     /// <summary>
     /// 服务器列表: 全部、分区1/2/3、自己的

@@ -40,6 +40,8 @@ public class IndexMain : BaseMonoBehaviour {
     public KnightWarPanel _knightWarPanel { get; private set; }
     public EmailPanel emailPanel { get; private set; }
     public QuestAndHeroPanel questAndHeroPanel { get; private set; }
+    public WorldWarPanel _worldWarPanel { get; private set; }
+    public HerosPanel herosPanel { get; private set; }
 
     /// <summary>
     /// 主界面与当前打开的界面
@@ -543,7 +545,7 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     public void showHerosPanel(int tab) {
-        showPanel("HerosPanel", tab);
+        herosPanel = showPanel("HerosPanel", tab).GetComponent<HerosPanel>();
     }
 
     public void hideHero() {
@@ -556,5 +558,161 @@ public class IndexMain : BaseMonoBehaviour {
 
     public void hideActHeroLimitPanel() {
         hidePanel("ActHeroLimitPanel");
+    }
+
+    public void hideHerosPanel() {
+        hidePanel("HerosPanel");
+    }
+
+    public void showMajorPanel() {
+        openPanel("HeroMajorPanel1");
+    }
+
+    /// <summary>
+    /// 世界战争主界面(地图)
+    /// </summary>
+    public void showWorldWarPanel() {
+        _worldWarPanel = showPanel("WorldWarPanel").GetComponent<WorldWarPanel>();
+    }
+
+    public void hideWorldWarPanel() {
+        hidePanel("WorldWarPanel");
+    }
+
+    /// <summary>
+    /// 世界战争地图移到坐标(x, y)
+    /// </summary>
+    public void showWorldWarPos(int x, int y) {
+        showWorldWarPanel();
+        _worldWarPanel.map.showPos(x, y);
+    }
+
+    /// <summary>
+    /// 完成世界战争目标的提示
+    /// </summary>
+    public void showTargetDone(int id) {
+        wow_mission_info info = (wow_mission_info)Cache.WowMissonList[id];
+        if (info != null) {
+            Tip.show(string.Format(Manager.Language.GetString("IndexMain.targetDone"), info.desc));
+        }
+    }
+
+    public void showRunePanel(int panelId) {
+        openPanel("RunePanel").GetComponent<RunePanel>().show(_worldWarPanel, panelId);
+    }
+
+    public void hideRunePanel() {
+        hidePanel("RunePanel");
+    }
+
+    public void showWorkShopPanel() {
+        showPanel("Wow3WorkshopPanel");
+    }
+
+    /// <summary>
+    /// 世界战争主城: 科技、部队与任务
+    /// </summary>
+    public void showWow3MainPanel() {
+        showPanel("Wow3MainPanel");
+    }
+
+    public void showWow3ArmyPanel() {
+        showWow3MainPanel();
+    }
+
+    /// <summary>
+    /// 主城的科技页: 第 tab 页, 框出科技 id
+    /// </summary>
+    public void skip2Wow3SciencePanel(int tab, int id) {
+        Wow3SciencePanel science = openPanel("Wow3MainPanel").GetComponent<Wow3MainPanel>().sciencePanel;
+        science.skipId = id;
+        science.showScience();
+        (tab == 1 ? science.tabBtn1 : tab == 2 ? science.tabBtn2 : science.tabBtn3).value = true;
+    }
+
+    /// <summary>
+    /// 出征: 目标地块、资源地信息与出征类型
+    /// </summary>
+    public void showWow3BattlePanel(WorldWarData.TileInfo tileInfo, wow_personal_building_info resInfo, int type) {
+        Wow3BattlePanel panel = openPanel("Wow3BattlePanel").GetComponent<Wow3BattlePanel>();
+        panel.tileInfo = tileInfo;
+        panel.resInfo = resInfo;
+        panel.type = type;
+        panel.show();
+    }
+
+    /// <summary>
+    /// 世界战争聊天, 输入框中填入 text
+    /// </summary>
+    public void showWow3ChatPanel(Wow3MainUpPanel upPanel, string text) {
+        upPanel.setChatPanel(openPanel("Wow3ChatPanel").GetComponent<Wow3ChatPanel>());
+        upPanel.showChatPanel(text);
+    }
+
+    /// <summary>
+    /// 世界战争邮件, 三个页签的未读数
+    /// </summary>
+    public void showWow3EmailPanel(int msg1, int msg2, int msg3) {
+        openPanel("Wow3EmailPanel").GetComponent<Wow3EmailPanel>().show(msg1, msg2, msg3);
+    }
+
+    /// <summary>
+    /// 写完邮件后刷新邮件列表
+    /// </summary>
+    public void show2Wow3EmailPanel() {
+        openPanel("Wow3EmailPanel").GetComponent<Wow3EmailPanel>().onshow();
+    }
+
+    public void hideWow3EmailPanel() {
+        hidePanel("Wow3EmailPanel");
+    }
+
+    /// <summary>
+    /// 世界战争的联系人与黑名单(界面自己请求数据)
+    /// </summary>
+    public void showWow3FirendPanel() {
+        openPanel("Wow3FirendPanel");
+    }
+
+    public void showWow3FortPanel(Wow3FortressPanel fortressPanel) {
+        showPanel("Wow3FortPanel", fortressPanel);
+    }
+
+    /// <summary>
+    /// 世界战争中一个玩家的信息
+    /// </summary>
+    public void showWow3InformationPanel(string uid, int type) {
+        openPanel("Wow3InformationPanel").GetComponent<Wow3InformationPanel>().show(uid, type);
+    }
+
+    public void showWow3RankingPanel() {
+        showPanel("Wow3RankingPanel");
+    }
+
+    public void showWow3ReportPanel() {
+        showPanel("Wow3ReportPanel");
+    }
+
+    public void showWow3RolePanel() {
+        showPanel("Wow3RolePanel");
+    }
+
+    public void showWow3SiegeAnimationPanel(int siege) {
+        showPanel("Wow3SiegeAnimationPanel", siege);
+    }
+
+    public void showWow3TargetPanel(WorldWarPanel panel) {
+        showPanel("Wow3TargetPanel", panel);
+    }
+
+    public void showWow3UnionApplyPanel() {
+        showPanel("Wow3UnionApplyPanel");
+    }
+
+    /// <summary>
+    /// 联盟: id 为空时是自己的联盟
+    /// </summary>
+    public void showWow3UnionPanel(string id) {
+        openPanel("Wow3UnionPanel").SendMessage(id == string.Empty ? "startshow2" : "startshow", id);
     }
 }

@@ -33,7 +33,7 @@ public class DialogManager : UnitySingleton<DialogManager>
         }
     }
 
-    public void show(string titleStr, string contextStr, DialogCallback callBack = null, short type = 0, string[] btnTxt = null) {
+    public void show(string titleStr, string contextStr, DialogCallback callBack = null, short type = 0, params string[] btnTxt) {
 		try {
             gameObject.SetActive(true);
 			panel.depth =1000;

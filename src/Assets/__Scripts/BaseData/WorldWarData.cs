@@ -18,6 +18,13 @@ public class WorldWarData:BaseData
     public static readonly int SIDE_ALLY = 2;
     public static readonly int SIDE_ENEMY = 3;
 
+    /// <summary>
+    /// 联盟建筑类型 (wow_alliance_building_info.type): 1 中心建筑, 2 防御工事(关口), 3 下级建筑(城镇)
+    /// </summary>
+    public const int TOWN_TYPE_CITY = 1;
+    public const int TOWN_TYPE_GATE = 2;
+    public const int TOWN_TYPE_TOWN = 3;
+
     public static readonly int GRID_AREA_WIDTH = 20;
     public static readonly int GRID_AREA_HEIGHT = 20;
 

@@ -19,7 +19,12 @@ public class IndexPanel : BaseMonoBehaviour {
         ChatPanel,
         SettingPanel,
         CallPanel,
-        knightMarriagePanel
+        knightMarriagePanel,
+        HerosPanel_Formation,
+        HerosPanel_ExpPanel,
+        HerosPanel_StonePanel,
+        HerosPanel_EvolutionPanel,
+        HerosPanel_GemPanel
     }
 
     public UILabel nameTxt;

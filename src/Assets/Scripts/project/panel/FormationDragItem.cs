@@ -74,7 +74,7 @@ public class FormationDragItem : UIDragDropItem
             }
             else if (go.name == "listContainer")//Exchange to the arranged headlines box
             {
-                if (self.Data.hero.fightList.Count != 1 && self.index > 0)
+                if (BaseMonoBehaviour.Data.hero.fightList.Count != 1 && self.index > 0)
                 {
                     JsonData json = new JsonData();//The team can not be less than a
                     json["pos"] = self.index;

@@ -12,6 +12,11 @@ public class BagData : BaseData {
     /// </summary>
     public int pieceTip { get; set; }
 
+    /// <summary>
+    /// 新经验食物的提示数
+    /// </summary>
+    public int foodTip { get; set; }
+
     private JsonData[] _list;
 
     /// <summary>

@@ -96,6 +96,18 @@ public class RoleData : BaseData {
     public int act_share { get; set; }
 
     /// <summary>
+    /// 世界战争: 所在联盟, 木材、石头、粮食、铁, 水灵珠、火灵珠、金灵珠
+    /// </summary>
+    public string alliance_id { get; set; }
+    public long wood { get; set; }
+    public long rock { get; set; }
+    public long food { get; set; }
+    public long iron { get; set; }
+    public int mizunotama { get; set; }
+    public int hinotama { get; set; }
+    public int kinotama { get; set; }
+
+    /// <summary>
     /// 选用的头像(0 为默认), 可选的英雄头像与特殊头像
     /// </summary>
     public int custom { get; set; }

@@ -81,7 +81,7 @@ public class RuneDecPanel : BaseMonoBehaviour
         if (Data == null) return;
         for (var i = 0; i < Data.worldwarrune.runeList.Count; i++)
         {
-            WorldWarRuneData.RuneInfo runeInfo = Data.worldwarrune.runeList[i];
+            WorldWarRuneData.RuneInfo runeInfo = (WorldWarRuneData.RuneInfo)Data.worldwarrune.runeList[i];
             runeInfo.decSelect = false;
         }
     }
@@ -145,7 +145,7 @@ public class RuneDecPanel : BaseMonoBehaviour
         bool b = true;
         for (var i = 0; i < Data.worldwarrune.runeList.Count; i++)
         {
-            WorldWarRuneData.RuneInfo runeInfo = Data.worldwarrune.runeList[i];
+            WorldWarRuneData.RuneInfo runeInfo = (WorldWarRuneData.RuneInfo)Data.worldwarrune.runeList[i];
             if (runeInfo.heroid == 0)
             {
                 b = false;
@@ -173,7 +173,7 @@ public class RuneDecPanel : BaseMonoBehaviour
         isSel = !(b && s && u);
         for (var i = 0; i < Data.worldwarrune.runeList.Count; i++)
         {
-            WorldWarRuneData.RuneInfo runeInfo = Data.worldwarrune.runeList[i];
+            WorldWarRuneData.RuneInfo runeInfo = (WorldWarRuneData.RuneInfo)Data.worldwarrune.runeList[i];
             if (runeInfo.heroid == 0)
             {
                 wow_rune_info itemData = (wow_rune_info)Cache.WowRuneInfoList[runeInfo.sysid];
