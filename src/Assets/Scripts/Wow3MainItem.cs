@@ -9,6 +9,7 @@ public class Wow3MainItem : BaseMonoBehaviour
     public UILabel powerTxt;
     public UILabel numTxt;
     public GameObject black;
+    public UILabel blackTxt;
     public GameObject lockSp;
 
     public bool isLock;

@@ -1,6 +1,13 @@
 using UnityEngine;
 
 public class WorldWarArmyScrollView : DynamicScrollView {
+    /// <summary>
+    /// 一行兵力的用途: 2 征兵, 3 治疗, 4 休整, 5 状态
+    /// </summary>
+    public class Types {
+        public const int cure = 3;
+    }
+
     public GameObject itemObject;
     public GameObject addItem(wow_troop_info wiInfo, wow_troop_multi wmInfo,int type,int maxNum = 0)
     {

@@ -11,6 +11,11 @@ public class GlobalTools {
     /// 支持第三方(网页)充值
     /// </summary>
     public static bool THRID_SUPPORT;
+
+    /// <summary>
+    /// 世界战争联盟: 成员操作后刷新成员列表(而不是打开成员页)
+    /// </summary>
+    public static bool btn;
     public static string GameIP = string.Empty;
     public static short GamePort;
     public static string LogIP = string.Empty;

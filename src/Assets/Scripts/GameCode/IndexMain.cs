@@ -609,6 +609,10 @@ public class IndexMain : BaseMonoBehaviour {
         showPanel("Wow3WorkshopPanel");
     }
 
+    public void hideWorkShopPanel() {
+        hidePanel("Wow3WorkshopPanel");
+    }
+
     /// <summary>
     /// 世界战争主城: 科技、部队与任务
     /// </summary>
@@ -705,6 +709,10 @@ public class IndexMain : BaseMonoBehaviour {
         showPanel("Wow3TargetPanel", panel);
     }
 
+    public void hideWow3TargetPanel() {
+        hidePanel("Wow3TargetPanel");
+    }
+
     public void showWow3UnionApplyPanel() {
         showPanel("Wow3UnionApplyPanel");
     }
@@ -713,6 +721,15 @@ public class IndexMain : BaseMonoBehaviour {
     /// 联盟: id 为空时是自己的联盟
     /// </summary>
     public void showWow3UnionPanel(string id) {
-        openPanel("Wow3UnionPanel").SendMessage(id == string.Empty ? "startshow2" : "startshow", id);
+        Wow3UnionPanel panel = openPanel("Wow3UnionPanel").GetComponent<Wow3UnionPanel>();
+        if (id == string.Empty) {
+            panel.startshow2();
+        } else {
+            panel.startshow(id);
+        }
+    }
+
+    public void hideWow3UnionPanel() {
+        hidePanel("Wow3UnionPanel");
     }
 }

@@ -12,6 +12,13 @@ public class DialogManager : UnitySingleton<DialogManager>
     public UILabel context;
     public UIPanel panel;
 
+    /// <summary>
+    /// 对话框的类型(show 的 type): 确定与取消两个按钮
+    /// </summary>
+    public class Mode {
+        public const short SELECT = 0;
+    }
+
     public delegate void DialogCallback(bool yes);
     private DialogCallback dialogCallback;
 

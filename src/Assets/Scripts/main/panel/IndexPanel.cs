@@ -163,4 +163,15 @@ public class IndexPanel : BaseMonoBehaviour {
         main.showPanel(menu.Split('_')[0]);
         return true;
     }
+
+    /// <summary>
+    /// 世界战争目标的前往: 科技目标打开主城科技的第 sciencepanel 页, 其他打开名为 panelname 的界面
+    /// </summary>
+    public void showWow3PanelByName(string panelname, int sciencepanel) {
+        if (sciencepanel != 0) {
+            main.skip2Wow3SciencePanel(sciencepanel, 0);
+        } else {
+            main.showPanel(panelname);
+        }
+    }
 }

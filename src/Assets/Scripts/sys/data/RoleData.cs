@@ -99,10 +99,10 @@ public class RoleData : BaseData {
     /// 世界战争: 所在联盟, 木材、石头、粮食、铁, 水灵珠、火灵珠、金灵珠
     /// </summary>
     public string alliance_id { get; set; }
-    public long wood { get; set; }
-    public long rock { get; set; }
-    public long food { get; set; }
-    public long iron { get; set; }
+    public int wood { get; set; }
+    public int rock { get; set; }
+    public int food { get; set; }
+    public int iron { get; set; }
     public int mizunotama { get; set; }
     public int hinotama { get; set; }
     public int kinotama { get; set; }
