@@ -31,6 +31,9 @@ public class DataManager : UnitySingleton<DataManager> {
     public SignInData signIn = new SignInData();
     public MergyData mergy = new MergyData();
     public EquipData equip = new EquipData();
+    public WorldWarData worldWar = new WorldWarData();
+    public WorldWarChatData worldWarChat = new WorldWarChatData();
+    public WorldWarRuneData worldwarrune = new WorldWarRuneData();
     public QuestData quest = new QuestData();
     public LandWarData landWar = new LandWarData();
     public MallData mall = new MallData();

@@ -30,7 +30,12 @@ public class IndexPanel : BaseMonoBehaviour {
         FortuneCatPanel,
         SharePanel,
         MazePanel2,
-        MazePanel3
+        MazePanel3,
+        HerosPanel_Formation,
+        HerosPanel_ExpPanel,
+        HerosPanel_StonePanel,
+        HerosPanel_EvolutionPanel,
+        HerosPanel_GemPanel
     }
 
     public UILabel nameTxt;
@@ -304,5 +309,16 @@ public class IndexPanel : BaseMonoBehaviour {
         }
         main.showPanel(menu.Split('_')[0]);
         return true;
+    }
+
+    /// <summary>
+    /// 世界战争目标的前往: 科技目标打开主城科技的第 sciencepanel 页, 其他打开名为 panelname 的界面
+    /// </summary>
+    public void showWow3PanelByName(string panelname, int sciencepanel) {
+        if (sciencepanel != 0) {
+            main.skip2Wow3SciencePanel(sciencepanel, 0);
+        } else {
+            main.showPanel(panelname);
+        }
     }
 }
