@@ -90,13 +90,21 @@ public static class Program
     /// <summary>
     /// Prefab content that placeholders cannot guess (the items of a serialized list): under the prefab RESOURCE, the
     /// objects at the PATHs (grown as placeholders) are added to the list FIELD of the component at OBJECT that has
-    /// it ("prefab RESOURCE [OBJECT/]FIELD PATH...", a FIELD of "-" only grows them). Copies made later carry them.
+    /// it ("prefab RESOURCE [OBJECT/]FIELD PATH...", a FIELD of "-" only grows them), or the object at PATH carries the
+    /// game's class CLASS ("prefab RESOURCE PATH +CLASS"). Copies made later carry them.
     /// </summary>
     private static string Prefab(string resource, string text)
     {
         string[] words = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (resource == null || words.Length == 0) return "prefab needs RESOURCE [OBJECT/]FIELD PATH...";
         if (!(Resources.Load(resource) is GameObject prefab)) return "not a prefab: " + resource;
+        if (words.Length == 2 && words[1].StartsWith("+"))
+        {
+            Type type = Engine.GameAssembly.GetTypes().FirstOrDefault(t => t.Name == words[1].Substring(1) && typeof(Component).IsAssignableFrom(t));
+            if (type == null) return "no class " + words[1].Substring(1);
+            prefab.transform.Find(words[0]).gameObject.AddComponent(type);
+            return "prefab " + resource + ": " + words[0] + " carries " + type.Name;
+        }
         int cut = words[0].LastIndexOf('/');
         Transform owner = cut < 0 ? prefab.transform : prefab.transform.Find(words[0].Substring(0, cut));
         string field = words[0].Substring(cut + 1);

@@ -86,6 +86,7 @@ public class IndexMain : BaseMonoBehaviour {
 
     void Start() {
         Socket.Send(CMD.RoleItem_list);
+        Socket.Send(CMD.RoleHero_getHeros);
         showIndexPanel();
         gameGuide.checkShow("level:" + Data.role.level);
     }
@@ -95,6 +96,7 @@ public class IndexMain : BaseMonoBehaviour {
         Socket.addCallBack(CMD.ActLevelGift_reward, onLevelGift);
         Socket.addCallBack(CMD.Chat_msg, chatPanel.onMsg);
         Socket.addCallBack(CMD.RoleItem_list, onItemList);
+        Socket.addCallBack(CMD.RoleHero_getHeros, onHeroList);
     }
 
     void OnDisable() {
@@ -102,6 +104,7 @@ public class IndexMain : BaseMonoBehaviour {
         Socket.removeCallBack(CMD.ActLevelGift_reward, onLevelGift);
         Socket.removeCallBack(CMD.Chat_msg, chatPanel.onMsg);
         Socket.removeCallBack(CMD.RoleItem_list, onItemList);
+        Socket.removeCallBack(CMD.RoleHero_getHeros, onHeroList);
     }
 
     /// <summary>
@@ -109,6 +112,14 @@ public class IndexMain : BaseMonoBehaviour {
     /// </summary>
     void onItemList(JsonData msg) {
         Data.bag.initData(msg["data"]);
+    }
+
+    /// <summary>
+    /// 进入主场景时取英雄: 英雄、阵容、装备等界面按它显示
+    /// </summary>
+    void onHeroList(JsonData msg) {
+        Data.hero.initData(msg["data"]);
+        Data.hero.init();
     }
 
     /// <summary>

@@ -58,6 +58,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject arenaBtn;
     public GameObject ladderBtn;
     public GameObject knightBtn;
+    public GameObject heroBtn;
     public GameObject activityBtn;
     public GameObject sevenDaysBtn;
     public GameObject redpacketBtn;
@@ -122,6 +123,7 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(arenaBtn).onClick = onClick;
         UIEventListener.Get(ladderBtn).onClick = onClick;
         UIEventListener.Get(knightBtn).onClick = onClick;
+        UIEventListener.Get(heroBtn).onClick = onClick;
         UIEventListener.Get(activityBtn).onClick = onClick;
         UIEventListener.Get(sevenDaysBtn).onClick = onClick;
         UIEventListener.Get(redpacketBtn).onClick = onClick;
@@ -184,6 +186,8 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showArenaPanel();
         } else if (go == knightBtn) {
             main.showKnightPanel();
+        } else if (go == heroBtn) {
+            main.showHerosPanel(0);
         } else if (go == activityBtn) {
             main.showActivityPanel(false);
         } else if (go == sevenDaysBtn) {
