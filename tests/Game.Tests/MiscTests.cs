@@ -50,4 +50,68 @@ public class MiscTests
         Assert.Contains("RoleMerge.buyRoom", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J53TheDailyPanelListsTheDaysQuestsAndClaimsADoneOnesActivePoints()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"Role.quick\": {\"rich\": 4, \"maze\": 2}, " +
+            "\"ActActive.getinfo\": {\"point\": 20, \"box\": [], \"list\": [{\"id\": 1, \"num\": 1, \"max\": 1}, {\"id\": 2, \"num\": 1, \"max\": 3}]}, " +
+            "\"ActActive.reward\": {\"oldid\": 1, \"point\": 30}");
+        const string D = "IndexMain/parent/DailyPanel";
+        Play.Click("IndexMain/parent/IndexPanel/dailyBtn");
+        Assert.True(Play.Until(() => Play.Text(D + "/activeList/grid/item1/titleTxt") == "完成一次试炼"));
+        Assert.Equal("[ffffff]1 / 3[-]", Play.Text(D + "/activeList/grid/item2/countTxt"));
+        Assert.Equal("4/10", Play.Text(D + "/activeItem1/countTxt"));
+        Assert.Equal("[00ff00]20/100[-]", Play.Text(D + "/pointTxt"));
+        Assert.Null(Play.Find(D + "/activeList/grid/item2/getBtn"));
+        Play.Click(D + "/activeList/grid/item1/getBtn");
+        Assert.True(Play.Until(() => Play.Text(D + "/pointTxt") == "[00ff00]30/100[-]"));
+        Assert.Null(Play.Find(D + "/activeList/grid/item1"));
+        Assert.Contains("ActActive.reward {\"id\":1}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J59TheLoginBalanceShowsTheOfflineExplorationsGainsAndTakesThem()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"RoleItem.list\": {\"data\": {\"list\": []}, \"change\": {\"role\": " +
+            "{\"balanceInfo\": {\"time\": 7260, \"exp\": 1200, \"hero_exp\": 0, \"coin\": 3000, \"res\": \"3:1002:2\"}}}}");
+        const string B = "IndexMain/parent/BalancePanel";
+        Play.Wait(0.5f);
+        Play.Click("IndexMain/parent/IndexPanel/balanceBtn");
+        Assert.Equal("离线探索 02:01:00", Play.Text(B + "/timeTxt"));
+        Assert.Equal("x1200", Play.Text(B + "/bg/Grid/ItemBox1/countTxt"));
+        Assert.Equal("x3000", Play.Text(B + "/bg/Grid/ItemBox2/countTxt"));
+        Assert.Equal("x2", Play.Text(B + "/bg/Grid/ItemBox3/countTxt"));
+        Assert.Null(Play.Find(B + "/bg/Grid/ItemBox4"));
+        Play.Click(B + "/okBtn");
+        Play.Wait(0.2f);
+        Assert.Null(Play.Find(B));
+        Assert.Contains("RoleExplore.update {\"type\":\"\",\"login\":1}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J58TheMysteryShowsItsDungeonAndAMerchantsGiftOpensNpcGivePanelWhoseGiftIsTaken()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"Rich.getinfo\": {\"id\": 1, \"total\": 3, \"position\": 0, \"done\": 0, \"num\": 5, " +
+            "\"list\": [\"3:101\", \"\", \"\"], \"block\": [], \"effect\": {}}, \"Rich.event\": {\"data\": {\"done\": 1}, \"change\": {\"role\": {\"coin\": 18200}}}");
+        const string M = "IndexMain/parent/MysteryPanel";
+        Play.Click("IndexMain/parent/IndexPanel/mysteryBtn");
+        Assert.True(Play.Until(() => Play.Text(M + "/nameTxt") == "迷雾森林"));
+        Assert.Equal("进度 0%", Play.Text(M + "/percentTxt"));
+        Assert.Equal("[00FF00]体力药水[-] 1-2 个", Play.Text(M + "/descTxt1"));
+        // the event panels that the prefab keeps hidden until their event comes
+        foreach (string hidden in new[] { "buffPanel", "clickGamePanel", "digPanel", "monsterPanel", "caravanPanel" })
+            Play.Find(M + "/" + hidden)?.SetActive(false);
+        Assert.Equal("路上辛苦, 这些盘缠拿去吧", Play.Text(M + "/givePanel/talkTxt"));
+        Assert.Equal("200", Play.Text(M + "/givePanel/moneyTxt"));
+        Play.Click(M + "/givePanel/giveBtn1");
+        Assert.True(Play.Until(() => Play.Text(M + "/givePanel/talkTxt") == "一路顺风!"));
+        Assert.Equal("18200", Play.Text(M + "/coinTxt"));
+        Play.Click(M + "/givePanel/okBtn");
+        Assert.Null(Play.Find(M + "/givePanel"));
+        Assert.Equal(new[] { "Rich.getinfo", "Rich.event {\"params\":1}" }, server.Requests.FindAll(r => r.StartsWith("Rich")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
