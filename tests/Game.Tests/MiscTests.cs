@@ -114,4 +114,29 @@ public class MiscTests
         Assert.Equal(new[] { "Rich.getinfo", "Rich.event {\"params\":1}" }, server.Requests.FindAll(r => r.StartsWith("Rich")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J56TheCollectionShowsItsSetAndPutsAHeroCardOfTheBagIntoIt()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 3, \"sysid\": \"4101\", \"num\": 1}]}, " +
+            "\"Collect.getinfo\": {\"list\": {\"1\": {}}, \"reward\": {}, \"count\": {\"1\": 0}, \"cpis\": {\"1\": 0}}, " +
+            "\"Collect.set\": {\"id\": 1, \"count\": 1, \"cpi\": 50, \"chapter\": 1, \"list\": {\"0\": \"4101\"}}");
+        const string C = "IndexMain/parent/CollectPanel";
+        // the team (the hero screens fill it)
+        UnitySingleton<DataManager>.Instance.hero.fightList = new System.Collections.Hashtable { { 1, new HeroInfo() }, { 2, new HeroInfo() } };
+        Play.Wait(0.5f);
+        Play.Click("IndexMain/parent/IndexPanel/collectBtn");
+        Assert.True(Play.Until(() => Play.Text(C + "/nameTxt") == "[00C0FF]王国骑士[-]"));
+        Assert.Equal("已收集 0", Play.Text(C + "/perTxt"));
+        Assert.Equal("组合效果: [00ff00]攻击 5[-]\n已放入 0/1, 加成 0%", Play.Text(C + "/effectTxt"));
+        Assert.NotNull(Play.Find(C + "/hero1/mask1"));
+        Play.Click(C + "/hero1");
+        Play.Click("DialogManager/okBtn");
+        Assert.True(Play.Until(() => Play.Text(C + "/perTxt") == "已收集 1"));
+        Assert.Equal("组合效果: [00ff00]攻击 5[-]\n已放入 1/1, 加成 100%", Play.Text(C + "/effectTxt"));
+        Assert.Null(Play.Find(C + "/hero1/mask1"));
+        Assert.Equal("100", Play.Text(C + "/cpiTxt"));
+        Assert.Contains("Collect.set {\"type\":1,\"id\":1,\"pos\":0}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
