@@ -139,4 +139,23 @@ public class MiscTests
         Assert.Contains("Collect.set {\"type\":1,\"id\":1,\"pos\":0}", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J19WithEveryKeepPlaceBoughtALockedPlaceOnlyTips()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleMerge.info\": {\"tavernInfo\": {\"buy_num\": 3, \"list\": [{\"uid\": 0, \"expire\": 0, \"price\": 0}]}}, " +
+            "\"RoleTeam.getinfo\": {\"list\": [{\"type\": 1, \"equip\": {}, \"effect\": {}, \"cpi\": 980}]}");
+        const string T = "IndexMain/parent/TavernPanel";
+        Play.Click("IndexMain/parent/IndexPanel/equipBtn");
+        Play.Click("IndexMain/parent/EquipPanel/mergyBtn");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/MergyPanel") != null));
+        Play.Find("IndexMain/parent/MergyPanel").GetComponent<MergyPanel>().show(1);
+        Play.Click("IndexMain/parent/MergyPanel/herosPanel/callBtn");
+        Assert.True(Play.Until(() => Play.Find(T + "/keepList/grid/KeepScroll3/lockImg") != null));
+        Play.Click(T + "/keepList/grid/KeepScroll3");
+        Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "留存位已全部开启");
+        Play.Wait(0.2f);
+        Assert.DoesNotContain("RoleMerge.buyRoom", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
