@@ -158,4 +158,27 @@ public class MiscTests
         Assert.DoesNotContain("RoleMerge.buyRoom", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J57TheMysterysFloorSelectHasNoFloorBeforeTheFirstAndAGoldDiceIsBoughtWithItsPoint()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"Rich.getinfo\": {\"id\": 1, \"maxid\": 1, \"total\": 3, \"position\": 0, \"done\": 1, \"num\": 5, " +
+            "\"list\": [\"\", \"\", \"\"], \"block\": [], \"effect\": {}}, \"Rich.play\": {\"error\": \"Resource.Item.Failed.1001\"}");
+        const string M = "IndexMain/parent/MysteryPanel";
+        Play.Click("IndexMain/parent/IndexPanel/mysteryBtn");
+        Assert.True(Play.Until(() => Play.Text(M + "/nameTxt") == "迷雾森林"));
+        Play.Click(M + "/freshBtn");
+        Assert.Equal("第 1 层", Play.Text(M + "/selectPanel/grid/floorItem0/floorTxt"));
+        Play.Click(M + "/selectPanel/leftBtn");
+        Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "没有可选的楼层");
+        Play.Click(M + "/selectPanel/backBtn");
+        Play.Click(M + "/goldBtn");
+        Play.Click(M + "/dicePanel/Grid/dice2");
+        Assert.Equal("花费 20 钻石购买骰子?", DiamondsDialog.Instance.context.text);
+        Play.Click("DiamondsDialog/okBtn");
+        Assert.True(Play.Until(() => System.Array.Exists(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "[00FF00]体力药水[-]不足")));
+        Assert.Equal("进度 0%", Play.Text(M + "/percentTxt"));
+        Assert.Equal(new[] { "Rich.getinfo", "Rich.play {\"point\":\"2\"}" }, server.Requests.FindAll(r => r.StartsWith("Rich")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
