@@ -116,11 +116,11 @@ public class MiscTests
     }
 
     [Fact]
-    public void J56TheCollectionShowsItsSetAndPutsAHeroCardOfTheBagIntoIt()
+    public void J56TheCollectionShowsItsSetPutsAHeroCardOfTheBagIntoItAndClaimsTheSetsReward()
     {
         GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 3, \"sysid\": \"4101\", \"num\": 1}]}, " +
             "\"Collect.getinfo\": {\"list\": {\"1\": {}}, \"reward\": {}, \"count\": {\"1\": 0}, \"cpis\": {\"1\": 0}}, " +
-            "\"Collect.set\": {\"id\": 1, \"count\": 1, \"cpi\": 50, \"chapter\": 1, \"list\": {\"0\": \"4101\"}}");
+            "\"Collect.set\": {\"id\": 1, \"count\": 1, \"cpi\": 50, \"chapter\": 1, \"list\": {\"0\": \"4101\"}}, \"Collect.reward\": {\"id\": 1, \"num\": 1}");
         const string C = "IndexMain/parent/CollectPanel";
         // the team (the hero screens fill it)
         UnitySingleton<DataManager>.Instance.hero.fightList = new System.Collections.Hashtable { { 1, new HeroInfo() }, { 2, new HeroInfo() } };
@@ -136,7 +136,15 @@ public class MiscTests
         Assert.Equal("组合效果: [00ff00]攻击 5[-]\n已放入 1/1, 加成 100%", Play.Text(C + "/effectTxt"));
         Assert.Null(Play.Find(C + "/hero1/mask1"));
         Assert.Equal("100", Play.Text(C + "/cpiTxt"));
+        Play.Click(C + "/perBtn");
+        const string R = "IndexMain/parent/CollectRewardPanel/collectlist/grid/itemObject(Clone)";
+        Assert.Equal("收集 1 张", Play.Text(R + "/titleTxt"));
+        Assert.Equal("x3", Play.Text(R + "/item1/countTxt"));
+        Assert.True(Play.Find(R + "/getBtn").GetComponent<UIButton>().isEnabled);
+        Play.Click(R + "/getBtn");
+        Assert.True(Play.Until(() => !Play.Find(R + "/getBtn").GetComponent<UIButton>().isEnabled));
         Assert.Contains("Collect.set {\"type\":1,\"id\":1,\"pos\":0}", server.Requests);
+        Assert.Contains("Collect.reward {\"id\":1,\"num\":1}", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
