@@ -50,4 +50,143 @@ public class MiscTests
         Assert.Contains("RoleMerge.buyRoom", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J53TheDailyPanelListsTheDaysQuestsAndClaimsADoneOnesActivePoints()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"Role.quick\": {\"rich\": 4, \"maze\": 2}, " +
+            "\"ActActive.getinfo\": {\"point\": 20, \"box\": [], \"list\": [{\"id\": 1, \"num\": 1, \"max\": 1}, {\"id\": 2, \"num\": 1, \"max\": 3}]}, " +
+            "\"ActActive.reward\": {\"oldid\": 1, \"point\": 30}");
+        const string D = "IndexMain/parent/DailyPanel";
+        Play.Click("IndexMain/parent/IndexPanel/dailyBtn");
+        Assert.True(Play.Until(() => Play.Text(D + "/activeList/grid/item1/titleTxt") == "完成一次试炼"));
+        Assert.Equal("[ffffff]1 / 3[-]", Play.Text(D + "/activeList/grid/item2/countTxt"));
+        Assert.Equal("4/10", Play.Text(D + "/activeItem1/countTxt"));
+        Assert.Equal("[00ff00]20/100[-]", Play.Text(D + "/pointTxt"));
+        Assert.Null(Play.Find(D + "/activeList/grid/item2/getBtn"));
+        Play.Click(D + "/activeList/grid/item1/getBtn");
+        Assert.True(Play.Until(() => Play.Text(D + "/pointTxt") == "[00ff00]30/100[-]"));
+        Assert.Null(Play.Find(D + "/activeList/grid/item1"));
+        Assert.Contains("ActActive.reward {\"id\":1}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J59TheLoginBalanceShowsTheOfflineExplorationsGainsAndTakesThem()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"RoleItem.list\": {\"data\": {\"list\": []}, \"change\": {\"role\": " +
+            "{\"balanceInfo\": {\"time\": 7260, \"exp\": 1200, \"hero_exp\": 0, \"coin\": 3000, \"res\": \"3:1002:2\"}}}}");
+        const string B = "IndexMain/parent/BalancePanel";
+        Play.Wait(0.5f);
+        Play.Click("IndexMain/parent/IndexPanel/balanceBtn");
+        Assert.Equal("离线探索 02:01:00", Play.Text(B + "/timeTxt"));
+        Assert.Equal("x1200", Play.Text(B + "/bg/Grid/ItemBox1/countTxt"));
+        Assert.Equal("x3000", Play.Text(B + "/bg/Grid/ItemBox2/countTxt"));
+        Assert.Equal("x2", Play.Text(B + "/bg/Grid/ItemBox3/countTxt"));
+        Assert.Null(Play.Find(B + "/bg/Grid/ItemBox4"));
+        Play.Click(B + "/okBtn");
+        Play.Wait(0.2f);
+        Assert.Null(Play.Find(B));
+        Assert.Contains("RoleExplore.update {\"type\":\"\",\"login\":1}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J58TheMysteryShowsItsDungeonAndAMerchantsGiftOpensNpcGivePanelWhoseGiftIsTaken()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"Rich.getinfo\": {\"id\": 1, \"total\": 3, \"position\": 0, \"done\": 0, \"num\": 5, " +
+            "\"list\": [\"3:101\", \"\", \"\"], \"block\": [], \"effect\": {}}, \"Rich.event\": {\"data\": {\"done\": 1}, \"change\": {\"role\": {\"coin\": 18200}}}");
+        const string M = "IndexMain/parent/MysteryPanel";
+        Play.Click("IndexMain/parent/IndexPanel/mysteryBtn");
+        Assert.True(Play.Until(() => Play.Text(M + "/nameTxt") == "迷雾森林"));
+        Assert.Equal("进度 0%", Play.Text(M + "/percentTxt"));
+        Assert.Equal("[00FF00]体力药水[-] 1-2 个", Play.Text(M + "/descTxt1"));
+        // the event panels that the prefab keeps hidden until their event comes
+        foreach (string hidden in new[] { "buffPanel", "clickGamePanel", "digPanel", "monsterPanel", "caravanPanel" })
+            Play.Find(M + "/" + hidden)?.SetActive(false);
+        Assert.Equal("路上辛苦, 这些盘缠拿去吧", Play.Text(M + "/givePanel/talkTxt"));
+        Assert.Equal("200", Play.Text(M + "/givePanel/moneyTxt"));
+        Play.Click(M + "/givePanel/giveBtn1");
+        Assert.True(Play.Until(() => Play.Text(M + "/givePanel/talkTxt") == "一路顺风!"));
+        Assert.Equal("18200", Play.Text(M + "/coinTxt"));
+        Play.Click(M + "/givePanel/okBtn");
+        Assert.Null(Play.Find(M + "/givePanel"));
+        Assert.Equal(new[] { "Rich.getinfo", "Rich.event {\"params\":1}" }, server.Requests.FindAll(r => r.StartsWith("Rich")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J56TheCollectionShowsItsSetPutsAHeroCardOfTheBagIntoItAndClaimsTheSetsReward()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 3, \"sysid\": \"4101\", \"num\": 1}]}, " +
+            "\"Collect.getinfo\": {\"list\": {\"1\": {}}, \"reward\": {}, \"count\": {\"1\": 0}, \"cpis\": {\"1\": 0}}, " +
+            "\"Collect.set\": {\"id\": 1, \"count\": 1, \"cpi\": 50, \"chapter\": 1, \"list\": {\"0\": \"4101\"}}, \"Collect.reward\": {\"id\": 1, \"num\": 1}");
+        const string C = "IndexMain/parent/CollectPanel";
+        // the team (the hero screens fill it)
+        UnitySingleton<DataManager>.Instance.hero.fightList = new System.Collections.Hashtable { { 1, new HeroInfo() }, { 2, new HeroInfo() } };
+        Play.Wait(0.5f);
+        Play.Click("IndexMain/parent/IndexPanel/collectBtn");
+        Assert.True(Play.Until(() => Play.Text(C + "/nameTxt") == "[00C0FF]王国骑士[-]"));
+        Assert.Equal("已收集 0", Play.Text(C + "/perTxt"));
+        Assert.Equal("组合效果: [00ff00]攻击 5[-]\n已放入 0/1, 加成 0%", Play.Text(C + "/effectTxt"));
+        Assert.NotNull(Play.Find(C + "/hero1/mask1"));
+        Play.Click(C + "/hero1");
+        Play.Click("DialogManager/okBtn");
+        Assert.True(Play.Until(() => Play.Text(C + "/perTxt") == "已收集 1"));
+        Assert.Equal("组合效果: [00ff00]攻击 5[-]\n已放入 1/1, 加成 100%", Play.Text(C + "/effectTxt"));
+        Assert.Null(Play.Find(C + "/hero1/mask1"));
+        Assert.Equal("100", Play.Text(C + "/cpiTxt"));
+        Play.Click(C + "/perBtn");
+        const string R = "IndexMain/parent/CollectRewardPanel/collectlist/grid/itemObject(Clone)";
+        Assert.Equal("收集 1 张", Play.Text(R + "/titleTxt"));
+        Assert.Equal("x3", Play.Text(R + "/item1/countTxt"));
+        Assert.True(Play.Find(R + "/getBtn").GetComponent<UIButton>().isEnabled);
+        Play.Click(R + "/getBtn");
+        Assert.True(Play.Until(() => !Play.Find(R + "/getBtn").GetComponent<UIButton>().isEnabled));
+        Assert.Contains("Collect.set {\"type\":1,\"id\":1,\"pos\":0}", server.Requests);
+        Assert.Contains("Collect.reward {\"id\":1,\"num\":1}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J19WithEveryKeepPlaceBoughtALockedPlaceOnlyTips()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleMerge.info\": {\"tavernInfo\": {\"buy_num\": 3, \"list\": [{\"uid\": 0, \"expire\": 0, \"price\": 0}]}}, " +
+            "\"RoleTeam.getinfo\": {\"list\": [{\"type\": 1, \"equip\": {}, \"effect\": {}, \"cpi\": 980}]}");
+        const string T = "IndexMain/parent/TavernPanel";
+        Play.Click("IndexMain/parent/IndexPanel/equipBtn");
+        Play.Click("IndexMain/parent/EquipPanel/mergyBtn");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/MergyPanel") != null));
+        Play.Find("IndexMain/parent/MergyPanel").GetComponent<MergyPanel>().show(1);
+        Play.Click("IndexMain/parent/MergyPanel/herosPanel/callBtn");
+        Assert.True(Play.Until(() => Play.Find(T + "/keepList/grid/KeepScroll3/lockImg") != null));
+        Play.Click(T + "/keepList/grid/KeepScroll3");
+        Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "留存位已全部开启");
+        Play.Wait(0.2f);
+        Assert.DoesNotContain("RoleMerge.buyRoom", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J57TheMysterysFloorSelectHasNoFloorBeforeTheFirstAndAGoldDiceIsBoughtWithItsPoint()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"Rich.getinfo\": {\"id\": 1, \"maxid\": 1, \"total\": 3, \"position\": 0, \"done\": 1, \"num\": 5, " +
+            "\"list\": [\"\", \"\", \"\"], \"block\": [], \"effect\": {}}, \"Rich.play\": {\"error\": \"Resource.Item.Failed.1001\"}");
+        const string M = "IndexMain/parent/MysteryPanel";
+        Play.Click("IndexMain/parent/IndexPanel/mysteryBtn");
+        Assert.True(Play.Until(() => Play.Text(M + "/nameTxt") == "迷雾森林"));
+        Play.Click(M + "/freshBtn");
+        Assert.Equal("第 1 层", Play.Text(M + "/selectPanel/grid/floorItem0/floorTxt"));
+        Play.Click(M + "/selectPanel/leftBtn");
+        Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "没有可选的楼层");
+        Play.Click(M + "/selectPanel/backBtn");
+        Play.Click(M + "/goldBtn");
+        Play.Click(M + "/dicePanel/Grid/dice2");
+        Assert.Equal("花费 20 钻石购买骰子?", DiamondsDialog.Instance.context.text);
+        Play.Click("DiamondsDialog/okBtn");
+        Assert.True(Play.Until(() => System.Array.Exists(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "[00FF00]体力药水[-]不足")));
+        Assert.Equal("进度 0%", Play.Text(M + "/percentTxt"));
+        Assert.Equal(new[] { "Rich.getinfo", "Rich.play {\"point\":\"2\"}" }, server.Requests.FindAll(r => r.StartsWith("Rich")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
