@@ -398,6 +398,10 @@ public class IndexMain : BaseMonoBehaviour {
         hidePanel("KnightPanel");
     }
 
+    public void showKnightApplyPanel() {
+        openPanel("KnightApplyPanel");
+    }
+
     public void hideKnightApplyPanel() {
         hidePanel("KnightApplyPanel");
     }

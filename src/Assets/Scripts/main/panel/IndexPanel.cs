@@ -42,6 +42,8 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject arenaBtn;
     public GameObject ladderBtn;
     public GameObject knightBtn;
+    public GameObject knightApplyBtn;
+    public GameObject knightWarBtn;
 
     /// <summary>
     /// 活动入口(按活动排在一个格子里)
@@ -82,6 +84,8 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(arenaBtn).onClick = onClick;
         UIEventListener.Get(ladderBtn).onClick = onClick;
         UIEventListener.Get(knightBtn).onClick = onClick;
+        UIEventListener.Get(knightApplyBtn).onClick = onClick;
+        UIEventListener.Get(knightWarBtn).onClick = onClick;
         UIEventListener.Get(headIcon.gameObject).onClick = onClick;
         main.gameGuide.bind(bagBtn, 2);
     }
@@ -112,6 +116,10 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showArenaPanel();
         } else if (go == knightBtn) {
             main.showKnightPanel();
+        } else if (go == knightApplyBtn) {
+            main.showKnightApplyPanel();
+        } else if (go == knightWarBtn) {
+            main.showKnightWarPanel();
         } else if (go == headIcon.gameObject) {
             main.showHeadPicturePanel();
         }
