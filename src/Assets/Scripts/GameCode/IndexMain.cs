@@ -407,11 +407,11 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     public void showKnightDuelPanel() {
-        showPanel("KnightDuelPanl");
+        openPanel("KnightDuelPanel");
     }
 
     public void hideKnightDuelPanel() {
-        hidePanel("KnightDuelPanl");
+        hidePanel("KnightDuelPanel");
     }
 
     public void hideKnightWarPanel() {
