@@ -341,6 +341,8 @@ namespace UnityEngine
                 }
                 Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
                 if (!(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) || type.IsAbstract) continue;
+                // a panel field the game's code assigns (`if (panel == null) panel = loadPrefab(...)`) is left empty in the prefab
+                if (typeof(MonoBehaviour).IsAssignableFrom(type) && StoredByOwnCode(f)) continue;
                 if (!f.FieldType.IsArray)
                 {
                     f.SetValue(c, PlaceholderFor(f.Name, type, c.transform));
@@ -364,6 +366,26 @@ namespace UnityEngine
                 }
             GameObject go = parent.Find(name) != null ? parent.Find(name).gameObject : Placeholder(name, parent);
             return type == typeof(GameObject) ? (object)go : go.GetComponent(type);
+        }
+
+        private static HashSet<int> storedFields;
+
+        /// <summary>Whether the game's code assigns the field.</summary>
+        private static bool StoredByOwnCode(FieldInfo f)
+        {
+            if (storedFields == null)
+            {
+                storedFields = new HashSet<int>();
+                foreach (Type t in GameAssembly.GetTypes())
+                    foreach (MethodBase m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+                        if (il == null) continue;
+                        for (int i = 0; i + 4 < il.Length; i++)
+                            if (il[i] == 0x7D) storedFields.Add(BitConverter.ToInt32(il, i + 1));
+                    }
+            }
+            return storedFields.Contains(f.MetadataToken);
         }
 
         /// <summary>How many elements of an array field its own class's code reads by constant index.</summary>

@@ -1,5 +1,5 @@
 // The player: the short program that does Unity's part. It loads the game assembly, opens the first scene and
-// runs the frame loop, taking typed commands (tree, click, input, submit, wait, quit) from standard input.
+// runs the frame loop, taking typed commands (tree, click, input, submit, prefab, wait, quit) from standard input.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -16,7 +16,7 @@ public static class Program
         string scene = args.Length > 0 ? args[0] : "Empty";
         Engine.LoadSceneNow(scene);
         Engine.Frame();
-        Console.WriteLine("scene " + scene + " opened; commands: tree [PATH], click PATH, input PATH TEXT, submit PATH, wait SECONDS, quit");
+        Console.WriteLine("scene " + scene + " opened; commands: tree [PATH], click PATH, input PATH TEXT, submit PATH, prefab RESOURCE PATH, wait SECONDS, quit");
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -63,6 +63,12 @@ public static class Program
                 Tree(go.transform, 0, sb);
             }
             return sb.ToString().TrimEnd();
+        }
+        if (command == "prefab")
+        {
+            // prefab content the stand-in cannot guess (the items of a list the code counts by childCount), named by the run
+            if (!(Resources.Load(path ?? "") is GameObject prefab) || text.Length == 0) return "prefab needs a prefab's Resources path and a child PATH";
+            return "prefab " + path + " holds " + prefab.transform.Find(text).name;
         }
         if (command != "click" && command != "input" && command != "submit") return "unknown command: " + command;
         if (path == null) return command + " needs a PATH";
