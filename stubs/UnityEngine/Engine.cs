@@ -342,7 +342,7 @@ namespace UnityEngine
                 Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
                 if (!(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) || type.IsAbstract) continue;
                 // a panel field the game's code assigns (`if (panel == null) panel = loadPrefab(...)`) is left empty in the prefab
-                if (typeof(MonoBehaviour).IsAssignableFrom(type) && StoredByOwnCode(f)) continue;
+                if (typeof(MonoBehaviour).IsAssignableFrom(type) && StoredByGameCode(f)) continue;
                 if (!f.FieldType.IsArray)
                 {
                     f.SetValue(c, PlaceholderFor(f.Name, type, c.transform));
@@ -371,7 +371,7 @@ namespace UnityEngine
         private static HashSet<int> storedFields;
 
         /// <summary>Whether the game's code assigns the field.</summary>
-        private static bool StoredByOwnCode(FieldInfo f)
+        private static bool StoredByGameCode(FieldInfo f)
         {
             if (storedFields == null)
             {
