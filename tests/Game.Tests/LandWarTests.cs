@@ -38,10 +38,9 @@ public class LandWarTests
         Fill(first.reduceList, first.transform, Paths(Grid + "2/item{0}/reduceBtn", 3));
         var map = ((GameObject)Resources.Load("panles/LandWarList")).GetComponent<LandWarList>();
         Fill(map.cityList, map.transform, Paths("LandWarCity_{0}", 2));
-        map.personAwardPanel.gameObject.SetActive(false);
-        map.landAwardPanel.gameObject.SetActive(false);
-        map.landAwardPanel.Grid.Find("awardItem1/Grid/ItemBox1");
-        map.landAwardPanel.Grid.Find("awardItem2/Grid/ItemBox1");
+        var landAward = ((GameObject)Resources.Load("panles/LandWarAwardPanel2")).GetComponent<LandWarAwardPanel2>();
+        landAward.Grid.Find("awardItem1/Grid/ItemBox1");
+        landAward.Grid.Find("awardItem2/Grid/ItemBox1");
         map.names.Find("nameTxt1");
         map.names.Find("nameTxt2");
         var war = ((GameObject)Resources.Load("panles/LandWarPanel")).GetComponent<LandWarPanel>();
@@ -187,9 +186,9 @@ public class LandWarTests
         Assert.True(Play.Until(() => Play.Text("IndexMain/parent/LandWarGradePanel/rankTxt") == "我的排名: 5"));
         Assert.Equal("1200", Play.Text("IndexMain/parent/LandWarGradePanel/scrollView/grid/itemObject(Clone)/gradeTxt"));
         Play.Click(Map + "/rankAwardBtn");
-        Assert.True(Play.Until(() => Play.Find(Map + "/personAwardPanel/scrollView/grid/itemObject(Clone)") != null));
+        Assert.True(Play.Until(() => Play.Find(Map + "/LandWarAwardPanel/scrollView/grid/itemObject(Clone)") != null));
         Play.Click(Map + "/landAwardBtn");
-        Assert.Equal("银月谷", Play.Text(Map + "/landAwardPanel/Grid/awardItem2/nameTxt"));
+        Assert.Equal("银月谷", Play.Text(Map + "/LandWarAwardPanel2/Grid/awardItem2/nameTxt"));
 
         server.Push("UnionWar.close", "{\"list\": [{\"id\": 1, \"name\": \"晨星骑士团\", \"short_name\": \"晨星\"}]}");
         Assert.True(Play.Until(() => Play.Text("IndexMain/parent/LandWarEndPanel/Grid/nameTxt1") == "☆晨星☆晨星骑士团"));

@@ -427,16 +427,20 @@ public class IndexMain : BaseMonoBehaviour {
         hidePanel("KnightPanel");
     }
 
+    public void showKnightApplyPanel() {
+        openPanel("KnightApplyPanel");
+    }
+
     public void hideKnightApplyPanel() {
         hidePanel("KnightApplyPanel");
     }
 
     public void showKnightDuelPanel() {
-        showPanel("KnightDuelPanl");
+        openPanel("KnightDuelPanel");
     }
 
     public void hideKnightDuelPanel() {
-        hidePanel("KnightDuelPanl");
+        hidePanel("KnightDuelPanel");
     }
 
     public void hideKnightWarPanel() {

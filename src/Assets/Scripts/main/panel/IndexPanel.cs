@@ -58,6 +58,8 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject arenaBtn;
     public GameObject ladderBtn;
     public GameObject knightBtn;
+    public GameObject knightApplyBtn;
+    public GameObject knightWarBtn;
     public GameObject heroBtn;
     public GameObject activityBtn;
     public GameObject sevenDaysBtn;
@@ -123,6 +125,8 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(arenaBtn).onClick = onClick;
         UIEventListener.Get(ladderBtn).onClick = onClick;
         UIEventListener.Get(knightBtn).onClick = onClick;
+        UIEventListener.Get(knightApplyBtn).onClick = onClick;
+        UIEventListener.Get(knightWarBtn).onClick = onClick;
         UIEventListener.Get(heroBtn).onClick = onClick;
         UIEventListener.Get(activityBtn).onClick = onClick;
         UIEventListener.Get(sevenDaysBtn).onClick = onClick;
@@ -186,6 +190,10 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showArenaPanel();
         } else if (go == knightBtn) {
             main.showKnightPanel();
+        } else if (go == knightApplyBtn) {
+            main.showKnightApplyPanel();
+        } else if (go == knightWarBtn) {
+            main.showKnightWarPanel();
         } else if (go == heroBtn) {
             main.showHerosPanel(0);
         } else if (go == activityBtn) {
