@@ -38,10 +38,12 @@ public static class Play
         return server;
     }
 
-    /// <summary>Runs frames until the condition holds or the game time runs out.</summary>
+    /// <summary>Runs frames until the condition holds or the game time runs out (and half as much real time, for the
+    /// server's answers on a loaded machine).</summary>
     public static bool Until(Func<bool> condition, float seconds = 40)
     {
-        for (int i = 0; i < seconds / Time.FrameLength; i++)
+        var real = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 0; i < seconds / Time.FrameLength || real.Elapsed.TotalSeconds < seconds / 2; i++)
         {
             if (condition()) return true;
             Engine.Frame();
@@ -50,7 +52,10 @@ public static class Play
         return condition();
     }
 
-    public static void Wait(float seconds) { Until(() => false, seconds); }
+    public static void Wait(float seconds)
+    {
+        for (int i = 0; i < seconds / Time.FrameLength; i++) { Engine.Frame(); Thread.Sleep(5); }
+    }
 
     /// <summary>An object by names joined with '/' from a scene root, as it is (nothing materialized).</summary>
     public static GameObject Find(string path)
