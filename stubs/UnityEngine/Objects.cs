@@ -171,7 +171,9 @@ namespace UnityEngine
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(string type)
         {
-            return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
+            Component found = components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
+            Type grown = found == null && placeholder && Engine.GameAssembly != null ? Engine.GameAssembly.GetType(type) : null;
+            return grown != null && typeof(Component).IsAssignableFrom(grown) && !grown.IsAbstract ? Grow(grown) : found;
         }
         public bool TryGetComponent<T>(out T component) { component = (T)(object)GetComponentStrict(typeof(T)); return component != null; }
         public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }

@@ -30,4 +30,98 @@ public class ActivityTests
         Assert.Equal(new[] { "ActSplendid.getinfo", "ActRank.getinfo", "ActMeal.getinfo", "ActGift.fetch {\"id\":\"ABC123\"}" }, server.Requests.FindAll(r => r.StartsWith("Act")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J47HeroLimitShowsTheActivityAndSearchesOnlyWithTicketsEnough()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"ActHeroLimit.getinfo\": {\"id\": 1, \"start_time\": 1796083200, \"end_time\": 1796688000, \"name\": \"限时英雄\", \"quality\": 5, \"show_list\": [101], \"hero_list\": [101, 102], " +
+            "\"combine_list\": [], \"ticket_origin\": 20, \"ticket_discount\": 10, \"gold_origin\": 300, \"gold_discount\": 200, \"logs\": []}, \"ActHeroLimit.search\": {\"logs\": [\"勇者小明 搜寻到 艾伦\"]}");
+        const string H = "IndexMain/parent/ActHeroLimitPanel";
+        Play.Click("IndexMain/parent/IndexPanel/heroLimitBtn");
+        Assert.True(Play.Until(() => Play.Text(H + "/nameTxt") == "限时英雄"));
+        Assert.Equal("10/20", Play.Text(H + "/ticketTxt"));
+        Play.Click(H + "/ticketBtn");
+        Assert.True(Tipped("门票不足"));
+        UnitySingleton<DataManager>.Instance.role.ticket = 10;
+        Play.Click(H + "/ticketBtn");
+        Assert.True(Play.Until(() => Play.Text(H + "/logsTxt") == "勇者小明 搜寻到 艾伦"));
+        Assert.Equal(new[] { "ActHeroLimit.getinfo", "ActHeroLimit.search {\"type\":1}" }, server.Requests.FindAll(r => r.StartsWith("ActHeroLimit")));
+        Play.Click(H + "/heroBtn");
+        Assert.Null(Play.Find(H + "/bg"));
+        Assert.True(Play.Find(H + "/heroPanel").activeSelf);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J48TheFirstWelfareShowsItsHeroAndBoxAndClaimsOnlyOnceTheCountdownIsOver()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"ActCountdown.reward\": {}");
+        const string F = "IndexMain/parent/FirstWelfarePanel";
+        Play.Click("IndexMain/parent/IndexPanel/giftBtn7");
+        Assert.Equal("hero101", Play.Find(F + "/heroItem/hero/icon").GetComponent<UISprite>().spriteName);
+        Assert.Equal("[00FF00]体力药水[-]*10\n", Play.Text(F + "/descBoxTxt"));
+        Assert.False(Play.Find(F + "/getBtn").GetComponent<UIButton>().isEnabled);
+        UnitySingleton<DataManager>.Instance.role.local_time = 72 * 60 + 1;
+        Assert.True(Play.Until(() => Play.Find(F + "/getBtn").GetComponent<UIButton>().isEnabled));
+        Play.Click(F + "/getBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("ActCountdown.reward")));
+        Assert.Null(Play.Find(F));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J49TheVipPageShowsTheGiftOfTheRolesVipLevelAndClaimsIt()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, Wonder + ", \"ActRank.getinfo\": {\"ranks\": {}}, \"ActVip.reward\": {\"vip\": 1}");
+        UnitySingleton<DataManager>.Instance.role.vip = 1;
+        UnitySingleton<DataManager>.Instance.role.vip_gift = 1;
+        const string V = "IndexMain/parent/ActivityPanel/VipPanel/list/grid/itemObject(Clone)";
+        Play.Click("IndexMain/parent/IndexPanel/activityBtn");
+        Play.Click("IndexMain/parent/ActivityPanel/btn8");
+        Assert.Equal("VIP1", Play.Text(V + "/titleTxt"));
+        Assert.Equal("x10", Play.Text(V + "/item2/countTxt"));
+        Play.Click(V + "/getBtn");
+        Assert.True(Play.Until(() => Play.Find(V) == null));
+        Assert.Contains("ActVip.reward", server.Requests);
+        Assert.Equal(0, UnitySingleton<DataManager>.Instance.role.vip_gift);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J50QuickRiseOpensFromTheCatchUpEntryTheServerShowsAndBuysAfterTheDiamondDialog()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"ActCatchup.do\": {}");
+        Assert.Null(Play.Find("IndexMain/parent/IndexPanel/giftBtn10"));
+        server.Push("ActCatchup.info", "{\"level_hi\": 50, \"level\": 30}");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/IndexPanel/giftBtn10") != null));
+        Play.Click("IndexMain/parent/IndexPanel/giftBtn10");
+        Assert.Equal("服务器最高等级: 50", Play.Text("IndexMain/parent/QuickRisePanel/highTxt"));
+        Assert.Equal("升到30级", Play.Text("IndexMain/parent/QuickRisePanel/btnGoToTxt"));
+        Play.Click("IndexMain/parent/QuickRisePanel/goToBtn");
+        Assert.Empty(server.Requests.FindAll(r => r.StartsWith("ActCatchup.do")));
+        Play.Click("DiamondsDialog/okBtn");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/QuickRisePanel") == null));
+        Assert.Null(Play.Find("IndexMain/parent/IndexPanel/giftBtn10"));
+        Assert.Contains("ActCatchup.do", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J51TheAdventureGuideShowsThePowerAndTheArenaLevelAndOpensTheStrategies()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"Guide.getinfo\": {\"arena_id\": 1, \"arena_rank\": 12, \"cpi\": 5000}");
+        Play.Click("IndexMain/parent/IndexPanel/guideBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/AdventureGuidePanel/descTxt") == "战力: 5000"));
+        Assert.Equal("竞技场: 10", Play.Text("IndexMain/parent/AdventureGuidePanel/arenaTxt"));
+        Play.Click("IndexMain/parent/AdventureGuidePanel/strategyBtn");
+        const string S = "IndexMain/parent/AllStrategyPanel";
+        Assert.Equal("下一篇: 竞技场阵容", Play.Text(S + "/nextTxt"));
+        Assert.Equal("竞技场阵容", Play.Text(S + "/allStrategyScrollView/grid/itemObject(Clone)/titleTxt"));
+        Play.Click(S + "/allStrategyScrollView/grid/itemObject(Clone)");
+        Assert.Equal("竞技场阵容", Play.Text(S + "/titleTxt"));
+        Assert.Null(Play.Find(S + "/nextTxt"));
+        Assert.Equal("先手控制对方的输出", Play.Text(S + "/strategyFormationScrollView/grid/itemObject(Clone)/answerTxt"));
+        Assert.Contains("Guide.getinfo", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
