@@ -70,6 +70,22 @@ public class ActivityTests
     }
 
     [Fact]
+    public void J48TheMainScreensLevelGiftPreviewsTheNextGiftWithoutClaimingIt()
+    {
+        GameServer server = IndexTests.LoginToIndex(2, "\"ActLevelGift.reward\": {}");
+        Assert.Equal("Lv.2", Play.Text("IndexMain/parent/IndexPanel/levelGift/levelTxt"));
+        Assert.Equal("x5", Play.Text("IndexMain/parent/IndexPanel/levelGift/itembox/countTxt"));
+        Play.Click("IndexMain/parent/IndexPanel/levelGift");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/GiftAward1Panel/itembox2") != null));
+        Assert.Equal("x5", Play.Text("IndexMain/parent/GiftAward1Panel/itembox1/countTxt"));
+        Play.Click("IndexMain/parent/GiftAward1Panel/okBtn");
+        Play.Wait(0.2f);
+        Assert.Null(Play.Find("IndexMain/parent/GiftAward1Panel"));
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("ActLevelGift.reward"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
     public void J49TheVipPageShowsTheGiftOfTheRolesVipLevelAndClaimsIt()
     {
         GameServer server = IndexTests.LoginToIndex(5, Wonder + ", \"ActRank.getinfo\": {\"ranks\": {}}, \"ActVip.reward\": {\"vip\": 1}");

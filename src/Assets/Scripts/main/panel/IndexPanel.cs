@@ -74,6 +74,11 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject giftBtn14;
 
     /// <summary>
+    /// 下一个等级礼包, 点击查看与领取
+    /// </summary>
+    public LevelGift1 levelGift;
+
+    /// <summary>
     /// 活动列表打开着
     /// </summary>
     public bool isInActivity;
@@ -238,6 +243,12 @@ public class IndexPanel : BaseMonoBehaviour {
         nameTxt.text = Data.role.role_name;
         levelTxt.text = "Lv." + Data.role.level;
         Res.showHeadIcon(headIcon, Data.role.mod, true);
+        act_level_gift gift = (act_level_gift)Cache.ActLevelGiftList[Data.levelGift.list.Length + 1];
+        levelGift.gameObject.SetActive(gift != null);
+        if (gift != null) {
+            levelGift.show(gift.reward);
+            levelGift.levelTxt.text = "Lv." + gift.level;
+        }
         showTip();
     }
 
