@@ -74,7 +74,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject giftBtn14;
 
     /// <summary>
-    /// 下一个等级礼包, 点击查看与领取
+    /// 下一个等级礼包, 点击查看(升级时领取)
     /// </summary>
     public LevelGift1 levelGift;
 
