@@ -140,4 +140,33 @@ public class ActivityTests
         Assert.Contains("Guide.getinfo", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J51TheAdventureMovieStepsThroughItsTalkGiftAndChestEvents()
+    {
+        const string Start = "{\"id\": 1, \"openid\": 1, \"cross\": CROSS, \"first\": 0, \"startTime\": 0, \"point\": 100, \"boxPoint\": 0, \"boxTime\": 0}";
+        GameServer server = IndexTests.LoginToIndex(5, "\"RoleExplore.start\": " + Start.Replace("CROSS", "0") + ", \"RoleExplore.event\": [" +
+            "{\"data\": {}, \"push\": {\"RoleExplore.start\": " + Start.Replace("CROSS", "1") + "}}, {\"data\": {}, \"push\": {\"RoleExplore.start\": " + Start.Replace("CROSS", "2") + "}}, " +
+            "{\"data\": {}, \"push\": {\"RoleExplore.start\": " + Start.Replace("CROSS", "3") + "}}]");
+        Play.Click("IndexMain/adventrue/newRightBtn");
+        Assert.Equal("翡翠平原", Play.Text("IndexMain/fightNotenoughPanel/title"));
+        Play.Click("IndexMain/fightNotenoughPanel/goBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/adventrue/mapNameTxt") == "1-1 新手村"));
+        Play.Click("IndexMain/adventrue/eventBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/TalkPanel/talkTxt") == "勇者, 前面的森林里有怪物出没"));
+        Play.Click("IndexMain/parent/TalkPanel/okBtn");
+        Assert.Equal("我这就去看看", Play.Text("IndexMain/parent/TalkPanel/talkTxt"));
+        Play.Click("IndexMain/parent/TalkPanel/okBtn");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/adventrue/stone1").GetComponent<UISprite>().spriteName == "Eventpointfinsh"));
+        Play.Click("IndexMain/adventrue/eventBtn");
+        Assert.Equal("能给我一些金币吗?", Play.Text("IndexMain/parent/GivePanel/talkTxt"));
+        Play.Click("IndexMain/parent/GivePanel/giveBtn1");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/adventrue/stone2").GetComponent<UISprite>().spriteName == "Eventpointfinsh"));
+        Play.Click("IndexMain/adventrue/eventBtn");
+        Assert.Equal("发现了一个宝箱", Play.Text("IndexMain/parent/ChestPanel/talkTxt"));
+        Play.Click("IndexMain/parent/ChestPanel/bigChest");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/adventrue/eventBtn").GetComponent<UISprite>().spriteName == "Eventnextworld"));
+        Assert.Equal(new[] { "RoleExplore.start {\"id\":1}", "RoleExplore.event {\"index\":1}", "RoleExplore.event {\"index\":2}", "RoleExplore.event {\"index\":3}" }, server.Requests.FindAll(r => r.StartsWith("RoleExplore")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }

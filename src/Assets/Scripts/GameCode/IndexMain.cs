@@ -42,6 +42,13 @@ public class IndexMain : BaseMonoBehaviour {
     /// 顶部的资源栏
     /// </summary>
     public GameObject TopPanel;
+
+    /// <summary>
+    /// 冒险地图(主界面的背景): 关卡的探索与事件; 进入关卡前的战力提示; 聊天按钮栏
+    /// </summary>
+    public AdventrueMovie adventrue;
+    public FightNotenoughPanel fightNotenoughPanel;
+    public GameObject chatBtnPanel;
     public KnightWarPanel _knightWarPanel { get; private set; }
     public EmailPanel emailPanel { get; private set; }
     public QuestAndHeroPanel questAndHeroPanel { get; private set; }
@@ -706,5 +713,21 @@ public class IndexMain : BaseMonoBehaviour {
 
     public void hideExchangePanel() {
         hidePanel("ExchangePanel");
+    }
+
+    public void showMonsterPanel(main_event info) {
+        showPanel("MonsterPanel", info);
+    }
+
+    public void showTalkPanel(string str, string modelLeft, string model, System.Action back) {
+        openPanel("TalkPanel").GetComponent<TalkPanel>().show(str, modelLeft, model, back);
+    }
+
+    public void showGivePanel(main_event info) {
+        showPanel("GivePanel", info);
+    }
+
+    public void showChestPanel(main_event info) {
+        showPanel("ChestPanel", info);
     }
 }

@@ -39,7 +39,8 @@ public class IndexPanel : BaseMonoBehaviour {
     /// 金币、钻石、门票与时间
     /// </summary>
     public CommonResPanel resPanel;
-    public GameObject chatBtn;
+    public UIButton chatBtn;
+    public TipSign chatTipSign;
     public GameObject bagBtn;
     public GameObject emailBtn;
     public GameObject friendBtn;
@@ -102,7 +103,7 @@ public class IndexPanel : BaseMonoBehaviour {
     void Awake() {
         main.indexPanel = this;
         tipPanel.gameObject.SetActive(false);
-        UIEventListener.Get(chatBtn).onClick = onClick;
+        UIEventListener.Get(chatBtn.gameObject).onClick = onClick;
         UIEventListener.Get(bagBtn).onClick = onClick;
         UIEventListener.Get(emailBtn).onClick = onClick;
         UIEventListener.Get(friendBtn).onClick = onClick;
@@ -137,7 +138,7 @@ public class IndexPanel : BaseMonoBehaviour {
 
     void onClick(GameObject go) {
         SoundUtils.PlaySFX(SoundUtils.effect.click);
-        if (go == chatBtn) {
+        if (go == chatBtn.gameObject) {
             main.showChatPanel();
         } else if (go == bagBtn) {
             main.showBagPanel();

@@ -28,7 +28,7 @@ public class AdventureData : BaseData {
         public int boxTime { get; set; }
     }
 
-    public CurrentInfo currentInfo = new CurrentInfo();
+    public CurrentInfo currentInfo;
 
     /// <summary>
     /// 当前关卡, 已开放的最远关卡(main 表的 id)
