@@ -75,7 +75,8 @@ public class MiscTests
     public void J59TheLoginBalanceShowsTheOfflineExplorationsGainsAndTakesThem()
     {
         GameServer server = IndexTests.LoginToIndex(5, "\"RoleItem.list\": {\"data\": {\"list\": []}, \"change\": {\"role\": " +
-            "{\"balanceInfo\": {\"time\": 7260, \"exp\": 1200, \"hero_exp\": 0, \"coin\": 3000, \"res\": \"3:1002:2\"}}}}");
+            "{\"balanceInfo\": {\"time\": 7260, \"exp\": 1200, \"hero_exp\": 0, \"coin\": 3000, \"res\": \"3:1002:2\"}}}}, " +
+            "\"RoleExplore.update\": {\"coin\": 3000, \"exp\": 1200, \"heroExp\": 0, \"login\": 1}");
         const string B = "IndexMain/parent/BalancePanel";
         Play.Wait(0.5f);
         Play.Click("IndexMain/parent/IndexPanel/balanceBtn");

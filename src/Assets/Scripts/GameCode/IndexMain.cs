@@ -52,6 +52,12 @@ public class IndexMain : BaseMonoBehaviour {
     public GameObject chatBtnPanel;
 
     /// <summary>
+    /// 冒险地图(主界面的背景): 关卡的探索与事件; 进入关卡前的战力提示
+    /// </summary>
+    public AdventrueMovie adventrue;
+    public FightNotenoughPanel fightNotenoughPanel;
+
+    /// <summary>
     /// 打开的联盟战界面
     /// </summary>
     public GameObject leagueWar { get; private set; }
@@ -994,5 +1000,17 @@ public class IndexMain : BaseMonoBehaviour {
 
     public void hideWow3UnionPanel() {
         hidePanel("Wow3UnionPanel");
+    }
+
+    public void showMonsterPanel(main_event info) {
+        showPanel("MonsterPanel", info);
+    }
+
+    public void showGivePanel(main_event info) {
+        showPanel("GivePanel", info);
+    }
+
+    public void showChestPanel(main_event info) {
+        showPanel("ChestPanel", info);
     }
 }
