@@ -431,6 +431,25 @@ public class IndexMain : BaseMonoBehaviour {
         showPanel("LeaguePanel", type);
     }
 
+    /// <summary>
+    /// 没有联盟时选择联盟(界面自己显示加入奖励)
+    /// </summary>
+    public void showLeagueSelectPanel() {
+        openPanel("LeagueSelectPanel");
+    }
+
+    public void showLeagueMemberPanel() {
+        openPanel("LeagueMemberPanel");
+    }
+
+    public void showLeagueMessagePanel() {
+        openPanel("LeagueMessagePanel");
+    }
+
+    public void showLeagueWarLandAwardPanel() {
+        showPanel("LeagueWarLandAwardPanel");
+    }
+
     public void showLeagueWar() {
         leagueWar = openPanel("LeagueWar");
     }

@@ -42,6 +42,10 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject arenaBtn;
     public GameObject ladderBtn;
     public GameObject knightBtn;
+    public GameObject leagueBtn;
+    public GameObject leagueMemberBtn;
+    public GameObject leagueMessageBtn;
+    public GameObject leagueLandAwardBtn;
 
     /// <summary>
     /// 活动入口(按活动排在一个格子里)
@@ -82,6 +86,10 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(arenaBtn).onClick = onClick;
         UIEventListener.Get(ladderBtn).onClick = onClick;
         UIEventListener.Get(knightBtn).onClick = onClick;
+        UIEventListener.Get(leagueBtn).onClick = onClick;
+        UIEventListener.Get(leagueMemberBtn).onClick = onClick;
+        UIEventListener.Get(leagueMessageBtn).onClick = onClick;
+        UIEventListener.Get(leagueLandAwardBtn).onClick = onClick;
         UIEventListener.Get(headIcon.gameObject).onClick = onClick;
         main.gameGuide.bind(bagBtn, 2);
     }
@@ -112,6 +120,18 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showArenaPanel();
         } else if (go == knightBtn) {
             main.showKnightPanel();
+        } else if (go == leagueBtn) {
+            if (Data.role.league_id == 0) {
+                main.showLeagueSelectPanel();
+            } else {
+                main.showLeaguePanel(0);
+            }
+        } else if (go == leagueMemberBtn) {
+            main.showLeagueMemberPanel();
+        } else if (go == leagueMessageBtn) {
+            main.showLeagueMessagePanel();
+        } else if (go == leagueLandAwardBtn) {
+            main.showLeagueWarLandAwardPanel();
         } else if (go == headIcon.gameObject) {
             main.showHeadPicturePanel();
         }
