@@ -138,4 +138,33 @@ public class LeagueTests
         Assert.DoesNotContain("League.getWarInfo", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J28TheServersBattleResultGradeUpAndWarEndShowTheirPanels()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, Info + ", " + War + ", \"League.getEnterInfo\": {\"league\": 1}, \"League.getWarList\": {\"list\": []}, " +
+            "\"League.enterWar\": {\"info\": {\"id\": 1, \"attack\": 2, \"defend\": 1, \"status\": 1}, \"league\": 1, \"morale\": 100}");
+        UnitySingleton<DataManager>.Instance.role.league_id = 1;
+        UnitySingleton<DataManager>.Instance.role.glory_level = 1;
+        Play.Click("IndexMain/parent/IndexPanel/leagueBtn");
+        Assert.True(Play.Until(() => Play.Find(L + "/btn5") != null && server.Requests.Contains("League.getinfo")));
+        Play.Click(L + "/btn5");
+        Assert.True(Play.Until(() => Play.Text(W + "/playerNameTxt") == "杯主: 勇者小明"));
+        Play.Click(W + "/map/point1/clickSign");
+        Assert.True(Play.Until(() => server.Requests.Contains("League.enterWar {\"id\":1,\"league\":1}")));
+        server.Push("League.combatWar", "{\"point\": 10, \"res\": \"3:1001:5\", \"morale\": 90, \"hurt\": 0, \"info\": {\"id\": 1, \"attack\": 2, \"defend\": 1, \"status\": 1, \"defend_kill\": 6}}");
+        Assert.True(Play.Until(() => Play.Text(W + "/battleWar/winPanel/itemTxt1") == "[00FF00]体力药水[-]"));
+        Assert.True(Play.Until(() => Tipped("获得10积分")));
+        Assert.Equal("击杀 6", Play.Text(W + "/battleWar/warItem/menTxt2"));
+        Assert.Equal("士气 90 (0%)", Play.Text(W + "/battleWar/moraleTxt"));
+
+        server.Push("League.gloryUp", "{\"res\": \"3:1002:3\"}");
+        Assert.True(Play.Until(() => Play.Text(W + "/gradeUpPanel/gradeTxt2") == "男爵2"));
+        server.Push("League.warClose", "{\"next\": \"20:00\", \"list\": [{\"id\": 1, \"win\": 1, \"attack\": 2, \"defend\": 1, \"attack_rate\": 62, \"defend_rate\": 38}]}");
+        Assert.True(Play.Until(() => Play.Text(W + "/endPanel/rankTxt") == "下一场: 20:00"));
+        Assert.Equal("光明王城 : [00ff00]暗影联盟(62%)胜[-] VS [ff0000]光明联盟(38%)负[-]\n", Play.Text(W + "/endPanel/contentTxt"));
+        Assert.Null(Play.Find(W + "/battleWar"));
+        Assert.True(Play.Until(() => server.Requests.FindAll(r => r == "League.getWarInfo").Count == 4));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
