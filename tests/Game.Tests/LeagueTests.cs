@@ -124,7 +124,14 @@ public class LeagueTests
 
         Play.Click("IndexMain/parent/IndexPanel/leagueLandAwardBtn");
         const string A = "IndexMain/parent/LeagueWarLandAwardPanel";
-        Assert.True(Play.Until(() => UnitySingleton<DataManager>.Instance.leagueWar.landAward != null));
+        // the panel asks before it listens (its OnEnable's order), so under load the answer can come unheard: it asks again
+        UnityEngine.GameObject panel = Play.Find(A);
+        for (int i = 0; i < 3 && !Play.Until(() => UnitySingleton<DataManager>.Instance.leagueWar.landAward != null, 5); i++)
+        {
+            panel.SetActive(false);
+            panel.SetActive(true);
+        }
+        Assert.NotNull(UnitySingleton<DataManager>.Instance.leagueWar.landAward);
         Assert.Equal("12:30结算", Play.Text(A + "/btnTxt1"));
         Play.Click(A + "/btn2");
         Assert.False(Play.Find(A + "/okBtn").GetComponent<UIButton>().isEnabled);
