@@ -15,6 +15,20 @@ public class LeagueTests
         return System.Array.Exists(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == text);
     }
 
+    /// <summary>
+    /// A panel that asks before it listens (its OnEnable's order) can miss a quick answer: it is opened again to ask again.
+    /// </summary>
+    private static bool AskedUntil(string path, System.Func<bool> answered)
+    {
+        UnityEngine.GameObject panel = Play.Find(path);
+        for (int i = 0; i < 3 && !Play.Until(answered, 5); i++)
+        {
+            panel.SetActive(false);
+            panel.SetActive(true);
+        }
+        return answered();
+    }
+
     [Fact]
     public void J27ARoleWithoutALeagueJoinsOneThenSeesItsInfoPositionsWelfareGoddessesAndEditsIt()
     {
@@ -124,14 +138,7 @@ public class LeagueTests
 
         Play.Click("IndexMain/parent/IndexPanel/leagueLandAwardBtn");
         const string A = "IndexMain/parent/LeagueWarLandAwardPanel";
-        // the panel asks before it listens (its OnEnable's order), so under load the answer can come unheard: it asks again
-        UnityEngine.GameObject panel = Play.Find(A);
-        for (int i = 0; i < 3 && !Play.Until(() => UnitySingleton<DataManager>.Instance.leagueWar.landAward != null, 5); i++)
-        {
-            panel.SetActive(false);
-            panel.SetActive(true);
-        }
-        Assert.NotNull(UnitySingleton<DataManager>.Instance.leagueWar.landAward);
+        Assert.True(AskedUntil(A, () => UnitySingleton<DataManager>.Instance.leagueWar.landAward != null));
         Assert.Equal("12:30结算", Play.Text(A + "/btnTxt1"));
         Play.Click(A + "/btn2");
         Assert.False(Play.Find(A + "/okBtn").GetComponent<UIButton>().isEnabled);
@@ -172,6 +179,19 @@ public class LeagueTests
         Assert.Equal("光明王城 : [00ff00]暗影联盟(62%)胜[-] VS [ff0000]光明联盟(38%)负[-]\n", Play.Text(W + "/endPanel/contentTxt"));
         Assert.Null(Play.Find(W + "/battleWar"));
         Assert.True(Play.Until(() => server.Requests.FindAll(r => r == "League.getWarInfo").Count == 4));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J28TheCityShowsTheOnlineFriendsAmongPassersBy()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, "\"Friend.online\": {\"online\": [{\"uid\": \"20001\", \"role_name\": \"路人甲\", \"mod\": \"head2\", \"short_name\": \"光明\"}]}");
+        Play.Click("IndexMain/parent/IndexPanel/cityBtn");
+        System.Func<CityAvatar[]> avatars = () => Play.Find("IndexMain/parent/CityPanel").GetComponentsInChildren<CityAvatar>();
+        Assert.True(AskedUntil("IndexMain/parent/CityPanel", () => System.Array.Exists(avatars(), a => a.nameTxt.text == "[光明]路人甲")));
+        Play.Wait(0.1f);
+        Assert.Equal(40, avatars().Length);
+        Assert.Contains("Friend.online", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 }

@@ -450,6 +450,20 @@ public class IndexMain : BaseMonoBehaviour {
         showPanel("LeagueWarLandAwardPanel");
     }
 
+    /// <summary>
+    /// 主城: 在线的好友与路人走动
+    /// </summary>
+    public void showCityPanel() {
+        openPanel("CityPanel");
+    }
+
+    /// <summary>
+    /// 活动(showShop: 打开商店页)
+    /// </summary>
+    public void showActivityPanel(bool showShop) {
+        showPanel("ActivityPanel", showShop);
+    }
+
     public void showLeagueWar() {
         leagueWar = openPanel("LeagueWar");
     }

@@ -46,6 +46,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject leagueMemberBtn;
     public GameObject leagueMessageBtn;
     public GameObject leagueLandAwardBtn;
+    public GameObject cityBtn;
 
     /// <summary>
     /// 活动入口(按活动排在一个格子里)
@@ -90,6 +91,7 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(leagueMemberBtn).onClick = onClick;
         UIEventListener.Get(leagueMessageBtn).onClick = onClick;
         UIEventListener.Get(leagueLandAwardBtn).onClick = onClick;
+        UIEventListener.Get(cityBtn).onClick = onClick;
         UIEventListener.Get(headIcon.gameObject).onClick = onClick;
         main.gameGuide.bind(bagBtn, 2);
     }
@@ -132,6 +134,8 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showLeagueMessagePanel();
         } else if (go == leagueLandAwardBtn) {
             main.showLeagueWarLandAwardPanel();
+        } else if (go == cityBtn) {
+            main.showCityPanel();
         } else if (go == headIcon.gameObject) {
             main.showHeadPicturePanel();
         }
