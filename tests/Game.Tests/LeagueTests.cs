@@ -33,6 +33,7 @@ public class LeagueTests
     public void J27ARoleWithoutALeagueJoinsOneThenSeesItsInfoPositionsWelfareGoddessesAndEditsIt()
     {
         GameServer server = IndexTests.LoginToIndex(12, "\"League.join\": {\"id\": 2}, " + Info + ", " +
+            "\"Friend.getinfo\": {\"friend\": [{\"uid\": \"20001\", \"role_name\": \"路人甲\", \"league_id\": 1}, {\"uid\": \"20004\", \"role_name\": \"路人丁\", \"league_id\": 2}]}, " +
             "\"League.getPosList\": {\"rank\": 3, \"list\": [{\"uid\": \"10001\", \"role_name\": \"勇者小明\", \"mod\": \"head1\", \"quality\": 3, \"pos\": 1}]}, " +
             "\"League.pray\": {\"data\": {\"pray_num\": 1, \"crit\": 2}, \"change\": {\"role\": {\"league_medal\": 120}}}, " +
             "\"League.getGoddess\": {\"donate_max\": 50, \"donate_role_max\": 5, \"list\": [{\"id\": 1, \"level\": 1, \"exp\": 40}, {\"id\": 2, \"level\": 3, \"exp\": 0}]}, " +
@@ -50,6 +51,14 @@ public class LeagueTests
         Play.Click(L + "/btn1");
         Assert.True(Play.Until(() => Play.Text(L + "/honorPanel/rankTxt") == "我的排名: 3"));
         Assert.Equal("[00C0FF]勇者小明[-]", Play.Text(L + "/honorPanel/nameTxt1"));
+        Play.Click(L + "/honorPanel/addBtn1");
+        Play.Click(L + "/honorPanel/setPanel/selectBtn1");
+        const string F = L + "/honorPanel/setPanel/fiendPanel/list/grid/itemObject(Clone)";
+        Assert.True(Play.Until(() => Play.Find(F) != null));
+        Assert.Single(Play.Find(L + "/honorPanel/setPanel/fiendPanel/list/grid").GetComponentsInChildren<FirendScrollItem>());
+        Play.Click(F + "/路人丁");
+        Play.Click(L + "/honorPanel/setPanel/saveBtn");
+        Assert.True(Play.Until(() => server.Requests.FindAll(r => r == "League.getPosList").Count == 2));
         Play.Click(L + "/honorPanel/returnBtn");
         Play.Click(L + "/btn2");
         Assert.Equal("今日还可祈福2次", Play.Text(L + "/welfarePanel/countTxt"));
@@ -71,7 +80,7 @@ public class LeagueTests
         Play.Type(L + "/editPanel/nameTxt", "星辰联盟");
         Play.Click(L + "/editPanel/saveBtn");
         Assert.True(Play.Until(() => server.Requests.FindAll(r => r == "League.getinfo").Count == 2));
-        Assert.Equal(new[] { "League.join {\"id\":2}", "League.getinfo", "League.getPosList", "League.pray", "League.getGoddess", "League.donate {\"id\":1,\"type\":1}",
+        Assert.Equal(new[] { "League.join {\"id\":2}", "League.getinfo", "League.getPosList", "League.setManager {\"left\":\"路人丁\",\"right\":\"\"}", "League.getPosList", "League.pray", "League.getGoddess", "League.donate {\"id\":1,\"type\":1}",
             "League.modify {\"title\":\"星辰联盟\",\"short_name\":\"\",\"info\":\"行走暗影的联盟\",\"type\":\"QQ群\",\"contact\":\"123456\"}", "League.getinfo" },
             server.Requests.FindAll(r => r.StartsWith("League.")));
         Assert.Empty(UnityEngine.Engine.Errors);
