@@ -87,6 +87,20 @@ public class LeagueTests
     }
 
     [Fact]
+    public void J27ARandomJoinShowsTheLeagueItGaveBeforeTheLeague()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, "\"League.join\": {\"id\": 3}, " + Info.Replace("\"id\": 2", "\"id\": 3"));
+        Play.Click("IndexMain/parent/IndexPanel/leagueBtn");
+        Play.Click("IndexMain/parent/LeagueSelectPanel/autoBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/LeagueSelectPanel/success/descTxt") == "恭喜你加入了自由联盟!"));
+        Assert.Null(Play.Find("IndexMain/parent/LeaguePanel"));
+        Play.Click("IndexMain/parent/LeagueSelectPanel/success/okBtn");
+        Assert.True(Play.Until(() => Play.Text(L + "/nameTxt") == "自由联盟"));
+        Assert.Equal(new[] { "League.join {\"id\":0}", "League.getinfo" }, server.Requests.FindAll(r => r.StartsWith("League.")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
     public void J27TheLeaguesMembersAndLogListWhatTheServerSends()
     {
         GameServer server = IndexTests.LoginToIndex(12, "\"League.getMembers\": [[{\"uid\": \"20001\", \"role_name\": \"路人甲\", \"quality\": 2, \"level\": 10, \"pos\": 7, \"point\": 800, \"daily_point\": 30, \"online\": 1}]], " +
