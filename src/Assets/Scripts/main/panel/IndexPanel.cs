@@ -59,6 +59,11 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject arenaBtn;
     public GameObject ladderBtn;
     public GameObject knightBtn;
+    public GameObject leagueBtn;
+    public GameObject leagueMemberBtn;
+    public GameObject leagueMessageBtn;
+    public GameObject leagueLandAwardBtn;
+    public GameObject cityBtn;
     public GameObject knightApplyBtn;
     public GameObject knightWarBtn;
     public GameObject heroBtn;
@@ -131,6 +136,11 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(arenaBtn).onClick = onClick;
         UIEventListener.Get(ladderBtn).onClick = onClick;
         UIEventListener.Get(knightBtn).onClick = onClick;
+        UIEventListener.Get(leagueBtn).onClick = onClick;
+        UIEventListener.Get(leagueMemberBtn).onClick = onClick;
+        UIEventListener.Get(leagueMessageBtn).onClick = onClick;
+        UIEventListener.Get(leagueLandAwardBtn).onClick = onClick;
+        UIEventListener.Get(cityBtn).onClick = onClick;
         UIEventListener.Get(knightApplyBtn).onClick = onClick;
         UIEventListener.Get(knightWarBtn).onClick = onClick;
         UIEventListener.Get(heroBtn).onClick = onClick;
@@ -196,6 +206,20 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showArenaPanel();
         } else if (go == knightBtn) {
             main.showKnightPanel();
+        } else if (go == leagueBtn) {
+            if (Data.role.league_id == 0) {
+                main.showLeagueSelectPanel();
+            } else {
+                main.showLeaguePanel(0);
+            }
+        } else if (go == leagueMemberBtn) {
+            main.showLeagueMemberPanel();
+        } else if (go == leagueMessageBtn) {
+            main.showLeagueMessagePanel();
+        } else if (go == leagueLandAwardBtn) {
+            main.showLeagueWarLandAwardPanel();
+        } else if (go == cityBtn) {
+            main.showCityPanel();
         } else if (go == knightApplyBtn) {
             main.showKnightApplyPanel();
         } else if (go == knightWarBtn) {
