@@ -40,7 +40,7 @@ public class StartTests
             "{\"version\": 1, \"client\": 0, \"cache_url\": \"\", \"server_id\": \"1\", \"uid\": \"10002\", \"role_name\": \"新勇者\", \"level\": 1}], \"Role.register\": {}}");
 
         Play.Login("newbie");
-        Assert.True(Play.Until(() => Play.Find("LoginMain/parent/CreatePanel/username")?.GetComponent<UIInput>().value.Length > 0));
+        Assert.True(Play.Until(() => Play.Find("LoginMain/parent/CreatePanel/username")?.GetComponent<UIInput>().value.Length > 0), string.Join(",", server.Requests) + " " + string.Join(";", UnityEngine.Engine.Errors));
         Play.Type("LoginMain/parent/CreatePanel/username", "新勇者");
         Play.Click("LoginMain/parent/CreatePanel/goBtn");
 

@@ -1039,4 +1039,12 @@ public class IndexMain : BaseMonoBehaviour {
     public void showChestPanel(main_event info) {
         showPanel("ChestPanel", info);
     }
+
+    public void showSettingPanel() {
+        openPanel("SettingPanel");
+    }
+
+    public void hideSettingPanel() {
+        hidePanel("SettingPanel");
+    }
 }

@@ -67,6 +67,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject knightApplyBtn;
     public GameObject knightWarBtn;
     public GameObject heroBtn;
+    public GameObject settingBtn;
     public GameObject activityBtn;
     public GameObject sevenDaysBtn;
     public GameObject redpacketBtn;
@@ -144,6 +145,7 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(knightApplyBtn).onClick = onClick;
         UIEventListener.Get(knightWarBtn).onClick = onClick;
         UIEventListener.Get(heroBtn).onClick = onClick;
+        UIEventListener.Get(settingBtn).onClick = onClick;
         UIEventListener.Get(activityBtn).onClick = onClick;
         UIEventListener.Get(sevenDaysBtn).onClick = onClick;
         UIEventListener.Get(redpacketBtn).onClick = onClick;
@@ -226,6 +228,8 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showKnightWarPanel();
         } else if (go == heroBtn) {
             main.showHerosPanel(0);
+        } else if (go == settingBtn) {
+            main.showSettingPanel();
         } else if (go == activityBtn) {
             main.showActivityPanel(false);
         } else if (go == sevenDaysBtn) {
