@@ -43,7 +43,8 @@ public abstract class UIRect : MonoBehaviour
         {
             for (Transform t = transform.parent; t != null; t = t.parent)
                 if (t.gameObject.TryGetComponent(out UIRect rect)) return rect;
-            return null;
+            // a placeholder parent stands for prefab content: its widget grows
+            return transform.parent != null ? transform.parent.GetComponent<UIWidget>() : null;
         }
     }
 }

@@ -341,6 +341,8 @@ namespace UnityEngine
                 }
                 Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
                 if (!(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) || type.IsAbstract) continue;
+                // a field the class's own code assigns (found in Awake, loaded when first needed) is not prefab wiring
+                if (AssignedByOwnCode(f)) continue;
                 if (!f.FieldType.IsArray)
                 {
                     f.SetValue(c, PlaceholderFor(f.Name, type, c.transform));
@@ -364,6 +366,19 @@ namespace UnityEngine
                 }
             GameObject go = parent.Find(name) != null ? parent.Find(name).gameObject : Placeholder(name, parent);
             return type == typeof(GameObject) ? (object)go : go.GetComponent(type);
+        }
+
+        /// <summary>Whether the field's own class's code stores into it (stfld).</summary>
+        private static bool AssignedByOwnCode(FieldInfo f)
+        {
+            foreach (MethodBase m in f.DeclaringType.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+                if (il == null) continue;
+                for (int i = 0; i + 4 < il.Length; i++)
+                    if (il[i] == 0x7D && BitConverter.ToInt32(il, i + 1) == f.MetadataToken) return true;
+            }
+            return false;
         }
 
         /// <summary>How many elements of an array field its own class's code reads by constant index.</summary>

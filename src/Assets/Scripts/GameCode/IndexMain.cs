@@ -694,7 +694,7 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     public void showWow3ReportPanel() {
-        showPanel("Wow3ReportPanel");
+        openPanel("Wow3ReportPanel");
     }
 
     public void showWow3RolePanel() {
@@ -714,7 +714,7 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     public void showWow3UnionApplyPanel() {
-        showPanel("Wow3UnionApplyPanel");
+        openPanel("Wow3UnionApplyPanel");
     }
 
     /// <summary>
