@@ -32,4 +32,39 @@ public class WorldWarTests
         Assert.Contains("WorldWar.warlist", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J36WithoutAUnionTheUnionButtonListsUnionsAndAnApplicationIsSent()
+    {
+        GameServer server = OpenWorldWar("\"WorldWar.getAllianceList\": {\"list\": [{\"id\": \"a1\", \"name\": \"铁血联盟\", \"level\": \"3\", \"exp\": 100, \"city\": 0, \"num\": 12, \"max\": 30, \"apply\": 0}]}");
+        Play.Click(W + "/bottomMenu/Grid/mBtn2");
+        const string U = "IndexMain/parent/Wow3UnionApplyPanel/scrollView/grid/itemObject(Clone)";
+        Assert.True(Play.Until(() => Play.Text(U + "/nameTxt") == "[u]铁血联盟"));
+        Assert.Equal("12/30", Play.Text(U + "/memberTxt"));
+        Play.Click(U + "/applyBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.apply {\"type\":1,\"id\":\"a1\"}")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J37TheMailButtonShowsTheWorldWarMailsOfTheFirstTab()
+    {
+        GameServer server = OpenWorldWar("\"WorldWar.getmsgList\": {\"type\": 1, \"list\": [{\"fuid\": \"20001\", \"id\": \"m1\", \"from\": \"路人甲\", \"pos\": 0, \"title\": \"结盟\", " +
+            "\"time\": 1765000000, \"text\": \"一起打城吧\", \"res\": \"\", \"done\": 0, \"isnew\": 1}]}");
+        Play.Click(W + "/emailBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/Wow3EmailPanel/list/grid/itemObject(Clone)/titleTxt") == "结盟"));
+        Assert.Contains("WorldWar.getmsgList {\"type\":1}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J42TheReportButtonListsTheReportsWithTheirPlace()
+    {
+        GameServer server = OpenWorldWar("\"WorldWar.getReportList\": {\"list\": [{\"id\": 5, \"type\": 1, \"tileid\": 1, \"grab\": 0, \"win\": 1, \"x\": 11, \"y\": 12, \"time\": 1765000000, \"count\": 1, " +
+            "\"attacker\": {\"uid\": \"10001\", \"role_name\": \"勇者小明\"}, \"defender\": {\"uid\": \"20001\", \"role_name\": \"路人甲\"}}]}");
+        Play.Click(W + "/reportBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/Wow3ReportPanel/scrollView/grid/itemObject(Clone)/posTxt") == "铁矿[FFFF00]Lv.1"));
+        Assert.Contains("WorldWar.getReportList", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
