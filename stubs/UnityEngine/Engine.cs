@@ -431,7 +431,8 @@ namespace UnityEngine
         private static void WakeTree(GameObject go)
         {
             if (!go.active) return;
-            foreach (Component c in go.components.ToArray()) Wake(c);
+            // a component added while the tree wakes (by an Awake above) has woken already: once is enough
+            foreach (Component c in go.components.ToArray()) if (!(c is MonoBehaviour mb && mb.awoken)) Wake(c);
             foreach (Transform child in go.transform.children.ToArray()) WakeTree(child.gameObject);
         }
 

@@ -7,12 +7,12 @@ public class WorldWarTests
 
     /// <summary>A role at (10, 12) with its city there, a mark, no wars, no tips. The stand-in's map of the chat strip
     /// (a prefab field the engine fills) asks for the world a second time, and the war list (a placeholder, so shown) asks
-    /// for the tile (0, 0) off the map: those answers are errors; a tapped tile gets its answer.</summary>
+    /// for the tile (0, 0) off the map: those answers are errors.</summary>
     private const string World = "\"WorldWar.getinfo\": [{\"x\": 10, \"y\": 12, \"city\": 1, \"alliance_id\": \"\", \"license_num\": 8, \"license_buy\": 0, \"license_expire\": 0, " +
         "\"exchange\": 0, \"target_open\": 1, \"list\": {\"0|0\": [\"1,10,12,勇者城,,1\", \"2,11,12,1,0\"]}, \"login\": {\"reward\": []}}, {\"error\": \"WorldWar.Busy\"}], " +
         "\"WorldWar.getChatList\": {\"type\": 1, \"list\": []}, \"WorldWar.tips\": {\"list\": {}, \"count\": 0, \"msg1\": 0, \"msg2\": 0, \"msg3\": 0}, " +
         "\"WorldWar.warlist\": {\"list\": []}, \"WorldWar.getMarkList\": {\"list\": [{\"x\": 11, \"y\": 12, \"id\": 1, \"name\": \"铁矿\", \"type\": 1, \"durable\": 0}]}, " +
-        "\"WorldWar.tile\": [{\"error\": \"WorldWar.Busy\"}, {\"type\": 2, \"x\": 11, \"y\": 12, \"uid\": \"\", \"role_name\": \"\", \"alliance\": \"\", \"alliance_id\": \"\", \"guard_list\": [], \"hurt_rank\": [], \"power_rank\": []}]";
+        "\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}";
 
     private static GameServer OpenWorldWar(string more)
     {
@@ -65,6 +65,23 @@ public class WorldWarTests
         Play.Click(W + "/reportBtn");
         Assert.True(Play.Until(() => Play.Text("IndexMain/parent/Wow3ReportPanel/scrollView/grid/itemObject(Clone)/posTxt") == "铁矿[FFFF00]Lv.1"));
         Assert.Contains("WorldWar.getReportList", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J38AChatMessageIsSentButNotAnEmptyOneAndTheServersMessageShowsInTheChatAndTheStripAbove()
+    {
+        GameServer server = OpenWorldWar("\"WorldWar.chat\": {\"data\": {}, \"push\": {\"WorldWar.chatmsg\": {\"type\": 1, \"uid\": \"20001\", \"role_name\": \"路人甲\", \"text\": \"集合\", \"time\": \"\", \"server\": \"\", \"mod\": \"head2\"}}}");
+        Play.Click(W + "/WorldWar/upPanel/chatBtn");
+        const string C = "IndexMain/parent/Wow3ChatPanel";
+        Assert.True(Play.Until(() => Play.Find(C) != null));
+        Play.Click(C + "/sendBtn");
+        Play.Type(C + "/inputTxt", "集合");
+        Play.Click(C + "/sendBtn");
+        Assert.True(Play.Until(() => Play.Text(C + "/list1/grid/leftObject(Clone)/msgTxt") == "[383838]集合[-]"));
+        Assert.Equal("路人甲: 集合", Play.Text(W + "/WorldWar/upPanel/scroll/grid/item(Clone)"));
+        Assert.Single(server.Requests.FindAll(r => r.StartsWith("WorldWar.chat ")));
+        Assert.Contains("WorldWar.chat {\"type\":1,\"text\":\"集合\"}", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 }
