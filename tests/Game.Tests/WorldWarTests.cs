@@ -84,4 +84,17 @@ public class WorldWarTests
         Assert.Contains("WorldWar.chat {\"type\":1,\"text\":\"集合\"}", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J40TheArmyButtonOpensTheMainCityWhoseScienceAndTroopsAreAskedFor()
+    {
+        GameServer server = OpenWorldWar("\"WorldWar.tech\": {\"list\": [{\"id\": 1, \"level\": 2, \"expire\": 0}]}, " +
+            "\"WorldWar.troop\": {\"rnum\": 0, \"rmax\": 100, \"rexpire\": 0, \"bonus\": 0, \"list\": [{\"id\": 1, \"power\": 1200, \"speed\": 10, \"leader\": 1, \"num\": 300, \"max\": 500, " +
+            "\"state\": 0, \"place\": 0, \"posmax\": 3, \"heros\": []}], \"heros\": {}, \"fortress\": []}");
+        Play.Click(W + "/bottomMenu/Grid/mBtn1");
+        Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.troop {\"go\":0}")));
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/Wow3MainPanel/sciencePanel/listTxt") == "科技任务 0"));
+        Assert.Contains("WorldWar.tech", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
