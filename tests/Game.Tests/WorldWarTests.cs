@@ -97,4 +97,18 @@ public class WorldWarTests
         Assert.Contains("WorldWar.tech", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J39TheMapModeAsksForTheRolesTileAndGoesToTypedCoordinates()
+    {
+        GameServer server = OpenWorldWar("");
+        Play.Click(W + "/markList/lookBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.tile {\"x\":10,\"y\":12}")));
+        Assert.Equal("前往", Play.Text(W + "/Wow3MapPanel/goBtn/goBtnTxt"));
+        Play.Type(W + "/Wow3MapPanel/xPosTxt", "12");
+        Play.Type(W + "/Wow3MapPanel/yPosTxt", "14");
+        Play.Click(W + "/Wow3MapPanel/goBtn");
+        Assert.Null(Play.Find(W + "/Wow3MapPanel"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
