@@ -111,4 +111,14 @@ public class WorldWarTests
         Assert.Null(Play.Find(W + "/Wow3MapPanel"));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J41AFortressTheServerDescribesOpensItsPanelWithItsNameAndLevel()
+    {
+        GameServer server = OpenWorldWar("");
+        server.Push("WorldWar.fortressInfo", "{\"id\": 3, \"name\": \"北要塞\", \"level\": 2, \"x\": 11, \"y\": 12, \"bonus\": 0, \"buildup\": 0, \"troop\": []}");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/Wow3FortPanel/bottom/nameTxt") == "北要塞"));
+        Assert.Equal("2", Play.Text("IndexMain/parent/Wow3FortPanel/bottom/levelTxt"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
