@@ -341,8 +341,10 @@ namespace UnityEngine
                 }
                 Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
                 if (!(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) || type.IsAbstract) continue;
-                // a panel field the game's code assigns (`if (panel == null) panel = loadPrefab(...)`) is left empty in the prefab
-                if (typeof(MonoBehaviour).IsAssignableFrom(type) && StoredByGameCode(f)) continue;
+                // a link back to the screen that loads it (`signPanel.knightWarPanel = this`) is left empty in the prefab
+                if (typeof(MonoBehaviour).IsAssignableFrom(type) && string.Equals(f.Name, type.Name, StringComparison.OrdinalIgnoreCase) && StoredByGameCode(f)) continue;
+                // a field the class's own code assigns (found in Awake, loaded when first needed) is not prefab wiring
+                if (AssignedByOwnCode(f)) continue;
                 if (!f.FieldType.IsArray)
                 {
                     f.SetValue(c, PlaceholderFor(f.Name, type, c.transform));
@@ -386,6 +388,20 @@ namespace UnityEngine
                     }
             }
             return storedFields.Contains(f.MetadataToken);
+        }
+
+        /// <summary>Whether the field's own class's code (its lambdas included) stores into it (stfld).</summary>
+        private static bool AssignedByOwnCode(FieldInfo f)
+        {
+            foreach (MethodBase m in f.DeclaringType.GetNestedTypes(BindingFlags.NonPublic).Append(f.DeclaringType)
+                .SelectMany(t => t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)))
+            {
+                byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+                if (il == null) continue;
+                for (int i = 0; i + 4 < il.Length; i++)
+                    if (il[i] == 0x7D && BitConverter.ToInt32(il, i + 1) == f.MetadataToken) return true;
+            }
+            return false;
         }
 
         /// <summary>How many elements of an array field its own class's code reads by constant index.</summary>
@@ -438,7 +454,8 @@ namespace UnityEngine
         private static void WakeTree(GameObject go)
         {
             if (!go.active) return;
-            foreach (Component c in go.components.ToArray()) Wake(c);
+            // a component added while the tree wakes (by an Awake above) has woken already: once is enough
+            foreach (Component c in go.components.ToArray()) if (!(c is MonoBehaviour mb && mb.awoken)) Wake(c);
             foreach (Transform child in go.transform.children.ToArray()) WakeTree(child.gameObject);
         }
 

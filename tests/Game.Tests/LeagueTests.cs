@@ -200,7 +200,7 @@ public class LeagueTests
         Assert.True(Play.Until(() => Play.Text(W + "/LeagueWarEndPanel/rankTxt") == "下一场: 20:00"));
         Assert.Equal("光明王城 : [00ff00]暗影联盟(62%)胜[-] VS [ff0000]光明联盟(38%)负[-]\n", Play.Text(W + "/LeagueWarEndPanel/contentTxt"));
         Assert.Null(Play.Find(W + "/LeagueBattleWar"));
-        Assert.True(Play.Until(() => server.Requests.FindAll(r => r == "League.getWarInfo").Count == 4));
+        Assert.True(Play.Until(() => server.Requests.FindAll(r => r == "League.getWarInfo").Count == 4), "" + server.Requests.FindAll(r => r == "League.getWarInfo").Count);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 

@@ -59,6 +59,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject arenaBtn;
     public GameObject ladderBtn;
     public GameObject knightBtn;
+    public GameObject worldWarBtn;
     public GameObject leagueBtn;
     public GameObject leagueMemberBtn;
     public GameObject leagueMessageBtn;
@@ -137,6 +138,7 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(arenaBtn).onClick = onClick;
         UIEventListener.Get(ladderBtn).onClick = onClick;
         UIEventListener.Get(knightBtn).onClick = onClick;
+        UIEventListener.Get(worldWarBtn).onClick = onClick;
         UIEventListener.Get(leagueBtn).onClick = onClick;
         UIEventListener.Get(leagueMemberBtn).onClick = onClick;
         UIEventListener.Get(leagueMessageBtn).onClick = onClick;
@@ -208,6 +210,8 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showArenaPanel();
         } else if (go == knightBtn) {
             main.showKnightPanel();
+        } else if (go == worldWarBtn) {
+            main.showWorldWarPanel();
         } else if (go == leagueBtn) {
             if (Data.role.league_id == 0) {
                 main.showLeagueSelectPanel();

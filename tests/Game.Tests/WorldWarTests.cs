@@ -1,0 +1,124 @@
+using Xunit;
+
+/// <summary>The world war: its map opened from Index, and the screens its buttons open.</summary>
+public class WorldWarTests
+{
+    private const string W = "IndexMain/parent/WorldWarPanel";
+
+    /// <summary>A role at (10, 12) with its city there, a mark, no wars, no tips. The stand-in's map of the chat strip
+    /// (a prefab field the engine fills) asks for the world a second time, and the war list (a placeholder, so shown) asks
+    /// for the tile (0, 0) off the map: those answers are errors.</summary>
+    private const string World = "\"WorldWar.getinfo\": [{\"x\": 10, \"y\": 12, \"city\": 1, \"alliance_id\": \"\", \"license_num\": 8, \"license_buy\": 0, \"license_expire\": 0, " +
+        "\"exchange\": 0, \"target_open\": 1, \"list\": {\"0|0\": [\"1,10,12,勇者城,,1\", \"2,11,12,1,0\"]}, \"login\": {\"reward\": []}}, {\"error\": \"WorldWar.Busy\"}], " +
+        "\"WorldWar.getChatList\": {\"type\": 1, \"list\": []}, \"WorldWar.tips\": {\"list\": {}, \"count\": 0, \"msg1\": 0, \"msg2\": 0, \"msg3\": 0}, " +
+        "\"WorldWar.warlist\": {\"list\": []}, \"WorldWar.getMarkList\": {\"list\": [{\"x\": 11, \"y\": 12, \"id\": 1, \"name\": \"铁矿\", \"type\": 1, \"durable\": 0}]}, " +
+        "\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}";
+
+    private static GameServer OpenWorldWar(string more)
+    {
+        GameServer server = IndexTests.LoginToIndex(20, World + (more == "" ? "" : ", " + more));
+        Play.Click("IndexMain/parent/IndexPanel/worldWarBtn");
+        Assert.True(Play.Until(() => Play.Find(W + "/WorldWar/floor/10|12") != null), string.Join(",", server.Requests) + string.Join(";", UnityEngine.Engine.Errors));
+        return server;
+    }
+
+    [Fact]
+    public void J33TheWorldWarMapShowsTheLicencesAndTheFloorsAroundTheRolesCity()
+    {
+        GameServer server = OpenWorldWar("");
+        Assert.Equal("8/20", Play.Text(W + "/licenceTxt"));
+        Play.Wait(0.5f);
+        Assert.Contains("WorldWar.getinfo", server.Requests);
+        Assert.Contains("WorldWar.warlist", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J36WithoutAUnionTheUnionButtonListsUnionsAndAnApplicationIsSent()
+    {
+        GameServer server = OpenWorldWar("\"WorldWar.getAllianceList\": {\"list\": [{\"id\": \"a1\", \"name\": \"铁血联盟\", \"level\": \"3\", \"exp\": 100, \"city\": 0, \"num\": 12, \"max\": 30, \"apply\": 0}]}");
+        Play.Click(W + "/bottomMenu/Grid/mBtn2");
+        const string U = "IndexMain/parent/Wow3UnionApplyPanel/scrollView/grid/itemObject(Clone)";
+        Assert.True(Play.Until(() => Play.Text(U + "/nameTxt") == "[u]铁血联盟"));
+        Assert.Equal("12/30", Play.Text(U + "/memberTxt"));
+        Play.Click(U + "/applyBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.apply {\"type\":1,\"id\":\"a1\"}")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J37TheMailButtonShowsTheWorldWarMailsOfTheFirstTab()
+    {
+        GameServer server = OpenWorldWar("\"WorldWar.getmsgList\": {\"type\": 1, \"list\": [{\"fuid\": \"20001\", \"id\": \"m1\", \"from\": \"路人甲\", \"pos\": 0, \"title\": \"结盟\", " +
+            "\"time\": 1765000000, \"text\": \"一起打城吧\", \"res\": \"\", \"done\": 0, \"isnew\": 1}]}");
+        Play.Click(W + "/emailBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/Wow3EmailPanel/list/grid/itemObject(Clone)/titleTxt") == "结盟"));
+        Assert.Contains("WorldWar.getmsgList {\"type\":1}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J42TheReportButtonListsTheReportsWithTheirPlace()
+    {
+        GameServer server = OpenWorldWar("\"WorldWar.getReportList\": {\"list\": [{\"id\": 5, \"type\": 1, \"tileid\": 1, \"grab\": 0, \"win\": 1, \"x\": 11, \"y\": 12, \"time\": 1765000000, \"count\": 1, " +
+            "\"attacker\": {\"uid\": \"10001\", \"role_name\": \"勇者小明\"}, \"defender\": {\"uid\": \"20001\", \"role_name\": \"路人甲\"}}]}");
+        Play.Click(W + "/reportBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/Wow3ReportPanel/scrollView/grid/itemObject(Clone)/posTxt") == "铁矿[FFFF00]Lv.1"));
+        Assert.Contains("WorldWar.getReportList", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J38AChatMessageIsSentButNotAnEmptyOneAndTheServersMessageShowsInTheChatAndTheStripAbove()
+    {
+        GameServer server = OpenWorldWar("\"WorldWar.chat\": {\"data\": {}, \"push\": {\"WorldWar.chatmsg\": {\"type\": 1, \"uid\": \"20001\", \"role_name\": \"路人甲\", \"text\": \"集合\", \"time\": \"\", \"server\": \"\", \"mod\": \"head2\"}}}");
+        Play.Click(W + "/WorldWar/upPanel/chatBtn");
+        const string C = "IndexMain/parent/Wow3ChatPanel";
+        Assert.True(Play.Until(() => Play.Find(C) != null));
+        Play.Click(C + "/sendBtn");
+        Play.Type(C + "/inputTxt", "集合");
+        Play.Click(C + "/sendBtn");
+        Assert.True(Play.Until(() => Play.Text(C + "/list1/grid/leftObject(Clone)/msgTxt") == "[383838]集合[-]"));
+        Assert.Equal("路人甲: 集合", Play.Text(W + "/WorldWar/upPanel/scroll/grid/item(Clone)"));
+        Assert.Single(server.Requests.FindAll(r => r.StartsWith("WorldWar.chat ")));
+        Assert.Contains("WorldWar.chat {\"type\":1,\"text\":\"集合\"}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J40TheArmyButtonOpensTheMainCityWhoseScienceAndTroopsAreAskedFor()
+    {
+        GameServer server = OpenWorldWar("\"WorldWar.tech\": {\"list\": [{\"id\": 1, \"level\": 2, \"expire\": 0}]}, " +
+            "\"WorldWar.troop\": {\"rnum\": 0, \"rmax\": 100, \"rexpire\": 0, \"bonus\": 0, \"list\": [{\"id\": 1, \"power\": 1200, \"speed\": 10, \"leader\": 1, \"num\": 300, \"max\": 500, " +
+            "\"state\": 0, \"place\": 0, \"posmax\": 3, \"heros\": []}], \"heros\": {}, \"fortress\": []}");
+        Play.Click(W + "/bottomMenu/Grid/mBtn1");
+        Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.troop {\"go\":0}")));
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/Wow3MainPanel/sciencePanel/listTxt") == "科技任务 0"));
+        Assert.Contains("WorldWar.tech", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J39TheMapModeAsksForTheRolesTileAndGoesToTypedCoordinates()
+    {
+        GameServer server = OpenWorldWar("");
+        Play.Click(W + "/markList/lookBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.tile {\"x\":10,\"y\":12}")));
+        Assert.Equal("前往", Play.Text(W + "/Wow3MapPanel/goBtn/goBtnTxt"));
+        Play.Type(W + "/Wow3MapPanel/xPosTxt", "12");
+        Play.Type(W + "/Wow3MapPanel/yPosTxt", "14");
+        Play.Click(W + "/Wow3MapPanel/goBtn");
+        Assert.Null(Play.Find(W + "/Wow3MapPanel"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J41AFortressTheServerDescribesOpensItsPanelWithItsNameAndLevel()
+    {
+        GameServer server = OpenWorldWar("");
+        server.Push("WorldWar.fortressInfo", "{\"id\": 3, \"name\": \"北要塞\", \"level\": 2, \"x\": 11, \"y\": 12, \"bonus\": 0, \"buildup\": 0, \"troop\": []}");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/Wow3FortPanel/bottom/nameTxt") == "北要塞"));
+        Assert.Equal("2", Play.Text("IndexMain/parent/Wow3FortPanel/bottom/levelTxt"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+}
