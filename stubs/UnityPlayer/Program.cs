@@ -1,5 +1,5 @@
 // The player: the short program that does Unity's part. It loads the game assembly, opens the first scene and
-// runs the frame loop, taking typed commands (tree, click, input, submit, wait, prefab, quit) from standard input.
+// runs the frame loop, taking typed commands (tree, click, input, submit, drag, wait, prefab, quit) from standard input.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -16,7 +16,7 @@ public static class Program
         string scene = args.Length > 0 ? args[0] : "Empty";
         Engine.LoadSceneNow(scene);
         Engine.Frame();
-        Console.WriteLine("scene " + scene + " opened; commands: tree [PATH], click PATH, input PATH TEXT, submit PATH, wait SECONDS, prefab RESOURCE [OBJECT/]FIELD PATH..., quit");
+        Console.WriteLine("scene " + scene + " opened; commands: tree [PATH], click PATH, input PATH TEXT, submit PATH, drag PATH ONTO, wait SECONDS, prefab RESOURCE [OBJECT/]FIELD PATH..., quit");
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -65,7 +65,7 @@ public static class Program
             return sb.ToString().TrimEnd();
         }
         if (command == "prefab") return Prefab(path, text);
-        if (command != "click" && command != "input" && command != "submit") return "unknown command: " + command;
+        if (command != "click" && command != "input" && command != "submit" && command != "drag") return "unknown command: " + command;
         if (path == null) return command + " needs a PATH";
         GameObject target = Find(path);
         if (target == null) return "no such object: " + path;
@@ -75,6 +75,16 @@ public static class Program
             if (target.GetComponents<Collider>().Any(c => !c.enabled)) return "not clickable (disabled): " + path;
             target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
             return "clicked " + path;
+        }
+        if (command == "drag")
+        {
+            GameObject to = Find(text);
+            if (to == null) return "no such object: " + text;
+            target.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+            UICamera.hoveredObject = to;
+            target.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
+            UICamera.hoveredObject = null;
+            return "dragged " + path + " onto " + text;
         }
         Component input = target.GetComponents<Component>().FirstOrDefault(c => Is(c, "UIInput"));
         if (input == null) return "not an input: " + path;
@@ -90,19 +100,26 @@ public static class Program
     /// <summary>
     /// Prefab content that placeholders cannot guess (the items of a serialized list): under the prefab RESOURCE, the
     /// objects at the PATHs (grown as placeholders) are added to the list FIELD of the component at OBJECT that has
-    /// it ("prefab RESOURCE [OBJECT/]FIELD PATH...", a FIELD of "-" only grows them), or the object at PATH carries the
-    /// game's class CLASS ("prefab RESOURCE PATH +CLASS"). Copies made later carry them.
+    /// it ("prefab RESOURCE [OBJECT/]FIELD PATH...", a FIELD of "-" only grows them; a component FIELD points at the
+    /// one at PATH), or the object at PATH carries the
+    /// game's class CLASS, leaving its fields FIELD empty ("prefab RESOURCE PATH +CLASS [-FIELD...]"). Copies made later carry them.
     /// </summary>
     private static string Prefab(string resource, string text)
     {
         string[] words = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (resource == null || words.Length == 0) return "prefab needs RESOURCE [OBJECT/]FIELD PATH...";
         if (!(Resources.Load(resource) is GameObject prefab)) return "not a prefab: " + resource;
-        if (words.Length == 2 && words[1].StartsWith("+"))
+        if (words.Length >= 2 && words[1].StartsWith("+"))
         {
             Type type = Engine.GameAssembly.GetTypes().FirstOrDefault(t => t.Name == words[1].Substring(1) && typeof(Component).IsAssignableFrom(t));
             if (type == null) return "no class " + words[1].Substring(1);
-            prefab.transform.Find(words[0]).gameObject.AddComponent(type);
+            Component added = prefab.transform.Find(words[0]).gameObject.AddComponent(type);
+            foreach (string w in words.Skip(2))
+            {
+                // the placeholder grown for the field goes: the prefab has none there
+                if (type.GetField(w.Substring(1))?.GetValue(added) is Component grown) UnityEngine.Object.DestroyImmediate(grown.gameObject);
+                type.GetField(w.Substring(1))?.SetValue(added, null);
+            }
             return "prefab " + resource + ": " + words[0] + " carries " + type.Name;
         }
         int cut = words[0].LastIndexOf('/');
@@ -113,6 +130,12 @@ public static class Program
         foreach (Component c in field == "-" ? new Component[0] : owner.GetComponents<Component>())
         {
             FieldInfo f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (f != null && words.Length == 2 && typeof(Component).IsAssignableFrom(f.FieldType))
+            {
+                // a single reference: the object at PATH is the one the field points at
+                f.SetValue(c, owner.Find(words[1]).gameObject.GetComponent(f.FieldType));
+                return "prefab " + resource + ": " + words[0] + " is " + words[1];
+            }
             if (f == null || !(f.GetValue(c) is System.Collections.IList found)) continue;
             list = found;
             item = f.FieldType.GetGenericArguments()[0];

@@ -153,6 +153,9 @@ public class IndexMain : BaseMonoBehaviour {
         if (change.Contains("bag")) {
             Data.bag.initData(msg["change"]["bag"]);
         }
+        if (change.Contains("hero")) {
+            Data.hero.heroUpdate(msg["change"]["hero"]);
+        }
     }
 
     public void addShowList(System.Action show) {

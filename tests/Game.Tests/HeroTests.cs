@@ -1,0 +1,84 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>The heroes (HerosPanel, its formation, star, exp, advance and gem pages), opened from Index.</summary>
+public class HeroTests
+{
+    private const string Heros = "\"RoleHero.getHeros\": {\"data\": {\"list\": {" +
+        "\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 12, \"exp\": 300, \"quality\": 3, \"hp\": 1200, \"atk\": 150, \"cpi\": 980, \"pos\": 1, \"skill_level\": 1, \"open_skill\": 1}, " +
+        "\"2\": {\"pid\": 2, \"sysid\": 102, \"name\": \"莉娜\", \"level\": 8, \"exp\": 100, \"quality\": 2, \"hp\": 900, \"atk\": 120, \"cpi\": 620, \"pos\": 0}}}, " +
+        "\"change\": {\"role\": {\"fight_max\": 5}}}";
+
+    private const string Panel = "IndexMain/parent/HerosPanel";
+
+    /// <summary>
+    /// HerosPanel's pages as its prefab holds them: panel1 to panel5 carry their classes (inactive but the first), the
+    /// formation's places and its list item have no rune panel, the star page's stones lie in their boxes.
+    /// </summary>
+    private static void Prefabs()
+    {
+        Transform heros = ((GameObject)Resources.Load("panles/HerosPanel")).transform;
+        heros.Find("panel1").GetComponent<NewFormationPanel>();
+        heros.Find("panel2").GetComponent<HeroExpPanel>().gameObject.SetActive(false);
+        HeroStonePanel stone = heros.Find("panel3").GetComponent<HeroStonePanel>();
+        stone.gameObject.SetActive(false);
+        heros.Find("panel4").GetComponent<HeroAwakeList>().gameObject.SetActive(false);
+        heros.Find("panel5").GetComponent<HeroGemPanel>().gameObject.SetActive(false);
+        foreach (string path in new[] { "panel1/scroll/heroItem", "panel1/bg/FormationItem1", "panel1/bg/FormationItem2", "panel1/bg/FormationItem6" })
+        {
+            HeroUpItem item = heros.Find(path).GetComponent<HeroUpItem>();
+            if (item.runeSetPanel != null) Object.DestroyImmediate(item.runeSetPanel.gameObject);
+            item.runeSetPanel = null;
+        }
+        foreach (Transform t in new Transform[] { stone.success.transform, stone.success2.transform, stone.skillUp.transform, stone.wakePanel.transform, stone.mergyPanel.transform })
+            t.gameObject.SetActive(false);
+        ItemBox[] boxes = new ItemBox[5];
+        for (int i = 0; i < 5; i++) boxes[i] = heros.Find("panel3/hbg/bgDown/Box" + (i + 1) + "/box").GetComponent<ItemBox>();
+        if (stone.box1 != boxes[0])
+        {
+            foreach (ItemBox box in new[] { stone.box1, stone.box2, stone.box3, stone.box4, stone.box5 }) Object.DestroyImmediate(box.gameObject);
+            stone.box1 = boxes[0]; stone.box2 = boxes[1]; stone.box3 = boxes[2]; stone.box4 = boxes[3]; stone.box5 = boxes[4];
+        }
+    }
+
+    private static GameServer ToHeros(int level, string more)
+    {
+        Prefabs();
+        GameServer server = IndexTests.LoginToIndex(level, Heros + ", " + more);
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.hero.Init));
+        Play.Click("IndexMain/parent/IndexPanel/heroBtn");
+        Assert.True(Play.Until(() => Play.Text(Panel + "/panel1/onlineTxt") == "1/5"));
+        return server;
+    }
+
+    /// <summary>Drags a hero (its list item or its place) onto a place, as the player's finger does.</summary>
+    private static void Drag(string from, string onto)
+    {
+        Play.Find(from).SendMessage("OnDragStart");
+        UICamera.hoveredObject = Play.Find(onto);
+        Play.Find(from).SendMessage("OnDragEnd");
+        UICamera.hoveredObject = null;
+        Engine.Frame();
+    }
+
+    [Fact]
+    public void J15J17TheFormationShowsTheHeroesAndAHeroDraggedOntoAnOpenPlaceGoesInButNotOntoALockedOne()
+    {
+        GameServer server = ToHeros(12, "\"RoleTeam.sethero\": {\"data\": {\"combo\": []}, \"change\": {\"hero\": {\"2\": " +
+            "{\"pid\": 2, \"sysid\": 102, \"name\": \"莉娜\", \"level\": 8, \"quality\": 2, \"cpi\": 620, \"pos\": 2}}}}");
+        string formation = Panel + "/panel1";
+        Assert.Equal("[00C0FF]艾伦[-]", Play.Text(formation + "/bg/FormationItem1/heroNameTxt"));
+        Assert.Equal("[00C0FF]艾伦[-]  Lv.12", Play.Text(formation + "/heroNameTxt"));
+        Assert.Equal("[00FF00]莉娜[-]", Play.Text(formation + "/scroll/grid/heroItem(Clone)/heroNameTxt"));
+        Assert.Equal("未开启", Play.Text(formation + "/bg/FormationItem6/heroNameTxt"));
+
+        Drag(formation + "/scroll/grid/heroItem(Clone)", formation + "/bg/FormationItem6/con");
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("RoleTeam"));
+        Drag(formation + "/scroll/grid/heroItem(Clone)", formation + "/bg/FormationItem2/con");
+        Assert.True(Play.Until(() => Play.Text(formation + "/onlineTxt") == "2/5"));
+        Assert.Equal("[00FF00]莉娜[-]", Play.Text(formation + "/bg/FormationItem2/heroNameTxt"));
+        Assert.Null(Play.Find(formation + "/scroll/grid/heroItem(Clone)"));
+        Assert.Equal(new[] { "RoleTeam.sethero {\"pos\":2,\"pid\":2}" }, server.Requests.FindAll(r => r.StartsWith("RoleTeam")));
+        Assert.Empty(Engine.Errors);
+    }
+}
