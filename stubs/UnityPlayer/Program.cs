@@ -1,5 +1,5 @@
 // The player: the short program that does Unity's part. It loads the game assembly, opens the first scene and
-// runs the frame loop, taking typed commands (tree, click, input, submit, drag, wait, prefab, quit) from standard input.
+// runs the frame loop, taking typed commands (tree, click, input, submit, drag, press, wait, prefab, quit) from standard input.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -16,7 +16,7 @@ public static class Program
         string scene = args.Length > 0 ? args[0] : "Empty";
         Engine.LoadSceneNow(scene);
         Engine.Frame();
-        Console.WriteLine("scene " + scene + " opened; commands: tree [PATH], click PATH, input PATH TEXT, submit PATH, drag PATH ONTO, wait SECONDS, prefab RESOURCE [OBJECT/]FIELD PATH..., quit");
+        Console.WriteLine("scene " + scene + " opened; commands: tree [PATH], click PATH, input PATH TEXT, submit PATH, drag PATH ONTO, press PATH SECONDS, wait SECONDS, prefab RESOURCE [OBJECT/]FIELD PATH..., quit");
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -65,7 +65,7 @@ public static class Program
             return sb.ToString().TrimEnd();
         }
         if (command == "prefab") return Prefab(path, text);
-        if (command != "click" && command != "input" && command != "submit" && command != "drag") return "unknown command: " + command;
+        if (command != "click" && command != "input" && command != "submit" && command != "drag" && command != "press") return "unknown command: " + command;
         if (path == null) return command + " needs a PATH";
         GameObject target = Find(path);
         if (target == null) return "no such object: " + path;
@@ -75,6 +75,19 @@ public static class Program
             if (target.GetComponents<Collider>().Any(c => !c.enabled)) return "not clickable (disabled): " + path;
             target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
             return "clicked " + path;
+        }
+        if (command == "press")
+        {
+            // a finger held down for SECONDS of game time, then lifted
+            float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float held);
+            target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            for (int i = 0; i < Math.Max(1, (int)Math.Round(held / Time.FrameLength)); i++)
+            {
+                Engine.Frame();
+                Thread.Sleep((int)(Time.FrameLength * 1000));
+            }
+            target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+            return "pressed " + path + " for " + held + " s";
         }
         if (command == "drag")
         {
@@ -151,7 +164,7 @@ public static class Program
         return "prefab " + resource + ": " + (words.Length - 1) + " objects" + (list != null ? " in " + words[0] : "");
     }
 
-    /// <summary>An object by names joined with '/' from a scene root; only what is there, nothing materialized.</summary>
+    /// <summary>An object by names joined with '/' from a scene root (NAME#N: the N-th of that name); only what is there, nothing materialized.</summary>
     private static GameObject Find(string path)
     {
         string[] names = path.Trim('/').Split('/');
@@ -160,8 +173,13 @@ public static class Program
         for (int i = 1; i < names.Length && t != null; i++)
         {
             Transform next = null;
+            // NAME#N is the N-th child of that name (rows of a list share one)
+            int cut = names[i].LastIndexOf('#'), nth = 0;
+            string name = cut > 0 && int.TryParse(names[i].Substring(cut + 1), out nth) ? names[i].Substring(0, cut) : names[i];
             for (int c = 0; c < t.childCount; c++)
-                if (t.GetChild(c).name == names[i] && (next == null || t.GetChild(c).gameObject.activeSelf)) next = t.GetChild(c);
+                if (t.GetChild(c).name != name) continue;
+                else if (cut > 0 && nth > 0) { if (--nth == 0) next = t.GetChild(c); }
+                else if (cut <= 0 && (next == null || t.GetChild(c).gameObject.activeSelf)) next = t.GetChild(c);
             t = next;
         }
         return t == null ? null : t.gameObject;

@@ -5,7 +5,7 @@ using Xunit;
 public class HeroTests
 {
     private const string Heros = "\"RoleHero.getHeros\": {\"data\": {\"list\": {" +
-        "\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 12, \"exp\": 300, \"quality\": 3, \"hp\": 1200, \"atk\": 150, \"cpi\": 980, \"pos\": 1, \"skill_level\": 1, \"open_skill\": 1}, " +
+        "\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 12, \"level_max\": MAX, \"exp\": 300, \"quality\": 3, \"hp\": 1200, \"atk\": 150, \"cpi\": 980, \"pos\": 1, \"skill_level\": 1, \"open_skill\": 1}, " +
         "\"2\": {\"pid\": 2, \"sysid\": 102, \"name\": \"莉娜\", \"level\": 8, \"exp\": 100, \"quality\": 2, \"hp\": 900, \"atk\": 120, \"cpi\": 620, \"pos\": 0}}}, " +
         "\"change\": {\"role\": {\"fight_max\": 5}}}";
 
@@ -41,10 +41,10 @@ public class HeroTests
         }
     }
 
-    private static GameServer ToHeros(int level, string more)
+    private static GameServer ToHeros(int level, string more, int levelMax = 30)
     {
         Prefabs();
-        GameServer server = IndexTests.LoginToIndex(level, Heros + ", " + more);
+        GameServer server = IndexTests.LoginToIndex(level, Heros.Replace("MAX", levelMax.ToString()) + ", " + more);
         Assert.True(Play.Until(() => BaseMonoBehaviour.Data.hero.Init));
         Play.Click("IndexMain/parent/IndexPanel/heroBtn");
         Assert.True(Play.Until(() => Play.Text(Panel + "/panel1/onlineTxt") == "1/5"));
@@ -80,5 +80,55 @@ public class HeroTests
         Assert.Null(Play.Find(formation + "/scroll/grid/heroItem(Clone)"));
         Assert.Equal(new[] { "RoleTeam.sethero {\"pos\":2,\"pid\":2}" }, server.Requests.FindAll(r => r.StartsWith("RoleTeam")));
         Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J16TheStarAdvanceAndExpPagesSendTheirRequestsAndShowTheirResults()
+    {
+        GameServer server = ToHeros(12, "\"RoleItem.list\": {\"list\": [{\"id\": 3, \"sysid\": \"4101\", \"num\": 1}, {\"id\": 4, \"sysid\": \"food_1\", \"num\": 10}]}, " +
+            "\"RoleWake.getinfo\": {\"1\": {\"level\": 0, \"skill_level\": 1, \"stones\": {\"s1\": \"1001\", \"s2\": \"1001\", \"s3\": \"1001\", \"s4\": \"1001\", \"s5\": \"1001\"}}}, " +
+            "\"RoleWake.start\": {\"data\": {\"pid\": 1, \"level\": 1, \"skill_level\": 1, \"stones\": {}}, \"change\": {\"hero\": {\"1\": " +
+            "{\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 12, \"level_max\": 30, \"quality\": 3, \"atk\": 165, \"pos\": 1, \"skill_level\": 1, \"open_skill\": 1, \"wake_level\": 1, \"star_step\": 1}}}}");
+        Play.Click(Panel + "/btn3");
+        Assert.True(Play.Until(() => Play.Find(Panel + "/panel3/starBtn") != null));
+        Play.Click(Panel + "/panel3/starBtn");
+        Assert.True(Play.Until(() => Play.Text(Panel + "/panel3/success/skillNameTxt") == "[00C0FF]王国斩[-]"));
+        Assert.Equal("对前排敌人造成 340 点伤害", Play.Text(Panel + "/panel3/success/skillTxt"));
+
+        Play.Click(Panel + "/btn4");
+        Play.Click(Panel + "/panel4/list/grid/heroObject(Clone)/upBtn");
+        Assert.Equal("需要[E040FF]骑士艾伦卡[-]( 1 / 1 )", Play.Text(Panel + "/panel4/upgradePanel/needTxt"));
+        Play.Click(Panel + "/panel4/upgradePanel/upBtn");
+
+        Play.Click(Panel + "/btn2");
+        Assert.Equal("[00C0FF]艾伦[-] Lv.13", Play.Text(Panel + "/panel2/heroNameTxt2"));
+        Press(Panel + "/panel2/foodBtn1", 0.2f);
+        Assert.True(Play.Until(() => server.Requests.Exists(r => r.StartsWith("RoleHero.addexp"))));
+        Assert.Equal("拥有 4", Play.Text(Panel + "/panel2/foodBtn1/hasTxt"));
+        Assert.Equal(new[] { "RoleWake.start {\"pid\":1}", "RoleUpgrade.start {\"pid\":1}", "RoleHero.addexp {\"pid\":1,\"sysid\":\"food_1\",\"num\":6}" },
+            server.Requests.FindAll(r => r.StartsWith("RoleWake.start") || r.StartsWith("RoleUpgrade") || r.StartsWith("RoleHero.addexp")));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J16AHeroAtItsLevelCapTakesNoExp()
+    {
+        GameServer server = ToHeros(12, "\"RoleItem.list\": {\"list\": [{\"id\": 4, \"sysid\": \"food_1\", \"num\": 10}]}", 12);
+        Play.Click(Panel + "/btn2");
+        Assert.Equal("已满级", Play.Text(Panel + "/panel2/heroNameTxt2"));
+        Press(Panel + "/panel2/foodBtn1", 0.2f);
+        Play.Wait(0.2f);
+        Assert.Equal("拥有 10", Play.Text(Panel + "/panel2/foodBtn1/hasTxt"));
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("RoleHero.addexp"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>A finger held on a button for a while, then lifted.</summary>
+    private static void Press(string path, float seconds)
+    {
+        Play.Find(path).SendMessage("OnPress", true);
+        Play.Wait(seconds);
+        Play.Find(path).SendMessage("OnPress", false);
+        Engine.Frame();
     }
 }

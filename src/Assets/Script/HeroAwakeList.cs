@@ -10,6 +10,11 @@ public class HeroAwakeList : BaseMonoBehaviour
 	public HeroUpgradePanel upgradePanel;
 	public HeroExpPanel expPanel;
 
+	void OnEnable ()
+	{
+		show ();
+	}
+
 	public void show ()
 	{
 		gameObject.SetActive (true);
