@@ -115,7 +115,7 @@ public static class Program
     /// objects at the PATHs (grown as placeholders) are added to the list FIELD of the component at OBJECT that has
     /// it ("prefab RESOURCE [OBJECT/]FIELD PATH...", a FIELD of "-" only grows them; a component FIELD points at the
     /// one at PATH), or the object at PATH carries the
-    /// game's class CLASS, leaving its fields FIELD empty ("prefab RESOURCE PATH +CLASS [-FIELD...]"). Copies made later carry them.
+    /// game's classes CLASS, leaving the fields FIELD of each empty ("prefab RESOURCE PATH +CLASS [-FIELD...]..."). Copies made later carry them.
     /// </summary>
     private static string Prefab(string resource, string text)
     {
@@ -124,16 +124,22 @@ public static class Program
         if (!(Resources.Load(resource) is GameObject prefab)) return "not a prefab: " + resource;
         if (words.Length >= 2 && words[1].StartsWith("+"))
         {
-            Type type = Engine.GameAssembly.GetTypes().FirstOrDefault(t => t.Name == words[1].Substring(1) && typeof(Component).IsAssignableFrom(t));
-            if (type == null) return "no class " + words[1].Substring(1);
-            Component added = prefab.transform.Find(words[0]).gameObject.AddComponent(type);
-            foreach (string w in words.Skip(2))
+            Component added = null;
+            foreach (string w in words.Skip(1))
             {
+                if (w.StartsWith("+"))
+                {
+                    Type type = Engine.GameAssembly.GetTypes().FirstOrDefault(t => t.Name == w.Substring(1) && typeof(Component).IsAssignableFrom(t));
+                    if (type == null) return "no class " + w.Substring(1);
+                    added = prefab.transform.Find(words[0]).gameObject.AddComponent(type);
+                    continue;
+                }
                 // the placeholder grown for the field goes: the prefab has none there
-                if (type.GetField(w.Substring(1))?.GetValue(added) is Component grown) UnityEngine.Object.DestroyImmediate(grown.gameObject);
-                type.GetField(w.Substring(1))?.SetValue(added, null);
+                FieldInfo f = added.GetType().GetField(w.Substring(1));
+                if (f?.GetValue(added) is Component grown && grown.transform.parent == added.transform) UnityEngine.Object.DestroyImmediate(grown.gameObject);
+                f?.SetValue(added, null);
             }
-            return "prefab " + resource + ": " + words[0] + " carries " + type.Name;
+            return "prefab " + resource + ": " + words[0] + " carries " + string.Join(", ", words.Where(w => w.StartsWith("+")).Select(w => w.Substring(1)));
         }
         int cut = words[0].LastIndexOf('/');
         Transform owner = cut < 0 ? prefab.transform : prefab.transform.Find(words[0].Substring(0, cut));

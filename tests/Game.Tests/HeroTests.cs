@@ -131,4 +131,31 @@ public class HeroTests
         Play.Find(path).SendMessage("OnPress", false);
         Engine.Frame();
     }
+
+    [Fact]
+    public void J15AnotherPlayerLookedAtFromTheChatShowsHisHeroes()
+    {
+        // the player's formation items show heroes; they are no formation's places
+        Transform info = ((GameObject)Resources.Load("panles/PlayerInfoPanel")).transform;
+        for (int i = 1; i <= 15; i++)
+        {
+            Transform item = info.Find("bg/formation/HeroInfoItem" + i);
+            if (item.GetComponent<HeroInfoItem>().formation != null) Object.DestroyImmediate(item.GetComponent<HeroInfoItem>().formation.gameObject);
+            FormationDragItem drag = item.GetComponent<FormationDragItem>();
+            foreach (Component grown in new Component[] { drag.self, drag.scroll, drag.formation, drag.firePanel }) if (grown != null) Object.DestroyImmediate(grown.gameObject);
+        }
+        GameServer server = IndexTests.LoginToIndex(12, "\"Chat.logs\": {\"list1\": [{\"type\": 1, \"uid\": \"20001\", \"name\": \"路人甲\", \"msg\": \"大家好\"}]}, " +
+            "\"Role.info\": {\"uid\": \"20001\", \"role_name\": \"路人甲\", \"open\": 5, \"level\": 15, \"quality\": 3, \"cpi\": 3200, \"league_id\": 0, " +
+            "\"heros\": [{\"pid\": 7, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 15, \"quality\": 3, \"cpi\": 1600, \"pos\": 1}], \"equip\": [], \"combat_logs\": []}");
+        Play.Click("IndexMain/parent/IndexPanel/chatBtn");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/chatPanel/list1/grid/leftObject(Clone)") != null));
+        Play.Wait(0.5f);
+        Play.Click("IndexMain/chatPanel/list1/grid/leftObject(Clone)");
+        Play.Click("IndexMain/chatPanel/menu/lookBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/PlayerInfoPanel/nameTxt") == "[00C0FF]路人甲[-]"));
+        Assert.Equal("1/5", Play.Text("IndexMain/parent/PlayerInfoPanel/onlineTxt"));
+        Assert.Equal("[00C0FF]艾伦[-]", Play.Text("IndexMain/parent/PlayerInfoPanel/bg/formation/HeroInfoItem1/heroNameTxt"));
+        Assert.Contains("Role.info {\"uid\":\"20001\"}", server.Requests);
+        Assert.Empty(Engine.Errors);
+    }
 }
