@@ -113,8 +113,8 @@ public static class Program
     /// <summary>
     /// Prefab content that placeholders cannot guess (the items of a serialized list): under the prefab RESOURCE, the
     /// objects at the PATHs (grown as placeholders) are added to the list FIELD of the component at OBJECT that has
-    /// it ("prefab RESOURCE [OBJECT/]FIELD PATH...", a FIELD of "-" only grows them; a component FIELD points at the
-    /// one at PATH), or the object at PATH carries the
+    /// it ("prefab RESOURCE [OBJECT/]FIELD PATH...", a FIELD of "-" only grows them; a component or object FIELD points at
+    /// the one at PATH), or the object at PATH carries the
     /// game's classes CLASS, leaving the fields FIELD of each empty ("prefab RESOURCE PATH +CLASS [-FIELD...]..."). Copies made later carry them.
     /// </summary>
     private static string Prefab(string resource, string text)
@@ -149,10 +149,11 @@ public static class Program
         foreach (Component c in field == "-" ? new Component[0] : owner.GetComponents<Component>())
         {
             FieldInfo f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f != null && words.Length == 2 && typeof(Component).IsAssignableFrom(f.FieldType))
+            if (f != null && words.Length == 2 && (typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(GameObject)))
             {
                 // a single reference: the object at PATH is the one the field points at
-                f.SetValue(c, owner.Find(words[1]).gameObject.GetComponent(f.FieldType));
+                GameObject at = owner.Find(words[1]).gameObject;
+                f.SetValue(c, f.FieldType == typeof(GameObject) ? at : at.GetComponent(f.FieldType));
                 return "prefab " + resource + ": " + words[0] + " is " + words[1];
             }
             if (f == null || !(f.GetValue(c) is System.Collections.IList found)) continue;

@@ -158,4 +158,34 @@ public class HeroTests
         Assert.Contains("Role.info {\"uid\":\"20001\"}", server.Requests);
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void J21FiveHeroCardsOfAStarMergeFromTheEquipmentsMergeButtonAndTheHeroGotShows()
+    {
+        // the merge screen's equipment page carries its class, the hero page's slots are its ItemBox objects
+        Transform mergy = ((GameObject)Resources.Load("panles/MergyPanel")).transform;
+        MergyEquipPanel equip = mergy.Find("equipPanel").GetComponent<MergyEquipPanel>();
+        MergyHerosPanel heros = mergy.GetComponent<MergyPanel>().herosPanel;
+        heros.item1 = heros.transform.Find("ItemBox1").gameObject;
+        heros.item2 = heros.transform.Find("ItemBox2").gameObject;
+        heros.item3 = heros.transform.Find("ItemBox3").gameObject;
+        heros.item4 = heros.transform.Find("ItemBox4").gameObject;
+        heros.item5 = heros.transform.Find("ItemBox5").gameObject;
+        string cards = "";
+        for (int i = 1; i <= 5; i++) cards += (i > 1 ? ", " : "") + "{\"id\": " + i + ", \"sysid\": \"4102\", \"num\": 1}";
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"data\": {\"list\": [" + cards + "]}, \"change\": {\"role\": {\"server_day\": 9}}}, \"RoleMerge.hero\": {\"heroid\": \"4101\", \"soul\": 10}, " +
+            "\"RoleTeam.getinfo\": {\"list\": [{\"type\": 1, \"equip\": {}, \"effect\": {}, \"cpi\": 980}]}");
+        Play.Click("IndexMain/parent/IndexPanel/equipBtn");
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.equip.teamList != null));
+        Play.Click("IndexMain/parent/EquipPanel/mergyBtn");
+        Play.Click("IndexMain/parent/MergyPanel/heroToggle");
+        Play.Click("IndexMain/parent/MergyPanel/herosPanel/autoBtn");
+        Assert.Equal("一星:[00ff00]5/5[-]", Play.Text("IndexMain/parent/MergyPanel/herosPanel/quickPanel/countTxt1"));
+        Play.Click("IndexMain/parent/MergyPanel/herosPanel/quickPanel/btn1");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/MergyPanel/herosPanel/itemNameTxt") == "[E040FF]骑士艾伦卡[-]"));
+        Assert.Equal("x10", Play.Text("IndexMain/parent/MergyPanel/herosPanel/getItem2/countTxt"));
+        Assert.Contains("RoleMerge.hero {\"data\":\"1,2,3,4,5\"}", server.Requests);
+        Assert.Empty(Engine.Errors);
+        Object.DestroyImmediate(equip); // the prefab as the other tests know it
+    }
 }
