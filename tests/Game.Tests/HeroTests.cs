@@ -41,10 +41,10 @@ public class HeroTests
         }
     }
 
-    private static GameServer ToHeros(int level, string more, int levelMax = 30)
+    private static GameServer ToHeros(int level, string more, int levelMax = 30, string heros = Heros)
     {
         Prefabs();
-        GameServer server = IndexTests.LoginToIndex(level, Heros.Replace("MAX", levelMax.ToString()) + ", " + more);
+        GameServer server = IndexTests.LoginToIndex(level, heros.Replace("MAX", levelMax.ToString()) + ", " + more);
         Assert.True(Play.Until(() => BaseMonoBehaviour.Data.hero.Init));
         Play.Click("IndexMain/parent/IndexPanel/heroBtn");
         Assert.True(Play.Until(() => Play.Text(Panel + "/panel1/onlineTxt") == "1/5"));
@@ -187,5 +187,22 @@ public class HeroTests
         Assert.Contains("RoleMerge.hero {\"data\":\"1,2,3,4,5\"}", server.Requests);
         Assert.Empty(Engine.Errors);
         Object.DestroyImmediate(equip); // the prefab as the other tests know it
+    }
+
+    [Fact]
+    public void J16TheGemPageShowsAHerosOwnWeaponAndSendsItsLevelUp()
+    {
+        GameServer server = ToHeros(20, "\"RoleItem.list\": {\"list\": [{\"id\": 1, \"sysid\": \"1001\", \"num\": 5}]}, \"Gem.up\": {\"data\": {}, \"change\": {\"hero\": {\"3\": {\"pid\": 3, \"sysid\": 103, \"name\": \"亚瑟\", \"level\": 10, \"quality\": 5, \"pos\": 1, \"gem_level\": 1, \"gem_cpi\": 50}}}}", 30,
+            "\"RoleHero.getHeros\": {\"data\": {\"list\": {\"3\": {\"pid\": 3, \"sysid\": 103, \"name\": \"亚瑟\", \"level\": 10, \"quality\": 5, \"cpi\": 1300, " +
+            "\"pos\": 1, \"gem_level\": 0, \"gem_wake\": 0}}}, \"change\": {\"role\": {\"fight_max\": 5}}}");
+        const string Gem = Panel + "/panel5/downBg/formationObj";
+        Play.Click(Panel + "/btn5");
+        Assert.Equal("[FF9900]圣剑[-]", Play.Text(Gem + "/treasureSp/nameTxt"));
+        Assert.Equal("[00ff00]5/2[-]", Play.Text(Gem + "/levelUp/lItemBox1/countTxt"));
+        Play.Click(Gem + "/levelUp/upBtn");
+        Assert.True(Play.Until(() => Play.Text(Gem + "/treasureSp/levelTxt") == "Lv.1"));
+        Assert.Null(Play.Find(Gem + "/levelUp"));
+        Assert.Contains("Gem.up {\"pid\":3}", server.Requests);
+        Assert.Empty(Engine.Errors);
     }
 }
