@@ -1,5 +1,5 @@
 // The player: the short program that does Unity's part. It loads the game assembly, opens the first scene and
-// runs the frame loop, taking typed commands (tree, click, input, submit, wait, prefab, quit) from standard input.
+// runs the frame loop, taking typed commands (tree, click, input, submit, drag, press, wait, prefab, quit) from standard input.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -16,7 +16,7 @@ public static class Program
         string scene = args.Length > 0 ? args[0] : "Empty";
         Engine.LoadSceneNow(scene);
         Engine.Frame();
-        Console.WriteLine("scene " + scene + " opened; commands: tree [PATH], click PATH, input PATH TEXT, submit PATH, wait SECONDS, prefab RESOURCE [OBJECT/]FIELD PATH..., quit");
+        Console.WriteLine("scene " + scene + " opened; commands: tree [PATH], click PATH, input PATH TEXT, submit PATH, drag PATH ONTO, press PATH SECONDS, wait SECONDS, prefab RESOURCE [OBJECT/]FIELD PATH..., quit");
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -65,7 +65,7 @@ public static class Program
             return sb.ToString().TrimEnd();
         }
         if (command == "prefab") return Prefab(path, text);
-        if (command != "click" && command != "input" && command != "submit") return "unknown command: " + command;
+        if (command != "click" && command != "input" && command != "submit" && command != "drag" && command != "press") return "unknown command: " + command;
         if (path == null) return command + " needs a PATH";
         GameObject target = Find(path);
         if (target == null) return "no such object: " + path;
@@ -75,6 +75,29 @@ public static class Program
             if (target.GetComponents<Collider>().Any(c => !c.enabled)) return "not clickable (disabled): " + path;
             target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
             return "clicked " + path;
+        }
+        if (command == "press")
+        {
+            // a finger held down for SECONDS of game time, then lifted
+            float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float held);
+            target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            for (int i = 0; i < Math.Max(1, (int)Math.Round(held / Time.FrameLength)); i++)
+            {
+                Engine.Frame();
+                Thread.Sleep((int)(Time.FrameLength * 1000));
+            }
+            target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+            return "pressed " + path + " for " + held + " s";
+        }
+        if (command == "drag")
+        {
+            GameObject to = Find(text);
+            if (to == null) return "no such object: " + text;
+            target.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+            UICamera.hoveredObject = to;
+            target.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
+            UICamera.hoveredObject = null;
+            return "dragged " + path + " onto " + text;
         }
         Component input = target.GetComponents<Component>().FirstOrDefault(c => Is(c, "UIInput"));
         if (input == null) return "not an input: " + path;
@@ -90,20 +113,33 @@ public static class Program
     /// <summary>
     /// Prefab content that placeholders cannot guess (the items of a serialized list): under the prefab RESOURCE, the
     /// objects at the PATHs (grown as placeholders) are added to the list FIELD of the component at OBJECT that has
-    /// it ("prefab RESOURCE [OBJECT/]FIELD PATH...", a FIELD of "-" only grows them), or the object at PATH carries the
-    /// game's class CLASS ("prefab RESOURCE PATH +CLASS"). Copies made later carry them.
+    /// it ("prefab RESOURCE [OBJECT/]FIELD PATH...", a FIELD of "-" only grows them; a component or object FIELD points at
+    /// the one at PATH), or the object at PATH carries the
+    /// game's classes CLASS, leaving the fields FIELD of each empty ("prefab RESOURCE PATH +CLASS [-FIELD...]..."). Copies made later carry them.
     /// </summary>
     private static string Prefab(string resource, string text)
     {
         string[] words = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (resource == null || words.Length == 0) return "prefab needs RESOURCE [OBJECT/]FIELD PATH...";
         if (!(Resources.Load(resource) is GameObject prefab)) return "not a prefab: " + resource;
-        if (words.Length == 2 && words[1].StartsWith("+"))
+        if (words.Length >= 2 && words[1].StartsWith("+"))
         {
-            Type type = Engine.GameAssembly.GetTypes().FirstOrDefault(t => t.Name == words[1].Substring(1) && typeof(Component).IsAssignableFrom(t));
-            if (type == null) return "no class " + words[1].Substring(1);
-            prefab.transform.Find(words[0]).gameObject.AddComponent(type);
-            return "prefab " + resource + ": " + words[0] + " carries " + type.Name;
+            Component added = null;
+            foreach (string w in words.Skip(1))
+            {
+                if (w.StartsWith("+"))
+                {
+                    Type type = Engine.GameAssembly.GetTypes().FirstOrDefault(t => t.Name == w.Substring(1) && typeof(Component).IsAssignableFrom(t));
+                    if (type == null) return "no class " + w.Substring(1);
+                    added = prefab.transform.Find(words[0]).gameObject.AddComponent(type);
+                    continue;
+                }
+                // the placeholder grown for the field goes: the prefab has none there
+                FieldInfo f = added.GetType().GetField(w.Substring(1));
+                if (f?.GetValue(added) is Component grown && grown.transform.parent == added.transform) UnityEngine.Object.DestroyImmediate(grown.gameObject);
+                f?.SetValue(added, null);
+            }
+            return "prefab " + resource + ": " + words[0] + " carries " + string.Join(", ", words.Where(w => w.StartsWith("+")).Select(w => w.Substring(1)));
         }
         int cut = words[0].LastIndexOf('/');
         Transform owner = cut < 0 ? prefab.transform : prefab.transform.Find(words[0].Substring(0, cut));
@@ -113,6 +149,13 @@ public static class Program
         foreach (Component c in field == "-" ? new Component[0] : owner.GetComponents<Component>())
         {
             FieldInfo f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (f != null && words.Length == 2 && (typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(GameObject)))
+            {
+                // a single reference: the object at PATH is the one the field points at
+                GameObject at = owner.Find(words[1]).gameObject;
+                f.SetValue(c, f.FieldType == typeof(GameObject) ? at : at.GetComponent(f.FieldType));
+                return "prefab " + resource + ": " + words[0] + " is " + words[1];
+            }
             if (f == null || !(f.GetValue(c) is System.Collections.IList found)) continue;
             list = found;
             item = f.FieldType.GetGenericArguments()[0];
@@ -128,7 +171,7 @@ public static class Program
         return "prefab " + resource + ": " + (words.Length - 1) + " objects" + (list != null ? " in " + words[0] : "");
     }
 
-    /// <summary>An object by names joined with '/' from a scene root; only what is there, nothing materialized.</summary>
+    /// <summary>An object by names joined with '/' from a scene root (NAME#N: the N-th of that name); only what is there, nothing materialized.</summary>
     private static GameObject Find(string path)
     {
         string[] names = path.Trim('/').Split('/');
@@ -137,8 +180,13 @@ public static class Program
         for (int i = 1; i < names.Length && t != null; i++)
         {
             Transform next = null;
+            // NAME#N is the N-th child of that name (rows of a list share one)
+            int cut = names[i].LastIndexOf('#'), nth = 0;
+            string name = cut > 0 && int.TryParse(names[i].Substring(cut + 1), out nth) ? names[i].Substring(0, cut) : names[i];
             for (int c = 0; c < t.childCount; c++)
-                if (t.GetChild(c).name == names[i] && (next == null || t.GetChild(c).gameObject.activeSelf)) next = t.GetChild(c);
+                if (t.GetChild(c).name != name) continue;
+                else if (cut > 0 && nth > 0) { if (--nth == 0) next = t.GetChild(c); }
+                else if (cut <= 0 && (next == null || t.GetChild(c).gameObject.activeSelf)) next = t.GetChild(c);
             t = next;
         }
         return t == null ? null : t.gameObject;

@@ -1,0 +1,208 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>The heroes (HerosPanel, its formation, star, exp, advance and gem pages), opened from Index.</summary>
+public class HeroTests
+{
+    private const string Heros = "\"RoleHero.getHeros\": {\"list\": {" +
+        "\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 12, \"level_max\": MAX, \"exp\": 300, \"quality\": 3, \"hp\": 1200, \"atk\": 150, \"cpi\": 980, \"pos\": 1, \"skill_level\": 1, \"open_skill\": 1}, " +
+        "\"2\": {\"pid\": 2, \"sysid\": 102, \"name\": \"莉娜\", \"level\": 8, \"exp\": 100, \"quality\": 2, \"hp\": 900, \"atk\": 120, \"cpi\": 620, \"pos\": 0}}}";
+
+    private const string Panel = "IndexMain/parent/HerosPanel";
+
+    /// <summary>
+    /// HerosPanel's pages as its prefab holds them: panel1 to panel5 carry their classes (inactive but the first), the
+    /// formation's places and its list item have no rune panel, the star page's stones lie in their boxes.
+    /// </summary>
+    private static void Prefabs()
+    {
+        Transform heros = ((GameObject)Resources.Load("panles/HerosPanel")).transform;
+        heros.Find("panel1").GetComponent<NewFormationPanel>();
+        heros.Find("panel2").GetComponent<HeroExpPanel>().gameObject.SetActive(false);
+        HeroStonePanel stone = heros.Find("panel3").GetComponent<HeroStonePanel>();
+        stone.gameObject.SetActive(false);
+        heros.Find("panel4").GetComponent<HeroAwakeList>().gameObject.SetActive(false);
+        heros.Find("panel5").GetComponent<HeroGemPanel>().gameObject.SetActive(false);
+        foreach (string path in new[] { "panel1/scroll/heroItem", "panel1/bg/FormationItem1", "panel1/bg/FormationItem2", "panel1/bg/FormationItem6" })
+        {
+            HeroUpItem item = heros.Find(path).GetComponent<HeroUpItem>();
+            if (item.runeSetPanel != null) Object.DestroyImmediate(item.runeSetPanel.gameObject);
+            item.runeSetPanel = null;
+        }
+        foreach (Transform t in new Transform[] { stone.success.transform, stone.success2.transform, stone.skillUp.transform, stone.wakePanel.transform, stone.mergyPanel.transform })
+            t.gameObject.SetActive(false);
+        ItemBox[] boxes = new ItemBox[5];
+        for (int i = 0; i < 5; i++) boxes[i] = heros.Find("panel3/hbg/bgDown/Box" + (i + 1) + "/box").GetComponent<ItemBox>();
+        if (stone.box1 != boxes[0])
+        {
+            foreach (ItemBox box in new[] { stone.box1, stone.box2, stone.box3, stone.box4, stone.box5 }) Object.DestroyImmediate(box.gameObject);
+            stone.box1 = boxes[0]; stone.box2 = boxes[1]; stone.box3 = boxes[2]; stone.box4 = boxes[3]; stone.box5 = boxes[4];
+        }
+    }
+
+    private static GameServer ToHeros(int level, string more, int levelMax = 30, string heros = Heros)
+    {
+        Prefabs();
+        GameServer server = IndexTests.LoginToIndex(level, heros.Replace("MAX", levelMax.ToString()) + ", " + more);
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.hero.Init));
+        BaseMonoBehaviour.Data.role.fight_max = 5;
+        Play.Click("IndexMain/parent/IndexPanel/heroBtn");
+        Assert.True(Play.Until(() => Play.Text(Panel + "/panel1/onlineTxt") == "1/5"));
+        return server;
+    }
+
+    /// <summary>Drags a hero (its list item or its place) onto a place, as the player's finger does.</summary>
+    private static void Drag(string from, string onto)
+    {
+        Play.Find(from).SendMessage("OnDragStart");
+        UICamera.hoveredObject = Play.Find(onto);
+        Play.Find(from).SendMessage("OnDragEnd");
+        UICamera.hoveredObject = null;
+        Engine.Frame();
+    }
+
+    [Fact]
+    public void J15J17TheFormationShowsTheHeroesAndAHeroDraggedOntoAnOpenPlaceGoesInButNotOntoALockedOne()
+    {
+        GameServer server = ToHeros(12, "\"RoleTeam.sethero\": {\"data\": {\"combo\": []}, \"change\": {\"hero\": {\"2\": " +
+            "{\"pid\": 2, \"sysid\": 102, \"name\": \"莉娜\", \"level\": 8, \"quality\": 2, \"cpi\": 620, \"pos\": 2}}}}");
+        string formation = Panel + "/panel1";
+        Assert.Equal("[00C0FF]艾伦[-]", Play.Text(formation + "/bg/FormationItem1/heroNameTxt"));
+        Assert.Equal("[00C0FF]艾伦[-]  Lv.12", Play.Text(formation + "/heroNameTxt"));
+        Assert.Equal("[00FF00]莉娜[-]", Play.Text(formation + "/scroll/grid/heroItem(Clone)/heroNameTxt"));
+        Assert.Equal("未开启", Play.Text(formation + "/bg/FormationItem6/heroNameTxt"));
+
+        Drag(formation + "/scroll/grid/heroItem(Clone)", formation + "/bg/FormationItem6/con");
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("RoleTeam"));
+        Drag(formation + "/scroll/grid/heroItem(Clone)", formation + "/bg/FormationItem2/con");
+        Assert.True(Play.Until(() => Play.Text(formation + "/onlineTxt") == "2/5"));
+        Assert.Equal("[00FF00]莉娜[-]", Play.Text(formation + "/bg/FormationItem2/heroNameTxt"));
+        Assert.Null(Play.Find(formation + "/scroll/grid/heroItem(Clone)"));
+        Assert.Equal(new[] { "RoleTeam.sethero {\"pos\":2,\"pid\":2}" }, server.Requests.FindAll(r => r.StartsWith("RoleTeam")));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J16TheStarAdvanceAndExpPagesSendTheirRequestsAndShowTheirResults()
+    {
+        GameServer server = ToHeros(12, "\"RoleItem.list\": {\"list\": [{\"id\": 3, \"sysid\": \"4101\", \"num\": 1}, {\"id\": 4, \"sysid\": \"food_1\", \"num\": 10}]}, " +
+            "\"RoleWake.getinfo\": {\"1\": {\"level\": 0, \"skill_level\": 1, \"stones\": {\"s1\": \"1001\", \"s2\": \"1001\", \"s3\": \"1001\", \"s4\": \"1001\", \"s5\": \"1001\"}}}, " +
+            "\"RoleWake.start\": {\"data\": {\"pid\": 1, \"level\": 1, \"skill_level\": 1, \"stones\": {}}, \"change\": {\"hero\": {\"1\": " +
+            "{\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 12, \"level_max\": 30, \"quality\": 3, \"atk\": 165, \"pos\": 1, \"skill_level\": 1, \"open_skill\": 1, \"wake_level\": 1, \"star_step\": 1}}}}");
+        Play.Click(Panel + "/btn3");
+        Assert.True(Play.Until(() => Play.Find(Panel + "/panel3/starBtn") != null));
+        Play.Click(Panel + "/panel3/starBtn");
+        Assert.True(Play.Until(() => Play.Text(Panel + "/panel3/success/skillNameTxt") == "[00C0FF]王国斩[-]"));
+        Assert.Equal("对前排敌人造成 340 点伤害", Play.Text(Panel + "/panel3/success/skillTxt"));
+
+        Play.Click(Panel + "/btn4");
+        Play.Click(Panel + "/panel4/list/grid/heroObject(Clone)/upBtn");
+        Assert.Equal("需要[E040FF]骑士艾伦卡[-]( 1 / 1 )", Play.Text(Panel + "/panel4/upgradePanel/needTxt"));
+        Play.Click(Panel + "/panel4/upgradePanel/upBtn");
+
+        Play.Click(Panel + "/btn2");
+        Assert.Equal("[00C0FF]艾伦[-] Lv.13", Play.Text(Panel + "/panel2/heroNameTxt2"));
+        Press(Panel + "/panel2/foodBtn1", 0.2f);
+        Assert.True(Play.Until(() => server.Requests.Exists(r => r.StartsWith("RoleHero.addexp"))));
+        Assert.Equal("拥有 4", Play.Text(Panel + "/panel2/foodBtn1/hasTxt"));
+        Assert.Equal(new[] { "RoleWake.start {\"pid\":1}", "RoleUpgrade.start {\"pid\":1}", "RoleHero.addexp {\"pid\":1,\"sysid\":\"food_1\",\"num\":6}" },
+            server.Requests.FindAll(r => r.StartsWith("RoleWake.start") || r.StartsWith("RoleUpgrade") || r.StartsWith("RoleHero.addexp")));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J16AHeroAtItsLevelCapTakesNoExp()
+    {
+        GameServer server = ToHeros(12, "\"RoleItem.list\": {\"list\": [{\"id\": 4, \"sysid\": \"food_1\", \"num\": 10}]}", 12);
+        Play.Click(Panel + "/btn2");
+        Assert.Equal("已满级", Play.Text(Panel + "/panel2/heroNameTxt2"));
+        Press(Panel + "/panel2/foodBtn1", 0.2f);
+        Play.Wait(0.2f);
+        Assert.Equal("拥有 10", Play.Text(Panel + "/panel2/foodBtn1/hasTxt"));
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("RoleHero.addexp"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>A finger held on a button for a while, then lifted.</summary>
+    private static void Press(string path, float seconds)
+    {
+        Play.Find(path).SendMessage("OnPress", true);
+        Play.Wait(seconds);
+        Play.Find(path).SendMessage("OnPress", false);
+        Engine.Frame();
+    }
+
+    [Fact]
+    public void J15AnotherPlayerLookedAtFromTheChatShowsHisHeroes()
+    {
+        // the player's formation items show heroes; they are no formation's places
+        Transform info = ((GameObject)Resources.Load("panles/PlayerInfoPanel")).transform;
+        for (int i = 1; i <= 15; i++)
+        {
+            Transform item = info.Find("bg/formation/HeroInfoItem" + i);
+            if (item.GetComponent<HeroInfoItem>().formation != null) Object.DestroyImmediate(item.GetComponent<HeroInfoItem>().formation.gameObject);
+            FormationDragItem drag = item.GetComponent<FormationDragItem>();
+            foreach (Component grown in new Component[] { drag.self, drag.scroll, drag.formation, drag.firePanel }) if (grown != null) Object.DestroyImmediate(grown.gameObject);
+        }
+        GameServer server = IndexTests.LoginToIndex(12, "\"Chat.logs\": {\"list1\": [{\"type\": 1, \"uid\": \"20001\", \"name\": \"路人甲\", \"msg\": \"大家好\"}]}, " +
+            "\"Role.info\": {\"uid\": \"20001\", \"role_name\": \"路人甲\", \"open\": 5, \"level\": 15, \"quality\": 3, \"cpi\": 3200, \"league_id\": 0, " +
+            "\"heros\": [{\"pid\": 7, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 15, \"quality\": 3, \"cpi\": 1600, \"pos\": 1}], \"equip\": [], \"combat_logs\": []}");
+        Play.Click("IndexMain/parent/IndexPanel/chatBtn");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/chatPanel/list1/grid/leftObject(Clone)") != null));
+        Play.Wait(0.5f);
+        Play.Click("IndexMain/chatPanel/list1/grid/leftObject(Clone)");
+        Play.Click("IndexMain/chatPanel/menu/lookBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/PlayerInfoPanel/nameTxt") == "[00C0FF]路人甲[-]"));
+        Assert.Equal("1/5", Play.Text("IndexMain/parent/PlayerInfoPanel/onlineTxt"));
+        Assert.Equal("[00C0FF]艾伦[-]", Play.Text("IndexMain/parent/PlayerInfoPanel/bg/formation/HeroInfoItem1/heroNameTxt"));
+        Assert.Contains("Role.info {\"uid\":\"20001\"}", server.Requests);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J21FiveHeroCardsOfAStarMergeFromTheEquipmentsMergeButtonAndTheHeroGotShows()
+    {
+        // the merge screen's equipment page carries its class, the hero page's slots are its ItemBox objects
+        Transform mergy = ((GameObject)Resources.Load("panles/MergyPanel")).transform;
+        MergyEquipPanel equip = mergy.Find("equipPanel").GetComponent<MergyEquipPanel>();
+        MergyHerosPanel heros = mergy.GetComponent<MergyPanel>().herosPanel;
+        heros.item1 = heros.transform.Find("ItemBox1").gameObject;
+        heros.item2 = heros.transform.Find("ItemBox2").gameObject;
+        heros.item3 = heros.transform.Find("ItemBox3").gameObject;
+        heros.item4 = heros.transform.Find("ItemBox4").gameObject;
+        heros.item5 = heros.transform.Find("ItemBox5").gameObject;
+        string cards = "";
+        for (int i = 1; i <= 5; i++) cards += (i > 1 ? ", " : "") + "{\"id\": " + i + ", \"sysid\": \"4102\", \"num\": 1}";
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"data\": {\"list\": [" + cards + "]}, \"change\": {\"role\": {\"server_day\": 9}}}, \"RoleMerge.hero\": {\"heroid\": \"4101\", \"soul\": 10}, " +
+            "\"RoleTeam.getinfo\": {\"list\": [{\"type\": 1, \"equip\": {}, \"effect\": {}, \"cpi\": 980}]}");
+        Play.Click("IndexMain/parent/IndexPanel/equipBtn");
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.equip.teamList != null));
+        Play.Click("IndexMain/parent/EquipPanel/mergyBtn");
+        Play.Click("IndexMain/parent/MergyPanel/heroToggle");
+        Play.Click("IndexMain/parent/MergyPanel/herosPanel/autoBtn");
+        Assert.Equal("一星:[00ff00]5/5[-]", Play.Text("IndexMain/parent/MergyPanel/herosPanel/quickPanel/countTxt1"));
+        Play.Click("IndexMain/parent/MergyPanel/herosPanel/quickPanel/btn1");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/MergyPanel/herosPanel/itemNameTxt") == "[E040FF]骑士艾伦卡[-]"));
+        Assert.Equal("x10", Play.Text("IndexMain/parent/MergyPanel/herosPanel/getItem2/countTxt"));
+        Assert.Contains("RoleMerge.hero {\"data\":\"1,2,3,4,5\"}", server.Requests);
+        Assert.Empty(Engine.Errors);
+        Object.DestroyImmediate(equip); // the prefab as the other tests know it
+    }
+
+    [Fact]
+    public void J16TheGemPageShowsAHerosOwnWeaponAndSendsItsLevelUp()
+    {
+        GameServer server = ToHeros(20, "\"RoleItem.list\": {\"list\": [{\"id\": 1, \"sysid\": \"1001\", \"num\": 5}]}, \"Gem.up\": {\"data\": {}, \"change\": {\"hero\": {\"3\": {\"pid\": 3, \"sysid\": 103, \"name\": \"亚瑟\", \"level\": 10, \"quality\": 5, \"pos\": 1, \"gem_level\": 1, \"gem_cpi\": 50}}}}", 30,
+            "\"RoleHero.getHeros\": {\"list\": {\"3\": {\"pid\": 3, \"sysid\": 103, \"name\": \"亚瑟\", \"level\": 10, \"quality\": 5, \"cpi\": 1300, " +
+            "\"pos\": 1, \"gem_level\": 0, \"gem_wake\": 0}}}");
+        const string Gem = Panel + "/panel5/downBg/formationObj";
+        Play.Click(Panel + "/btn5");
+        Assert.Equal("[FF9900]圣剑[-]", Play.Text(Gem + "/treasureSp/nameTxt"));
+        Assert.Equal("[00ff00]5/2[-]", Play.Text(Gem + "/levelUp/lItemBox1/countTxt"));
+        Play.Click(Gem + "/levelUp/upBtn");
+        Assert.True(Play.Until(() => Play.Text(Gem + "/treasureSp/levelTxt") == "Lv.1"));
+        Assert.Null(Play.Find(Gem + "/levelUp"));
+        Assert.Contains("Gem.up {\"pid\":3}", server.Requests);
+        Assert.Empty(Engine.Errors);
+    }
+}
