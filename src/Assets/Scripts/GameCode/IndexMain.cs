@@ -1050,4 +1050,8 @@ public class IndexMain : BaseMonoBehaviour {
     public void hideSettingPanel() {
         hidePanel("SettingPanel");
     }
+
+    public void showWorldPanel() {
+        openPanel("WorldPanel");
+    }
 }

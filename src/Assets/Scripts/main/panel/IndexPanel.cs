@@ -69,6 +69,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject knightWarBtn;
     public GameObject heroBtn;
     public GameObject settingBtn;
+    public GameObject worldBtn;
     public GameObject activityBtn;
     public GameObject sevenDaysBtn;
     public GameObject redpacketBtn;
@@ -148,6 +149,7 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(knightWarBtn).onClick = onClick;
         UIEventListener.Get(heroBtn).onClick = onClick;
         UIEventListener.Get(settingBtn).onClick = onClick;
+        UIEventListener.Get(worldBtn).onClick = onClick;
         UIEventListener.Get(activityBtn).onClick = onClick;
         UIEventListener.Get(sevenDaysBtn).onClick = onClick;
         UIEventListener.Get(redpacketBtn).onClick = onClick;
@@ -234,6 +236,8 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showHerosPanel(0);
         } else if (go == settingBtn) {
             main.showSettingPanel();
+        } else if (go == worldBtn) {
+            main.showWorldPanel();
         } else if (go == activityBtn) {
             main.showActivityPanel(false);
         } else if (go == sevenDaysBtn) {

@@ -1,3 +1,4 @@
+using System.Collections;
 using LitJson;
 
 /// <summary>
@@ -51,5 +52,27 @@ public class AdventureData : BaseData {
     /// </summary>
     public int getCrossCount() {
         return currentInfo.cross + 1;
+    }
+
+    /// <summary>
+    /// 区域的信息: 区域里的第一个关卡
+    /// </summary>
+    public main getAreaInfo(int areaId) {
+        ArrayList list = getMapList(areaId);
+        return list.Count > 0 ? (main)list[0] : null;
+    }
+
+    /// <summary>
+    /// 区域里已开放的关卡(按 id)
+    /// </summary>
+    public ArrayList getMapList(int areaId) {
+        ArrayList list = new ArrayList();
+        for (int i = 1; i <= openid; i++) {
+            main info = (main)Cache.mainList[i];
+            if (info != null && info.area_id == areaId) {
+                list.Add(info);
+            }
+        }
+        return list;
     }
 }
