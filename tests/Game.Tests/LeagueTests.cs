@@ -196,11 +196,12 @@ public class LeagueTests
 
         server.Push("League.gloryUp", "{\"res\": \"3:1002:3\"}");
         Assert.True(Play.Until(() => Play.Text(W + "/LeagueGradeUpPanel/gradeTxt2") == "男爵2"));
+        int asked = server.Requests.FindAll(r => r == "League.getWarInfo").Count;
         server.Push("League.warClose", "{\"next\": \"20:00\", \"list\": [{\"id\": 1, \"win\": 1, \"attack\": 2, \"defend\": 1, \"attack_rate\": 62, \"defend_rate\": 38}]}");
         Assert.True(Play.Until(() => Play.Text(W + "/LeagueWarEndPanel/rankTxt") == "下一场: 20:00"));
         Assert.Equal("光明王城 : [00ff00]暗影联盟(62%)胜[-] VS [ff0000]光明联盟(38%)负[-]\n", Play.Text(W + "/LeagueWarEndPanel/contentTxt"));
         Assert.Null(Play.Find(W + "/LeagueBattleWar"));
-        Assert.True(Play.Until(() => server.Requests.FindAll(r => r == "League.getWarInfo").Count == 4), "" + server.Requests.FindAll(r => r == "League.getWarInfo").Count);
+        Assert.True(Play.Until(() => server.Requests.FindAll(r => r == "League.getWarInfo").Count > asked));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 

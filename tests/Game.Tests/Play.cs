@@ -101,5 +101,5 @@ public static class Play
         Click("LoginMain/serverSelect/goBtn");
     }
 
-    public const string Servers = "\"/Tool_Version/getServers\": {\"gzip\": {\"list\": {\"1\": {\"id\": \"1\", \"pf\": \"standin\", \"open\": \"2\", \"status\": \"2\", \"title\": \"测试一服\", \"short\": \"A1\", \"server\": \"127.0.0.1:{port}\", \"time\": 0}}, \"self\": {}}}, \"/Tool_Version/loginServer\": {\"ok\": 1}, \"Role.version\": {\"version\": 1, \"cache\": 1}, ";
+    public const string Servers = "\"/Tool_Version/getServers\": {\"gzip\": {\"list\": {\"1\": {\"id\": \"1\", \"pf\": \"standin\", \"open\": \"2\", \"status\": \"2\", \"title\": \"测试一服\", \"short\": \"A1\", \"server\": \"127.0.0.1:{port}\", \"time\": 0}}, \"self\": {}}}, \"/Tool_Version/loginServer\": {\"ok\": 1}, \"Role.version\": {\"version\": 1, \"cache\": 1}, \"Notice.getinfo\": {\"list\": []}, ";
 }
