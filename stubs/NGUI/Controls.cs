@@ -159,6 +159,8 @@ public class UIInput : MonoBehaviour
         {
             UILabel[] labels = GetComponentsInChildren<UILabel>(true);
             if (labels.Length > 0) label = labels[0];
+            // a placeholder field stands for the prefab's, whose label is a child
+            else if (transform.Find("Label") != null) label = transform.Find("Label").GetComponent<UILabel>();
         }
         if (label != null && string.IsNullOrEmpty(mDefaultText) && string.IsNullOrEmpty(mValue)) mDefaultText = label.text;
         UpdateLabel();
