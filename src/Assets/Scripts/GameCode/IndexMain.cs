@@ -763,6 +763,35 @@ public class IndexMain : BaseMonoBehaviour {
         openPanel("MagicGirlPanel");
     }
 
+    public void showActFestivalPanel() {
+        openPanel("ActFestivalPanel");
+    }
+
+    public void showActGoldPanel() {
+        openPanel("ActGoldPanel");
+    }
+
+    /// <summary>
+    /// 四个活动之一(type: 1 累充, 2 单充, 3 商城, 4 英雄基金, 5 特惠商城), 预设按 _type 注册它的消息
+    /// </summary>
+    public void showActFourPanel(int type) {
+        openPanel("ActFourPanel").SetActive(false);
+        panels["ActFourPanel"].GetComponent<ActFourPanel>()._type = type;
+        showPanel("ActFourPanel", type);
+    }
+
+    public void showLuckCardPanel() {
+        openPanel("LuckCardPanel");
+    }
+
+    public void showAnniversaryPanel() {
+        openPanel("AnniversaryPanel");
+    }
+
+    public void showCardCollectPanel() {
+        openPanel("CardCollectPanel");
+    }
+
     public void showActGoldheroPanel() {
         openPanel("ActGoldheroPanel");
     }

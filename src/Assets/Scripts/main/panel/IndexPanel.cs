@@ -84,6 +84,12 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject mazeBtn;
     public GameObject mysteryBtn;
     public GameObject balanceBtn;
+    public GameObject festivalBtn;
+    public GameObject goldBtn;
+    public GameObject actFourBtn;
+    public GameObject luckCardBtn;
+    public GameObject anniversaryBtn;
+    public GameObject cardCollectBtn;
 
     /// <summary>
     /// 活动入口(按活动排在一个格子里)
@@ -167,6 +173,12 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(giftBtn13).onClick = onClick;
         UIEventListener.Get(giftBtn14).onClick = onClick;
         giftBtn10.SetActive(false);
+        UIEventListener.Get(festivalBtn).onClick = onClick;
+        UIEventListener.Get(goldBtn).onClick = onClick;
+        UIEventListener.Get(actFourBtn).onClick = onClick;
+        UIEventListener.Get(luckCardBtn).onClick = onClick;
+        UIEventListener.Get(anniversaryBtn).onClick = onClick;
+        UIEventListener.Get(cardCollectBtn).onClick = onClick;
         UIEventListener.Get(signInBtn).onClick = onClick;
         UIEventListener.Get(dailyBtn).onClick = onClick;
         UIEventListener.Get(collectBtn).onClick = onClick;
@@ -282,6 +294,18 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showMysteryPanel(0);
         } else if (go == balanceBtn) {
             main.showBanlance();
+        } else if (go == festivalBtn) {
+            main.showActFestivalPanel();
+        } else if (go == goldBtn) {
+            main.showActGoldPanel();
+        } else if (go == actFourBtn) {
+            main.showActFourPanel(3);
+        } else if (go == luckCardBtn) {
+            main.showLuckCardPanel();
+        } else if (go == anniversaryBtn) {
+            main.showAnniversaryPanel();
+        } else if (go == cardCollectBtn) {
+            main.showCardCollectPanel();
         } else if (go == headIcon.gameObject) {
             main.showHeadPicturePanel();
         }

@@ -1,0 +1,218 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Activities I: festival, gold activities, act four, luck cards, fortune cat, magic girl, anniversary,
+/// colour diamond and card collect, each opened from Index.</summary>
+public class Act1Tests
+{
+    private const string P = "IndexMain/parent/";
+
+    private static bool Tipped(string text)
+    {
+        return System.Array.Exists(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == text);
+    }
+
+    /// <summary>Prefab content the placeholders cannot guess: the objects at these paths (grids' cells), grown once.</summary>
+    private static Transform Grow(string resource, params string[] paths)
+    {
+        Transform prefab = ((GameObject)Resources.Load(resource)).transform;
+        foreach (string path in paths) prefab.Find(path);
+        return prefab;
+    }
+
+    [Fact]
+    public void J43TheFestivalShowsItsCalendarGiftShopAndPrayInfoAndSendsTheirRequests()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"ActFestival.getinfo\": {\"id\": \"f1\", \"title\": \"春节祈福\", \"desc\": \"新春佳节\", \"start_time\": \"2026-12-01\", \"end_time\": \"2026-12-31\"}, " +
+            "\"ActFestival.calendar\": {\"title\": \"十二月\", \"today\": \"2026-12-11\", \"space\": 0, \"calendar\": [\"2026-12-11\"], \"daily\": {\"2026-12-11\": \"3:1001:2\"}, " +
+            "\"counter\": {\"1\": \"3:1001:1\", \"3\": \"3:1001:2\", \"5\": \"3:1001:3\", \"7\": \"3:1001:4\", \"10\": \"3:1001:5\"}, \"daily_done\": [], \"counter_done\": [1], \"total\": 3, \"list\": {}}, " +
+            "\"ActFestival.gift\": {\"list\": [\"3:1001:1\", \"3:1001:2\", \"3:1001:3\", \"3:1001:4\"], \"cards\": [], \"done\": []}, \"ActFestival.giftres\": {\"type\": 0}, " +
+            "\"ActFestival.shop\": {\"list\": [{\"id\": 7, \"desc\": \"祈福券换体力药水\", \"req\": \"3:1001:2\", \"res\": \"3:1001:5\", \"num\": 0, \"max\": 3, \"discount\": 0, \"total\": 0}]}, " +
+            "\"ActFestival.exchange\": {\"id\": 7}, \"ActFestival.prayinfo\": {\"logs\": [\"路人甲 祈福获得 体力药水\"]}, \"ActFestival.pray\": {\"text\": \"\", \"daily\": 0}");
+        Grow("panles/ActFestivalPanel", "prayPanel/tipsGrid/tipTxt1");
+        const string F = P + "ActFestivalPanel/";
+        Play.Click(P + "IndexPanel/festivalBtn");
+        Assert.True(Play.Until(() => Play.Text(F + "mainPanel/titleTxt") == "春节祈福"));
+        Assert.Equal("活动时间: 2026-12-01 ~ 2026-12-31", Play.Text(F + "mainPanel/timeTxt"));
+
+        Play.Click(F + "mainPanel/calendarBtn");
+        Assert.True(Play.Until(() => Play.Text(F + "calendarPanel/monthTxt") == "十二月"));
+        Assert.Equal("累计祈福 3 次", Play.Text(F + "calendarPanel/prayNumTxt"));
+        Assert.NotNull(Play.Find(F + "calendarPanel/boxBtn1/getedTxt"));
+        Assert.NotNull(Play.Find(F + "calendarPanel/boxBtn2/roundLight"));
+        Play.Click(F + "calendarPanel/closeBtn");
+
+        Play.Click(F + "mainPanel/gifBtn");
+        Assert.True(Play.Until(() => Play.Find(F + "giftPanel/item1/getBtn1") != null));
+        Assert.NotNull(Play.Find(F + "giftPanel/item2/rechargeBtn2"));
+        Play.Click(F + "giftPanel/item1/getBtn1");
+        Assert.True(Play.Until(() => Play.Find(F + "giftPanel/item1/getedTxt1") != null));
+        Play.Click(F + "giftPanel/closeBtn");
+
+        Play.Click(F + "mainPanel/exchangeBtn");
+        const string Item = F + "shopPanel/scrollView/grid/itemObject(Clone)/";
+        Assert.True(Play.Until(() => Play.Text(Item + "countTxt") == "[00FF00]剩余 3/3"));
+        Play.Click(Item + "exchangeBtn");
+        Assert.Equal("花费 2 体力药水 兑换, 确定吗?", Object.FindObjectOfType<DiamondsDialog>().context.text);
+        Play.Click("DiamondsDialog/okBtn");
+        Assert.True(Play.Until(() => Play.Text(Item + "countTxt") == "[00FF00]剩余 2/3"));
+        Play.Click(F + "shopPanel/closeBtn");
+
+        Play.Click(F + "mainPanel/prayBtn");
+        Assert.True(Play.Until(() => Play.Text(F + "prayPanel/tipsGrid/tipTxt1") == "路人甲 祈福获得 体力药水"));
+        Play.Click(F + "prayPanel/wish1/buttonBtn1");
+        Assert.True(Play.Until(() => server.Requests.Contains("ActFestival.pray {\"type\":1}")));
+        Assert.Equal(new[] { "ActFestival.calendar", "ActFestival.gift", "ActFestival.giftres {\"type\":0}", "ActFestival.shop", "ActFestival.exchange {\"id\":7}" },
+            server.Requests.FindAll(r => r.StartsWith("ActFestival.") && !r.Contains("info") && !r.Contains("pray")));
+        Assert.True(UnityEngine.Engine.Errors.Count == 0, string.Join("\n", UnityEngine.Engine.Errors));
+    }
+
+    private static readonly string GoldSign = "\"ActGoldSign.getinfo\": {\"id\": \"g1\", \"start_time\": 1796774400, \"end_time\": 1797379200, \"day\": 2, \"kind\": 1, \"wish_num\": 0, \"wish_req\": \"9:gold:20\", " +
+        "\"wish_list\": [" + string.Join(", ", System.Linq.Enumerable.Range(1, 10).Select(i => "{\"id\": " + i + ", \"res\": \"3:1001:" + i + "\", \"done\": 0}")) + "], " +
+        "\"sign\": [{\"day\": 1, \"req\": \"9:gold:10\", \"res\": \"3:1001:1\", \"state\": 4}, {\"day\": 2, \"req\": \"9:gold:10\", \"res\": \"3:1001:2\", \"state\": 2}], \"pro_sign\": [], " +
+        "\"pro_gift\": [{\"id\": 1, \"type\": 1, \"num\": 1, \"max\": 1, \"req\": \"9:gold:30\", \"res\": \"3:1002:1\", \"state\": 1}, {\"id\": 2, \"type\": 2, \"num\": 1, \"max\": 3, \"req\": \"\", \"res\": \"3:1002:2\", \"state\": 0}, {\"id\": 3, \"type\": 2, \"num\": 1, \"max\": 5, \"req\": \"\", \"res\": \"3:1002:3\", \"state\": 0}], " +
+        "\"active\": [{\"id\": 1, \"desc\": \"登录 3 天\", \"res\": \"3:1001:5\", \"num\": 3, \"max\": 3, \"state\": 1}], \"recharge\": [{\"id\": 1, \"pay_id\": 4, \"amount\": 60, \"state\": 0, \"res\": \"3:1001:10\"}]}, " +
+        "\"ActGoldSign.sign\": {\"day\": 2}, \"ActGoldSign.prosign\": {\"day\": 2, \"num\": 2}, \"ActGoldSign.gift\": {}, \"ActGoldSign.wish\": {\"id\": 2, \"num\": 1, \"req\": \"9:gold:20\"}, " +
+        "\"ActGoldSign.shop\": {\"list\": [{\"id\": 1, \"req\": \"3:1001:10\", \"res\": \"3:1002:1\", \"total\": 0, \"num\": 0, \"max\": 5, \"discount\": 0, \"des\": \"体力药水换经验书\"}]}, \"ActGoldSign.exchange\": {\"id\": 1, \"num\": 1}";
+
+    [Fact]
+    public void J44TheGoldActivitiesShowSignLuxAimWishAndExchangeAndSendEachRequest()
+    {
+        Transform prefab = Grow("panles/ActGoldPanel", "signPanel/scrollView/itemObject/Grid/ItemBox1", "luxPanel/item1/Grid/ItemBox1", "luxPanel/item2/Grid/ItemBox1",
+            "luxPanel/item3/Grid/ItemBox1", "aimPanel/scrollView/itemObject/Grid/ItemBox1");
+        for (int i = 1; i <= 10; i++) prefab.Find("wishPanel/items/item" + i);
+        for (int i = 1; i <= 6; i++) prefab.Find("wishPanel/Grid1/Sprite" + i).parent.parent.Find("Grid2/Sprite" + i);
+        prefab.Find("exchangePanel").gameObject.SetActive(false);
+        GameServer server = IndexTests.LoginToIndex(5, GoldSign);
+        const string G = P + "ActGoldPanel/";
+        Play.Click(P + "IndexPanel/goldBtn");
+        Assert.True(Play.Until(() => Play.Text(G + "signPanel/scrollView/grid/1002/titleTxt") == "12月10日 签到"));
+        Assert.Equal("金币福利", Play.Text(G + "title"));
+        Play.Click(G + "signPanel/scrollView/grid/1002/getBtn");
+        Assert.True(Play.Until(() => Play.Find(G + "signPanel/scrollView/grid/4002/getedTxt") != null));
+
+        Play.Click(G + "tabBtn2");
+        Assert.Equal("[40F3FF](1/3)", Play.Text(G + "luxPanel/item2/numTxt2"));
+        Play.Click(G + "luxPanel/item1/getBtn");
+        Assert.True(Play.Until(() => Play.Text(G + "luxPanel/item2/numTxt2") == "[40F3FF](2/3)"));
+
+        Play.Click(G + "tabBtn3");
+        Assert.Equal("[00FF00]3/3", Play.Text(G + "aimPanel/scrollView/grid/1001/numTxt"));
+        Play.Click(G + "aimPanel/scrollView/grid/1001/getBtn");
+        Assert.True(Play.Until(() => Play.Find(G + "aimPanel/scrollView/grid/3001/getedTxt") != null));
+
+        Play.Click(G + "tabBtn5");
+        Assert.Equal("需要 20 钻石", Play.Text(G + "wishPanel/needTxt"));
+        Play.Click(G + "wishPanel/wishBtn");
+        Play.Click("DiamondsDialog/okBtn");
+        Assert.True(Play.Until(() => Play.Find(G + "wishPanel/items/item2/getSign") != null));
+
+        Play.Click(G + "exchangeBtn");
+        const string Item = G + "exchangePanel/scrollView/grid/itemObject(Clone)/";
+        Assert.True(Play.Until(() => Play.Text(Item + "titleTxt") == "体力药水换经验书"));
+        Play.Click(Item + "exchangeBtn");
+        Play.Click("DiamondsDialog/okBtn");
+        Assert.True(Play.Until(() => Play.Text(Item + "countTxt") == "[00FF00]剩余 4/5"));
+        Assert.Equal(new[] { "ActGoldSign.getinfo", "ActGoldSign.sign {\"day\":2}", "ActGoldSign.prosign {\"day\":2}", "ActGoldSign.gift {\"int\":1}", "ActGoldSign.wish", "ActGoldSign.shop", "ActGoldSign.exchange {\"id\":1}" },
+            server.Requests.FindAll(r => r.StartsWith("ActGoldSign.")));
+        Assert.True(UnityEngine.Engine.Errors.Count == 0, string.Join("\n", UnityEngine.Engine.Errors));
+    }
+
+    [Fact]
+    public void J44TheGoldHeroShowsItsHeroAndClaimsOnlyADoneTarget()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"ActGoldenHero.getinfo\": {\"end_time\": 1797379200, \"list\": [{\"index\": 0, \"name\": \"艾伦\", \"title\": \"集齐骑士艾伦\", \"heroid\": 101, \"desc\": \"获得艾伦即可领取\", \"res\": \"3:1001:10\", \"state\": 0}, " +
+            "{\"index\": 1, \"name\": \"莉娜\", \"title\": \"集齐精灵莉娜\", \"heroid\": 102, \"desc\": \"获得莉娜即可领取\", \"res\": \"3:1002:5\", \"state\": 1}]}, \"ActGoldenHero.reward\": {}");
+        const string H = P + "ActGoldheroPanel/";
+        Play.Click(P + "IndexPanel/giftBtn14");
+        Assert.True(Play.Until(() => Play.Text(H + "nameTxt") == "集齐骑士艾伦"));
+        Assert.Equal("获得 [E040FF]艾伦[-] (未完成)", Play.Text(H + "targetTxt"));
+        Assert.False(Play.Find(H + "getBtn").GetComponent<UIButton>().isEnabled);
+        Play.Click(H + "tabBtn2");
+        Assert.Equal("集齐精灵莉娜", Play.Text(H + "nameTxt"));
+        Play.Click(H + "getBtn");
+        Assert.True(Play.Until(() => Play.Find(H + "getTxt") != null));
+        Assert.Equal(new[] { "ActGoldenHero.getinfo", "ActGoldenHero.reward {\"index\":1}" }, server.Requests.FindAll(r => r.StartsWith("ActGoldenHero.")));
+        Assert.True(UnityEngine.Engine.Errors.Count == 0, string.Join("\n", UnityEngine.Engine.Errors));
+    }
+
+    private const string LuckCard = "\"LuckCard.getinfo\": {\"req\": \"3:1001:1\", \"id\": 1, \"pay_id\": 4, \"res\": \"9:gold:60\", \"res_extra\": \"\", \"count\": 100, \"logs\": [], \"wish\": []}, " +
+        "\"LuckCard.start\": {\"data\": {}, \"push\": {\"LuckCard.notify\": {\"req\": \"3:1001:1\", \"type\": 1, \"level\": 3, \"id\": 2, \"multi\": 2, \"desc\": \"三条! 积分翻倍\", \"res\": \"9:gold:120\", \"pay_id\": 4, \"next_res\": \"9:gold:60\", \"res_extra\": \"\", \"count\": 220}}}, " +
+        "\"LuckCard.shop\": {\"num\": 2, \"req_1\": \"9:gold:50\", \"req_2\": \"9:gold:450\", \"reqnum\": 10, \"ensure\": \"3:1002:1\"}, \"LuckCard.search\": {\"type\": 1, \"reslist\": [\"3:1001:2\"]}";
+
+    [Fact]
+    public void J45ActFourAndTheLuckCardsShowTheirAnswersAndSendAfterTheirChecks()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, LuckCard + ", \"RoleItem.list\": {\"list\": [{\"id\": 1, \"sysid\": \"1001\", \"num\": 5}]}, " +
+            "\"ActMall.getinfo\": {\"start_time\": 1796774400, \"end_time\": 1797379200, \"title\": \"\", \"desc\": \"\", \"icon\": \"\", \"list\": [{\"id\": 1, \"req\": \"9:gold:100\", \"res\": \"3:1002:5\", \"total\": 0, \"num\": 0, \"max\": 3, \"discount\": 0, \"desc\": \"钻石换经验书\"}]}, " +
+            "\"ActMall.exchange\": {\"count\": 1}");
+        const string A = P + "ActFourPanel/";
+        Play.Click(P + "IndexPanel/actFourBtn");
+        Assert.True(Play.Until(() => Play.Text(A + "scrollView/grid/itemObject(Clone)/titleTxt") == "钻石换经验书"));
+        Assert.Equal("水晶商城", Play.Text(A + "titleTxt"));
+        Play.Click(A + "scrollView/grid/itemObject(Clone)/exchangeBtn");
+        Assert.Equal("花费 100 钻石 兑换, 确定吗?", Object.FindObjectOfType<DiamondsDialog>().context.text);
+        Play.Click("DiamondsDialog/cancelBtn");
+        Play.Wait(0.3f);
+        Assert.DoesNotContain("ActMall.exchange {\"id\":1}", server.Requests);
+        Play.Click(A + "scrollView/grid/itemObject(Clone)/exchangeBtn");
+        Play.Click("DiamondsDialog/okBtn");
+        Assert.True(Play.Until(() => Play.Text(A + "scrollView/grid/itemObject(Clone)/countTxt") == "[00FF00]2/3"));
+        Play.Click(A + "closeBtn");
+
+        const string L = P + "LuckCardPanel/";
+        Play.Click(P + "IndexPanel/luckCardBtn");
+        Assert.True(Play.Until(() => Play.Text(L + "package1Txt") == "积分 90 可领"));
+        Assert.Equal("¥6", Play.Text(L + "priceTxt"));
+        Play.Click(L + "choseBtn");
+        Assert.True(Play.Until(() => Play.Text(L + "cardPanel/contentTxt") == "三条! 积分翻倍", 10));
+        Assert.Equal("第一次选牌", Play.Text(L + "cardPanel/titileTxt"));
+        Play.Click(L + "exploreBtn");
+        Assert.True(Play.Until(() => Play.Text(L + "explorePanel/descTxt3") == "今日探索 2/20"));
+        Play.Click(L + "explorePanel/onceBtn");
+        Assert.Equal("花费 50 钻石探索, 确定吗?", Object.FindObjectOfType<DiamondsDialog>().context.text);
+        Play.Click("DiamondsDialog/okBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("LuckCard.search {\"type\":1}")));
+        Assert.Equal(new[] { "LuckCard.getinfo", "LuckCard.start {\"id\":1}", "LuckCard.shop", "LuckCard.search {\"type\":1}" }, server.Requests.FindAll(r => r.StartsWith("LuckCard.")).GetRange(0, 4));
+        Assert.True(UnityEngine.Engine.Errors.Count == 0, string.Join("\n", UnityEngine.Engine.Errors));
+    }
+
+    [Fact]
+    public void J45TheLuckCardsExploreNeedsTheLevelAndTheDrawWithoutATicketGoesToTheUnpaidBilling()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, LuckCard);
+        const string L = P + "LuckCardPanel/";
+        Play.Click(P + "IndexPanel/luckCardBtn");
+        Assert.True(Play.Until(() => Play.Text(L + "limitTxt") == "10 级开放"));
+        Play.Click(L + "exploreBtn");
+        Assert.True(Tipped("等级不足, 暂不能探索"));
+        Play.Click(L + "choseBtn");
+        Assert.True(Play.Until(() => Tipped("支付未完成")));
+        Assert.Equal(new[] { "LuckCard.getinfo" }, server.Requests.FindAll(r => r.StartsWith("LuckCard.")));
+    }
+
+    [Fact]
+    public void J45TheFortuneCatKnocksFreeThenForDiamondsAndItsLevelUpShowsCatLevelUpPanel()
+    {
+        Grow("panles/ActivityPanel", "FortuneCatPanel/levelUpPanel").Find("FortuneCatPanel/levelUpPanel").gameObject.SetActive(false);
+        GameServer server = IndexTests.LoginToIndex(5, "\"ActSplendid.getinfo\": {\"list\": []}, \"ActRank.getinfo\": {\"ranks\": {}}, \"ActNeko.getinfo\": {\"level\": 1, \"exp\": 40, \"num\": 2, \"crit\": 1}, \"ActNeko.knock\": [{\"level\": 2, \"exp\": 10, \"num\": 3, \"crit\": 2}, {\"level\": 2, \"exp\": 30, \"num\": 4, \"crit\": 1}]");
+        const string C = P + "ActivityPanel/FortuneCatPanel/";
+        Play.Click(P + "IndexPanel/activityBtn");
+        Play.Click(P + "ActivityPanel/btn13");
+        Assert.True(Play.Until(() => Play.Text(C + "freeTxt") == "免费次数: 1"));
+        Assert.Equal("x1000", Play.Text(C + "nowTxt"));
+        Play.Click(C + "dagu");
+        Assert.True(Play.Until(() => Play.Text(C + "levelTxt") == "Lv.2"));
+        Assert.True(Play.Until(() => Play.Find(C + "levelUpPanel") != null));
+        Assert.Equal("2", Play.Text(C + "levelUpPanel/tipTxt"));
+        Assert.Equal("5000", Play.Text(C + "levelUpPanel/moneyTxt"));
+        Assert.Equal("2 倍暴击!", Play.Text(C + "showTxt"));
+        Assert.Equal("花费 20 钻石", Play.Text(C + "freeTxt"));
+        Play.Click(C + "dagu");
+        Assert.Equal("花费 20 钻石敲鼓, 确定吗?", Object.FindObjectOfType<DiamondsDialog>().context.text);
+        Play.Click("DiamondsDialog/okBtn");
+        Assert.True(Play.Until(() => Play.Text(C + "freeTxt") == "花费 40 钻石" && server.Requests.FindAll(r => r == "ActNeko.knock").Count == 2));
+        Assert.True(UnityEngine.Engine.Errors.Count == 0, string.Join("\n", UnityEngine.Engine.Errors));
+    }
+}
