@@ -215,4 +215,117 @@ public class Act1Tests
         Assert.True(Play.Until(() => Play.Text(C + "freeTxt") == "花费 40 钻石" && server.Requests.FindAll(r => r == "ActNeko.knock").Count == 2));
         Assert.True(UnityEngine.Engine.Errors.Count == 0, string.Join("\n", UnityEngine.Engine.Errors));
     }
+
+    private static string MagicGirl(string items, int num, int buy)
+    {
+        return "\"ActMagicalGirl.getinfo\": {\"id\": \"m1\", \"name\": \"\", \"type\": 1, \"skin\": \"\", \"start_time\": 0, \"end_time\": 600000, \"close_time\": 700000, \"chars\": {\"1\": \"魔\", \"2\": \"法\", \"3\": \"少\", \"4\": \"女\"}, " +
+            "\"exchange_req\": \"1:1;2:1;3:1;4:1\", \"exchange_res\": \"3:1002:10\", \"res_1\": \"3:1001:1;3:1001:2;3:1001:3\", \"res_2\": \"3:1002:1;3:1002:2\", \"res_3\": \"3:1002:3;3:1002:4\", " +
+            "\"npc_1\": \"\", \"npc_2\": \"\", \"npc_3\": \"\", \"cpi_1\": 1000, \"cpi_2\": 2000, \"cpi_3\": 3000, \"items\": {" + items + "}, \"girls\": [2], \"num\": " + num + ", \"buy\": {\"1\": " + buy + ", \"2\": 0, \"3\": 0}}";
+    }
+
+    [Fact]
+    public void J46TheMagicGirlShowsItsWordsFightsAndExchangesTheWholeWord()
+    {
+        Grow("panles/MagicGirlPanel", "awardPanel/itemGrid/ItemBox1", "awardPanel/names/nameTxt1", "awardPanel/wordGrid/wordItem1");
+        GameServer server = IndexTests.LoginToIndex(5, MagicGirl("\"1\": 1, \"2\": 1, \"3\": 1, \"4\": 1", 3, 0) + ", \"ActMagicalGirl.fire\": {\"succ\": 1, \"level\": 1, \"num\": 1, \"res\": [\"3:1001:1\"], \"item\": {\"3\": 1}}, " +
+            "\"ActMagicalGirl.exchange\": {\"items\": {\"1\": 0, \"2\": 0, \"3\": 0, \"4\": 0}}");
+        const string M = P + "MagicGirlPanel/";
+        Play.Click(P + "IndexPanel/giftBtn11");
+        Assert.True(Play.Until(() => Play.Text(M + "word/wordTxt3") == "少"));
+        Assert.Equal("[00FF00]1", Play.Text(M + "have/haveTxt4"));
+        Assert.Equal("剩余次数: 3", Play.Text(M + "bottomTxt1"));
+        Assert.NotNull(Play.Find(M + "magicGirlItem2/pillageBtn1"));
+        Play.Click(M + "magicGirlItem1/challengeBtn1");
+        Assert.True(Play.Until(() => Play.Text(M + "awardPanel/names/nameTxt1") == "[00FF00]体力药水[-]"));
+        Assert.Equal("少", Play.Text(M + "awardPanel/wordGrid/wordItem1/wordTxt"));
+        Play.Click(M + "exchangeBtn");
+        Assert.True(Play.Until(() => Play.Text(M + "have/haveTxt1") == "[FF0000]0"));
+        Assert.False(Play.Find(M + "exchangeBtn").GetComponent<UIButton>().isEnabled);
+        Assert.Equal(new[] { "ActMagicalGirl.getinfo", "ActMagicalGirl.fire {\"level\":1}", "ActMagicalGirl.getinfo", "ActMagicalGirl.exchange" }, server.Requests.FindAll(r => r.StartsWith("ActMagicalGirl.")));
+        Assert.True(UnityEngine.Engine.Errors.Count == 0, string.Join("\n", UnityEngine.Engine.Errors));
+    }
+
+    [Fact]
+    public void J46WithoutChallengesTheMagicGirlBuysOneThroughTheDiamondDialogUpToItsDailyLimit()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, MagicGirl("\"1\": 1", 0, 0) + ", \"ActMagicalGirl.buy\": {\"level\": 1, \"num\": 1, \"buy\": 100, \"from\": \"1:1\"}, \"ActMagicalGirl.fire\": {\"succ\": 0}");
+        const string M = P + "MagicGirlPanel/";
+        Play.Click(P + "IndexPanel/giftBtn11");
+        Assert.True(Play.Until(() => Play.Text(M + "bottomTxt1") == "剩余次数: 0"));
+        Assert.False(Play.Find(M + "exchangeBtn").GetComponent<UIButton>().isEnabled);
+        Play.Click(M + "magicGirlItem1/challengeBtn1");
+        Assert.Equal("花费 10 钻石购买 1 次挑战, 确定吗?", Object.FindObjectOfType<DiamondsDialog>().context.text);
+        Play.Click("DiamondsDialog/okBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("ActMagicalGirl.fire {\"level\":1}")));
+        Assert.False(Play.Find(M + "addNumBtn1").GetComponent<UIButton>().isEnabled);
+        UnitySingleton<DataManager>.Instance.activity.actMagicGirl.num = 0;
+        Play.Click(M + "magicGirlItem1/challengeBtn1");
+        Assert.True(Tipped("今日购买挑战次数已达上限"));
+        Assert.Equal(new[] { "ActMagicalGirl.getinfo", "ActMagicalGirl.buy {\"level\":1,\"num\":1,\"from\":\"1:1\"}", "ActMagicalGirl.fire {\"level\":1}" }, server.Requests.FindAll(r => r.StartsWith("ActMagicalGirl.")));
+    }
+
+    [Fact]
+    public void J46TheAnniversaryShowsTheDaysTasksAndTheExchangeAndClaimsThem()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"ActAnniversary.getDayInfo\": {\"lastDay\": 2, \"day\": 1, \"actId\": \"1\", \"list\": [{\"id\": 101, \"num\": 1, \"max\": 1, \"state\": 1}, {\"id\": 102, \"num\": 1, \"max\": 3, \"state\": 0}]}, " +
+            "\"ActAnniversary.redTip\": {\"list\": [{\"day\": 2, \"state\": 0}]}, \"ActAnniversary.reward\": {}, \"ActAnniversary.getExchangeInfo\": {\"list\": [{\"id\": 1, \"num\": 2}]}, \"ActAnniversary.exchange\": {\"id\": 1, \"num\": 3}");
+        const string A = P + "AnniversaryPanel/";
+        Play.Click(P + "IndexPanel/anniversaryBtn");
+        Assert.True(Play.Until(() => Play.Text(A + "descTxt") == "周年庆: 每日任务领纪念币, 纪念币兑换好礼"));
+        Assert.False(Play.Find(A + "day3").GetComponent<UIButton>().isEnabled);
+        Assert.Null(Play.Find(A + "dayTip2"));
+        Transform grid = Play.Find(A + "Anniversarylist/grid").transform;
+        Assert.Equal("[FFFFFFFF]1/3", grid.GetChild(1).Find("countTxt").GetComponent<UILabel>().text);
+        Assert.False(grid.GetChild(1).Find("exchangeBtn").GetComponent<UIButton>().isEnabled);
+        grid.GetChild(0).Find("exchangeBtn").gameObject.SendMessage("OnClick");
+        Assert.True(Play.Until(() => grid.GetChild(0).Find("alreadyTxt").gameObject.activeSelf && !grid.GetChild(0).Find("exchangeBtn").gameObject.activeSelf));
+        Play.Click(A + "mallBtn");
+        Assert.True(Play.Until(() => Play.Text(A + "Anniversarylist/grid/itemObject(Clone)/titleTxt") == "50 纪念币换经验书"));
+        Assert.Equal("2/3", Play.Text(A + "Anniversarylist/grid/itemObject(Clone)/countTxt"));
+        Play.Click(A + "Anniversarylist/grid/itemObject(Clone)/exchangeBtn");
+        Assert.True(Play.Until(() => Play.Text(A + "Anniversarylist/grid/itemObject(Clone)/alreadyTxt") != null));
+        Assert.Null(Play.Find(A + "Anniversarylist/grid/itemObject(Clone)/exchangeBtn"));
+        Assert.Equal(new[] { "ActAnniversary.getDayInfo {\"day\":0}", "ActAnniversary.redTip", "ActAnniversary.reward {\"id\":101}", "ActAnniversary.getExchangeInfo", "ActAnniversary.exchange {\"id\":1}" },
+            server.Requests.FindAll(r => r.StartsWith("ActAnniversary.")));
+        Assert.True(UnityEngine.Engine.Errors.Count == 0, string.Join("\n", UnityEngine.Engine.Errors));
+    }
+
+    [Fact]
+    public void J46TheColourDiamondWelfareShowsTheDaysAndClaimsTodaysFreeReward()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"ActManyGold.getinfo\": {\"vip\": 0, \"days\": 2, \"list\": {\"1\": \"3\"}}, \"ActManyGold.reward\": {}");
+        const string C = P + "ColorDiamonWelfarePanel/";
+        Play.Click(P + "IndexPanel/giftBtn1");
+        Assert.True(Play.Until(() => Play.Text(C + "daysTxt") == "已登录 2 天"));
+        Assert.Equal("彩钻卡", Play.Text(C + "cardTxt"));
+        Assert.Equal("x80", Play.Text(C + "list/grid/1002/goldBox/countTxt"));
+        Assert.False(Play.Find(C + "list/grid/1002/monthSignBtn").GetComponent<UIButton>().isEnabled);
+        Assert.False(Play.Find(C + "list/grid/3003/freeSignBtn").GetComponent<UIButton>().isEnabled);
+        Play.Click(C + "list/grid/1002/freeSignBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("ActManyGold.reward {\"day\":2,\"type\":1}")));
+        Assert.Null(Play.Find(C + "list/grid/1002/freeSignBtn"));
+        Assert.True(UnityEngine.Engine.Errors.Count == 0, string.Join("\n", UnityEngine.Engine.Errors));
+    }
+
+    [Fact]
+    public void J46TheCardCollectShowsTheCardsDaysAndClaimsTodayAndAMissedDayForDiamonds()
+    {
+        Grow("panles/CardCollectPanel", "cardSelect/stars/star1", "cardSelect/stars/star2", "cardSelect/stars/star3");
+        GameServer server = IndexTests.LoginToIndex(5, "\"ActCollectCard.getinfo\": {\"list\": [{\"id\": 51001, \"urgent\": 0, \"tips\": 1, \"end_time\": 600000}], \"show\": {\"id\": 51001, \"day\": 3, \"daily\": 1, \"done\": 0, \"list\": {\"1\": 1}}}, " +
+            "\"ActCollectCard.gift\": [{\"id\": 51001, \"day\": 3, \"daily\": 1, \"done\": 0, \"list\": {\"1\": 1, \"2\": 1}}, {\"id\": 51001, \"day\": 3, \"daily\": 1, \"done\": 0, \"list\": {\"1\": 1, \"2\": 1, \"3\": 1}}]");
+        const string G = P + "CardCollectPanel/cardSelect/scrollView/grid/";
+        Play.Click(P + "IndexPanel/cardCollectBtn");
+        Assert.True(Play.Until(() => Play.Text(P + "CardCollectPanel/titleTxt") == "骑士艾伦"));
+        Assert.Equal("[00FF00]1月7日 截止", Play.Text(P + "CardCollectPanel/endTimeTxt"));
+        Assert.Equal("第 1 天", Play.Text(G + "202/titleTxt"));
+        Assert.NotNull(Play.Find(G + "201/getTxt"));
+        Play.Click(G + "103/signBtn");
+        Assert.Equal("花费 20 钻石补签, 确定吗?", Object.FindObjectOfType<DiamondsDialog>().context.text);
+        Play.Click("DiamondsDialog/okBtn");
+        Assert.True(Play.Until(() => Play.Find(G + "203/getTxt") != null));
+        Play.Click(G + "104/getBtn");
+        Assert.True(Play.Until(() => Play.Find(G + "204/getTxt") != null));
+        Assert.Equal(new[] { "ActCollectCard.getinfo", "ActCollectCard.gift {\"id\":51001,\"day\":2}", "ActCollectCard.gift {\"id\":51001,\"day\":0}" }, server.Requests.FindAll(r => r.StartsWith("ActCollectCard.")));
+        Assert.True(UnityEngine.Engine.Errors.Count == 0, string.Join("\n", UnityEngine.Engine.Errors));
+    }
 }

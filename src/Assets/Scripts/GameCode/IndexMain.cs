@@ -556,7 +556,7 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     public void hideColorDiamond() {
-        hidePanel("ColorDiamondWelfarePanel");
+        hidePanel("ColorDiamonWelfarePanel");
     }
 
     public void hideActFestivalPanel() {
@@ -756,7 +756,7 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     public void showColorDiamond() {
-        openPanel("ColorDiamondWelfarePanel");
+        openPanel("ColorDiamonWelfarePanel");
     }
 
     public void showMagicGirlPanel() {
