@@ -25,12 +25,12 @@ public class Act1Tests
     public void J43TheFestivalShowsItsCalendarGiftShopAndPrayInfoAndSendsTheirRequests()
     {
         GameServer server = IndexTests.LoginToIndex(5, "\"ActFestival.getinfo\": {\"id\": \"f1\", \"title\": \"春节祈福\", \"desc\": \"新春佳节\", \"start_time\": \"2026-12-01\", \"end_time\": \"2026-12-31\"}, " +
-            "\"ActFestival.calendar\": {\"title\": \"十二月\", \"today\": \"2026-12-11\", \"space\": 0, \"calendar\": [\"2026-12-11\"], \"daily\": {\"2026-12-11\": \"3:1001:2\"}, " +
-            "\"counter\": {\"1\": \"3:1001:1\", \"3\": \"3:1001:2\", \"5\": \"3:1001:3\", \"7\": \"3:1001:4\", \"10\": \"3:1001:5\"}, \"daily_done\": [], \"counter_done\": [1], \"total\": 3, \"list\": {}}, " +
+            "\"ActFestival.calendar\": {\"title\": \"十二月\", \"today\": \"12.11\", \"space\": 0, \"calendar\": [\"12.10\", \"12.11\"], \"daily\": {\"12.10\": \"3:1001:1\", \"12.11\": \"3:1001:2\"}, " +
+            "\"counter\": {\"1\": \"3:1001:1\", \"3\": \"3:1001:2\", \"5\": \"3:1001:3\", \"7\": \"3:1001:4\", \"10\": \"3:1001:5\"}, \"daily_done\": [\"12.10\"], \"counter_done\": [1], \"total\": 3, \"list\": {\"12.10\": 1, \"12.11\": 2}}, \"ActFestival.dailyRes\": {\"date\": \"12.11\", \"force\": 0}, " +
             "\"ActFestival.gift\": {\"list\": [\"3:1001:1\", \"3:1001:2\", \"3:1001:3\", \"3:1001:4\"], \"cards\": [], \"done\": []}, \"ActFestival.giftres\": {\"type\": 0}, " +
             "\"ActFestival.shop\": {\"list\": [{\"id\": 7, \"desc\": \"祈福券换体力药水\", \"req\": \"3:1001:2\", \"res\": \"3:1001:5\", \"num\": 0, \"max\": 3, \"discount\": 0, \"total\": 0}]}, " +
             "\"ActFestival.exchange\": {\"id\": 7}, \"ActFestival.prayinfo\": {\"logs\": [\"路人甲 祈福获得 体力药水\"]}, \"ActFestival.pray\": {\"text\": \"\", \"daily\": 0}");
-        Grow("panles/ActFestivalPanel", "prayPanel/tipsGrid/tipTxt1");
+        Grow("panles/ActFestivalPanel", "prayPanel/tipsGrid/tipTxt1", "calendarPanel/Grid/item (1)", "calendarPanel/Grid/item (2)");
         const string F = P + "ActFestivalPanel/";
         Play.Click(P + "IndexPanel/festivalBtn");
         Assert.True(Play.Until(() => Play.Text(F + "mainPanel/titleTxt") == "春节祈福"));
@@ -41,6 +41,10 @@ public class Act1Tests
         Assert.Equal("累计祈福 3 次", Play.Text(F + "calendarPanel/prayNumTxt"));
         Assert.NotNull(Play.Find(F + "calendarPanel/boxBtn1/getedTxt"));
         Assert.NotNull(Play.Find(F + "calendarPanel/boxBtn2/roundLight"));
+        Assert.Equal("case-open", Play.Find(F + "calendarPanel/Grid/item (1)/boxSp").GetComponent<UISprite>().spriteName);
+        Assert.Equal("Prayer\ntime  x2", Play.Text(F + "calendarPanel/Grid/item (2)/prayTxt"));
+        Play.Click(F + "calendarPanel/Grid/item (2)");
+        Assert.True(Play.Until(() => Play.Find(F + "calendarPanel/Grid/item (2)/boxSp").GetComponent<UISprite>().spriteName == "case-open"));
         Play.Click(F + "calendarPanel/closeBtn");
 
         Play.Click(F + "mainPanel/gifBtn");
@@ -63,7 +67,7 @@ public class Act1Tests
         Assert.True(Play.Until(() => Play.Text(F + "prayPanel/tipsGrid/tipTxt1") == "路人甲 祈福获得 体力药水"));
         Play.Click(F + "prayPanel/wish1/buttonBtn1");
         Assert.True(Play.Until(() => server.Requests.Contains("ActFestival.pray {\"type\":1}")));
-        Assert.Equal(new[] { "ActFestival.calendar", "ActFestival.gift", "ActFestival.giftres {\"type\":0}", "ActFestival.shop", "ActFestival.exchange {\"id\":7}" },
+        Assert.Equal(new[] { "ActFestival.calendar", "ActFestival.dailyRes {\"date\":\"12.11\"}", "ActFestival.gift", "ActFestival.giftres {\"type\":0}", "ActFestival.shop", "ActFestival.exchange {\"id\":7}" },
             server.Requests.FindAll(r => r.StartsWith("ActFestival.") && !r.Contains("info") && !r.Contains("pray")));
         Assert.True(UnityEngine.Engine.Errors.Count == 0, string.Join("\n", UnityEngine.Engine.Errors));
     }
