@@ -347,17 +347,17 @@ namespace UnityEngine
                 if (AssignedByOwnCode(f)) continue;
                 if (!f.FieldType.IsArray)
                 {
-                    f.SetValue(c, PlaceholderFor(f.Name, type, c.transform));
+                    f.SetValue(c, PlaceholderFor(f.Name, type, c.transform, c.GetType()));
                     continue;
                 }
                 int n = IndexedLength(f);
                 Array array = Array.CreateInstance(type, n);
-                for (int i = 0; i < n; i++) array.SetValue(PlaceholderFor(f.Name + i, type, c.transform), i);
+                for (int i = 0; i < n; i++) array.SetValue(PlaceholderFor(f.Name + i, type, c.transform, c.GetType()), i);
                 f.SetValue(c, array);
             }
         }
 
-        private static object PlaceholderFor(string name, Type type, Transform parent)
+        private static object PlaceholderFor(string name, Type type, Transform parent, Type owner)
         {
             // a reference back to a component above it (its panel) points there, as prefabs are built
             if (type != typeof(GameObject) && type != typeof(Transform))
@@ -365,6 +365,13 @@ namespace UnityEngine
                 {
                     Component above = t.gameObject.GetComponentStrict(type);
                     if (above != null) return above;
+                }
+            // two sibling panels that link to each other (a map and its chat strip) are wired to each other
+            if (parent.parentRef != null && Fields(type).Any(l => l.FieldType == owner))
+                foreach (Transform sibling in parent.parentRef.children)
+                {
+                    Component beside = sibling.gameObject.GetComponentStrict(type);
+                    if (beside != null) return beside;
                 }
             GameObject go = parent.Find(name) != null ? parent.Find(name).gameObject : Placeholder(name, parent);
             return type == typeof(GameObject) ? (object)go : go.GetComponent(type);

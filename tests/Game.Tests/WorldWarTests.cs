@@ -5,9 +5,9 @@ public class WorldWarTests
 {
     private const string W = "IndexMain/parent/WorldWarPanel";
 
-    /// <summary>A role at (10, 12) with its city there, a mark, no wars, no tips. The stand-in's map of the chat strip
-    /// (a prefab field the engine fills) asks for the world a second time, and the war list (a placeholder, so shown) asks
-    /// for the tile (0, 0) off the map: those answers are errors.</summary>
+    /// <summary>A role at (10, 12) with its city there, a mark, no wars, no tips. A link of another screen to the world war
+    /// (Wow3UnionApplyPanel.worldWarPanel, Wow3FortPanel.map: a prefab field the engine fills) asks for the world a second
+    /// time, and the war list (a placeholder, so shown) asks for the tile (0, 0) off the map: those answers are errors.</summary>
     private const string World = "\"WorldWar.getinfo\": [{\"x\": 10, \"y\": 12, \"city\": 1, \"alliance_id\": \"\", \"license_num\": 8, \"license_buy\": 0, \"license_expire\": 0, " +
         "\"exchange\": 0, \"target_open\": 1, \"list\": {\"0|0\": [\"1,10,12,勇者城,,1\", \"2,11,12,1,0\"]}, \"login\": {\"reward\": []}}, {\"error\": \"WorldWar.Busy\"}], " +
         "\"WorldWar.getChatList\": {\"type\": 1, \"list\": []}, \"WorldWar.tips\": {\"list\": {}, \"count\": 0, \"msg1\": 0, \"msg2\": 0, \"msg3\": 0}, " +
@@ -119,6 +119,40 @@ public class WorldWarTests
         server.Push("WorldWar.fortressInfo", "{\"id\": 3, \"name\": \"北要塞\", \"level\": 2, \"x\": 11, \"y\": 12, \"bonus\": 0, \"buildup\": 0, \"troop\": []}");
         Assert.True(Play.Until(() => Play.Text("IndexMain/parent/Wow3FortPanel/bottom/nameTxt") == "北要塞"));
         Assert.Equal("2", Play.Text("IndexMain/parent/Wow3FortPanel/bottom/levelTxt"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    /// <summary>The role's own hero (master) is an infantryman: the barracks list the troops of his weapon.</summary>
+    private const string Army = "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 12, \"quality\": 3, \"master\": 1}}}, " +
+        "\"WorldWar.troop\": {\"list\": {\"1\": 300}, \"wound\": {\"1\": 100}, \"fight\": {}}";
+
+    [Fact]
+    public void J34TheBarracksRecruitButNotNoneCureAndRest()
+    {
+        GameServer server = IndexTests.LoginToIndex(20, Army + ", \"WorldWar.recruit\": {\"id\": 3, \"num\": 1, \"expire\": 0}, \"WorldWar.cure\": {\"list\": {\"1\": 1}, \"expire\": 0}, " +
+            "\"WorldWar.vacation\": {\"type\": 1, \"list\": {\"1\": 3}, \"expire\": 0, \"troop\": {\"1\": 297}}");
+        const string A = "IndexMain/parent/WorldWarArmyPanel";
+        Play.Click("IndexMain/parent/IndexPanel/worldWarArmyBtn");
+        Assert.True(Play.Until(() => Play.Text(A + "/recruitPanel/ScrollView1/grid/itemObject(Clone)/sliderItem/numTxt2") == "300"));
+        Play.Click(A + "/recruitPanel/recruitBtn");
+        Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "[FF0000]请选择招募数量");
+        Play.Click(A + "/recruitPanel/sliderItem/addBtn");
+        Play.Click(A + "/recruitPanel/recruitBtn");
+        Assert.Equal("确定招募 Lv3步兵: 1 吗?", Play.Text("DialogManager/context"));
+        Play.Click("DialogManager/okBtn");
+        Assert.True(Play.Until(() => Play.Find(A + "/recruitPanel/flashBtn") != null));
+        Play.Click(A + "/ScrollView2/bottomGrid/bottomItem2");
+        Play.Click(A + "/curePanel/ScrollView1/grid/itemObject(Clone)/addBtn");
+        Play.Click(A + "/curePanel/cureBtn");
+        Play.Click("DialogManager/okBtn");
+        Assert.True(Play.Until(() => Play.Text(A + "/curePanel/cureNumTxt") == "1"));
+        Play.Click(A + "/ScrollView2/bottomGrid/bottomItem4");
+        Play.Click(A + "/restPanel/ScrollView1/grid/itemObject(Clone)/addBtn");
+        Play.Click(A + "/restPanel/restBtn");
+        Play.Click("DialogManager/okBtn");
+        Assert.True(Play.Until(() => Play.Text(A + "/restPanel/restNumTxt") == "3"));
+        Assert.Equal(new[] { "WorldWar.troop", "WorldWar.recruit {\"id\":3,\"num\":1}", "WorldWar.cure {\"data\":\"1:1\"}", "WorldWar.vacation {\"type\":1,\"data\":\"1:3\"}" },
+            server.Requests.FindAll(r => r.StartsWith("WorldWar.")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 }

@@ -878,6 +878,41 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     /// <summary>
+    /// 世界战争的兵营(征兵、治疗、护盾、休整), 兵力在 OnEnable 里请求
+    /// </summary>
+    public void showWorldWarArmyPanel() {
+        openPanel("WorldWarArmyPanel");
+    }
+
+    /// <summary>
+    /// 世界战争的行军(背包、资源、商店)
+    /// </summary>
+    public void showWorldWarMarchPanel() {
+        showPanel("WorldWarMarchPanel", 1);
+    }
+
+    /// <summary>
+    /// 世界战争的外交(成员、外交)
+    /// </summary>
+    public void showWorldWarDiplomacyPanel() {
+        showPanel("WorldWarDiplomacyPanel", 1);
+    }
+
+    /// <summary>
+    /// 世界战争的结婚, 婚姻信息在 OnEnable 里请求
+    /// </summary>
+    public void showWorldWarMarriagePanel() {
+        openPanel("WorldWarMarriagePanel");
+    }
+
+    /// <summary>
+    /// 世界战争的排行
+    /// </summary>
+    public void showWorldWarRankPanel() {
+        showPanel("WorldWarRankPanel", 1);
+    }
+
+    /// <summary>
     /// 世界战争地图移到坐标(x, y)
     /// </summary>
     public void showWorldWarPos(int x, int y) {

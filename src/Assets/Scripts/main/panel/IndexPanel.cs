@@ -60,6 +60,11 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject ladderBtn;
     public GameObject knightBtn;
     public GameObject worldWarBtn;
+    public GameObject worldWarArmyBtn;
+    public GameObject worldWarMarchBtn;
+    public GameObject worldWarDiplomacyBtn;
+    public GameObject worldWarMarriageBtn;
+    public GameObject worldWarRankBtn;
     public GameObject leagueBtn;
     public GameObject leagueMemberBtn;
     public GameObject leagueMessageBtn;
@@ -140,6 +145,11 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(ladderBtn).onClick = onClick;
         UIEventListener.Get(knightBtn).onClick = onClick;
         UIEventListener.Get(worldWarBtn).onClick = onClick;
+        UIEventListener.Get(worldWarArmyBtn).onClick = onClick;
+        UIEventListener.Get(worldWarMarchBtn).onClick = onClick;
+        UIEventListener.Get(worldWarDiplomacyBtn).onClick = onClick;
+        UIEventListener.Get(worldWarMarriageBtn).onClick = onClick;
+        UIEventListener.Get(worldWarRankBtn).onClick = onClick;
         UIEventListener.Get(leagueBtn).onClick = onClick;
         UIEventListener.Get(leagueMemberBtn).onClick = onClick;
         UIEventListener.Get(leagueMessageBtn).onClick = onClick;
@@ -214,6 +224,16 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showKnightPanel();
         } else if (go == worldWarBtn) {
             main.showWorldWarPanel();
+        } else if (go == worldWarArmyBtn) {
+            main.showWorldWarArmyPanel();
+        } else if (go == worldWarMarchBtn) {
+            main.showWorldWarMarchPanel();
+        } else if (go == worldWarDiplomacyBtn) {
+            main.showWorldWarDiplomacyPanel();
+        } else if (go == worldWarMarriageBtn) {
+            main.showWorldWarMarriagePanel();
+        } else if (go == worldWarRankBtn) {
+            main.showWorldWarRankPanel();
         } else if (go == leagueBtn) {
             if (Data.role.league_id == 0) {
                 main.showLeagueSelectPanel();
