@@ -155,4 +155,22 @@ public class WorldWarTests
             server.Requests.FindAll(r => r.StartsWith("WorldWar.")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J35TheMarriageListsTheSingleMembersAndAProposalIsSentButNoSearchWithoutARing()
+    {
+        GameServer server = IndexTests.LoginToIndex(20, "\"Union.marriage\": {\"num\": 1, \"max\": 3, \"state\": 0, \"spouse\": \"\", \"list\": [{\"id\": 7, \"state\": 0, \"uid\": \"20001\", " +
+            "\"target\": \"\", \"role_name1\": \"路人甲\", \"level1\": 20, \"mod1\": \"head2\", \"quality1\": 2, \"pos1\": 4, \"online1\": 1, \"pos2\": 4}]}");
+        const string M = "IndexMain/parent/WorldWarMarriagePanel";
+        Play.Click("IndexMain/parent/IndexPanel/worldWarMarriageBtn");
+        Assert.True(Play.Until(() => Play.Text(M + "/ScrollView/grid/itemObject(Clone)/nameTxt1") == "[00FF00]路人甲[-]"));
+        Assert.Equal("单身", Play.Text(M + "/Sprite/nameTxt"));
+        Assert.Equal("在线", Play.Text(M + "/ScrollView/grid/itemObject(Clone)/statusTxt1"));
+        Play.Click(M + "/AppBtn");
+        Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "没有永恒之戒, 无法征婚");
+        Play.Click(M + "/ScrollView/grid/itemObject(Clone)/ApplicationBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("Union.propose {\"id\":7}")));
+        Assert.Equal(new[] { "Union.marriage", "Union.propose {\"id\":7}" }, server.Requests.FindAll(r => r.StartsWith("Union.")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }

@@ -975,7 +975,6 @@ public class IndexMain : BaseMonoBehaviour {
         panel.tileInfo = tileInfo;
         panel.resInfo = resInfo;
         panel.type = type;
-        panel.show();
     }
 
     /// <summary>
