@@ -14,9 +14,9 @@ public class WorldWarTests
         "\"WorldWar.warlist\": {\"list\": []}, \"WorldWar.getMarkList\": {\"list\": [{\"x\": 11, \"y\": 12, \"id\": 1, \"name\": \"铁矿\", \"type\": 1, \"durable\": 0}]}, " +
         "\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}";
 
-    private static GameServer OpenWorldWar(string more)
+    private static GameServer OpenWorldWar(string more, string world = World)
     {
-        GameServer server = IndexTests.LoginToIndex(20, World + (more == "" ? "" : ", " + more));
+        GameServer server = IndexTests.LoginToIndex(20, world + (more == "" ? "" : ", " + more));
         Play.Click("IndexMain/parent/IndexPanel/worldWarBtn");
         Assert.True(Play.Until(() => Play.Find(W + "/WorldWar/floor/10|12") != null), string.Join(",", server.Requests) + string.Join(";", UnityEngine.Engine.Errors));
         return server;
@@ -171,6 +171,65 @@ public class WorldWarTests
         Play.Click(M + "/ScrollView/grid/itemObject(Clone)/ApplicationBtn");
         Assert.True(Play.Until(() => server.Requests.Contains("Union.propose {\"id\":7}")));
         Assert.Equal(new[] { "Union.marriage", "Union.propose {\"id\":7}" }, server.Requests.FindAll(r => r.StartsWith("Union.")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J34ATileIsAttackedByATroopWhichMarchesAndIsRecalled()
+    {
+        string world = World.Replace("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}", "\"WorldWar.tile\": [{\"error\": \"WorldWar.Busy\"}, {\"type\": 2, \"x\": 11, \"y\": 12, " +
+            "\"uid\": \"20001\", \"role_name\": \"路人甲\", \"city\": 1, \"id\": 1, \"name\": \"铁矿\", \"durable\": 80, \"durable_max\": 100, \"guard_list\": []}]")
+            .Replace("\"WorldWar.warlist\": {\"list\": []}", "\"WorldWar.warlist\": [{\"list\": []}, {\"list\": [{\"id\": 1, \"state\": 1, \"num\": 300, \"leader\": 1, " +
+            "\"taskid\": 9, \"x\": 11, \"y\": 12, \"uid\": \"10001\", \"role_name\": \"勇者小明\", \"mod\": \"head1\", \"side\": 1, \"quality\": 3}]}]");
+        GameServer server = OpenWorldWar("\"WorldWar.troop\": {\"rnum\": 0, \"rmax\": 100, \"list\": [{\"id\": 1, \"power\": 1200, \"speed\": 10, \"num\": 300, \"max\": 500, " +
+            "\"state\": 0, \"place\": 0, \"posmax\": 3, \"heros\": []}], \"heros\": {}, \"fortress\": []}, \"WorldWar.conscriptinfo\": {\"troopid\": 1, \"heros\": {}}, \"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"quality\": 3}}}", world);
+        const string B = "IndexMain/parent/Wow3BattlePanel";
+        Play.Click(W + "/WorldWar/floor/11|12");
+        Assert.True(Play.Until(() => Play.Text(W + "/WorldWar/floor/11|12/menu/mBtn5/btnTxt5") == "攻击"));
+        Play.Click(W + "/WorldWar/floor/11|12/menu/mBtn5");
+        Assert.True(Play.Until(() => Play.Text(B + "/itemScrollView/grid/itemObject(Clone)/numTxt") == "300/500"));
+        Play.Click(B + "/itemScrollView/grid/itemObject(Clone)");
+        Assert.True(Play.Until(() => Play.Text(B + "/ensurePanel/titleTxt") == "攻城确认"), string.Join(",", server.Requests) + string.Join(";", UnityEngine.Engine.Errors) + Play.Text(B + "/ensurePanel/titleTxt"));
+        Play.Click(B + "/ensurePanel/gotoBtn");
+        Assert.True(Play.Until(() => Play.Find(W + "/troopScrollView/grid/itemObject(Clone)") != null));
+        Play.Click(W + "/troopScrollView/grid/itemObject(Clone)");
+        Assert.True(Play.Until(() => Play.Text(W + "/infoItemPanel/WorldWarBackItem/stateTxt") == "行军中"), string.Join(";", UnityEngine.Engine.Errors));
+        Play.Click(W + "/infoItemPanel/WorldWarBackItem/backBtn");
+        Play.Click("DialogManager/okBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.back {\"troop\":1}")));
+        Assert.Contains("WorldWar.attack {\"x\":11,\"y\":12,\"type\":12,\"troop\":1}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J34OnItsOwnMineATroopSpiesButCollectsNotWithoutALicence()
+    {
+        string world = World.Replace("\"license_num\": 8", "\"license_num\": 0").Replace("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}", "\"WorldWar.tile\": [{\"error\": \"WorldWar.Busy\"}, " +
+            "{\"type\": 2, \"x\": 11, \"y\": 12, \"uid\": \"10001\", \"role_name\": \"勇者小明\", \"grow\": 0, \"city\": 1, \"id\": 1, \"durable\": 100, \"durable_max\": 100, \"guard_list\": []}]");
+        GameServer server = OpenWorldWar("\"WorldWar.troop\": {\"list\": [{\"id\": 1, \"power\": 1200, \"speed\": 10, \"num\": 300, \"max\": 500, \"posmax\": 3, \"heros\": []}], " +
+            "\"heros\": {}, \"fortress\": []}, \"WorldWar.conscriptinfo\": {\"troopid\": 1, \"heros\": {}}, \"RoleHero.getHeros\": {\"list\": {}}", world);
+        const string B = "IndexMain/parent/Wow3BattlePanel";
+        const string M = W + "/WorldWar/floor/11|12/menu";
+        Play.Click(W + "/WorldWar/floor/11|12");
+        Assert.True(Play.Until(() => Play.Text(M + "/mBtn5/btnTxt5") == "侦查"));
+        Play.Click(M + "/mBtn7");
+        Assert.True(Play.Until(() => Play.Find(B + "/itemScrollView/grid/itemObject(Clone)") != null));
+        Play.Click(B + "/itemScrollView/grid/itemObject(Clone)");
+        Assert.True(Play.Until(() => Play.Text(B + "/ensurePanel/titleTxt") == "采集确认"));
+        Play.Wait(1);
+        Play.Click(B + "/ensurePanel/gotoBtn");
+        Assert.True(Play.Until(() => System.Array.Exists(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "行军令不足")));
+        Play.Click(B + "/ensurePanel/closeBtn");
+        Play.Wait(1);
+        Play.Click(W + "/WorldWar/floor/11|12");
+        Assert.True(Play.Until(() => Play.Find(M + "/mBtn5") != null));
+        Play.Click(M + "/mBtn5");
+        Play.Click(B + "/itemScrollView/grid/itemObject(Clone)");
+        Assert.True(Play.Until(() => Play.Text(B + "/ensurePanel/titleTxt") == "侦查确认"));
+        Play.Wait(1);
+        Play.Click(B + "/ensurePanel/gotoBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.attack {\"x\":11,\"y\":12,\"type\":5,\"troop\":1}")));
+        Assert.Single(server.Requests.FindAll(r => r.StartsWith("WorldWar.attack")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 }
