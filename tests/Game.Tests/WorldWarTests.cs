@@ -5,18 +5,18 @@ public class WorldWarTests
 {
     private const string W = "IndexMain/parent/WorldWarPanel";
 
-    /// <summary>A role at (10, 12) with its city there, a mark, no wars, no tips. The stand-in's map of the chat strip
-    /// (a prefab field the engine fills) asks for the world a second time, and the war list (a placeholder, so shown) asks
-    /// for the tile (0, 0) off the map: those answers are errors.</summary>
+    /// <summary>A role at (10, 12) with its city there, a mark, no wars, no tips. A link of another screen to the world war
+    /// (Wow3UnionApplyPanel.worldWarPanel, Wow3FortPanel.map: a prefab field the engine fills) asks for the world a second
+    /// time, and the war list (a placeholder, so shown) asks for the tile (0, 0) off the map: those answers are errors.</summary>
     private const string World = "\"WorldWar.getinfo\": [{\"x\": 10, \"y\": 12, \"city\": 1, \"alliance_id\": \"\", \"license_num\": 8, \"license_buy\": 0, \"license_expire\": 0, " +
         "\"exchange\": 0, \"target_open\": 1, \"list\": {\"0|0\": [\"1,10,12,勇者城,,1\", \"2,11,12,1,0\"]}, \"login\": {\"reward\": []}}, {\"error\": \"WorldWar.Busy\"}], " +
         "\"WorldWar.getChatList\": {\"type\": 1, \"list\": []}, \"WorldWar.tips\": {\"list\": {}, \"count\": 0, \"msg1\": 0, \"msg2\": 0, \"msg3\": 0}, " +
         "\"WorldWar.warlist\": {\"list\": []}, \"WorldWar.getMarkList\": {\"list\": [{\"x\": 11, \"y\": 12, \"id\": 1, \"name\": \"铁矿\", \"type\": 1, \"durable\": 0}]}, " +
         "\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}";
 
-    private static GameServer OpenWorldWar(string more)
+    private static GameServer OpenWorldWar(string more, string world = World)
     {
-        GameServer server = IndexTests.LoginToIndex(20, World + (more == "" ? "" : ", " + more));
+        GameServer server = IndexTests.LoginToIndex(20, world + (more == "" ? "" : ", " + more));
         Play.Click("IndexMain/parent/IndexPanel/worldWarBtn");
         Assert.True(Play.Until(() => Play.Find(W + "/WorldWar/floor/10|12") != null), string.Join(",", server.Requests) + string.Join(";", UnityEngine.Engine.Errors));
         return server;
@@ -119,6 +119,117 @@ public class WorldWarTests
         server.Push("WorldWar.fortressInfo", "{\"id\": 3, \"name\": \"北要塞\", \"level\": 2, \"x\": 11, \"y\": 12, \"bonus\": 0, \"buildup\": 0, \"troop\": []}");
         Assert.True(Play.Until(() => Play.Text("IndexMain/parent/Wow3FortPanel/bottom/nameTxt") == "北要塞"));
         Assert.Equal("2", Play.Text("IndexMain/parent/Wow3FortPanel/bottom/levelTxt"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    /// <summary>The role's own hero (master) is an infantryman: the barracks list the troops of his weapon.</summary>
+    private const string Army = "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 12, \"quality\": 3, \"master\": 1}}}, " +
+        "\"WorldWar.troop\": {\"list\": {\"1\": 300}, \"wound\": {\"1\": 100}, \"fight\": {}}";
+
+    [Fact]
+    public void J34TheBarracksRecruitButNotNoneCureAndRest()
+    {
+        GameServer server = IndexTests.LoginToIndex(20, Army + ", \"WorldWar.recruit\": {\"id\": 3, \"num\": 1, \"expire\": 0}, \"WorldWar.cure\": {\"list\": {\"1\": 1}, \"expire\": 0}, " +
+            "\"WorldWar.vacation\": {\"type\": 1, \"list\": {\"1\": 3}, \"expire\": 0, \"troop\": {\"1\": 297}}");
+        const string A = "IndexMain/parent/WorldWarArmyPanel";
+        Play.Click("IndexMain/parent/IndexPanel/worldWarArmyBtn");
+        Assert.True(Play.Until(() => Play.Text(A + "/recruitPanel/ScrollView1/grid/itemObject(Clone)/sliderItem/numTxt2") == "300"));
+        Play.Click(A + "/recruitPanel/recruitBtn");
+        Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "[FF0000]请选择招募数量");
+        Play.Click(A + "/recruitPanel/sliderItem/addBtn");
+        Play.Click(A + "/recruitPanel/recruitBtn");
+        Assert.Equal("确定招募 Lv3步兵: 1 吗?", Play.Text("DialogManager/context"));
+        Play.Click("DialogManager/okBtn");
+        Assert.True(Play.Until(() => Play.Find(A + "/recruitPanel/flashBtn") != null));
+        Play.Click(A + "/ScrollView2/bottomGrid/bottomItem2");
+        Play.Click(A + "/curePanel/ScrollView1/grid/itemObject(Clone)/addBtn");
+        Play.Click(A + "/curePanel/cureBtn");
+        Play.Click("DialogManager/okBtn");
+        Assert.True(Play.Until(() => Play.Text(A + "/curePanel/cureNumTxt") == "1"));
+        Play.Click(A + "/ScrollView2/bottomGrid/bottomItem4");
+        Play.Click(A + "/restPanel/ScrollView1/grid/itemObject(Clone)/addBtn");
+        Play.Click(A + "/restPanel/restBtn");
+        Play.Click("DialogManager/okBtn");
+        Assert.True(Play.Until(() => Play.Text(A + "/restPanel/restNumTxt") == "3"));
+        Assert.Equal(new[] { "WorldWar.troop", "WorldWar.recruit {\"id\":3,\"num\":1}", "WorldWar.cure {\"data\":\"1:1\"}", "WorldWar.vacation {\"type\":1,\"data\":\"1:3\"}" },
+            server.Requests.FindAll(r => r.StartsWith("WorldWar.")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J35TheMarriageListsTheSingleMembersAndAProposalIsSentButNoSearchWithoutARing()
+    {
+        GameServer server = IndexTests.LoginToIndex(20, "\"Union.marriage\": {\"num\": 1, \"max\": 3, \"state\": 0, \"spouse\": \"\", \"list\": [{\"id\": 7, \"state\": 0, \"uid\": \"20001\", " +
+            "\"target\": \"\", \"role_name1\": \"路人甲\", \"level1\": 20, \"mod1\": \"head2\", \"quality1\": 2, \"pos1\": 4, \"online1\": 1, \"pos2\": 4}]}");
+        const string M = "IndexMain/parent/WorldWarMarriagePanel";
+        Play.Click("IndexMain/parent/IndexPanel/worldWarMarriageBtn");
+        Assert.True(Play.Until(() => Play.Text(M + "/ScrollView/grid/itemObject(Clone)/nameTxt1") == "[00FF00]路人甲[-]"));
+        Assert.Equal("单身", Play.Text(M + "/Sprite/nameTxt"));
+        Assert.Equal("在线", Play.Text(M + "/ScrollView/grid/itemObject(Clone)/statusTxt1"));
+        Play.Click(M + "/AppBtn");
+        Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "没有永恒之戒, 无法征婚");
+        Play.Click(M + "/ScrollView/grid/itemObject(Clone)/ApplicationBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("Union.propose {\"id\":7}")));
+        Assert.Equal(new[] { "Union.marriage", "Union.propose {\"id\":7}" }, server.Requests.FindAll(r => r.StartsWith("Union.")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J34ATileIsAttackedByATroopWhichMarchesAndIsRecalled()
+    {
+        string world = World.Replace("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}", "\"WorldWar.tile\": [{\"error\": \"WorldWar.Busy\"}, {\"type\": 2, \"x\": 11, \"y\": 12, " +
+            "\"uid\": \"20001\", \"role_name\": \"路人甲\", \"city\": 1, \"id\": 1, \"name\": \"铁矿\", \"durable\": 80, \"durable_max\": 100, \"guard_list\": []}]")
+            .Replace("\"WorldWar.warlist\": {\"list\": []}", "\"WorldWar.warlist\": [{\"list\": []}, {\"list\": [{\"id\": 1, \"state\": 1, \"num\": 300, \"leader\": 1, " +
+            "\"taskid\": 9, \"x\": 11, \"y\": 12, \"uid\": \"10001\", \"role_name\": \"勇者小明\", \"mod\": \"head1\", \"side\": 1, \"quality\": 3}]}]");
+        GameServer server = OpenWorldWar("\"WorldWar.troop\": {\"rnum\": 0, \"rmax\": 100, \"list\": [{\"id\": 1, \"power\": 1200, \"speed\": 10, \"num\": 300, \"max\": 500, " +
+            "\"state\": 0, \"place\": 0, \"posmax\": 3, \"heros\": []}], \"heros\": {}, \"fortress\": []}, \"WorldWar.conscriptinfo\": {\"troopid\": 1, \"heros\": {}}, \"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"quality\": 3}}}", world);
+        const string B = "IndexMain/parent/Wow3BattlePanel";
+        Play.Click(W + "/WorldWar/floor/11|12");
+        Assert.True(Play.Until(() => Play.Text(W + "/WorldWar/floor/11|12/menu/mBtn5/btnTxt5") == "攻击"));
+        Play.Click(W + "/WorldWar/floor/11|12/menu/mBtn5");
+        Assert.True(Play.Until(() => Play.Text(B + "/itemScrollView/grid/itemObject(Clone)/numTxt") == "300/500"));
+        Play.Click(B + "/itemScrollView/grid/itemObject(Clone)");
+        Assert.True(Play.Until(() => Play.Text(B + "/ensurePanel/titleTxt") == "攻城确认"), string.Join(",", server.Requests) + string.Join(";", UnityEngine.Engine.Errors) + Play.Text(B + "/ensurePanel/titleTxt"));
+        Play.Click(B + "/ensurePanel/gotoBtn");
+        Assert.True(Play.Until(() => Play.Find(W + "/troopScrollView/grid/itemObject(Clone)") != null));
+        Play.Click(W + "/troopScrollView/grid/itemObject(Clone)");
+        Assert.True(Play.Until(() => Play.Text(W + "/infoItemPanel/WorldWarBackItem/stateTxt") == "行军中"), string.Join(";", UnityEngine.Engine.Errors));
+        Play.Click(W + "/infoItemPanel/WorldWarBackItem/backBtn");
+        Play.Click("DialogManager/okBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.back {\"troop\":1}")));
+        Assert.Contains("WorldWar.attack {\"x\":11,\"y\":12,\"type\":12,\"troop\":1}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J34OnItsOwnMineATroopSpiesButCollectsNotWithoutALicence()
+    {
+        string world = World.Replace("\"license_num\": 8", "\"license_num\": 0").Replace("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}", "\"WorldWar.tile\": [{\"error\": \"WorldWar.Busy\"}, " +
+            "{\"type\": 2, \"x\": 11, \"y\": 12, \"uid\": \"10001\", \"role_name\": \"勇者小明\", \"grow\": 0, \"city\": 1, \"id\": 1, \"durable\": 100, \"durable_max\": 100, \"guard_list\": []}]");
+        GameServer server = OpenWorldWar("\"WorldWar.troop\": {\"list\": [{\"id\": 1, \"power\": 1200, \"speed\": 10, \"num\": 300, \"max\": 500, \"posmax\": 3, \"heros\": []}], " +
+            "\"heros\": {}, \"fortress\": []}, \"WorldWar.conscriptinfo\": {\"troopid\": 1, \"heros\": {}}, \"RoleHero.getHeros\": {\"list\": {}}", world);
+        const string B = "IndexMain/parent/Wow3BattlePanel";
+        const string M = W + "/WorldWar/floor/11|12/menu";
+        Play.Click(W + "/WorldWar/floor/11|12");
+        Assert.True(Play.Until(() => Play.Text(M + "/mBtn5/btnTxt5") == "侦查"));
+        Play.Click(M + "/mBtn7");
+        Assert.True(Play.Until(() => Play.Find(B + "/itemScrollView/grid/itemObject(Clone)") != null));
+        Play.Click(B + "/itemScrollView/grid/itemObject(Clone)");
+        Assert.True(Play.Until(() => Play.Text(B + "/ensurePanel/titleTxt") == "采集确认"));
+        Play.Wait(1);
+        Play.Click(B + "/ensurePanel/gotoBtn");
+        Assert.True(Play.Until(() => System.Array.Exists(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "行军令不足")));
+        Play.Click(B + "/ensurePanel/closeBtn");
+        Play.Wait(1);
+        Play.Click(W + "/WorldWar/floor/11|12");
+        Assert.True(Play.Until(() => Play.Find(M + "/mBtn5") != null));
+        Play.Click(M + "/mBtn5");
+        Play.Click(B + "/itemScrollView/grid/itemObject(Clone)");
+        Assert.True(Play.Until(() => Play.Text(B + "/ensurePanel/titleTxt") == "侦查确认"));
+        Play.Wait(1);
+        Play.Click(B + "/ensurePanel/gotoBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.attack {\"x\":11,\"y\":12,\"type\":5,\"troop\":1}")));
+        Assert.Single(server.Requests.FindAll(r => r.StartsWith("WorldWar.attack")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 }
