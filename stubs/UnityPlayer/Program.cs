@@ -114,14 +114,21 @@ public static class Program
     /// Prefab content that placeholders cannot guess (the items of a serialized list): under the prefab RESOURCE, the
     /// objects at the PATHs (grown as placeholders) are added to the list FIELD of the component at OBJECT that has
     /// it ("prefab RESOURCE [OBJECT/]FIELD PATH...", a FIELD of "-" only grows them; a component or object FIELD points at
-    /// the one at PATH), or the object at PATH carries the
-    /// game's classes CLASS, leaving the fields FIELD of each empty ("prefab RESOURCE PATH +CLASS [-FIELD...]..."). Copies made later carry them.
+    /// the one at PATH, from the prefab's root if it starts with '/'), or the object at PATH carries the
+    /// game's classes CLASS, leaving the fields FIELD of each empty ("prefab RESOURCE PATH +CLASS [-FIELD...]..."), or the object at
+    /// PATH starts inactive ("prefab RESOURCE PATH off"). Copies made later carry them.
     /// </summary>
     private static string Prefab(string resource, string text)
     {
         string[] words = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (resource == null || words.Length == 0) return "prefab needs RESOURCE [OBJECT/]FIELD PATH...";
         if (!(Resources.Load(resource) is GameObject prefab)) return "not a prefab: " + resource;
+        if (words.Length == 2 && words[1] == "off")
+        {
+            // a sub-panel the prefab keeps hidden until its screen shows it
+            prefab.transform.Find(words[0]).gameObject.SetActive(false);
+            return "prefab " + resource + ": " + words[0] + " starts inactive";
+        }
         if (words.Length >= 2 && words[1].StartsWith("+"))
         {
             Component added = null;
@@ -146,19 +153,23 @@ public static class Program
         string field = words[0].Substring(cut + 1);
         System.Collections.IList list = null;
         Type item = null;
+        FieldInfo array = null;
+        Component arrayOwner = null;
         foreach (Component c in field == "-" ? new Component[0] : owner.GetComponents<Component>())
         {
             FieldInfo f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (f != null && words.Length == 2 && (typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(GameObject)))
             {
                 // a single reference: the object at PATH is the one the field points at
-                GameObject at = owner.Find(words[1]).gameObject;
+                GameObject at = (words[1].StartsWith("/") ? prefab.transform.Find(words[1].Substring(1)) : owner.Find(words[1])).gameObject;
                 f.SetValue(c, f.FieldType == typeof(GameObject) ? at : at.GetComponent(f.FieldType));
                 return "prefab " + resource + ": " + words[0] + " is " + words[1];
             }
             if (f == null || !(f.GetValue(c) is System.Collections.IList found)) continue;
             list = found;
-            item = f.FieldType.GetGenericArguments()[0];
+            item = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+            // an array field (fixed in size) is given a new one holding its items and these
+            if (f.FieldType.IsArray) (array, arrayOwner, list) = (f, c, new System.Collections.ArrayList(found));
             break;
         }
         if (field != "-" && list == null) return "no list " + field + " on " + words[0];
@@ -167,6 +178,12 @@ public static class Program
             GameObject go = owner.Find(p).gameObject;
             object o = item == typeof(GameObject) ? go : item != null ? go.GetComponent(item) : null;
             if (list != null && !list.Contains(o)) list.Add(o);
+        }
+        if (array != null)
+        {
+            Array a = Array.CreateInstance(item, list.Count);
+            list.CopyTo(a, 0);
+            array.SetValue(arrayOwner, a);
         }
         return "prefab " + resource + ": " + (words.Length - 1) + " objects" + (list != null ? " in " + words[0] : "");
     }

@@ -75,7 +75,7 @@ public class WorldWarRuneData : BaseData {
         public int quality {get;set;}
     }
     public RuneMsg runemsg;
-    public ArrayList runeList{get;set;}
+    public ArrayList runeList{get;set;} = new ArrayList();
     public ArrayList heroRuneList;
     public class HeroRuneMsg{
         public JsonData list {get;set;}

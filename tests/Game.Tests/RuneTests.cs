@@ -1,0 +1,166 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The runes (RunePanel: set, enchant, develop, dismantle), opened from the world war's mBtn3.</summary>
+public class RuneTests
+{
+    private const string R = "IndexMain/parent/RunePanel";
+
+    /// <summary>The world war's map (as WorldWarTests answers it) and 艾伦 in the formation.</summary>
+    private const string Scenario = "\"WorldWar.getinfo\": [{\"x\": 10, \"y\": 12, \"city\": 1, \"alliance_id\": \"\", \"license_num\": 8, \"license_buy\": 0, " +
+        "\"license_expire\": 0, \"exchange\": 0, \"target_open\": 1, \"list\": {\"0|0\": [\"1,10,12,勇者城,,1\"]}, \"login\": {\"reward\": []}}, {\"error\": \"WorldWar.Busy\"}], " +
+        "\"WorldWar.getChatList\": {\"type\": 1, \"list\": []}, \"WorldWar.tips\": {\"list\": {}, \"count\": 0, \"msg1\": 0, \"msg2\": 0, \"msg3\": 0}, " +
+        "\"WorldWar.warlist\": {\"list\": []}, \"WorldWar.getMarkList\": {\"list\": []}, \"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, " +
+        "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 12, \"quality\": 3, \"cpi\": 980, \"pos\": 1}}}, ";
+
+    /// <summary>The runes: 烈焰之符 1 set on 艾伦's first place, a second 烈焰之符 and a 寒冰之符 free.</summary>
+    private const string Runes = "\"WorldWar.getRuneList\": {\"list\": [{\"id\": 1, \"sysid\": 1001, \"upgrade\": 0, \"enchant\": 1, \"heroid\": 1, " +
+        "\"pro_ex\": {\"1\": {\"prop\": \"hp\", \"value\": 50, \"quality\": 3}}}, {\"id\": 2, \"sysid\": 1001, \"upgrade\": 0, \"enchant\": 0, \"heroid\": 0}, " +
+        "{\"id\": 3, \"sysid\": 1002, \"upgrade\": 0, \"enchant\": 0, \"heroid\": 0}]}, \"WorldWar.getHeroRune\": {\"list\": {\"1\": {\"slot\": {\"1\": 1}}}}";
+
+    private static GameObject wired;
+
+    /// <summary>The object carries the class T, the fields named left empty (the player's "prefab RES PATH +T -FIELD...").</summary>
+    private static T Put<T>(Transform at, params string[] empty) where T : Component
+    {
+        T c = at.gameObject.AddComponent<T>();
+        foreach (string name in empty)
+        {
+            FieldInfo f = typeof(T).GetField(name);
+            if (f.GetValue(c) is Component grown && grown.transform.parent == c.transform) Object.DestroyImmediate(grown.gameObject);
+            f.SetValue(c, null);
+        }
+        return c;
+    }
+
+    /// <summary>RunePanel as its prefab holds it (the lines of stubs/UnityPlayer/prefabs.txt): the four pages with their
+    /// classes, one filter bar and one rune detail for all, the set page's places and properties, the list items' classes.</summary>
+    private static void Prefabs()
+    {
+        GameObject prefab = (GameObject)Resources.Load("panles/RunePanel");
+        if (prefab == wired) return;
+        wired = prefab;
+        Transform r = prefab.transform;
+        RuneOtherPanel other = Put<RuneOtherPanel>(r.Find("otherPanel"), "ecmPanel", "devPanel", "decPanel");
+        RuneSetPanel set = Put<RuneSetPanel>(r.Find("panel1"));
+        RuneEcmPanel ecm = Put<RuneEcmPanel>(r.Find("panel2"), "otherPanel");
+        RuneDevPanel dev = Put<RuneDevPanel>(r.Find("panel3"), "otherPanel");
+        RuneDecPanel dec = Put<RuneDecPanel>(r.Find("panel4"), "otherPanel");
+        ecm.otherPanel = dev.otherPanel = dec.otherPanel = other;
+        other.ecmPanel = ecm; other.devPanel = dev; other.decPanel = dec;
+        set.fightAdd = r.Find("panel1/grade/fightAdd").GetComponent<UILabel>();
+        set.heroRuneMsg = new GameObject[4];
+        set.tipSigns = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            set.heroRuneMsg[i] = r.Find("panel1/runes/rune" + (i + 1)).gameObject;
+            set.tipSigns[i] = r.Find("panel1/runes/rune" + (i + 1) + "/tipSign").gameObject;
+        }
+        foreach (string p in new[] { "hp", "atk" }) r.Find("panel1/proAddTran/" + p + "/Key").parent.Find(p);
+        for (int i = 1; i <= 15; i++) Put<HeroUpItem>(r.Find("panel1/bg/FormationItem" + i), "formation");
+        set.runeListPanel.gameObject.SetActive(false);
+        RuneMsgPanel msg = Put<RuneMsgPanel>(r.Find("msgPanel"), "runeListPanel");
+        msg.runeListPanel = set.runeListPanel.gameObject;
+        msg.gameObject.SetActive(false);
+        RuneDevSelPanel sel = Put<RuneDevSelPanel>(r.Find("panel3/selPanel"));
+        Put<RuneDevSelectItem>(sel.list.itemPrefab.transform);
+        sel.gameObject.SetActive(false);
+        Transform item = set.runeListPanel.list.itemPrefab.transform;
+        RuneListItem listItem = Put<RuneListItem>(item, "runeHeroNameTxt", "runeMsgPanel");
+        listItem.runeHeroNameTxt = item.Find("heroBg/runeHeroNameTxt").GetComponent<UILabel>();
+        listItem.runeMsgPanel = msg;
+        item = ecm.list.itemPrefab.transform;
+        RuneEcmItem ecmItem = Put<RuneEcmItem>(item, "runeHeroNameTxt", "constTxt", "runeMsgPanel");
+        ecmItem.runeHeroNameTxt = item.Find("heroBg/runeHeroNameTxt").GetComponent<UILabel>();
+        ecmItem.constTxt = item.Find("cost/constTxt").GetComponent<UILabel>();
+        ecmItem.runeMsgPanel = msg;
+        item.Find("secondProList/item1").parent.Find("item2");
+        item = dev.list.itemPrefab.transform;
+        RuneDevItem devItem = Put<RuneDevItem>(item, "runeHeroNameTxt", "runeFightNum", "runeMsgPanel", "runeDevSelectPanel");
+        devItem.runeHeroNameTxt = item.Find("heroBg/runeHeroNameTxt").GetComponent<UILabel>();
+        devItem.runeFightNum = item.Find("fight/runeFightNum").GetComponent<UILabel>();
+        devItem.runeMsgPanel = msg;
+        devItem.runeDevSelectPanel = sel;
+        Put<RuneDecItem>(dec.list.itemPrefab.transform);
+    }
+
+    private static GameServer OpenRunes(string runes)
+    {
+        Prefabs();
+        GameServer server = IndexTests.LoginToIndex(20, Scenario + runes);
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.hero.Init));
+        BaseMonoBehaviour.Data.role.fight_max = 5;
+        Play.Click("IndexMain/parent/IndexPanel/worldWarBtn");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/WorldWarPanel/bottomMenu/Grid/mBtn3") != null));
+        Play.Click("IndexMain/parent/WorldWarPanel/bottomMenu/Grid/mBtn3");
+        Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.getHeroRune")));
+        Play.Wait(0.2f);
+        return server;
+    }
+
+    [Fact]
+    public void J20TheRunesOfAHeroAreListedAndAFreeOneIsSetOnAnEmptyPlace()
+    {
+        GameServer server = OpenRunes(Runes + ", \"WorldWar.setRune\": {\"type\": 1, \"heroid\": 1, \"pos\": 2, \"id\": 3, \"oldheroid\": 0, \"oldpos\": 0, \"oldid\": 0}");
+        Assert.Equal("镶嵌", Play.Text(R + "/btn1/Animation/highLight/Label"));
+        Assert.Equal("1/2", Play.Text(R + "/panel1/runes/rune1/FuMo/FuMoValue"));
+        Assert.Equal("+10%", Play.Text(R + "/panel1/proAddTran/atk/atk/UpValue"));
+        Assert.Equal("附魔 +50", Play.Text(R + "/panel1/proAddTran/hp/hp/EcmValue"));
+        Play.Click(R + "/panel1/addRune2");
+        Assert.Equal("[00FF00]寒冰之符[-]+0", Play.Text(R + "/panel1/runeListPanel/list/item0/runeNameTxt"));
+        Assert.Equal("[00C0FF]艾伦[-] 镶嵌中", Play.Text(R + "/panel1/runeListPanel/list/item2/heroBg/runeHeroNameTxt"));
+        Play.Click(R + "/panel1/runeListPanel/list/item0/btnEqu");
+        Assert.True(Play.Until(() => Play.Text(R + "/panel1/runes/rune2/FuMo/FuMoValue") == "0/1"));
+        Assert.Contains("WorldWar.setRune {\"type\":1,\"heroid\":1,\"pos\":2,\"id\":3}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J20ARuneIsEnchantedDevelopedWithASameOneAndAFreeOneDismantledOnceConfirmed()
+    {
+        string pro = "\"pro_ex\": {\"1\": {\"prop\": \"hp\", \"value\": 50, \"quality\": 3}";
+        GameServer server = OpenRunes(Runes + ", \"WorldWar.enchantRune\": {\"id\": 1, \"sysid\": 1001, \"upgrade\": 0, \"enchant\": 2, \"heroid\": 1, " + pro +
+            ", \"2\": {\"prop\": \"atk\", \"value\": 30, \"quality\": 2}}}, \"WorldWar.upgradeRune\": {\"id\": 1, \"sysid\": 1001, \"upgrade\": 1, \"enchant\": 1, \"heroid\": 1, " + pro + "}}, " +
+            "\"WorldWar.resolveRes\": {\"res\": \"3:enchant_stone:15\"}, \"WorldWar.resolveRune\": {\"id\": 3}");
+        Play.Click(R + "/btn2");
+        Assert.Equal("20", Play.Text(R + "/panel2/list/item0/cost/constTxt"));
+        Play.Click(R + "/panel2/list/item0/btnEcm");
+        Assert.True(Play.Until(() => Play.Text(R + "/panel2/list/item0/secondProList/item2/Key") == "攻击"));
+
+        Play.Click(R + "/btn3");
+        Assert.Equal("1/[64FF45]1[-]", Play.Text(R + "/panel3/list/item0/constTxt"));
+        Play.Click(R + "/panel3/list/item0/btnOpt");
+        Play.Wait(0.1f);
+        Assert.False(Play.Find(R + "/panel3/selPanel/btnOk").GetComponent<UIButton>().isEnabled);
+        Play.Click(R + "/panel3/selPanel/list/item0");
+        Play.Click(R + "/panel3/selPanel/btnOk");
+        Assert.True(Play.Until(() => Play.Text(R + "/panel3/list/item0/runeUpValue") == "+1"));
+        Assert.Equal("全属性 +10%", Play.Text(R + "/panel3/list/item0/currentEffTxt"));
+
+        Play.Click(R + "/btn4");
+        Play.Click(R + "/panel4/btnDec");
+        Assert.Null(Play.Find("DialogManager/context"));
+        Play.Click(R + "/panel4/list/item1");
+        Assert.True(Play.Until(() => Play.Text(R + "/panel4/enchant_stoneTxt") == "15"));
+        Play.Click(R + "/panel4/btnDec");
+        Assert.Equal("分解 1 个符文, 可得附魔石 15, 确定吗?", Play.Text("DialogManager/context"));
+        Play.Click("DialogManager/okBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.resolveRune {\"id\":\"3\"}")));
+        Assert.Equal(new[] { "WorldWar.enchantRune {\"id\":1}", "WorldWar.upgradeRune {\"id\":1,\"data\":\"2\"}" },
+            server.Requests.FindAll(q => q.StartsWith("WorldWar.enchantRune") || q.StartsWith("WorldWar.upgradeRune")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J20WithoutRunesAPlaceOffersTheWorkshopAndSetsNothing()
+    {
+        GameServer server = OpenRunes("\"WorldWar.getRuneList\": {\"list\": []}, \"WorldWar.getHeroRune\": {\"list\": {}}");
+        Play.Click(R + "/panel1/addRune1");
+        Assert.Equal("你还没有符文, 去工坊制作吧", Play.Text("DialogManager/context"));
+        Play.Click("DialogManager/cancelBtn");
+        Play.Wait(0.2f);
+        Assert.DoesNotContain(server.Requests, q => q.StartsWith("WorldWar.setRune"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+}
