@@ -164,3 +164,52 @@ public class RuneTests
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 }
+
+/// <summary>Recruiting ten times (J19): CallPanel's coin ten-summon shows each hero got, the rare one in SuperLight.</summary>
+public class RecruitTenTests
+{
+    [Fact]
+    public void J19ATenSummonShowsEachHeroGotAndTheRareOneInSuperLight()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, "\"Tavern.getinfo\": {\"freenum_1\": 0, \"freenum_2\": 0, \"expire\": 1765040000, \"all_num\": 40, \"list\": [101, 102, 103]}, " +
+            "\"Tavern.start\": {\"type\": 1, \"batch\": 1, \"freenum\": 0, \"num\": 10, \"list\": {\"101\": 1, \"102\": 1, \"103\": 0}}");
+        const string S = "IndexMain/parent/CallPanel/showPanel";
+        Play.Click("IndexMain/parent/IndexPanel/callBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("Tavern.getinfo")));
+        Play.Wait(0.2f);
+        Play.Click("IndexMain/parent/CallPanel/coinBtn2");
+        Assert.True(Play.Until(() => Play.Text(S + "/superLight/hero/heroName") == "[FF9900]亚瑟[-]"));
+        Assert.Equal(new[] { "[E040FF]艾伦[-]", "[00C0FF]莉娜[-]", "[FF9900]亚瑟[-]" },
+            System.Array.ConvertAll(Play.Find(S + "/grid").GetComponentsInChildren<UILabel>(), l => l.text));
+        Assert.Equal(new[] { "Tavern.start {\"type\":1,\"batch\":1}" }, server.Requests.FindAll(r => r.StartsWith("Tavern.start")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+}
+
+/// <summary>Merging equipment (J21): the merge's equipment page picks six of a kind from the bag and shows what the merge gave.</summary>
+public class MergeEquipTests
+{
+    [Fact]
+    public void J21SixEquipmentsOfAKindMergeAndTheEquipmentGotShows()
+    {
+        // the merge screen's equipment page carries its class (as in HeroTests' J21)
+        MergyEquipPanel equip = ((GameObject)Resources.Load("panles/MergyPanel")).transform.Find("equipPanel").GetComponent<MergyEquipPanel>();
+        string bag = "";
+        for (int i = 1; i <= 6; i++) bag += (i > 1 ? ", " : "") + "{\"id\": " + i + ", \"sysid\": \"2001\", \"num\": 1}";
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [" + bag + "]}, \"RoleMerge.equip\": {\"list\": \"3:2001:1;3:1001:5\"}, " +
+            "\"RoleTeam.getinfo\": {\"list\": [{\"type\": 1, \"equip\": {}, \"effect\": {}, \"cpi\": 980}]}");
+        const string M = "IndexMain/parent/MergyPanel/equipPanel";
+        Assert.True(Play.Until(() => server.Requests.Contains("RoleItem.list")));
+        Play.Wait(0.2f);
+        Play.Click("IndexMain/parent/IndexPanel/equipBtn");
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.equip.teamList != null));
+        Play.Click("IndexMain/parent/EquipPanel/mergyBtn");
+        Assert.True(Play.Until(() => Play.Find(M + "/Grid/ItemBox6/box") != null));
+        Play.Click(M + "/okBtn");
+        Assert.True(Play.Until(() => Play.Text(M + "/getText2") == "[00FF00]体力药水[-]"));
+        Assert.Equal("equip2001", Play.Find(M + "/getItem1/icon").GetComponent<UISprite>().spriteName);
+        Assert.Equal(new[] { "RoleMerge.equip {\"data\":\"1,2,3,4,5,6\"}" }, server.Requests.FindAll(r => r.StartsWith("RoleMerge.equip")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+        Object.DestroyImmediate(equip); // the prefab as the other tests know it
+    }
+}
