@@ -174,7 +174,8 @@ public static class Program
     /// <summary>An object by names joined with '/' from a scene root (NAME#N: the N-th of that name); only what is there, nothing materialized.</summary>
     private static GameObject Find(string path)
     {
-        string[] names = path.Trim('/').Split('/');
+        // %20 stands for a space in a name ("Scroll%20View")
+        string[] names = path.Trim('/').Replace("%20", " ").Split('/');
         GameObject root = Engine.Roots.FirstOrDefault(r => r.name == names[0]);
         Transform t = root == null ? null : root.transform;
         for (int i = 1; i < names.Length && t != null; i++)
