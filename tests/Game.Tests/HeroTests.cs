@@ -205,4 +205,56 @@ public class HeroTests
         Assert.Contains("Gem.up {\"pid\":3}", server.Requests);
         Assert.Empty(Engine.Errors);
     }
+
+    private const string Stones = "\"RoleWake.getinfo\": {\"1\": {\"level\": 0, \"skill_level\": 1, \"stones\": {\"s1\": \"stone_1\", \"s2\": \"stone_1\", \"s3\": \"stone_1\", \"s4\": \"\", \"s5\": \"\"}}}, ";
+
+    [Fact]
+    public void J16AStoneIsSetFromTheBagAMissingOneIsMergedAndTheWakePanelWakesAHero()
+    {
+        GameServer server = ToHeros(12, Stones + "\"RoleItem.list\": {\"list\": [{\"id\": 5, \"sysid\": \"stone_1\", \"num\": 4}]}, " +
+            "\"RoleWake.set\": {\"pid\": 1, \"level\": 0, \"skill_level\": 1, \"stones\": {\"s1\": \"stone_1\", \"s2\": \"stone_1\", \"s3\": \"stone_1\", \"s4\": \"stone_1\"}}, " +
+            "\"RoleWake.merge\": {\"data\": {}, \"change\": {\"bag\": {\"list\": [{\"id\": 6, \"sysid\": \"stone_2\", \"num\": 1}]}}}, " +
+            "\"RoleWake.start\": {\"data\": {}, \"change\": {\"hero\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 12, \"quality\": 3, \"pos\": 1, \"wake_id\": 1}}}}");
+        const string Stone = Panel + "/panel3";
+        Play.Click(Panel + "/btn3");
+        Assert.True(Play.Until(() => Play.Find(Stone + "/hbg/bgDown/state14") != null));
+        Play.Click(Stone + "/hbg/bgDown/state14");
+        Assert.Equal("[00ff00]4/1[-]", Play.Text(Stone + "/wakePanel/countTxt"));
+        Assert.Equal("攻击 [00ff00]+10[-]", Play.Text(Stone + "/wakePanel/bg/Grid/txt1"));
+        Play.Click(Stone + "/wakePanel/awakeBtn");
+        Assert.True(Play.Until(() => Play.Find(Stone + "/hbg/bgDown/state04/box") != null));
+
+        Play.Click(Stone + "/hbg/bgDown/state05");
+        Assert.Equal("[00ff00]4 / 3[-]", Play.Text(Stone + "/mergyPanel/downCountTxt1"));
+        Assert.Equal("消耗金币 1000", Play.Text(Stone + "/mergyPanel/costTxt"));
+        Play.Click(Stone + "/mergyPanel/okBtn");
+        Assert.True(Play.Until(() => Play.Find(Stone + "/hbg/bgDown/state15") != null));
+
+        Play.Click(Panel + "/btn4");
+        Transform grid = Play.Find(Panel + "/panel4/list/grid").transform; // 艾伦's row
+        for (int i = 0; i < grid.childCount; i++)
+            if (grid.GetChild(i).Find("nameTxt").GetComponent<UILabel>().text.Contains("艾伦")) grid.GetChild(i).Find("awakeBtn").gameObject.SendMessage("OnClick");
+        Assert.Equal("[00C0FF]王国斩[-]", Play.Text(Panel + "/panel4/wakePanel/skillTxt"));
+        Play.Click(Panel + "/panel4/wakePanel/awakeBtn");
+        Assert.True(Play.Until(() => Play.Find(Panel + "/panel4/wakePanel/winStar") != null));
+        Assert.Equal(new[] { "RoleWake.set {\"pid\":1,\"pos\":4}", "RoleWake.merge {\"id\":\"stone_2\"}", "RoleWake.start {\"pid\":1}" },
+            server.Requests.FindAll(r => r.StartsWith("RoleWake.set") || r.StartsWith("RoleWake.merge") || r.StartsWith("RoleWake.start")));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J16WithTooFewStonesTheMergeIsDisabledAndItsSourceTipsWhereItDrops()
+    {
+        GameServer server = ToHeros(12, Stones + "\"RoleItem.list\": {\"list\": [{\"id\": 5, \"sysid\": \"stone_1\", \"num\": 2}]}");
+        const string Stone = Panel + "/panel3";
+        Play.Click(Panel + "/btn3");
+        Assert.True(Play.Until(() => Play.Find(Stone + "/hbg/bgDown/state05") != null));
+        Play.Click(Stone + "/hbg/bgDown/state05");
+        Assert.Equal("[ffffff]2 / 3[-]", Play.Text(Stone + "/mergyPanel/downCountTxt1"));
+        Assert.False(Play.Find(Stone + "/mergyPanel/okBtn").GetComponent<UIButton>().isEnabled);
+        Play.Click(Stone + "/mergyPanel/getBtn");
+        Assert.Equal("探索到第 3 层后可获取", Play.Text("TipsManager/Tip(Clone)"));
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("RoleWake.merge"));
+        Assert.Empty(Engine.Errors);
+    }
 }

@@ -1216,6 +1216,7 @@ public class CacheData : JsonData
                         json[i]["star_level"] + "-" +
                         json[i]["weapon_type"]
                         , json[i]);
+                    _heroAwakeList.Add((int)json[i]["id"], json[i]);
                     if (json[i]["is_level_up"].ToString() == "1")
                     {
                         _heroAwakeList2.Add(
