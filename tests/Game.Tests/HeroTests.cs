@@ -257,4 +257,50 @@ public class HeroTests
         Assert.DoesNotContain(server.Requests, r => r.StartsWith("RoleWake.merge"));
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void J15AHerosStoryOpensFromTheListAndIsClaimedAndTheShareShowsTheRoleAndItsBestHero()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleScout.getHeroNews\": {\"list\": [103]}, \"RoleScout.getHeroReward\": {\"uid\": 103}, " +
+            Heros.Replace("MAX", "30").Replace("}}}", "}, \"4\": {\"pid\": 4, \"sysid\": 101, \"name\": \"勇者小明\", \"mod\": \"hero101\", \"quality\": 3, \"cpi\": 900, \"master\": 1, \"pos\": 4}}}"));
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.hero.Init));
+        Play.Click("IndexMain/parent/IndexPanel/heroStoryBtn");
+        const string Story = "IndexMain/parent/HeroStoryPanel";
+        Assert.True(Play.Until(() => Play.Text(Story + "/list/grid/itemObject(Clone)/titleTxt") == "[FF9900]亚瑟[-]的故事"));
+        Play.Click(Story + "/list/grid/itemObject(Clone)/openBtn");
+        Assert.Equal("武器: 圣剑", Play.Text(Story + "/panel/txt5"));
+        Assert.Equal("x1", Play.Text(Story + "/panel/item1/countTxt"));
+        Play.Click(Story + "/panel/okBtn");
+        Assert.True(Play.Until(() => Play.Find(Story + "/list/grid/itemObject(Clone)") == null));
+        Assert.Contains("RoleScout.getHeroReward {\"id\":103}", server.Requests);
+
+        Play.Click("IndexMain/parent/IndexPanel/heroShareBtn");
+        const string Share = "IndexMain/parent/HeroSharePanel";
+        Assert.Equal("[00C0FF]艾伦[-]", Play.Text(Share + "/bestModel/heroNameTxt"));
+        Assert.Equal("[00C0FF]勇者小明[-]", Play.Text(Share + "/items-/FormationItem4/heroNameTxt"));
+        Assert.Equal("空", Play.Text(Share + "/items-/FormationItem2/heroNameTxt"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J15AHeroPickedInTheFormationIsFiredAndLeavesTheListButOneDroppedOnTheFireSignOnlyTips()
+    {
+        ((GameObject)Resources.Load("panles/HerosPanel")).transform.Find("panel1/fireOut"); // the sign a hero is dropped on to fire him
+        GameServer server = ToHeros(12, "\"RoleHero.getSellRes\": {\"res\": \"3:4102:1;3:1001:2\"}, \"RoleHero.sell\": {\"data\": {}, \"change\": {\"hero_del\": [2]}}");
+        string formation = Panel + "/panel1";
+        Drag(formation + "/scroll/grid/heroItem(Clone)", formation + "/fireOut");
+        Assert.Equal("请点击英雄后遣散", Play.Text("TipsManager/Tip(Clone)"));
+        Assert.DoesNotContain(server.Requests, r => r.Contains("Sell") || r.StartsWith("RoleHero.sell"));
+
+        Play.Click(formation + "/scroll/grid/heroItem(Clone)/con");
+        Play.Click(formation + "/sayBtn");
+        Assert.True(Play.Until(() => Play.Text(formation + "/fireOutPanel/getTxt") != "返还"));
+        Assert.Equal("确定遣散[00FF00]莉娜[-]?", Play.Text(formation + "/fireOutPanel/title"));
+        Assert.StartsWith("[00C0FF]精灵莉娜卡[-] X 1", Play.Text(formation + "/fireOutPanel/getTxt"));
+        Play.Click(formation + "/fireOutPanel/okBtn");
+        Assert.True(Play.Until(() => Play.Find(formation + "/scroll/grid/heroItem(Clone)") == null));
+        Assert.Null(BaseMonoBehaviour.Data.hero.getHeroInfo(2));
+        Assert.Equal(new[] { "RoleHero.getSellRes {\"pid\":2}", "RoleHero.sell {\"pid\":2,\"master\":0}" }, server.Requests.FindAll(r => r.Contains("Sell") || r.StartsWith("RoleHero.sell")));
+        Assert.Empty(Engine.Errors);
+    }
 }

@@ -162,6 +162,9 @@ public class IndexMain : BaseMonoBehaviour {
         if (change.Contains("hero")) {
             Data.hero.heroUpdate(msg["change"]["hero"]);
         }
+        if (change.Contains("hero_del")) {
+            Data.hero.heroDelete(msg["change"]["hero_del"]);
+        }
     }
 
     public void addShowList(System.Action show) {
@@ -360,6 +363,10 @@ public class IndexMain : BaseMonoBehaviour {
 
     public void showMysteryPanel(int index) {
         openPanel("MysteryPanel").GetComponent<MysteryPanel>().enter(index);
+    }
+
+    public void showEquipExchangePanel() {
+        openPanel("EquipExchangePanel");
     }
 
     public void hideEquipExchangePanel() {
@@ -864,6 +871,14 @@ public class IndexMain : BaseMonoBehaviour {
 
     public void showMajorPanel() {
         openPanel("HeroMajorPanel1");
+    }
+
+    public void showHeroStoryPanel() {
+        openPanel("HeroStoryPanel");
+    }
+
+    public void showHeroSharePanel() {
+        openPanel("HeroSharePanel").GetComponent<HeroSharePanel>().initData();
     }
 
     /// <summary>

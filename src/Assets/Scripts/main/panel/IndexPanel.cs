@@ -68,6 +68,9 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject knightApplyBtn;
     public GameObject knightWarBtn;
     public GameObject heroBtn;
+    public GameObject heroStoryBtn;
+    public GameObject heroShareBtn;
+    public GameObject equipExchangeBtn;
     public GameObject settingBtn;
     public GameObject worldBtn;
     public GameObject activityBtn;
@@ -148,6 +151,9 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(knightApplyBtn).onClick = onClick;
         UIEventListener.Get(knightWarBtn).onClick = onClick;
         UIEventListener.Get(heroBtn).onClick = onClick;
+        UIEventListener.Get(heroStoryBtn).onClick = onClick;
+        UIEventListener.Get(heroShareBtn).onClick = onClick;
+        UIEventListener.Get(equipExchangeBtn).onClick = onClick;
         UIEventListener.Get(settingBtn).onClick = onClick;
         UIEventListener.Get(worldBtn).onClick = onClick;
         UIEventListener.Get(activityBtn).onClick = onClick;
@@ -234,6 +240,12 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showKnightWarPanel();
         } else if (go == heroBtn) {
             main.showHerosPanel(0);
+        } else if (go == heroStoryBtn) {
+            main.showHeroStoryPanel();
+        } else if (go == heroShareBtn) {
+            main.showHeroSharePanel();
+        } else if (go == equipExchangeBtn) {
+            main.showEquipExchangePanel();
         } else if (go == settingBtn) {
             main.showSettingPanel();
         } else if (go == worldBtn) {
