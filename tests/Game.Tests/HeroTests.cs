@@ -303,4 +303,42 @@ public class HeroTests
         Assert.Equal(new[] { "RoleHero.getSellRes {\"pid\":2}", "RoleHero.sell {\"pid\":2,\"master\":0}" }, server.Requests.FindAll(r => r.Contains("Sell") || r.StartsWith("RoleHero.sell")));
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void J18AnEquipmentIsExchangedForSoulsAndSixOfAKindMergeIntoANewOneButFewerLeaveTheMergeOff()
+    {
+        Transform mergy = ((GameObject)Resources.Load("panles/MergyPanel")).transform;
+        MergyEquipPanel equip = mergy.Find("equipPanel").GetComponent<MergyEquipPanel>();
+        string bag = "";
+        for (int i = 1; i <= 6; i++) bag += (i > 1 ? ", " : "") + "{\"id\": " + (20 + i) + ", \"sysid\": \"2001\", \"num\": 1, \"level\": 1}";
+        string offer = "\"flush_num\": 1, \"list\": [{\"price\": 300, \"status\": STATUS, \"item\": {\"id\": 11, \"sysid\": \"2001\", \"num\": 1, \"level\": 2, \"cpi\": 60}}]";
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [" + bag + "]}, " +
+            "\"RoleTeam.getinfo\": {\"list\": [{\"type\": 1, \"equip\": {}, \"effect\": {}, \"cpi\": 980}]}, \"RoleMerge.info\": {" + offer.Replace("STATUS", "0") + "}, " +
+            "\"RoleMerge.exchange\": {\"data\": {" + offer.Replace("STATUS", "1") + "}, \"change\": {\"role\": {\"merge_point\": 200}}}, \"RoleMerge.equip\": {\"list\": \"3:2001:1:3;3:1001:10\"}");
+        const string Exchange = "IndexMain/parent/EquipExchangePanel";
+        Play.Click("IndexMain/parent/IndexPanel/equipExchangeBtn");
+        Assert.True(Play.Until(() => Play.Text(Exchange + "/item1/nameTxt") == "[FFFFFF]铁剑[-]+2"));
+        Assert.Equal("免费刷新 2/3", Play.Text(Exchange + "/countTxt"));
+        Play.Click(Exchange + "/item1/changeBtn");
+        Assert.Equal("花费 300 灵魂兑换 [FFFFFF]铁剑[-]?", Play.Text("DialogManager/context"));
+        Play.Click("DialogManager/okBtn");
+        Assert.True(Play.Until(() => Play.Find(Exchange + "/item1/changeBtn") == null));
+        Assert.Equal("已兑换", Play.Text(Exchange + "/item1/statusTxt"));
+        Assert.Equal("200", Play.Text(Exchange + "/soulTxt"));
+        Play.Click(Exchange + "/returnBtn");
+
+        Play.Click("IndexMain/parent/IndexPanel/equipBtn");
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.equip.teamList != null));
+        Play.Click("IndexMain/parent/EquipPanel/mergyBtn");
+        Play.Click("IndexMain/parent/MergyPanel/equipPanel/okBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/MergyPanel/equipPanel/getText1") == "[FFFFFF]铁剑[-]+3"));
+        Assert.Equal("[00FF00]体力药水[-]", Play.Text("IndexMain/parent/MergyPanel/equipPanel/getText2"));
+        Assert.Equal(new[] { "RoleMerge.exchange {\"id\":1}", "RoleMerge.equip {\"data\":\"21,22,23,24,25,26\"}" }, server.Requests.FindAll(r => r.StartsWith("RoleMerge.e")));
+
+        BaseMonoBehaviour.Data.bag.initData(LitJson.JsonMapper.ToObject("{\"list\": [" + bag.Substring(bag.IndexOf("}, ") + 3) + "]}")); // five left
+        Play.Click("IndexMain/parent/MergyPanel/equipPanel/effectBlack");
+        Assert.False(Play.Find("IndexMain/parent/MergyPanel/equipPanel/okBtn").GetComponent<UIButton>().isEnabled);
+        Assert.Empty(Engine.Errors);
+        Object.DestroyImmediate(equip); // the prefab as the other tests know it
+    }
 }
