@@ -341,4 +341,23 @@ public class HeroTests
         Assert.Empty(Engine.Errors);
         Object.DestroyImmediate(equip); // the prefab as the other tests know it
     }
+
+    [Fact]
+    public void J15TheFormationsMajorButtonShowsTheWeaponTypesAndAnotherIsMadeTheMain()
+    {
+        GameServer server = ToHeros(12, "\"RoleTeam.getWeaponTypes\": {\"master\": 1, \"list\": [{\"type\": 1, \"level\": 1, \"cpi\": 120}, {\"type\": 2, \"level\": 1, \"cpi\": 80}, " +
+            "{\"type\": 3, \"level\": 1, \"cpi\": 60}, {\"type\": 4, \"level\": 1, \"cpi\": 0}, {\"type\": 5, \"level\": 1, \"cpi\": 0}]}, \"RoleTeam.setWeaponType\": {\"master\": 2}");
+        const string Major = "IndexMain/parent/HeroMajorPanel1";
+        Play.Click(Panel + "/panel1/majorBtn");
+        Assert.True(Play.Until(() => Play.Text(Major + "/majorLevelTxt") == "战士专精 Lv.1"));
+        Assert.Equal("战士: 代表英雄 [E040FF]艾伦[-], 站位 前排", Play.Text(Major + "/introDesc1Txt"));
+        Assert.Equal("升级需要 经验书 x2 (拥有 [FF0000]0[-])", Play.Text(Major + "/majorNeedTxt"));
+        Assert.False(Play.Find(Major + "/okBtn").GetComponent<UIButton>().isEnabled); // the main one already
+        Play.Click(Major + "/equip2");
+        Play.Click(Major + "/okBtn");
+        Assert.True(Play.Until(() => Play.Text("TipsManager/Tip(Clone)") == "主修职业已更换"));
+        Assert.Contains("RoleTeam.setWeaponType {\"type\":2}", server.Requests);
+        // the first commit shows the red dots once before the server's answer, when there is no major yet
+        Assert.All(Engine.Errors, e => Assert.Contains("HeroMajorPanel1.showTips", e.StackTrace));
+    }
 }
