@@ -360,4 +360,25 @@ public class HeroTests
         // the first commit shows the red dots once before the server's answer, when there is no major yet
         Assert.All(Engine.Errors, e => Assert.Contains("HeroMajorPanel1.showTips", e.StackTrace));
     }
+
+    [Fact]
+    public void J18TheComposeShowsItsMaterialsAndLuckAndComposesAnEquipment()
+    {
+        // the prefab's weapon tab starts on
+        ((GameObject)Resources.Load("panles/NewEquipMergePanel")).GetComponent<NewEquipMergePanel>().weaponToggle.value = true;
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 2, \"sysid\": \"2001\", \"num\": 1}, {\"id\": 3, \"sysid\": \"1001\", \"num\": 2}, " +
+            "{\"id\": 4, \"sysid\": \"1002\", \"num\": 1}, {\"id\": 5, \"sysid\": \"stone_1\", \"num\": 1}]}, " +
+            "\"RoleMerge.composeInfo\": {\"logs\": [], \"show\": {\"1_1\": {\"key\": 4, \"value\": 30}, \"1_2\": {\"key\": 4, \"value\": 0}, \"1_3\": {\"key\": 4, \"value\": 0}}}, " +
+            "\"RoleMerge.compose\": {\"type\": 1, \"level\": 1, \"show\": 4, \"value\": 40, \"item\": {\"id\": 27, \"sysid\": \"2001\", \"num\": 1, \"level\": 2, \"cpi\": 70}}");
+        const string Compose = "IndexMain/parent/NewEquipMergePanel";
+        Play.Click("IndexMain/parent/IndexPanel/equipComposeBtn");
+        Assert.True(Play.Until(() => Play.Text(Compose + "/progressTxt") == "[FF9900]幸运值 30/100[-]"));
+        Assert.Equal("[00FF00]2/2", Play.Text(Compose + "/composeItem2/itemBox/countTxt"));
+        Assert.Equal("[00FF00]1/1", Play.Text(Compose + "/stoneTxt"));
+        Play.Click(Compose + "/composeBtn");
+        Assert.True(Play.Until(() => Play.Text(Compose + "/awardPanel/itemName") == "[FFFFFF]铁剑[-] + 2"));
+        Assert.Equal("[FF9900]幸运值 40/100[-]", Play.Text(Compose + "/progressTxt"));
+        Assert.Equal(new[] { "RoleMerge.compose {\"type\":1,\"level\":1,\"luckly\":1}" }, server.Requests.FindAll(r => r.StartsWith("RoleMerge.compose ")));
+        Assert.Empty(Engine.Errors);
+    }
 }

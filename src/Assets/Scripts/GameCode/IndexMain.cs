@@ -369,6 +369,10 @@ public class IndexMain : BaseMonoBehaviour {
         openPanel("EquipExchangePanel");
     }
 
+    public void showNewEquipMergePanel() {
+        openPanel("NewEquipMergePanel");
+    }
+
     public void hideEquipExchangePanel() {
         hidePanel("EquipExchangePanel");
     }

@@ -71,6 +71,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject heroStoryBtn;
     public GameObject heroShareBtn;
     public GameObject equipExchangeBtn;
+    public GameObject equipComposeBtn;
     public GameObject settingBtn;
     public GameObject worldBtn;
     public GameObject activityBtn;
@@ -154,6 +155,7 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(heroStoryBtn).onClick = onClick;
         UIEventListener.Get(heroShareBtn).onClick = onClick;
         UIEventListener.Get(equipExchangeBtn).onClick = onClick;
+        UIEventListener.Get(equipComposeBtn).onClick = onClick;
         UIEventListener.Get(settingBtn).onClick = onClick;
         UIEventListener.Get(worldBtn).onClick = onClick;
         UIEventListener.Get(activityBtn).onClick = onClick;
@@ -246,6 +248,8 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showHeroSharePanel();
         } else if (go == equipExchangeBtn) {
             main.showEquipExchangePanel();
+        } else if (go == equipComposeBtn) {
+            main.showNewEquipMergePanel();
         } else if (go == settingBtn) {
             main.showSettingPanel();
         } else if (go == worldBtn) {
