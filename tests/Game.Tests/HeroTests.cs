@@ -205,4 +205,180 @@ public class HeroTests
         Assert.Contains("Gem.up {\"pid\":3}", server.Requests);
         Assert.Empty(Engine.Errors);
     }
+
+    private const string Stones = "\"RoleWake.getinfo\": {\"1\": {\"level\": 0, \"skill_level\": 1, \"stones\": {\"s1\": \"stone_1\", \"s2\": \"stone_1\", \"s3\": \"stone_1\", \"s4\": \"\", \"s5\": \"\"}}}, ";
+
+    [Fact]
+    public void J16AStoneIsSetFromTheBagAMissingOneIsMergedAndTheWakePanelWakesAHero()
+    {
+        GameServer server = ToHeros(12, Stones + "\"RoleItem.list\": {\"list\": [{\"id\": 5, \"sysid\": \"stone_1\", \"num\": 4}]}, " +
+            "\"RoleWake.set\": {\"pid\": 1, \"level\": 0, \"skill_level\": 1, \"stones\": {\"s1\": \"stone_1\", \"s2\": \"stone_1\", \"s3\": \"stone_1\", \"s4\": \"stone_1\"}}, " +
+            "\"RoleWake.merge\": {\"data\": {}, \"change\": {\"bag\": {\"list\": [{\"id\": 6, \"sysid\": \"stone_2\", \"num\": 1}]}}}, " +
+            "\"RoleWake.start\": {\"data\": {}, \"change\": {\"hero\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 12, \"quality\": 3, \"pos\": 1, \"wake_id\": 1}}}}");
+        const string Stone = Panel + "/panel3";
+        Play.Click(Panel + "/btn3");
+        Assert.True(Play.Until(() => Play.Find(Stone + "/hbg/bgDown/state14") != null));
+        Play.Click(Stone + "/hbg/bgDown/state14");
+        Assert.Equal("[00ff00]4/1[-]", Play.Text(Stone + "/wakePanel/countTxt"));
+        Assert.Equal("攻击 [00ff00]+10[-]", Play.Text(Stone + "/wakePanel/bg/Grid/txt1"));
+        Play.Click(Stone + "/wakePanel/awakeBtn");
+        Assert.True(Play.Until(() => Play.Find(Stone + "/hbg/bgDown/state04/box") != null));
+
+        Play.Click(Stone + "/hbg/bgDown/state05");
+        Assert.Equal("[00ff00]4 / 3[-]", Play.Text(Stone + "/mergyPanel/downCountTxt1"));
+        Assert.Equal("消耗金币 1000", Play.Text(Stone + "/mergyPanel/costTxt"));
+        Play.Click(Stone + "/mergyPanel/okBtn");
+        Assert.True(Play.Until(() => Play.Find(Stone + "/hbg/bgDown/state15") != null));
+
+        Play.Click(Panel + "/btn4");
+        Transform grid = Play.Find(Panel + "/panel4/list/grid").transform; // 艾伦's row
+        for (int i = 0; i < grid.childCount; i++)
+            if (grid.GetChild(i).Find("nameTxt").GetComponent<UILabel>().text.Contains("艾伦")) grid.GetChild(i).Find("awakeBtn").gameObject.SendMessage("OnClick");
+        Assert.Equal("[00C0FF]王国斩[-]", Play.Text(Panel + "/panel4/wakePanel/skillTxt"));
+        Play.Click(Panel + "/panel4/wakePanel/awakeBtn");
+        Assert.True(Play.Until(() => Play.Find(Panel + "/panel4/wakePanel/winStar") != null));
+        Assert.Equal(new[] { "RoleWake.set {\"pid\":1,\"pos\":4}", "RoleWake.merge {\"id\":\"stone_2\"}", "RoleWake.start {\"pid\":1}" },
+            server.Requests.FindAll(r => r.StartsWith("RoleWake.set") || r.StartsWith("RoleWake.merge") || r.StartsWith("RoleWake.start")));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J16WithTooFewStonesTheMergeIsDisabledAndItsSourceTipsWhereItDrops()
+    {
+        GameServer server = ToHeros(12, Stones + "\"RoleItem.list\": {\"list\": [{\"id\": 5, \"sysid\": \"stone_1\", \"num\": 2}]}");
+        const string Stone = Panel + "/panel3";
+        Play.Click(Panel + "/btn3");
+        Assert.True(Play.Until(() => Play.Find(Stone + "/hbg/bgDown/state05") != null));
+        Play.Click(Stone + "/hbg/bgDown/state05");
+        Assert.Equal("[ffffff]2 / 3[-]", Play.Text(Stone + "/mergyPanel/downCountTxt1"));
+        Assert.False(Play.Find(Stone + "/mergyPanel/okBtn").GetComponent<UIButton>().isEnabled);
+        Play.Click(Stone + "/mergyPanel/getBtn");
+        Assert.Equal("探索到第 3 层后可获取", Play.Text("TipsManager/Tip(Clone)"));
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("RoleWake.merge"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J15AHerosStoryOpensFromTheListAndIsClaimedAndTheShareShowsTheRoleAndItsBestHero()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleScout.getHeroNews\": {\"list\": [103]}, \"RoleScout.getHeroReward\": {\"uid\": 103}, " +
+            Heros.Replace("MAX", "30").Replace("}}}", "}, \"4\": {\"pid\": 4, \"sysid\": 101, \"name\": \"勇者小明\", \"mod\": \"hero101\", \"quality\": 3, \"cpi\": 900, \"master\": 1, \"pos\": 4}}}"));
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.hero.Init));
+        Play.Click("IndexMain/parent/IndexPanel/heroStoryBtn");
+        const string Story = "IndexMain/parent/HeroStoryPanel";
+        Assert.True(Play.Until(() => Play.Text(Story + "/list/grid/itemObject(Clone)/titleTxt") == "[FF9900]亚瑟[-]的故事"));
+        Play.Click(Story + "/list/grid/itemObject(Clone)/openBtn");
+        Assert.Equal("武器: 圣剑", Play.Text(Story + "/panel/txt5"));
+        Assert.Equal("x1", Play.Text(Story + "/panel/item1/countTxt"));
+        Play.Click(Story + "/panel/okBtn");
+        Assert.True(Play.Until(() => Play.Find(Story + "/list/grid/itemObject(Clone)") == null));
+        Assert.Contains("RoleScout.getHeroReward {\"id\":103}", server.Requests);
+
+        Play.Click("IndexMain/parent/IndexPanel/heroShareBtn");
+        const string Share = "IndexMain/parent/HeroSharePanel";
+        Assert.Equal("[00C0FF]艾伦[-]", Play.Text(Share + "/bestModel/heroNameTxt"));
+        Assert.Equal("[00C0FF]勇者小明[-]", Play.Text(Share + "/items-/FormationItem4/heroNameTxt"));
+        Assert.Equal("空", Play.Text(Share + "/items-/FormationItem2/heroNameTxt"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J15AHeroPickedInTheFormationIsFiredAndLeavesTheListButOneDroppedOnTheFireSignOnlyTips()
+    {
+        ((GameObject)Resources.Load("panles/HerosPanel")).transform.Find("panel1/fireOut"); // the sign a hero is dropped on to fire him
+        GameServer server = ToHeros(12, "\"RoleHero.getSellRes\": {\"res\": \"3:4102:1;3:1001:2\"}, \"RoleHero.sell\": {\"data\": {}, \"change\": {\"hero_del\": [2]}}");
+        string formation = Panel + "/panel1";
+        Drag(formation + "/scroll/grid/heroItem(Clone)", formation + "/fireOut");
+        Assert.Equal("请点击英雄后遣散", Play.Text("TipsManager/Tip(Clone)"));
+        Assert.DoesNotContain(server.Requests, r => r.Contains("Sell") || r.StartsWith("RoleHero.sell"));
+
+        Play.Click(formation + "/scroll/grid/heroItem(Clone)/con");
+        Play.Click(formation + "/sayBtn");
+        Assert.True(Play.Until(() => Play.Text(formation + "/fireOutPanel/getTxt") != "返还"));
+        Assert.Equal("确定遣散[00FF00]莉娜[-]?", Play.Text(formation + "/fireOutPanel/title"));
+        Assert.StartsWith("[00C0FF]精灵莉娜卡[-] X 1", Play.Text(formation + "/fireOutPanel/getTxt"));
+        Play.Click(formation + "/fireOutPanel/okBtn");
+        Assert.True(Play.Until(() => Play.Find(formation + "/scroll/grid/heroItem(Clone)") == null));
+        Assert.Null(BaseMonoBehaviour.Data.hero.getHeroInfo(2));
+        Assert.Equal(new[] { "RoleHero.getSellRes {\"pid\":2}", "RoleHero.sell {\"pid\":2,\"master\":0}" }, server.Requests.FindAll(r => r.Contains("Sell") || r.StartsWith("RoleHero.sell")));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J18AnEquipmentIsExchangedForSoulsAndSixOfAKindMergeIntoANewOneButFewerLeaveTheMergeOff()
+    {
+        Transform mergy = ((GameObject)Resources.Load("panles/MergyPanel")).transform;
+        MergyEquipPanel equip = mergy.Find("equipPanel").GetComponent<MergyEquipPanel>();
+        string bag = "";
+        for (int i = 1; i <= 6; i++) bag += (i > 1 ? ", " : "") + "{\"id\": " + (20 + i) + ", \"sysid\": \"2001\", \"num\": 1, \"level\": 1}";
+        string offer = "\"flush_num\": 1, \"list\": [{\"price\": 300, \"status\": STATUS, \"item\": {\"id\": 11, \"sysid\": \"2001\", \"num\": 1, \"level\": 2, \"cpi\": 60}}]";
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [" + bag + "]}, " +
+            "\"RoleTeam.getinfo\": {\"list\": [{\"type\": 1, \"equip\": {}, \"effect\": {}, \"cpi\": 980}]}, \"RoleMerge.info\": {" + offer.Replace("STATUS", "0") + "}, " +
+            "\"RoleMerge.exchange\": {\"data\": {" + offer.Replace("STATUS", "1") + "}, \"change\": {\"role\": {\"merge_point\": 200}}}, \"RoleMerge.equip\": {\"list\": \"3:2001:1:3;3:1001:10\"}");
+        const string Exchange = "IndexMain/parent/EquipExchangePanel";
+        Play.Click("IndexMain/parent/IndexPanel/equipExchangeBtn");
+        Assert.True(Play.Until(() => Play.Text(Exchange + "/item1/nameTxt") == "[FFFFFF]铁剑[-]+2"));
+        Assert.Equal("免费刷新 2/3", Play.Text(Exchange + "/countTxt"));
+        Play.Click(Exchange + "/item1/changeBtn");
+        Assert.Equal("花费 300 灵魂兑换 [FFFFFF]铁剑[-]?", Play.Text("DialogManager/context"));
+        Play.Click("DialogManager/okBtn");
+        Assert.True(Play.Until(() => Play.Find(Exchange + "/item1/changeBtn") == null));
+        Assert.Equal("已兑换", Play.Text(Exchange + "/item1/statusTxt"));
+        Assert.Equal("200", Play.Text(Exchange + "/soulTxt"));
+        Play.Click(Exchange + "/returnBtn");
+
+        Play.Click("IndexMain/parent/IndexPanel/equipBtn");
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.equip.teamList != null));
+        Play.Click("IndexMain/parent/EquipPanel/mergyBtn");
+        Play.Click("IndexMain/parent/MergyPanel/equipPanel/okBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/MergyPanel/equipPanel/getText1") == "[FFFFFF]铁剑[-]+3"));
+        Assert.Equal("[00FF00]体力药水[-]", Play.Text("IndexMain/parent/MergyPanel/equipPanel/getText2"));
+        Assert.Equal(new[] { "RoleMerge.exchange {\"id\":1}", "RoleMerge.equip {\"data\":\"21,22,23,24,25,26\"}" }, server.Requests.FindAll(r => r.StartsWith("RoleMerge.e")));
+
+        BaseMonoBehaviour.Data.bag.initData(LitJson.JsonMapper.ToObject("{\"list\": [" + bag.Substring(bag.IndexOf("}, ") + 3) + "]}")); // five left
+        Play.Click("IndexMain/parent/MergyPanel/equipPanel/effectBlack");
+        Assert.False(Play.Find("IndexMain/parent/MergyPanel/equipPanel/okBtn").GetComponent<UIButton>().isEnabled);
+        Assert.Empty(Engine.Errors);
+        Object.DestroyImmediate(equip); // the prefab as the other tests know it
+    }
+
+    [Fact]
+    public void J15TheFormationsMajorButtonShowsTheWeaponTypesAndAnotherIsMadeTheMain()
+    {
+        GameServer server = ToHeros(12, "\"RoleTeam.getWeaponTypes\": {\"master\": 1, \"list\": [{\"type\": 1, \"level\": 1, \"cpi\": 120}, {\"type\": 2, \"level\": 1, \"cpi\": 80}, " +
+            "{\"type\": 3, \"level\": 1, \"cpi\": 60}, {\"type\": 4, \"level\": 1, \"cpi\": 0}, {\"type\": 5, \"level\": 1, \"cpi\": 0}]}, \"RoleTeam.setWeaponType\": {\"master\": 2}");
+        const string Major = "IndexMain/parent/HeroMajorPanel1";
+        Play.Click(Panel + "/panel1/majorBtn");
+        Assert.True(Play.Until(() => Play.Text(Major + "/majorLevelTxt") == "战士专精 Lv.1"));
+        Assert.Equal("战士: 代表英雄 [E040FF]艾伦[-], 站位 前排", Play.Text(Major + "/introDesc1Txt"));
+        Assert.Equal("升级需要 经验书 x2 (拥有 [FF0000]0[-])", Play.Text(Major + "/majorNeedTxt"));
+        Assert.False(Play.Find(Major + "/okBtn").GetComponent<UIButton>().isEnabled); // the main one already
+        Play.Click(Major + "/equip2");
+        Play.Click(Major + "/okBtn");
+        Assert.True(Play.Until(() => Play.Text("TipsManager/Tip(Clone)") == "主修职业已更换"));
+        Assert.Contains("RoleTeam.setWeaponType {\"type\":2}", server.Requests);
+        // the first commit shows the red dots once before the server's answer, when there is no major yet
+        Assert.All(Engine.Errors, e => Assert.Contains("HeroMajorPanel1.showTips", e.StackTrace));
+    }
+
+    [Fact]
+    public void J18TheComposeShowsItsMaterialsAndLuckAndComposesAnEquipment()
+    {
+        // the prefab's weapon tab starts on
+        ((GameObject)Resources.Load("panles/NewEquipMergePanel")).GetComponent<NewEquipMergePanel>().weaponToggle.value = true;
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 2, \"sysid\": \"2001\", \"num\": 1}, {\"id\": 3, \"sysid\": \"1001\", \"num\": 2}, " +
+            "{\"id\": 4, \"sysid\": \"1002\", \"num\": 1}, {\"id\": 5, \"sysid\": \"stone_1\", \"num\": 1}]}, " +
+            "\"RoleMerge.composeInfo\": {\"logs\": [], \"show\": {\"1_1\": {\"key\": 4, \"value\": 30}, \"1_2\": {\"key\": 4, \"value\": 0}, \"1_3\": {\"key\": 4, \"value\": 0}}}, " +
+            "\"RoleMerge.compose\": {\"type\": 1, \"level\": 1, \"show\": 4, \"value\": 40, \"item\": {\"id\": 27, \"sysid\": \"2001\", \"num\": 1, \"level\": 2, \"cpi\": 70}}");
+        const string Compose = "IndexMain/parent/NewEquipMergePanel";
+        Play.Click("IndexMain/parent/IndexPanel/equipComposeBtn");
+        Assert.True(Play.Until(() => Play.Text(Compose + "/progressTxt") == "[FF9900]幸运值 30/100[-]"));
+        Assert.Equal("[00FF00]2/2", Play.Text(Compose + "/composeItem2/itemBox/countTxt"));
+        Assert.Equal("[00FF00]1/1", Play.Text(Compose + "/stoneTxt"));
+        Play.Click(Compose + "/composeBtn");
+        Assert.True(Play.Until(() => Play.Text(Compose + "/awardPanel/itemName") == "[FFFFFF]铁剑[-] + 2"));
+        Assert.Equal("[FF9900]幸运值 40/100[-]", Play.Text(Compose + "/progressTxt"));
+        Assert.Equal(new[] { "RoleMerge.compose {\"type\":1,\"level\":1,\"luckly\":1}" }, server.Requests.FindAll(r => r.StartsWith("RoleMerge.compose ")));
+        Assert.Empty(Engine.Errors);
+    }
 }
