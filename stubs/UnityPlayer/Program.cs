@@ -114,7 +114,7 @@ public static class Program
     /// Prefab content that placeholders cannot guess (the items of a serialized list): under the prefab RESOURCE, the
     /// objects at the PATHs (grown as placeholders) are added to the list FIELD of the component at OBJECT that has
     /// it ("prefab RESOURCE [OBJECT/]FIELD PATH...", a FIELD of "-" only grows them; a component or object FIELD points at
-    /// the one at PATH), or the object at PATH carries the
+    /// the one at PATH; a plain FIELD takes the VALUE written in place of PATH), or the object at PATH carries the
     /// game's classes CLASS, leaving the fields FIELD of each empty ("prefab RESOURCE PATH +CLASS [-FIELD...]..."). Copies made later carry them.
     /// </summary>
     private static string Prefab(string resource, string text)
@@ -155,6 +155,12 @@ public static class Program
                 GameObject at = owner.Find(words[1]).gameObject;
                 f.SetValue(c, f.FieldType == typeof(GameObject) ? at : at.GetComponent(f.FieldType));
                 return "prefab " + resource + ": " + words[0] + " is " + words[1];
+            }
+            if (f != null && words.Length == 2 && (f.FieldType.IsPrimitive || f.FieldType == typeof(string)))
+            {
+                // a value the prefab sets (a one-shot animation's loop unticked)
+                f.SetValue(c, Convert.ChangeType(words[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                return "prefab " + resource + ": " + words[0] + " = " + words[1];
             }
             if (f == null || !(f.GetValue(c) is System.Collections.IList found)) continue;
             list = found;

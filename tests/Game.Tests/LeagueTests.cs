@@ -6,7 +6,7 @@ public class LeagueTests
     private const string Info = "\"League.getinfo\": {\"id\": 2, \"title\": \"\", \"owner\": \"10001\", \"owner_name\": \"勇者小明\", \"contact\": \"123456\", \"flush_time\": 1765040000, \"pray_num\": 2, \"gift_level\": 1}";
     private const string War = "\"League.getWarInfo\": {\"owner_id\": \"10001\", \"owner_name\": \"勇者小明\", \"pos\": 1, \"server_time\": 1765000000, \"reset_time\": 1765040000, " +
         "\"map\": [{\"id\": 1, \"attack\": 2, \"defend\": 1, \"status\": 1}, {\"id\": 2, \"defend\": 1}, {\"id\": 3, \"attack\": 3, \"defend\": 2, \"status\": 1}], " +
-        "\"members\": [{\"uid\": \"10001\", \"role_name\": \"勇者小明\", \"mod\": \"head1\", \"quality\": 3, \"position\": 1}]}, \"League.getAutoinfo\": {\"error\": \"League.Auto.Closed\"}";
+        "\"members\": [{\"uid\": \"10001\", \"role_name\": \"勇者小明\", \"mod\": \"head1\", \"quality\": 3, \"position\": 1}]}";
     private const string L = "IndexMain/parent/LeaguePanel/info";
     private const string W = "IndexMain/parent/LeagueWar";
 
@@ -148,6 +148,33 @@ public class LeagueTests
     }
 
     [Fact]
+    public void J28TheHangShowsItsGainsAndOnceStartedACityTipsAndSendsNothing()
+    {
+        Prefabs();
+        GameServer server = IndexTests.LoginToIndex(15, Info.Replace("\"id\": 2", "\"id\": 1") + ", " + War + ", \"League.getWarList\": {\"list\": []}, \"League.getAutoinfo\": {\"auto\": 0, \"auto_res\": \"3:1001:10\", \"auto_num\": 4, \"paynum\": 1, \"num\": 20}");
+        UnitySingleton<DataManager>.Instance.role.league_id = 1;
+        UnitySingleton<DataManager>.Instance.role.glory_level = 1;
+        Play.Click("IndexMain/parent/IndexPanel/leagueBtn");
+        Assert.True(Play.Until(() => Play.Text(L + "/nameTxt") == "光明联盟"));
+        Play.Click(L + "/btn5");
+        Assert.True(Play.Until(() => Play.Text(W + "/resTxt") == "挂机加成 0%"));
+        Play.Click(W + "/hangBtn");
+        Assert.True(Play.Until(() => Play.Text(W + "/WarHangPanel/grid/ItemBox1/countTxt") == "x10"));
+        Assert.Equal("20%", Play.Text(W + "/WarHangPanel/thumbTxt"));
+        Assert.Equal("50", Play.Text(W + "/WarHangPanel/goldTxt"));
+        Play.Click(W + "/WarHangPanel/startBtn");
+        Assert.True(Play.Until(() => Play.Text(W + "/isHangTxt") == "挂机中"));
+        Assert.NotNull(Play.Find(W + "/WarHangPanel/stopBtn"));
+        Play.Click(W + "/WarHangPanel/closeBtn");
+        Play.Click(W + "/map/point1/clickSign");
+        Assert.True(Play.Until(() => Tipped("挂机中不能手动出战")));
+        Play.Wait(0.2f);
+        Assert.Equal(new[] { "League.getAutoinfo", "League.startAutoWar" }, server.Requests.FindAll(r => r.StartsWith("League.") && r.Contains("Auto")));
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("League.getEnterInfo"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
     public void J28TheLeagueWarIsClosedBelowItsLevelAndALandAwardIsFetchedOnceOnlyWhereEarned()
     {
         GameServer server = IndexTests.LoginToIndex(5, Info + ", " + War + ", \"League.getCityInfo\": {\"award_1\": 1, \"get_1\": 0, \"rank\": {\"h1\": {}, \"h2\": {}, \"h3\": {}, \"h4\": {}}}");
@@ -175,11 +202,23 @@ public class LeagueTests
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
-    [Fact]
-    public void J28TheServersBattleResultGradeUpAndWarEndShowTheirPanels()
+    /// <summary>Prefab content the stand-in cannot guess: the players' hit and skill animations play once, and the hang panel's three dots.</summary>
+    private static void Prefabs()
     {
+        LeagueBattleWar battle = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/LeagueBattleWar")).GetComponent<LeagueBattleWar>();
+        foreach (WarPlayerItem player in new[] { battle.player1, battle.player2 }) player.hitTail.loop = player.skillLight.loop = false;
+        UnityEngine.Transform hang = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/WarHangPanel")).transform;
+        for (int i = 1; i <= 3; i++) hang.Find("points/point" + i);
+        hang.Find("grid/ItemBox1");
+    }
+
+    [Fact]
+    public void J28AnAttackSendsItsCombatWhoseWinGradeUpAndWarEndShowTheirPanels()
+    {
+        Prefabs();
         GameServer server = IndexTests.LoginToIndex(12, Info + ", " + War + ", \"League.getEnterInfo\": {\"league\": 1}, \"League.getWarList\": {\"list\": []}, " +
-            "\"League.enterWar\": {\"info\": {\"id\": 1, \"attack\": 2, \"defend\": 1, \"status\": 1}, \"league\": 1, \"morale\": 100}");
+            "\"League.enterWar\": {\"info\": {\"id\": 1, \"attack\": 2, \"defend\": 1, \"status\": 1}, \"league\": 1, \"num\": 1, \"morale\": 100}, " +
+            "\"League.combatWar\": {\"point\": 10, \"res\": \"3:1001:5\", \"morale\": 90, \"hurt\": 0, \"info\": {\"id\": 1, \"attack\": 2, \"defend\": 1, \"status\": 1, \"defend_kill\": 6}}");
         UnitySingleton<DataManager>.Instance.role.league_id = 1;
         UnitySingleton<DataManager>.Instance.role.glory_level = 1;
         Play.Click("IndexMain/parent/IndexPanel/leagueBtn");
@@ -188,7 +227,8 @@ public class LeagueTests
         Assert.True(Play.Until(() => Play.Text(W + "/playerNameTxt") == "杯主: 勇者小明"));
         Play.Click(W + "/map/point1/clickSign");
         Assert.True(Play.Until(() => Play.Find(W + "/LeagueBattleWar") != null));
-        server.Push("League.combatWar", "{\"point\": 10, \"res\": \"3:1001:5\", \"morale\": 90, \"hurt\": 0, \"info\": {\"id\": 1, \"attack\": 2, \"defend\": 1, \"status\": 1, \"defend_kill\": 6}}");
+        Play.Click(W + "/LeagueBattleWar/atkBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("League.combatWar {\"batch\":1,\"id\":1}")));
         Assert.True(Play.Until(() => Play.Text(W + "/LeagueBattleWar/winPanel/itemTxt1") == "[00FF00]体力药水[-]"));
         Assert.True(Play.Until(() => Tipped("获得10积分")));
         Assert.Equal("击杀 6", Play.Text(W + "/LeagueBattleWar/warItem/menTxt2"));
