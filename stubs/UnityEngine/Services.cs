@@ -208,7 +208,7 @@ namespace UnityEngine
         {
             Object o = Load(path);
             if (o is T t) return t;
-            if (typeof(T) == typeof(Texture) || typeof(T) == typeof(Texture2D)) return (T)(Object)new Texture2D(1, 1) { name = path };
+            if (typeof(T) == typeof(Texture) || typeof(T) == typeof(Texture2D)) return (T)(Object)new Texture2D(1, 1) { name = path.Substring(path.LastIndexOf('/') + 1) }; // an asset is named after its file
             if (o is GameObject go && typeof(Component).IsAssignableFrom(typeof(T))) return (T)(object)go.GetComponent(typeof(T));
             return null;
         }

@@ -114,7 +114,7 @@ public static class Program
     /// Prefab content that placeholders cannot guess (the items of a serialized list): under the prefab RESOURCE, the
     /// objects at the PATHs (grown as placeholders) are added to the list FIELD of the component at OBJECT that has
     /// it ("prefab RESOURCE [OBJECT/]FIELD PATH...", a FIELD of "-" only grows them; a component or object FIELD points at
-    /// the one at PATH; a plain FIELD takes the VALUE written in place of PATH), or the object at PATH carries the
+    /// the one at PATH, from the prefab's root if PATH starts with /; a plain FIELD takes the VALUE written in place of PATH), or the object at PATH carries the
     /// game's classes CLASS, leaving the fields FIELD of each empty ("prefab RESOURCE PATH +CLASS [-FIELD...]..."). Copies made later carry them.
     /// </summary>
     private static string Prefab(string resource, string text)
@@ -152,7 +152,9 @@ public static class Program
             if (f != null && words.Length == 2 && (typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(GameObject)))
             {
                 // a single reference: the object at PATH is the one the field points at
-                GameObject at = owner.Find(words[1]).gameObject;
+                GameObject at = (words[1].StartsWith("/") ? prefab.transform.Find(words[1].Substring(1)) : owner.Find(words[1])).gameObject;
+                // one elsewhere in the prefab: the placeholder grown for the field under OBJECT goes, as with -FIELD
+                if (words[1].StartsWith("/") && f.GetValue(c) is Component grown && grown.transform.parent == owner) UnityEngine.Object.DestroyImmediate(grown.gameObject);
                 f.SetValue(c, f.FieldType == typeof(GameObject) ? at : at.GetComponent(f.FieldType));
                 return "prefab " + resource + ": " + words[0] + " is " + words[1];
             }

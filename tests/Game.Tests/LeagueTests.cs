@@ -202,7 +202,7 @@ public class LeagueTests
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
-    /// <summary>Prefab content the stand-in cannot guess: the players' hit and skill animations play once, and the hang panel's three dots.</summary>
+    /// <summary>Prefab content the stand-in cannot guess: the players' hit and skill animations play once, the hang panel's three dots, the event panel beside the win panel.</summary>
     private static void Prefabs()
     {
         LeagueBattleWar battle = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/LeagueBattleWar")).GetComponent<LeagueBattleWar>();
@@ -210,15 +210,20 @@ public class LeagueTests
         UnityEngine.Transform hang = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/WarHangPanel")).transform;
         for (int i = 1; i <= 3; i++) hang.Find("points/point" + i);
         hang.Find("grid/ItemBox1");
+        if (battle.winPanel.eventPanel.transform.parent != battle.winPanel.transform) return;
+        // the event panel the win panel shows once closed stands beside it
+        UnityEngine.Object.DestroyImmediate(battle.winPanel.eventPanel.gameObject);
+        battle.winPanel.eventPanel = battle.transform.Find("eventPanel").gameObject.AddComponent<LeagueWarEventPanel>();
     }
 
     [Fact]
-    public void J28AnAttackSendsItsCombatWhoseWinGradeUpAndWarEndShowTheirPanels()
+    public void J28AnAttackSendsItsCombatWhoseWinEventGradeUpAndWarEndShowTheirPanels()
     {
         Prefabs();
         GameServer server = IndexTests.LoginToIndex(12, Info + ", " + War + ", \"League.getEnterInfo\": {\"league\": 1}, \"League.getWarList\": {\"list\": []}, " +
             "\"League.enterWar\": {\"info\": {\"id\": 1, \"attack\": 2, \"defend\": 1, \"status\": 1}, \"league\": 1, \"num\": 1, \"morale\": 100}, " +
-            "\"League.combatWar\": {\"point\": 10, \"res\": \"3:1001:5\", \"morale\": 90, \"hurt\": 0, \"info\": {\"id\": 1, \"attack\": 2, \"defend\": 1, \"status\": 1, \"defend_kill\": 6}}");
+            "\"League.combatWar\": {\"point\": 10, \"res\": \"3:1001:5\", \"morale\": 90, \"hurt\": 0, \"type\": 1, \"info\": {\"id\": 1, \"attack\": 2, \"defend\": 1, \"status\": 1, \"defend_kill\": 6}}, " +
+            "\"League.event\": {\"choose\": 1, \"success\": 0, \"morale\": 80, \"hurt\": -5}");
         UnitySingleton<DataManager>.Instance.role.league_id = 1;
         UnitySingleton<DataManager>.Instance.role.glory_level = 1;
         Play.Click("IndexMain/parent/IndexPanel/leagueBtn");
@@ -233,6 +238,14 @@ public class LeagueTests
         Assert.True(Play.Until(() => Tipped("获得10积分")));
         Assert.Equal("击杀 6", Play.Text(W + "/LeagueBattleWar/warItem/menTxt2"));
         Assert.Equal("士气 90 (0%)", Play.Text(W + "/LeagueBattleWar/moraleTxt"));
+        Play.Wait(1);
+        Play.Click(W + "/LeagueBattleWar/winPanel/black");
+        Assert.Equal("路边有一队迷路的商人, 要护送他们吗?", Play.Text(W + "/LeagueBattleWar/eventPanel/showTxt"));
+        Play.Click(W + "/LeagueBattleWar/eventPanel/okBtn");
+        Assert.True(Play.Until(() => Play.Text(W + "/LeagueBattleWar/eventPanel/showTxt") == "中了埋伏, 士气受挫"));
+        Assert.Equal("[ff0000]失败: 伤害加成-5%[-]", Play.Text(W + "/LeagueBattleWar/eventPanel/descTxt"));
+        Assert.Equal("士气 80 (-5%)", Play.Text(W + "/LeagueBattleWar/moraleTxt"));
+        Assert.Contains("League.event {\"id\":1,\"choose\":1}", server.Requests);
 
         server.Push("League.gloryUp", "{\"res\": \"3:1002:3\"}");
         Assert.True(Play.Until(() => Play.Text(W + "/LeagueGradeUpPanel/gradeTxt2") == "男爵2"));
