@@ -35,6 +35,8 @@ public class GameServer
     /// <summary>Where the request lines are printed too (standard output by default; null for nowhere).</summary>
     public TextWriter Output { get; set; } = Console.Out;
     public int Port { get; private set; }
+    /// <summary>Milliseconds before each answer, a network's round trip: a screen may listen just after it sends, as some of the game's do (the run from the command line; the tests keep 0).</summary>
+    public int Latency { get; set; }
     public int HttpPort { get; private set; }
 
     /// <param name="port">The game socket's port; HTTP listens on port+1. 0 picks free ports (see Port, HttpPort).</param>
@@ -126,7 +128,9 @@ public class GameServer
                 if (buffer.Count < 4 + length) break;
                 string text = Encoding.UTF8.GetString(buffer.Skip(4).Take(length).ToArray());
                 buffer.RemoveRange(0, 4 + length);
-                foreach (byte[] answer in Answer(text)) Write(stream, answer);
+                List<byte[]> answers = Answer(text);
+                Thread.Sleep(Latency);
+                foreach (byte[] answer in answers) Write(stream, answer);
             }
         }
     }
@@ -278,7 +282,7 @@ internal static class Program
         if (args.Length < 1) { Console.Error.WriteLine("usage: GameServer SCENARIO.json [PORT]"); return 2; }
         Console.OutputEncoding = Encoding.UTF8;
         int port = args.Length > 1 ? int.Parse(args[1]) : GameServer.DefaultPort();
-        try { new GameServer(File.ReadAllText(args[0]), port).Start(); }
+        try { new GameServer(File.ReadAllText(args[0]), port) { Latency = 20 }.Start(); }
         catch (SocketException e) { Console.Error.WriteLine("cannot listen on 127.0.0.1:" + port + " or " + (port + 1) + ": " + e.Message); return 1; }
         Thread.Sleep(Timeout.Infinite); // until killed
         return 0;

@@ -132,7 +132,7 @@ public class LeagueTests
         Assert.Equal("[ff5a5a]光明[-]", Play.Text(W + "/leagueNameTxt"));
         Assert.Equal("67%", Play.Text(W + "/perTxt1"));
         Assert.Equal("33%", Play.Text(W + "/perTxt2"));
-        Assert.Equal("光明战队", Play.Text(W + "/warListPanel/list/grid/itemObject(Clone)/nameTxt2"));
+        Assert.True(Play.Until(() => Play.Text(W + "/warListPanel/list/grid/itemObject(Clone)/nameTxt2") == "光明战队"));
 
         Play.Click(W + "/map/point3/clickSign");
         Assert.True(Play.Until(() => Play.Text(W + "/fightOKPanel/descTxt") == "自由联盟正在进攻暗影联盟, 选择加入的一方"));
@@ -249,6 +249,7 @@ public class LeagueTests
 
         server.Push("League.gloryUp", "{\"res\": \"3:1002:3\"}");
         Assert.True(Play.Until(() => Play.Text(W + "/LeagueGradeUpPanel/gradeTxt2") == "男爵2"));
+        Play.Wait(0.2f); // the war info the grade-up asks for is answered
         int asked = server.Requests.FindAll(r => r == "League.getWarInfo").Count;
         server.Push("League.warClose", "{\"next\": \"20:00\", \"list\": [{\"id\": 1, \"win\": 1, \"attack\": 2, \"defend\": 1, \"attack_rate\": 62, \"defend_rate\": 38}]}");
         Assert.True(Play.Until(() => Play.Text(W + "/LeagueWarEndPanel/rankTxt") == "下一场: 20:00"));
