@@ -32,6 +32,9 @@ public class LeagueTests
     [Fact]
     public void J27ARoleWithoutALeagueJoinsOneThenSeesItsInfoPositionsWelfareGoddessesAndEditsIt()
     {
+        // the edit panel's contact choice, as the prefab holds it
+        UnityEngine.Transform edit = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/LeaguePanel")).transform.Find("info/editPanel");
+        edit.GetComponent<LeagueQQGroup>().selected = edit.GetComponent<LeagueEditPanel>().typeTxt; // a placeholder adds the class
         GameServer server = IndexTests.LoginToIndex(12, "\"League.join\": {\"id\": 2}, " + Info + ", " +
             "\"Friend.getinfo\": {\"friend\": [{\"uid\": \"20001\", \"role_name\": \"路人甲\", \"league_id\": 1}, {\"uid\": \"20004\", \"role_name\": \"路人丁\", \"league_id\": 2}]}, " +
             "\"League.getPosList\": {\"rank\": 3, \"list\": [{\"uid\": \"10001\", \"role_name\": \"勇者小明\", \"mod\": \"head1\", \"quality\": 3, \"pos\": 1}]}, " +
@@ -78,10 +81,12 @@ public class LeagueTests
 
         Play.Click(L + "/editBtn");
         Play.Type(L + "/editPanel/nameTxt", "星辰联盟");
+        Play.Click(L + "/editPanel/selectBtn");
+        Play.Click(L + "/editPanel/grid/selectListBtn0");
         Play.Click(L + "/editPanel/saveBtn");
         Assert.True(Play.Until(() => server.Requests.FindAll(r => r == "League.getinfo").Count == 2));
         Assert.Equal(new[] { "League.join {\"id\":2}", "League.getinfo", "League.getPosList", "League.setManager {\"left\":\"路人丁\",\"right\":\"\"}", "League.getPosList", "League.pray", "League.getGoddess", "League.donate {\"id\":1,\"type\":1}",
-            "League.modify {\"title\":\"星辰联盟\",\"short_name\":\"\",\"info\":\"行走暗影的联盟\",\"type\":\"QQ群\",\"contact\":\"123456\"}", "League.getinfo" },
+            "League.modify {\"title\":\"星辰联盟\",\"short_name\":\"\",\"info\":\"行走暗影的联盟\",\"type\":\"微信群\",\"contact\":\"123456\"}", "League.getinfo" },
             server.Requests.FindAll(r => r.StartsWith("League.")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
