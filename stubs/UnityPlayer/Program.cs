@@ -114,9 +114,10 @@ public static class Program
     /// Prefab content that placeholders cannot guess (the items of a serialized list): under the prefab RESOURCE, the
     /// objects at the PATHs (grown as placeholders) are added to the list FIELD of the component at OBJECT that has
     /// it ("prefab RESOURCE [OBJECT/]FIELD PATH...", a FIELD of "-" only grows them; a component or object FIELD points at
-    /// the one at PATH, from the prefab's root if it starts with '/'), or the object at PATH carries the
-    /// game's classes CLASS, leaving the fields FIELD of each empty ("prefab RESOURCE PATH +CLASS [-FIELD...]..."), or the object at
-    /// PATH starts inactive ("prefab RESOURCE PATH off"). Copies made later carry them.
+    /// the one at PATH, from the prefab's root if it starts with '/'; a plain FIELD takes the VALUE written in place of PATH),
+    /// or the object at PATH carries the game's classes CLASS, leaving the fields FIELD of each empty
+    /// ("prefab RESOURCE PATH +CLASS [-FIELD...]..."), or the object at PATH starts inactive ("prefab RESOURCE PATH off").
+    /// Copies made later carry them.
     /// </summary>
     private static string Prefab(string resource, string text)
     {
@@ -162,8 +163,16 @@ public static class Program
             {
                 // a single reference: the object at PATH is the one the field points at
                 GameObject at = (words[1].StartsWith("/") ? prefab.transform.Find(words[1].Substring(1)) : owner.Find(words[1])).gameObject;
+                // one elsewhere in the prefab: the placeholder grown for the field under OBJECT goes, as with -FIELD
+                if (words[1].StartsWith("/") && f.GetValue(c) is Component grown && grown.transform.parent == owner) UnityEngine.Object.DestroyImmediate(grown.gameObject);
                 f.SetValue(c, f.FieldType == typeof(GameObject) ? at : at.GetComponent(f.FieldType));
                 return "prefab " + resource + ": " + words[0] + " is " + words[1];
+            }
+            if (f != null && words.Length == 2 && (f.FieldType.IsPrimitive || f.FieldType == typeof(string)))
+            {
+                // a value the prefab sets (a one-shot animation's loop unticked)
+                f.SetValue(c, Convert.ChangeType(words[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                return "prefab " + resource + ": " + words[0] + " = " + words[1];
             }
             if (f == null || !(f.GetValue(c) is System.Collections.IList found)) continue;
             list = found;

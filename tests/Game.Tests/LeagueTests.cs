@@ -6,7 +6,7 @@ public class LeagueTests
     private const string Info = "\"League.getinfo\": {\"id\": 2, \"title\": \"\", \"owner\": \"10001\", \"owner_name\": \"勇者小明\", \"contact\": \"123456\", \"flush_time\": 1765040000, \"pray_num\": 2, \"gift_level\": 1}";
     private const string War = "\"League.getWarInfo\": {\"owner_id\": \"10001\", \"owner_name\": \"勇者小明\", \"pos\": 1, \"server_time\": 1765000000, \"reset_time\": 1765040000, " +
         "\"map\": [{\"id\": 1, \"attack\": 2, \"defend\": 1, \"status\": 1}, {\"id\": 2, \"defend\": 1}, {\"id\": 3, \"attack\": 3, \"defend\": 2, \"status\": 1}], " +
-        "\"members\": [{\"uid\": \"10001\", \"role_name\": \"勇者小明\", \"mod\": \"head1\", \"quality\": 3, \"position\": 1}]}, \"League.getAutoinfo\": {\"error\": \"League.Auto.Closed\"}";
+        "\"members\": [{\"uid\": \"10001\", \"role_name\": \"勇者小明\", \"mod\": \"head1\", \"quality\": 3, \"position\": 1}]}";
     private const string L = "IndexMain/parent/LeaguePanel/info";
     private const string W = "IndexMain/parent/LeagueWar";
 
@@ -32,6 +32,9 @@ public class LeagueTests
     [Fact]
     public void J27ARoleWithoutALeagueJoinsOneThenSeesItsInfoPositionsWelfareGoddessesAndEditsIt()
     {
+        // the edit panel's contact choice, as the prefab holds it
+        UnityEngine.Transform edit = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/LeaguePanel")).transform.Find("info/editPanel");
+        edit.GetComponent<LeagueQQGroup>().selected = edit.GetComponent<LeagueEditPanel>().typeTxt; // a placeholder adds the class
         GameServer server = IndexTests.LoginToIndex(12, "\"League.join\": {\"id\": 2}, " + Info + ", " +
             "\"Friend.getinfo\": {\"friend\": [{\"uid\": \"20001\", \"role_name\": \"路人甲\", \"league_id\": 1}, {\"uid\": \"20004\", \"role_name\": \"路人丁\", \"league_id\": 2}]}, " +
             "\"League.getPosList\": {\"rank\": 3, \"list\": [{\"uid\": \"10001\", \"role_name\": \"勇者小明\", \"mod\": \"head1\", \"quality\": 3, \"pos\": 1}]}, " +
@@ -78,10 +81,12 @@ public class LeagueTests
 
         Play.Click(L + "/editBtn");
         Play.Type(L + "/editPanel/nameTxt", "星辰联盟");
+        Play.Click(L + "/editPanel/selectBtn");
+        Play.Click(L + "/editPanel/grid/selectListBtn0");
         Play.Click(L + "/editPanel/saveBtn");
         Assert.True(Play.Until(() => server.Requests.FindAll(r => r == "League.getinfo").Count == 2));
         Assert.Equal(new[] { "League.join {\"id\":2}", "League.getinfo", "League.getPosList", "League.setManager {\"left\":\"路人丁\",\"right\":\"\"}", "League.getPosList", "League.pray", "League.getGoddess", "League.donate {\"id\":1,\"type\":1}",
-            "League.modify {\"title\":\"星辰联盟\",\"short_name\":\"\",\"info\":\"行走暗影的联盟\",\"type\":\"QQ群\",\"contact\":\"123456\"}", "League.getinfo" },
+            "League.modify {\"title\":\"星辰联盟\",\"short_name\":\"\",\"info\":\"行走暗影的联盟\",\"type\":\"微信群\",\"contact\":\"123456\"}", "League.getinfo" },
             server.Requests.FindAll(r => r.StartsWith("League.")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
@@ -132,7 +137,7 @@ public class LeagueTests
         Assert.Equal("[ff5a5a]光明[-]", Play.Text(W + "/leagueNameTxt"));
         Assert.Equal("67%", Play.Text(W + "/perTxt1"));
         Assert.Equal("33%", Play.Text(W + "/perTxt2"));
-        Assert.Equal("光明战队", Play.Text(W + "/warListPanel/list/grid/itemObject(Clone)/nameTxt2"));
+        Assert.True(Play.Until(() => Play.Text(W + "/warListPanel/list/grid/itemObject(Clone)/nameTxt2") == "光明战队"));
 
         Play.Click(W + "/map/point3/clickSign");
         Assert.True(Play.Until(() => Play.Text(W + "/fightOKPanel/descTxt") == "自由联盟正在进攻暗影联盟, 选择加入的一方"));
@@ -144,6 +149,33 @@ public class LeagueTests
         Play.Wait(0.2f);
         Assert.Equal(new[] { "League.getEnterInfo {\"id\":3}", "League.getEnterInfo {\"id\":1}", "League.enterWar {\"id\":1,\"league\":1}" },
             server.Requests.FindAll(r => r.StartsWith("League.getEnter") || r.StartsWith("League.enterWar") || r.StartsWith("League.combatWar")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J28TheHangShowsItsGainsAndOnceStartedACityTipsAndSendsNothing()
+    {
+        Prefabs();
+        GameServer server = IndexTests.LoginToIndex(15, Info.Replace("\"id\": 2", "\"id\": 1") + ", " + War + ", \"League.getWarList\": {\"list\": []}, \"League.getAutoinfo\": {\"auto\": 0, \"auto_res\": \"3:1001:10\", \"auto_num\": 4, \"paynum\": 1, \"num\": 20}");
+        UnitySingleton<DataManager>.Instance.role.league_id = 1;
+        UnitySingleton<DataManager>.Instance.role.glory_level = 1;
+        Play.Click("IndexMain/parent/IndexPanel/leagueBtn");
+        Assert.True(Play.Until(() => Play.Text(L + "/nameTxt") == "光明联盟"));
+        Play.Click(L + "/btn5");
+        Assert.True(Play.Until(() => Play.Text(W + "/resTxt") == "挂机加成 0%"));
+        Play.Click(W + "/hangBtn");
+        Assert.True(Play.Until(() => Play.Text(W + "/WarHangPanel/grid/ItemBox1/countTxt") == "x10"));
+        Assert.Equal("20%", Play.Text(W + "/WarHangPanel/thumbTxt"));
+        Assert.Equal("50", Play.Text(W + "/WarHangPanel/goldTxt"));
+        Play.Click(W + "/WarHangPanel/startBtn");
+        Assert.True(Play.Until(() => Play.Text(W + "/isHangTxt") == "挂机中"));
+        Assert.NotNull(Play.Find(W + "/WarHangPanel/stopBtn"));
+        Play.Click(W + "/WarHangPanel/closeBtn");
+        Play.Click(W + "/map/point1/clickSign");
+        Assert.True(Play.Until(() => Tipped("挂机中不能手动出战")));
+        Play.Wait(0.2f);
+        Assert.Equal(new[] { "League.getAutoinfo", "League.startAutoWar" }, server.Requests.FindAll(r => r.StartsWith("League.") && r.Contains("Auto")));
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("League.getEnterInfo"));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
@@ -175,11 +207,28 @@ public class LeagueTests
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
-    [Fact]
-    public void J28TheServersBattleResultGradeUpAndWarEndShowTheirPanels()
+    /// <summary>Prefab content the stand-in cannot guess: the players' hit and skill animations play once, the hang panel's three dots, the event panel beside the win panel.</summary>
+    private static void Prefabs()
     {
+        LeagueBattleWar battle = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/LeagueBattleWar")).GetComponent<LeagueBattleWar>();
+        foreach (WarPlayerItem player in new[] { battle.player1, battle.player2 }) player.hitTail.loop = player.skillLight.loop = false;
+        UnityEngine.Transform hang = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/WarHangPanel")).transform;
+        for (int i = 1; i <= 3; i++) hang.Find("points/point" + i);
+        hang.Find("grid/ItemBox1");
+        if (battle.winPanel.eventPanel.transform.parent != battle.winPanel.transform) return;
+        // the event panel the win panel shows once closed stands beside it
+        UnityEngine.Object.DestroyImmediate(battle.winPanel.eventPanel.gameObject);
+        battle.winPanel.eventPanel = battle.transform.Find("eventPanel").gameObject.AddComponent<LeagueWarEventPanel>();
+    }
+
+    [Fact]
+    public void J28AnAttackSendsItsCombatWhoseWinEventGradeUpAndWarEndShowTheirPanels()
+    {
+        Prefabs();
         GameServer server = IndexTests.LoginToIndex(12, Info + ", " + War + ", \"League.getEnterInfo\": {\"league\": 1}, \"League.getWarList\": {\"list\": []}, " +
-            "\"League.enterWar\": {\"info\": {\"id\": 1, \"attack\": 2, \"defend\": 1, \"status\": 1}, \"league\": 1, \"morale\": 100}");
+            "\"League.enterWar\": {\"info\": {\"id\": 1, \"attack\": 2, \"defend\": 1, \"status\": 1}, \"league\": 1, \"num\": 1, \"morale\": 100}, " +
+            "\"League.combatWar\": {\"point\": 10, \"res\": \"3:1001:5\", \"morale\": 90, \"hurt\": 0, \"type\": 1, \"info\": {\"id\": 1, \"attack\": 2, \"defend\": 1, \"status\": 1, \"defend_kill\": 6}}, " +
+            "\"League.event\": {\"choose\": 1, \"success\": 0, \"morale\": 80, \"hurt\": -5}");
         UnitySingleton<DataManager>.Instance.role.league_id = 1;
         UnitySingleton<DataManager>.Instance.role.glory_level = 1;
         Play.Click("IndexMain/parent/IndexPanel/leagueBtn");
@@ -188,14 +237,24 @@ public class LeagueTests
         Assert.True(Play.Until(() => Play.Text(W + "/playerNameTxt") == "杯主: 勇者小明"));
         Play.Click(W + "/map/point1/clickSign");
         Assert.True(Play.Until(() => Play.Find(W + "/LeagueBattleWar") != null));
-        server.Push("League.combatWar", "{\"point\": 10, \"res\": \"3:1001:5\", \"morale\": 90, \"hurt\": 0, \"info\": {\"id\": 1, \"attack\": 2, \"defend\": 1, \"status\": 1, \"defend_kill\": 6}}");
+        Play.Click(W + "/LeagueBattleWar/atkBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("League.combatWar {\"batch\":1,\"id\":1}")));
         Assert.True(Play.Until(() => Play.Text(W + "/LeagueBattleWar/winPanel/itemTxt1") == "[00FF00]体力药水[-]"));
         Assert.True(Play.Until(() => Tipped("获得10积分")));
         Assert.Equal("击杀 6", Play.Text(W + "/LeagueBattleWar/warItem/menTxt2"));
         Assert.Equal("士气 90 (0%)", Play.Text(W + "/LeagueBattleWar/moraleTxt"));
+        Play.Wait(1);
+        Play.Click(W + "/LeagueBattleWar/winPanel/black");
+        Assert.Equal("路边有一队迷路的商人, 要护送他们吗?", Play.Text(W + "/LeagueBattleWar/eventPanel/showTxt"));
+        Play.Click(W + "/LeagueBattleWar/eventPanel/okBtn");
+        Assert.True(Play.Until(() => Play.Text(W + "/LeagueBattleWar/eventPanel/showTxt") == "中了埋伏, 士气受挫"));
+        Assert.Equal("[ff0000]失败: 伤害加成-5%[-]", Play.Text(W + "/LeagueBattleWar/eventPanel/descTxt"));
+        Assert.Equal("士气 80 (-5%)", Play.Text(W + "/LeagueBattleWar/moraleTxt"));
+        Assert.Contains("League.event {\"id\":1,\"choose\":1}", server.Requests);
 
         server.Push("League.gloryUp", "{\"res\": \"3:1002:3\"}");
         Assert.True(Play.Until(() => Play.Text(W + "/LeagueGradeUpPanel/gradeTxt2") == "男爵2"));
+        Play.Wait(0.2f); // the war info the grade-up asks for is answered
         int asked = server.Requests.FindAll(r => r == "League.getWarInfo").Count;
         server.Push("League.warClose", "{\"next\": \"20:00\", \"list\": [{\"id\": 1, \"win\": 1, \"attack\": 2, \"defend\": 1, \"attack_rate\": 62, \"defend_rate\": 38}]}");
         Assert.True(Play.Until(() => Play.Text(W + "/LeagueWarEndPanel/rankTxt") == "下一场: 20:00"));
