@@ -309,12 +309,44 @@ namespace LitJson
             }
         }
 
+        // an untyped slot (object, an ArrayList's items) gets a plain value as LitJson gives it: int, long, double, string, bool
+        private class ObjectConverter : JsonConverter<object>
+        {
+            public override object Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
+            {
+                using (JsonDocument doc = JsonDocument.ParseValue(ref reader))
+                {
+                    JsonElement e = doc.RootElement;
+                    int i;
+                    long l;
+                    switch (e.ValueKind)
+                    {
+                        case JsonValueKind.String: return e.GetString();
+                        case JsonValueKind.True: return true;
+                        case JsonValueKind.False: return false;
+                        case JsonValueKind.Null: return null;
+                        case JsonValueKind.Number:
+                            if (e.TryGetInt32(out i)) return i;
+                            if (e.TryGetInt64(out l)) return l;
+                            return e.GetDouble();
+                        default: return JsonData.Read(e);
+                    }
+                }
+            }
+
+            public override void Write(Utf8JsonWriter writer, object value, JsonSerializerOptions options)
+            {
+                if (value.GetType() == typeof(object)) { writer.WriteStartObject(); writer.WriteEndObject(); }
+                else JsonSerializer.Serialize(writer, value, value.GetType(), options);
+            }
+        }
+
         private static readonly JsonSerializerOptions options = new JsonSerializerOptions
         {
             IncludeFields = true,
             NumberHandling = JsonNumberHandling.AllowReadingFromString,
             Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
-            Converters = { new JsonDataConverter() },
+            Converters = { new JsonDataConverter(), new ObjectConverter() },
         };
 
         public static JsonData ToObject(string json)

@@ -53,6 +53,26 @@ public class ActivityTests
     }
 
     [Fact]
+    public void J48SevenDaysShowsTheDaysTasksInOrderClaimsOneAndBuysTheDaysOffer()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"ActCrazy7.getinfo\": {\"day\": 1, \"done\": 0, \"list\": [{\"id\": 1, \"num\": 1, \"max\": 1, \"state\": 1}, {\"id\": 2, \"num\": 0, \"max\": 1, \"state\": 0}], " +
+            "\"item_tips\": [], \"task_tips\": [1]}, \"ActCrazy7.reward\": {}, \"ActCrazy7.buy\": {}");
+        const string S = "IndexMain/parent/SevenDaysPanel";
+        Play.Click("IndexMain/parent/IndexPanel/sevenDaysBtn");
+        Assert.True(Play.Until(() => Play.Text(S + "/itemNameTxt") == "经验书礼包"));
+        Assert.Equal("50", Play.Text(S + "/newPriceTxt"));
+        Assert.Equal("(0/1)", Play.Text(S + "/list/grid/2002/countGreenTxt"));
+        Play.Click(S + "/list/grid/1001/getBtn");
+        Assert.Equal("登录游戏", Play.Text(S + "/list/grid/3001/titleTxt"));
+        Play.Click(S + "/buyBtn");
+        Play.Click("DiamondsDialog/okBtn");
+        Assert.True(Play.Until(() => Play.Find(S + "/getedTxt") != null));
+        Assert.Null(Play.Find(S + "/buyBtn"));
+        Assert.Equal(new[] { "ActCrazy7.getinfo", "ActCrazy7.reward {\"id\":1}", "ActCrazy7.buy {\"id\":3}" }, server.Requests.FindAll(r => r.StartsWith("ActCrazy7")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
     public void J48TheFirstWelfareShowsItsHeroAndBoxAndClaimsOnlyOnceTheCountdownIsOver()
     {
         GameServer server = IndexTests.LoginToIndex(5, "\"ActCountdown.reward\": {}");

@@ -426,6 +426,7 @@ public class SevenDaysPanel : BaseMonoBehaviour
 				this.sevenDayList.Add(act_seven_new);
 			}
 		}
+		this.sevenDayList.Sort((a, b) => a.id.CompareTo(b.id));
 		this.list.removeItems();
 		for (int j = 0; j < this.sevenDayList.Count - 1; j++)
 		{
