@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 /// <summary>Activities II: the activity list and its pages, the welfare and seven-day screens, hero limit, adventure guide, each opened from Index.</summary>
@@ -9,6 +10,17 @@ public class ActivityTests
     private static bool Tipped(string text)
     {
         return System.Array.Exists(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == text);
+    }
+
+    /// <summary>The n-th (from 1) of the same-named rows at path (Play.Find takes the last), and its child at sub.</summary>
+    private static UnityEngine.GameObject Row(string path, int n, string sub)
+    {
+        int cut = path.LastIndexOf('/');
+        UnityEngine.Transform parent = Play.Find(path.Substring(0, cut)).transform, row = null;
+        for (int i = 0; i < parent.childCount && n > 0; i++)
+            if (parent.GetChild(i).name == path.Substring(cut + 1) && --n == 0) row = parent.GetChild(i);
+        UnityEngine.Transform at = row.Find(sub);
+        return at != null && at.gameObject.activeSelf ? at.gameObject : null;
     }
 
     [Fact]
@@ -90,6 +102,48 @@ public class ActivityTests
     }
 
     [Fact]
+    public void J48TheFirstPayLimitedAndUpdateWelfaresShowTheirRewardsAndClaimThem()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, Wonder + ", \"ActRank.getinfo\": {\"ranks\": {}}, \"ActFirstPay.getinfo\": {\"state\": 1, \"expire\": 1796688000}, \"ActFirstPay.reward\": {}, " +
+            "\"ActTimeLimit.getinfo\": {\"card\": 1, \"done\": 0, \"gift\": 0, \"firstpay\": 1}, \"ActTimeLimit.reward\": {}, " +
+            "\"ActUpdate.getinfo\": {\"title\": \"新版本\", \"content\": \"新增活动\", \"res\": \"3:1001:10;3:1002:5\", \"version\": 2, \"state\": 1}, \"ActUpdate.reward\": {}");
+        // the prefabs' digits of the old price and reward boxes
+        UnityEngine.Transform limit = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/LimitWelfarePanel")).transform;
+        limit.Find("oldPrice/num1");
+        limit.Find("oldPrice/num2");
+        limit.Find("oldPrice/num3");
+        UnityEngine.Transform update = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/UpdateWelfarePanel")).transform;
+        update.Find("grid/ItemBox1");
+        update.Find("grid/ItemBox2");
+        const string A = "IndexMain/parent/ActivityPanel", L = "IndexMain/parent/LimitWelfarePanel", U = "IndexMain/parent/UpdateWelfarePanel";
+
+        Play.Click("IndexMain/parent/IndexPanel/activityBtn");
+        Play.Click(A + "/btn6");
+        Assert.Equal("x100", Play.Text(A + "/FirstDayPanel/item2/countTxt"));
+        Assert.True(Play.Until(() => Play.Text(A + "/FirstDayPanel/getBtn") == "领取"));
+        Play.Click(A + "/FirstDayPanel/getBtn");
+        Assert.True(Play.Until(() => Play.Find(A + "/FirstDayPanel/getTxt") != null));
+        Assert.Null(Play.Find(A + "/FirstDayPanel/getBtn"));
+        Play.Click(A + "/returnBtn");
+
+        Play.Click("IndexMain/parent/IndexPanel/giftBtn6");
+        Assert.True(Play.Until(() => Play.Text(L + "/nowPrice") == "30元"));
+        Assert.Equal("multiple3", Play.Find(L + "/oldPrice/num1").GetComponent<UISprite>().spriteName);
+        Assert.Equal("x20", Play.Text(L + "/item1/yellowCountTxt"));
+        Play.Click(L + "/item1/getBtn");
+        Assert.NotNull(Play.Find(L + "/item1/getTxt"));
+        Play.Click(L + "/closeBtn");
+
+        Play.Click("IndexMain/parent/IndexPanel/updateWelfareBtn");
+        Assert.True(Play.Until(() => Play.Text(U + "/titleTxt") == "版本2更新奖励"));
+        Assert.Equal("x5", Play.Text(U + "/grid/ItemBox2/countTxt"));
+        Play.Click(U + "/getBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("ActUpdate.reward")));
+        Assert.Equal(new[] { "ActFirstPay.reward", "ActTimeLimit.reward", "ActUpdate.reward" }, server.Requests.FindAll(r => r.EndsWith(".reward")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
     public void J48TheMainScreensLevelGiftPreviewsTheNextGiftWithoutClaimingIt()
     {
         GameServer server = IndexTests.LoginToIndex(2, "\"ActLevelGift.reward\": {}");
@@ -124,6 +178,40 @@ public class ActivityTests
     }
 
     [Fact]
+    public void J49TargetsVersionsAndWonderRanksShowTheirRowsAndClaimWhatIsDone()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, Wonder + ", \"ActRank.getinfo\": {\"act\": {\"start_time\": 1796083200, \"end_time\": 1796688000, \"box\": {\"r1\": [" +
+            "{\"start\": 1, \"res\": \"3:1002:50\", \"first\": \"路人甲\"}, {\"start\": 3, \"res\": \"3:1001:20\", \"first\": \"勇者小明\"}]}}, " +
+            "\"ranks\": {\"r1\": {\"rank\": 3, \"state\": 1, \"desc\": \"战力排名前十得奖励\", \"enable\": 1, \"order\": 21, \"title\": \"战力排行\", \"title_short\": \"战力榜\"}}}, \"ActRank.reward\": {}, " +
+            "\"ActTarget.getinfo\": {\"list\": [{\"id\": 1, \"num\": 5, \"max\": 10}, {\"id\": 2, \"num\": 1, \"max\": 1}], \"end_time\": 1796688000}, " +
+            "\"ActTarget.reward\": {\"id\": 3, \"num\": 1, \"max\": 10, \"oldid\": 2}, \"ActVersion.getinfo\": {\"list\": [1]}, \"ActVersion.reward\": {\"id\": 2}");
+        const string A = "IndexMain/parent/ActivityPanel", T = A + "/TargetPanel/list/grid/itemObject(Clone)", V = A + "/VersionPanel/list/table/itemObject(Clone)";
+        Play.Click("IndexMain/parent/IndexPanel/activityBtn");
+        Play.Click(A + "/btn4");
+        Assert.True(Play.Until(() => Play.Text(T + "/countTxt") == "[00ff00]1 / 1[-]"));
+        Assert.Null(Row(T, 1, "getBtn"));
+        Play.Click(T + "/getBtn");
+        Assert.True(Play.Until(() => Play.Text(T + "/titleTxt") == "[ffffff]进行十次召唤[-]"));
+
+        Play.Click(A + "/btn10");
+        Assert.True(Play.Until(() => Play.Text(V + "/titleTxt") == "版本1.0.0 (2026-11-01)" && Play.Find(V + "/getBtn") == null));
+        Row(V, 1, "getBtn").SendMessage("OnClick");
+        Assert.True(Play.Until(() => Row(V, 1, "getBtn") == null));
+
+        Assert.True(Play.Until(() => Play.Find(A + "/grid/btn21") != null));
+        Play.Click(A + "/grid/btn21");
+        const string R = A + "/wonderRankPanel/list/grid/itemObject(Clone)";
+        Assert.Equal("我的排名: 3", Play.Text(A + "/wonderRankPanel/rankTxt"));
+        Assert.False(Row(R, 1, "getBtn").GetComponent<UIButton>().isEnabled);
+        Assert.Equal("勇者小明", Play.Text(R + "/countTxt"));
+        Play.Click(R + "/getBtn");
+        Assert.Null(Play.Find(R + "/getBtn"));
+        Assert.True(Play.Until(() => server.Requests.Contains("ActRank.reward {\"type\":\"r1\"}")));
+        Assert.Equal(new[] { "ActTarget.reward {\"id\":2}", "ActVersion.reward {\"id\":2}" }, server.Requests.FindAll(r => r.StartsWith("ActTarget.reward") || r.StartsWith("ActVersion.reward")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
     public void J50QuickRiseOpensFromTheCatchUpEntryTheServerShowsAndBuysAfterTheDiamondDialog()
     {
         GameServer server = IndexTests.LoginToIndex(5, "\"ActCatchup.do\": {}");
@@ -139,6 +227,44 @@ public class ActivityTests
         Assert.True(Play.Until(() => Play.Find("IndexMain/parent/QuickRisePanel") == null));
         Assert.Null(Play.Find("IndexMain/parent/IndexPanel/giftBtn10"));
         Assert.Contains("ActCatchup.do", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J50MealExchangeAndQuestionnaireSendTheirRequestsAndShowTheResults()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, Wonder + ", \"ActRank.getinfo\": {\"ranks\": {}}, \"ActMeal.getinfo\": {\"list\": {}, \"online\": 10, \"tips\": 1}, \"ActMeal.reward\": {\"id\": 2}, " +
+            "\"FriendWar.getinfo\": {\"expire\": 1765040000, \"list\": [" + string.Join(", ", System.Linq.Enumerable.Range(1, 6).Select(i => "{\"id\": \"3000" + i + "\", \"name\": \"剑士\", \"level\": 10, \"cpi\": 2000, \"quality\": 2}")) + "]}, \"FriendWar.exchange\": {\"data\": {}, \"change\": {\"role\": {\"friendship\": 80}}}, " +
+            "\"ActVote.getinfo\": {\"title\": \"玩家问卷\", \"info\": \"你最喜欢哪位英雄?\", \"state\": 1, \"end_time\": 1796688000}, \"ActVote.vote\": {}");
+        const string M = "IndexMain/parent/ActivityPanel/MealPanel/list/grid/itemObject(Clone)", E = "IndexMain/parent/ExchangePanel", Q = "IndexMain/parent/QuestionnairePanel";
+        Play.Click("IndexMain/parent/IndexPanel/activityBtn");
+        Play.Click("IndexMain/parent/ActivityPanel/btn3");
+        Assert.True(Play.Until(() => Play.Text(M + "/titleTxt") == "在线30分钟"));
+        Assert.Equal("18:00-20:00", Row(M, 1, "titleTxt").GetComponent<UILabel>().text);
+        Row(M, 1, "getBtn").SendMessage("OnClick");
+        Assert.True(Play.Until(() => Row(M, 1, "getBtn") == null));
+        Play.Click("IndexMain/parent/ActivityPanel/returnBtn");
+
+        Play.Click("IndexMain/parent/IndexPanel/friendFightBtn");
+        Play.Click("IndexMain/parent/FriendFightPanel/exchangeBtn");
+        Assert.Equal("[00C0FF]经验书[-] X 5", Play.Text(E + "/scroll/grid/itemObject(Clone)/nameTxt"));
+        Assert.Equal("[ff0000]0[-]/50友情点", Play.Text(E + "/scroll/grid/itemObject(Clone)/prizeTxt1"));
+        Play.Click(E + "/scroll/grid/itemObject(Clone)/okBtn");
+        Assert.True(Play.Until(() => Play.Text(E + "/bg1/firend/firendTxt") == "80"));
+        Assert.Equal("[00ff00]80[-]/50友情点", Play.Text(E + "/scroll/grid/itemObject(Clone)/prizeTxt1"));
+        Play.Click(E + "/returnBtn");
+
+        Play.Click("IndexMain/parent/IndexPanel/questionnaireBtn");
+        Assert.True(Play.Until(() => Play.Text(Q + "/describeTxt2") == "你最喜欢哪位英雄?"));
+        Play.Type(Q + "/Sprite/dialogTxt", "艾伦和莉娜都喜欢");
+        Play.Click(Q + "/gotoBtn");
+        Assert.True(Tipped("答案不能超过5个字"));
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("ActVote.vote"));
+        Play.Type(Q + "/Sprite/dialogTxt", "艾伦");
+        Play.Click(Q + "/gotoBtn");
+        Assert.True(Play.Until(() => Play.Find(Q + "/gotoBtn") == null));
+        Assert.Equal(new[] { "ActMeal.reward {\"id\":2}", "FriendWar.exchange {\"id\":1}", "ActVote.vote {\"vote\":\"艾伦\"}" },
+            server.Requests.FindAll(r => r.StartsWith("ActMeal.reward") || r.StartsWith("FriendWar.exchange") || r.StartsWith("ActVote.vote")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
