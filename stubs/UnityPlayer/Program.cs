@@ -16,7 +16,7 @@ public static class Program
         string scene = args.Length > 0 ? args[0] : "Empty";
         Engine.LoadSceneNow(scene);
         Engine.Frame();
-        Console.WriteLine("scene " + scene + " opened; commands: tree [PATH], click PATH, input PATH TEXT, submit PATH, drag PATH ONTO, press PATH SECONDS, wait SECONDS, prefab RESOURCE [OBJECT/]FIELD PATH..., quit");
+        Console.WriteLine("scene " + scene + " opened; commands: tree [PATH], click PATH, input PATH TEXT, submit PATH, drag PATH ONTO, press PATH SECONDS, wait SECONDS, prefab RESOURCE [OBJECT/]FIELD PATH... (or PATH +CLASS, PATH hidden), quit");
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -115,13 +115,19 @@ public static class Program
     /// objects at the PATHs (grown as placeholders) are added to the list FIELD of the component at OBJECT that has
     /// it ("prefab RESOURCE [OBJECT/]FIELD PATH...", a FIELD of "-" only grows them; a component or object FIELD points at
     /// the one at PATH), or the object at PATH carries the
-    /// game's classes CLASS, leaving the fields FIELD of each empty ("prefab RESOURCE PATH +CLASS [-FIELD...]..."). Copies made later carry them.
+    /// game's classes CLASS, leaving the fields FIELD of each empty ("prefab RESOURCE PATH +CLASS [-FIELD...]..."), or the object at
+    /// PATH starts hidden, as a prefab keeps a sub-panel until its screen shows it ("prefab RESOURCE PATH hidden"). Copies made later carry them.
     /// </summary>
     private static string Prefab(string resource, string text)
     {
         string[] words = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (resource == null || words.Length == 0) return "prefab needs RESOURCE [OBJECT/]FIELD PATH...";
         if (!(Resources.Load(resource) is GameObject prefab)) return "not a prefab: " + resource;
+        if (words.Length == 2 && words[1] == "hidden")
+        {
+            prefab.transform.Find(words[0]).gameObject.SetActive(false);
+            return "prefab " + resource + ": " + words[0] + " starts hidden";
+        }
         if (words.Length >= 2 && words[1].StartsWith("+"))
         {
             Component added = null;

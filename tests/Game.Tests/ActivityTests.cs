@@ -23,6 +23,19 @@ public class ActivityTests
         return at != null && at.gameObject.activeSelf ? at.gameObject : null;
     }
 
+    /// <summary>The welfare prefabs' content: the old price's digits, the update's reward boxes, the recharge's welfare page kept hidden until its button shows it.</summary>
+    private static void WelfarePrefabs()
+    {
+        UnityEngine.Transform limit = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/LimitWelfarePanel")).transform;
+        limit.Find("oldPrice/num1");
+        limit.Find("oldPrice/num2");
+        limit.Find("oldPrice/num3");
+        UnityEngine.Transform update = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/UpdateWelfarePanel")).transform;
+        update.Find("grid/ItemBox1");
+        update.Find("grid/ItemBox2");
+        ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/RechargePanel")).transform.Find("panel").gameObject.SetActive(false);
+    }
+
     [Fact]
     public void J47TheActivityListShowsTheServersActivitiesOpensEachPageAndSendsATypedKey()
     {
@@ -107,14 +120,7 @@ public class ActivityTests
         GameServer server = IndexTests.LoginToIndex(5, Wonder + ", \"ActRank.getinfo\": {\"ranks\": {}}, \"ActFirstPay.getinfo\": {\"state\": 1, \"expire\": 1796688000}, \"ActFirstPay.reward\": {}, " +
             "\"ActTimeLimit.getinfo\": {\"card\": 1, \"done\": 0, \"gift\": 0, \"firstpay\": 1}, \"ActTimeLimit.reward\": {}, " +
             "\"ActUpdate.getinfo\": {\"title\": \"新版本\", \"content\": \"新增活动\", \"res\": \"3:1001:10;3:1002:5\", \"version\": 2, \"state\": 1}, \"ActUpdate.reward\": {}");
-        // the prefabs' digits of the old price and reward boxes
-        UnityEngine.Transform limit = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/LimitWelfarePanel")).transform;
-        limit.Find("oldPrice/num1");
-        limit.Find("oldPrice/num2");
-        limit.Find("oldPrice/num3");
-        UnityEngine.Transform update = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/UpdateWelfarePanel")).transform;
-        update.Find("grid/ItemBox1");
-        update.Find("grid/ItemBox2");
+        WelfarePrefabs();
         const string A = "IndexMain/parent/ActivityPanel", L = "IndexMain/parent/LimitWelfarePanel", U = "IndexMain/parent/UpdateWelfarePanel";
 
         Play.Click("IndexMain/parent/IndexPanel/activityBtn");
@@ -140,6 +146,28 @@ public class ActivityTests
         Play.Click(U + "/getBtn");
         Assert.True(Play.Until(() => server.Requests.Contains("ActUpdate.reward")));
         Assert.Equal(new[] { "ActFirstPay.reward", "ActTimeLimit.reward", "ActUpdate.reward" }, server.Requests.FindAll(r => r.EndsWith(".reward")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J48TheRechargeWelfareOpensFromTheLimitedWelfareAndClaimsTheBoughtCardsGift()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"ActTimeLimit.getinfo\": {\"card\": 1, \"done\": 1, \"gift\": 0, \"firstpay\": 1}, " +
+            "\"Vip.getinfo\": {\"logs\": {}, \"cards\": [{\"id\": 1, \"expire\": 1796688000, \"gift\": 1, \"daily\": 0}, {\"id\": 2, \"gift\": 0}, {\"id\": 3, \"gift\": 0}]}, \"Vip.gift\": {\"id\": 1}");
+        WelfarePrefabs();
+        const string W = "IndexMain/parent/RechargePanel/panel";
+        Play.Click("IndexMain/parent/IndexPanel/giftBtn6");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/LimitWelfarePanel/item2/getBtn") != null));
+        Play.Click("IndexMain/parent/LimitWelfarePanel/item2/getBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/RechargePanel/tipNum/numTxt") == "1"));
+        Assert.Null(Play.Find(W));
+        Play.Click("IndexMain/parent/RechargePanel/welfareBtn");
+        Assert.Equal("月卡福利", Play.Text(W + "/titleTxt"));
+        Assert.Equal("x10", Play.Text(W + "/cardWelfareSp/bg/Grid/ItemBox1/countTxt"));
+        Play.Click(W + "/getBtn");
+        Assert.True(Play.Until(() => Play.Find(W + "/gotTxt") != null));
+        Assert.Null(Play.Find(W + "/getBtn"));
+        Assert.Contains("Vip.gift {\"id\":1}", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
