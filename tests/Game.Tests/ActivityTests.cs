@@ -24,6 +24,9 @@ public class ActivityTests
     }
 
     /// <summary>The welfare prefabs' content: the old price's digits, the update's reward boxes, the recharge's welfare page kept hidden until its button shows it.</summary>
+    /// <summary>What the server received and what threw, for a failed wait.</summary>
+    private static string Seen(GameServer server) { return string.Join(",", server.Requests) + " | " + string.Join("\n", UnityEngine.Engine.Errors); }
+
     private static void WelfarePrefabs()
     {
         UnityEngine.Transform limit = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/LimitWelfarePanel")).transform;
@@ -157,15 +160,15 @@ public class ActivityTests
         WelfarePrefabs();
         const string W = "IndexMain/parent/RechargePanel/panel";
         Play.Click("IndexMain/parent/IndexPanel/giftBtn6");
-        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/LimitWelfarePanel/item2/getBtn") != null));
+        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/LimitWelfarePanel/item2/getBtn") != null), "A " + Seen(server));
         Play.Click("IndexMain/parent/LimitWelfarePanel/item2/getBtn");
-        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/RechargePanel/tipNum/numTxt") == "1"));
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/RechargePanel/tipNum/numTxt") == "1"), "B " + Seen(server));
         Assert.Null(Play.Find(W));
         Play.Click("IndexMain/parent/RechargePanel/welfareBtn");
         Assert.Equal("月卡福利", Play.Text(W + "/titleTxt"));
         Assert.Equal("x10", Play.Text(W + "/cardWelfareSp/bg/Grid/ItemBox1/countTxt"));
         Play.Click(W + "/getBtn");
-        Assert.True(Play.Until(() => Play.Find(W + "/gotTxt") != null));
+        Assert.True(Play.Until(() => Play.Find(W + "/gotTxt") != null), "C " + Seen(server));
         Assert.Null(Play.Find(W + "/getBtn"));
         Assert.Contains("Vip.gift {\"id\":1}", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
@@ -293,6 +296,40 @@ public class ActivityTests
         Assert.True(Play.Until(() => Play.Find(Q + "/gotoBtn") == null));
         Assert.Equal(new[] { "ActMeal.reward {\"id\":2}", "FriendWar.exchange {\"id\":1}", "ActVote.vote {\"vote\":\"艾伦\"}" },
             server.Requests.FindAll(r => r.StartsWith("ActMeal.reward") || r.StartsWith("FriendWar.exchange") || r.StartsWith("ActVote.vote")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J50TheMerchantBuysForCoinsAtOnceAndForDiamondsAfterTheDialogAndMarksTheGoodsBought()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, Wonder + ", \"ActRank.getinfo\": {\"ranks\": {}}, \"ActGoblin.getinfo\": {\"num\": 1, \"buy\": 0, \"list\": {\"1\": \"1\", \"2\": \"1\"}}, " +
+            "\"ActGoblin.buy\": [{\"data\": {\"id\": 1}, \"change\": {\"role\": {\"coin\": 13000}}}, {\"id\": 2}]");
+        // the prefab holds the merchant's goods in its grid
+        UnityEngine.Transform page = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/ActivityPanel")).transform.Find("MerchantPanel");
+        if (!page.TryGetComponent(out MerchantPanel merchant))
+        {
+            page.gameObject.SetActive(false);
+            merchant = page.gameObject.AddComponent<MerchantPanel>();
+            foreach (MerchantItem grown in new[] { merchant.item1, merchant.item2, merchant.item3, merchant.item4 }) UnityEngine.Object.DestroyImmediate(grown.gameObject);
+            merchant.item1 = page.Find("grid/item1").GetComponent<MerchantItem>();
+            merchant.item2 = page.Find("grid/item2").GetComponent<MerchantItem>();
+            merchant.item3 = page.Find("grid/item3").GetComponent<MerchantItem>();
+            merchant.item4 = page.Find("grid/item4").GetComponent<MerchantItem>();
+        }
+        const string G = "IndexMain/parent/ActivityPanel/MerchantPanel/grid";
+        Play.Click("IndexMain/parent/IndexPanel/activityBtn");
+        Play.Click("IndexMain/parent/ActivityPanel/btn1");
+        Assert.True(Play.Until(() => Play.Text(G + "/item1/nameTxt") == "[00FF00]体力药水[-] x20"));
+        Play.Click(G + "/item1/useBtn");
+        Assert.True(Play.Until(() => Play.Text(G + "/item1/getTxt") == "已购买"));
+        Assert.Equal("13000", Play.Text("IndexMain/parent/IndexPanel/resPanel/coinTxt"));
+        Play.Click(G + "/item2/sellBtn");
+        Assert.Equal("确定花费50钻石购买[00C0FF]经验书[-]吗?", Play.Text("DiamondsDialog/context"));
+        Assert.Equal(new[] { "ActGoblin.buy {\"id\":1}" }, server.Requests.FindAll(r => r.StartsWith("ActGoblin.buy")));
+        Play.Click("DiamondsDialog/okBtn");
+        Assert.True(Play.Until(() => Play.Find(G + "/item2/getTxt") != null));
+        Assert.Null(Play.Find(G + "/item2/sellBtn"));
+        Assert.Equal(new[] { "ActGoblin.buy {\"id\":1}", "ActGoblin.buy {\"id\":2}" }, server.Requests.FindAll(r => r.StartsWith("ActGoblin.buy")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 

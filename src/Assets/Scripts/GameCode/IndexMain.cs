@@ -696,7 +696,7 @@ public class IndexMain : BaseMonoBehaviour {
                 if (info.parent == "ActivityPanel") {
                     GameObject page = go.transform.Find(info.id).gameObject;
                     page.SetActive(false);
-                    page.AddComponent(System.Type.GetType(info.id));
+                    if (page.GetComponent(info.id) == null) page.AddComponent(System.Type.GetType(info.id));
                     bindTab(go.transform.Find("btn" + info.order).gameObject, page);
                 }
             }
