@@ -23,10 +23,10 @@ public class ActivityTests
         return at != null && at.gameObject.activeSelf ? at.gameObject : null;
     }
 
-    /// <summary>The welfare prefabs' content: the old price's digits, the update's reward boxes, the recharge's welfare page kept hidden until its button shows it.</summary>
     /// <summary>What the server received and what threw, for a failed wait.</summary>
     private static string Seen(GameServer server) { return string.Join(",", server.Requests) + " | " + string.Join("\n", UnityEngine.Engine.Errors); }
 
+    /// <summary>The welfare prefabs' content: the old price's digits, the update's reward boxes, the recharge's welfare page kept hidden until its button shows it.</summary>
     private static void WelfarePrefabs()
     {
         UnityEngine.Transform limit = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/LimitWelfarePanel")).transform;
