@@ -23,9 +23,6 @@ public class ActivityTests
         return at != null && at.gameObject.activeSelf ? at.gameObject : null;
     }
 
-    /// <summary>What the server received and what threw, for a failed wait.</summary>
-    private static string Seen(GameServer server) { return string.Join(",", server.Requests) + " | " + string.Join("\n", UnityEngine.Engine.Errors); }
-
     /// <summary>The welfare prefabs' content: the old price's digits, the update's reward boxes, the recharge's welfare page kept hidden until its button shows it.</summary>
     private static void WelfarePrefabs()
     {
@@ -160,15 +157,15 @@ public class ActivityTests
         WelfarePrefabs();
         const string W = "IndexMain/parent/RechargePanel/panel";
         Play.Click("IndexMain/parent/IndexPanel/giftBtn6");
-        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/LimitWelfarePanel/item2/getBtn") != null), "A " + Seen(server));
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/LimitWelfarePanel/nowPrice") == "30元"));
         Play.Click("IndexMain/parent/LimitWelfarePanel/item2/getBtn");
-        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/RechargePanel/tipNum/numTxt") == "1"), "B " + Seen(server));
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/RechargePanel/tipNum/numTxt") == "1"));
         Assert.Null(Play.Find(W));
         Play.Click("IndexMain/parent/RechargePanel/welfareBtn");
         Assert.Equal("月卡福利", Play.Text(W + "/titleTxt"));
         Assert.Equal("x10", Play.Text(W + "/cardWelfareSp/bg/Grid/ItemBox1/countTxt"));
         Play.Click(W + "/getBtn");
-        Assert.True(Play.Until(() => Play.Find(W + "/gotTxt") != null), "C " + Seen(server));
+        Assert.True(Play.Until(() => Play.Find(W + "/gotTxt") != null));
         Assert.Null(Play.Find(W + "/getBtn"));
         Assert.Contains("Vip.gift {\"id\":1}", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
