@@ -16,7 +16,7 @@ public static class Program
         string scene = args.Length > 0 ? args[0] : "Empty";
         Engine.LoadSceneNow(scene);
         Engine.Frame();
-        Console.WriteLine("scene " + scene + " opened; commands: tree [PATH], click PATH, input PATH TEXT, submit PATH, drag PATH ONTO, press PATH SECONDS, wait SECONDS, prefab RESOURCE [OBJECT/]FIELD PATH..., quit");
+        Console.WriteLine("scene " + scene + " opened; commands: tree [PATH], click PATH, input PATH TEXT, submit PATH, drag PATH ONTO, press PATH SECONDS, wait SECONDS, prefab RESOURCE [OBJECT/]FIELD PATH... (or PATH +CLASS, PATH off), quit");
         string line;
         while ((line = Console.ReadLine()) != null)
         {
