@@ -114,7 +114,7 @@ public static class Program
     /// Prefab content that placeholders cannot guess (the items of a serialized list): under the prefab RESOURCE, the
     /// objects at the PATHs (grown as placeholders) are added to the list FIELD of the component at OBJECT that has
     /// it ("prefab RESOURCE [OBJECT/]FIELD PATH...", a FIELD of "-" only grows them; a component or object FIELD points at
-    /// the one at PATH), or the object at PATH carries the
+    /// the one at PATH; an array field is set to them; "hidden" leaves them inactive), or the object at PATH carries the
     /// game's classes CLASS, leaving the fields FIELD of each empty ("prefab RESOURCE PATH +CLASS [-FIELD...]..."). Copies made later carry them.
     /// </summary>
     private static string Prefab(string resource, string text)
@@ -141,6 +141,12 @@ public static class Program
             }
             return "prefab " + resource + ": " + words[0] + " carries " + string.Join(", ", words.Where(w => w.StartsWith("+")).Select(w => w.Substring(1)));
         }
+        if (words[0] == "hidden")
+        {
+            // objects the prefab keeps inactive until the screen's code shows them
+            foreach (string p in words.Skip(1)) prefab.transform.Find(p).gameObject.SetActive(false);
+            return "prefab " + resource + ": " + (words.Length - 1) + " objects hidden";
+        }
         int cut = words[0].LastIndexOf('/');
         Transform owner = cut < 0 ? prefab.transform : prefab.transform.Find(words[0].Substring(0, cut));
         string field = words[0].Substring(cut + 1);
@@ -155,6 +161,18 @@ public static class Program
                 GameObject at = owner.Find(words[1]).gameObject;
                 f.SetValue(c, f.FieldType == typeof(GameObject) ? at : at.GetComponent(f.FieldType));
                 return "prefab " + resource + ": " + words[0] + " is " + words[1];
+            }
+            if (f != null && f.FieldType.IsArray)
+            {
+                // an array of the prefab: the objects at the PATHs, in order
+                Array array = Array.CreateInstance(f.FieldType.GetElementType(), words.Length - 1);
+                for (int i = 1; i < words.Length; i++)
+                {
+                    GameObject go = owner.Find(words[i]).gameObject;
+                    array.SetValue(f.FieldType.GetElementType() == typeof(GameObject) ? go : (object)go.GetComponent(f.FieldType.GetElementType()), i - 1);
+                }
+                f.SetValue(c, array);
+                return "prefab " + resource + ": " + array.Length + " objects in " + words[0];
             }
             if (f == null || !(f.GetValue(c) is System.Collections.IList found)) continue;
             list = found;

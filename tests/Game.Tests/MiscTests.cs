@@ -190,4 +190,38 @@ public class MiscTests
         Assert.Equal(new[] { "Rich.getinfo", "Rich.play {\"point\":\"2\"}" }, server.Requests.FindAll(r => r.StartsWith("Rich")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J57TheMazeShowsItsFloorWalksOntoAStoneAndWithoutABadRuneOnlyTips()
+    {
+        // the maze's stones and walls as its prefab holds them, its rune effect hidden until a rune shows
+        UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/MazePanel")).transform;
+        MazePanel maze = prefab.GetComponent<MazePanel>();
+        System.Func<int, int, int, int, UnityEngine.GameObject[]> cells = (grid, rows, cols, odd) => System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(
+            System.Linq.Enumerable.Range(0, rows * cols), k => prefab.Find("grid" + grid + "/" + ((k / cols) * 2 + odd / 2) + "_" + ((k % cols) * 2 + odd % 2)).gameObject));
+        maze.gridArr = cells(1, 7, 8, 0); maze.gapXArr = cells(2, 6, 8, 2); maze.gapYArr = cells(3, 7, 7, 1);
+        maze.fuEffect.gameObject.SetActive(false);
+        string info = "{\"id\": 1, \"type\": 1, \"row\": 0, \"col\": 0, \"box_num\": 0, \"box_max\": 1, \"npc_num\": 0, \"npc_max\": 1, \"search_num_1\": 1, " +
+            "\"list\": \"0_0\", \"events\": [{\"row\": 0, \"col\": 2, \"id\": 1}], \"finish\": {}}";
+        GameServer server = IndexTests.LoginToIndex(5, "\"Maze.getinfo\": " + info + ", \"Maze.run\": " +
+            info.Replace("\"col\": 0", "\"col\": 2").Replace("\"box_num\": 0", "\"box_num\": 1").Replace("\"0_0\"", "\"0_0,0_2\"").Replace("{}}", "{\"0_2\": \"box\"}}"));
+        const string M = "IndexMain/parent/MazePanel";
+        Play.Click("IndexMain/parent/IndexPanel/mazeBtn");
+        Assert.True(Play.Until(() => Play.Text(M + "/titleTxt") == "幽暗密林"));
+        Assert.Equal("第 1 层", Play.Text(M + "/flagTxt"));
+        Assert.Equal("免费搜寻(2)", Play.Text(M + "/awardBtn1/awardTxt"));
+        Assert.Equal("type1", Play.Find(M + "/grid1/0_2").GetComponent<UISprite>().spriteName);
+        Assert.Equal("type1a", Play.Find(M + "/grid1/0_4").GetComponent<UISprite>().spriteName);
+        Assert.Equal("event1", Play.Find(M + "/grid1/0_2/eventObj(Clone)").GetComponent<UISprite>().spriteName);
+        Assert.True(Play.Find(M + "/grid2/1_0") != null && Play.Find(M + "/grid2/1_2") == null);
+        Play.Click(M + "/grid1/0_2");
+        Assert.True(Play.Until(() => Play.Text(M + "/boxCountTxt") == "1/1"));
+        Assert.Equal("1_box", Play.Find(M + "/grid1/0_2/eventObj(Clone)").GetComponent<UISprite>().spriteName);
+        Assert.Equal("type1", Play.Find(M + "/grid1/2_2").GetComponent<UISprite>().spriteName);
+        Play.Click(M + "/clearBtn");
+        Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "当前没有负面符文");
+        Play.Wait(0.2f);
+        Assert.Equal(new[] { "Maze.getinfo", "Maze.run {\"row\":0,\"col\":2}" }, server.Requests.FindAll(r => r.StartsWith("Maze")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }

@@ -378,6 +378,10 @@ public class CacheData : JsonData
     {
         get { return getSegment("fb_search"); }
     }
+    public JsonData fb_event
+    {
+        get { return getSegment("fb_event"); }
+    }
     public JsonData chat_robot
     {
         get { return getSegment("chat_robot"); }
