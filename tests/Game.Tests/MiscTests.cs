@@ -224,4 +224,55 @@ public class MiscTests
         Assert.Equal(new[] { "Maze.getinfo", "Maze.run {\"row\":0,\"col\":2}" }, server.Requests.FindAll(r => r.StartsWith("Maze")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J53TheQuestsShowTheServersQuestsAndAClaimedOneGivesWayToTheNext()
+    {
+        // the quest board carries QuestPanel; a quest row has its own reward grid, its go button hidden until shown
+        UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/QuestAndHeroPanel")).transform;
+        QuestScrollItem row = prefab.Find("quest").GetComponent<QuestPanel>().list.itemObject.GetComponent<QuestScrollItem>();
+        row.grid = row.transform.Find("grid").GetComponent<UIGrid>();
+        row.goBtn.SetActive(false);
+        GameServer server = IndexTests.LoginToIndex(5, "\"Quest.getinfo\": {\"list\": {\"1\": {\"num\": 5, \"max\": 5, \"state\": 1}, \"2\": {\"num\": 1, \"max\": 3, \"state\": 0}}}, " +
+            "\"Quest.done\": {\"data\": {\"id\": 1, \"nextid\": 3, \"num\": 5, \"max\": 10, \"state\": 0}, \"change\": {\"role\": {\"coin\": 18500}}}");
+        const string Q = "IndexMain/parent/QuestAndHeroPanel/quest/list/grid/";
+        Play.Click("IndexMain/parent/IndexPanel/questBtn");
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.quest.doneCount == 1));
+        UnityEngine.Transform grid = Play.Find(Q.TrimEnd('/')).transform;
+        Assert.Equal("初出茅庐", grid.GetChild(0).Find("titleTxt").GetComponent<UILabel>().text);
+        Assert.Equal("角色达到 5 级 (5/5)", grid.GetChild(0).Find("questTxt").GetComponent<UILabel>().text);
+        Assert.Equal("在试炼中走 3 步 (1/3)", Play.Text(Q + "itemObject(Clone)/questTxt"));
+        Assert.True(Play.Find(Q + "itemObject(Clone)/goBtn") != null && Play.Find(Q + "itemObject(Clone)/awardBtn") == null);
+        grid.GetChild(0).Find("awardBtn").SendMessage("OnClick");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/IndexPanel/resPanel/coinTxt") == "18500"));
+        Assert.True(Play.Until(() => grid.GetChild(grid.childCount - 1).Find("titleTxt").GetComponent<UILabel>().text == "小有名气"));
+        Assert.Equal("未完成", grid.GetChild(grid.childCount - 1).Find("undoneTxt").GetComponent<UILabel>().text);
+        Assert.Contains("Quest.getinfo", server.Requests);
+        Assert.Contains("Quest.done {\"id\":1}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J59AnAdventureMonsterTalksShowsItsRewardAndItsFightIsSentWhileTheTeamWalksOn()
+    {
+        const string Start = "{\"id\": 2, \"openid\": 2, \"cross\": CROSS, \"first\": 0, \"startTime\": 0, \"point\": 100, \"boxPoint\": 0, \"boxTime\": 0}";
+        GameServer server = IndexTests.LoginToIndex(5, "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"level\": 12, \"cpi\": 980, \"pos\": 1}}}, " +
+            "\"RoleExplore.start\": " + Start.Replace("CROSS", "0") + ", \"RoleExplore.event\": {\"data\": {}, \"push\": {\"RoleExplore.start\": " + Start.Replace("CROSS", "1") + "}}");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/adventrue/Avatar4") != null));
+        Play.Click("IndexMain/adventrue/newRightBtn");
+        Play.Click("IndexMain/fightNotenoughPanel/goBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/adventrue/mapNameTxt") == "1-2 森林小径"));
+        Play.Click("IndexMain/adventrue/eventBtn");
+        const string M = "IndexMain/parent/MonsterAttackPanel";
+        Assert.True(Play.Until(() => Play.Text(M + "/talkTxt") == "站住! 把钱留下"));
+        Assert.Equal("[00FF00]体力药水[-] x1", Play.Text(M + "/bg/itemTxt1"));
+        Play.Click(M + "/okBtn");
+        Assert.Equal("休想!", Play.Text(M + "/talkTxt"));
+        Play.Click(M + "/okBtn");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/adventrue/stone1").GetComponent<UISprite>().spriteName == "Eventpointfinsh"));
+        Assert.Null(Play.Find(M));
+        Play.Wait(3);
+        Assert.Equal(new[] { "RoleExplore.start {\"id\":1}", "RoleExplore.event {\"index\":1}" }, server.Requests.FindAll(r => r.StartsWith("RoleExplore")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }

@@ -103,6 +103,8 @@ public class IndexMain : BaseMonoBehaviour {
         Socket.addCallBack(CMD.Chat_msg, chatPanel.onMsg);
         Socket.addCallBack(CMD.RoleItem_list, onItemList);
         Socket.addCallBack(CMD.RoleHero_getHeros, onHeroList);
+        Socket.addCallBack(CMD.Quest_getinfo, onQuestList);
+        Socket.addCallBack(CMD.Quest_done, onQuestDone);
     }
 
     void OnDisable() {
@@ -111,6 +113,8 @@ public class IndexMain : BaseMonoBehaviour {
         Socket.removeCallBack(CMD.Chat_msg, chatPanel.onMsg);
         Socket.removeCallBack(CMD.RoleItem_list, onItemList);
         Socket.removeCallBack(CMD.RoleHero_getHeros, onHeroList);
+        Socket.removeCallBack(CMD.Quest_getinfo, onQuestList);
+        Socket.removeCallBack(CMD.Quest_done, onQuestDone);
     }
 
     /// <summary>
@@ -121,11 +125,33 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     /// <summary>
-    /// 进入主场景时取英雄: 英雄、阵容、装备等界面按它显示
+    /// 进入主场景时取英雄: 英雄、阵容、装备等界面按它显示, 冒险地图上走着出战的英雄
     /// </summary>
     void onHeroList(JsonData msg) {
         Data.hero.initData(msg["data"]);
         Data.hero.init();
+        if (Data.hero.fightList != null) {
+            adventrue.initHeroList();
+        }
+    }
+
+    /// <summary>
+    /// 任务: 取到后打开任务界面, 任务板列出它们
+    /// </summary>
+    void onQuestList(JsonData msg) {
+        Data.quest.initData(msg["data"]);
+        Data.quest.init();
+        questAndHeroPanel = showPanel("QuestAndHeroPanel", 0).GetComponent<QuestAndHeroPanel>();
+    }
+
+    /// <summary>
+    /// 任务奖励已领取: 换成下一个任务, 刷新打开的任务列表
+    /// </summary>
+    void onQuestDone(JsonData msg) {
+        Data.quest.updateQuest(msg["data"]);
+        if (questAndHeroPanel != null) {
+            questAndHeroPanel.quest.GetComponent<QuestPanel>().show();
+        }
     }
 
     /// <summary>
@@ -831,6 +857,10 @@ public class IndexMain : BaseMonoBehaviour {
         hidePanel("MysteryPanel");
     }
 
+    public void showQuestAndHeroPanel() {
+        Socket.Send(CMD.Quest_getinfo);
+    }
+
     public void showMazePanel() {
         openPanel("MazePanel");
     }
@@ -1032,7 +1062,7 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     public void showMonsterPanel(main_event info) {
-        showPanel("MonsterPanel", info);
+        showPanel("MonsterAttackPanel", info);
     }
 
     public void showGivePanel(main_event info) {

@@ -84,6 +84,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject mazeBtn;
     public GameObject mysteryBtn;
     public GameObject balanceBtn;
+    public GameObject questBtn;
 
     /// <summary>
     /// 活动入口(按活动排在一个格子里)
@@ -173,6 +174,7 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(mazeBtn).onClick = onClick;
         UIEventListener.Get(mysteryBtn).onClick = onClick;
         UIEventListener.Get(balanceBtn).onClick = onClick;
+        UIEventListener.Get(questBtn).onClick = onClick;
         UIEventListener.Get(headIcon.gameObject).onClick = onClick;
         main.gameGuide.bind(bagBtn, 2);
     }
@@ -282,6 +284,8 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showMysteryPanel(0);
         } else if (go == balanceBtn) {
             main.showBanlance();
+        } else if (go == questBtn) {
+            main.showQuestAndHeroPanel();
         } else if (go == headIcon.gameObject) {
             main.showHeadPicturePanel();
         }
