@@ -275,4 +275,50 @@ public class MiscTests
         Assert.Equal(new[] { "RoleExplore.start {\"id\":1}", "RoleExplore.event {\"index\":1}" }, server.Requests.FindAll(r => r.StartsWith("RoleExplore")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    /// <summary>The mystery on the event LIST names at the role's place, its event panels hidden as the prefab keeps them.</summary>
+    private static GameServer ToMysteryEvent(string list, string more)
+    {
+        UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/MysteryPanel")).transform;
+        foreach (string hidden in new[] { "buffPanel", "clickGamePanel", "digPanel", "monsterPanel", "caravanPanel", "givePanel" })
+            prefab.Find(hidden).gameObject.SetActive(false);
+        GameServer server = IndexTests.LoginToIndex(5, "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"master\": 1, \"mod\": \"hero101\", \"quality\": 3, \"pos\": 1}}}, " +
+            "\"Rich.getinfo\": {\"id\": 1, \"total\": 3, \"position\": 0, \"done\": 0, \"num\": 5, \"list\": [LIST], \"block\": [], \"effect\": {}}, ".Replace("LIST", list) + more);
+        Play.Click("IndexMain/parent/IndexPanel/mysteryBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/MysteryPanel/nameTxt") == "迷雾森林"));
+        return server;
+    }
+
+    [Fact]
+    public void J57TheMysterysDigEventDigsWhenTheTalkEndsAndShowsWhatWasFound()
+    {
+        GameServer server = ToMysteryEvent("\"1:2\", \"\", \"\"", "\"Rich.event\": {\"done\": 1}");
+        const string D = "IndexMain/parent/MysteryPanel/digPanel";
+        Assert.Equal("bigstone2", Play.Find(D + "/mine").GetComponent<UISprite>().spriteName);
+        Assert.Equal("[00C0FF]勇者小明[-]", Play.Text(D + "/nameTxt"));
+        Assert.Equal("挖掘", Play.Text(D + "/btnTxt"));
+        Assert.True(Play.Until(() => Play.Find(D + "/okBtn").GetComponent<UIButton>().isEnabled));
+        Play.Click(D + "/okBtn");
+        Assert.Null(Play.Find(D + "/okBtn"));
+        Assert.True(Play.Until(() => server.Requests.Contains("Rich.event {\"params\":0}")));
+        Play.Wait(1);
+        Assert.Null(Play.Find(D));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J59TheMysterysMonsterTalksShowsItsStrengthAndItsFightIsSent()
+    {
+        GameServer server = ToMysteryEvent("\"2:102\", \"\", \"\"", "\"Rich.event\": {\"done\": 1}");
+        const string M = "IndexMain/parent/MysteryPanel/monsterPanel";
+        Assert.StartsWith("敌方战力: ", Play.Text(M + "/descTxt"));
+        Assert.True(Play.Until(() => Play.Text(M + "/talkTxt") == "此路是我开"));
+        Assert.Equal("[00FF00]山贼[-]", Play.Text(M + "/nameTxt"));
+        Play.Click(M + "/okBtn");
+        Assert.Equal("让开!", Play.Text(M + "/talkTxt"));
+        Play.Click(M + "/okBtn");
+        Assert.Null(Play.Find(M));
+        Assert.True(Play.Until(() => server.Requests.Contains("Rich.event {\"params\":0}")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
