@@ -280,7 +280,7 @@ public class MiscTests
     private static GameServer ToMysteryEvent(string list, string more)
     {
         UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/MysteryPanel")).transform;
-        foreach (string hidden in new[] { "buffPanel", "clickGamePanel", "digPanel", "monsterPanel", "caravanPanel", "givePanel" })
+        foreach (string hidden in new[] { "buffPanel", "clickGamePanel", "digPanel", "monsterPanel", "caravanPanel", "givePanel", "quickAutoPanel" })
             prefab.Find(hidden).gameObject.SetActive(false);
         GameServer server = IndexTests.LoginToIndex(5, "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"master\": 1, \"mod\": \"hero101\", \"quality\": 3, \"pos\": 1}}}, " +
             "\"Rich.getinfo\": {\"id\": 1, \"total\": 3, \"position\": 0, \"done\": 0, \"num\": 5, \"list\": [LIST], \"block\": [], \"effect\": {}}, ".Replace("LIST", list) + more);
@@ -319,6 +319,42 @@ public class MiscTests
         Play.Click(M + "/okBtn");
         Assert.Null(Play.Find(M));
         Assert.True(Play.Until(() => server.Requests.Contains("Rich.event {\"params\":0}")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J57TheQuickAutoSweepsWithTheDiceChosenAndBelowItsVipLevelWarnsInstead()
+    {
+        GameServer server = ToMysteryEvent("\"\", \"\", \"\"", "\"RoleItem.list\": {\"data\": {\"list\": [{\"id\": 1, \"sysid\": \"1001\", \"num\": 4}]}, \"change\": {\"role\": {\"level\": 20}}}, " +
+            "\"Rich.sweep\": {\"expireTime\": 0}");
+        const string M = "IndexMain/parent/MysteryPanel";
+        Play.Click(M + "/quickAutoBtn");
+        Assert.NotNull(Play.Find("IndexMain/parent/VipWarningPanel"));
+        Assert.Null(Play.Find(M + "/quickAutoPanel/numTxt"));
+        BaseMonoBehaviour.Data.role.vip = 2;
+        Play.Click(M + "/quickAutoBtn");
+        Assert.Equal("共 14 个骰子", Play.Text(M + "/quickAutoPanel/numTxt"));
+        Assert.Equal("第 1 层", Play.Text(M + "/quickAutoPanel/titleTxt"));
+        Play.Find(M + "/quickAutoPanel/slider").GetComponent<UISlider>().value = 1;
+        Assert.Equal("14", Play.Text(M + "/quickAutoPanel/numTxt1"));
+        Play.Click(M + "/quickAutoPanel/okBtn");
+        Assert.True(Play.Until(() => Play.Find(M + "/quickAutoPanel/numTxt") == null));
+        Assert.Contains("Rich.sweep {\"id\":1,\"num\":14}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J57TheMysterysClickGameCountsTheGoblinsTapsUntilItsTimeIsUpAndSendsThem()
+    {
+        GameServer server = ToMysteryEvent("\"3:103\", \"\", \"\"", "\"Rich.event\": {\"done\": 1}");
+        const string C = "IndexMain/parent/MysteryPanel/clickGamePanel";
+        Assert.Equal("剩余 00:10", Play.Text(C + "/timeTxt"));
+        Play.Click(C + "/goblin");
+        for (int i = 0; i < 3; i++) Play.Click(C + "/goblin");
+        Assert.Equal("点击 3 次", Play.Text(C + "/countTxt"));
+        Play.Wait(11.5f);
+        Assert.True(Play.Until(() => server.Requests.Contains("Rich.event {\"params\":3}")));
+        Assert.Equal("哥布林丢下金币逃走了", Play.Text(C + "/talkTxt"));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 }
