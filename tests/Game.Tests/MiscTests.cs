@@ -357,4 +357,16 @@ public class MiscTests
         Assert.Equal("哥布林丢下金币逃走了", Play.Text(C + "/talkTxt"));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J59ARisingFightPowerIsShownCountingUpAndHidesAgain()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"RoleItem.list\": {\"data\": {\"list\": []}, \"change\": {\"role\": {\"cpi\": 1500}}}");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/fightUp") != null));
+        Assert.Equal("+1500", Play.Text("IndexMain/fightUp/addFightTxt"));
+        Assert.True(Play.Until(() => Play.Text("IndexMain/fightUp/fightTxt") == "1500"));
+        Play.Wait(5.5f);
+        Assert.Null(Play.Find("IndexMain/fightUp"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }

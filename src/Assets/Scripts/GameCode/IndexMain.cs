@@ -55,6 +55,11 @@ public class IndexMain : BaseMonoBehaviour {
     /// 冒险地图(主界面的背景): 关卡的探索与事件; 进入关卡前的战力提示
     /// </summary>
     public AdventrueMovie adventrue;
+
+    /// <summary>
+    /// 战力提升的提示
+    /// </summary>
+    public FightUp fightUp;
     public FightNotenoughPanel fightNotenoughPanel;
 
     /// <summary>
@@ -88,6 +93,7 @@ public class IndexMain : BaseMonoBehaviour {
         chatPanel.gameObject.SetActive(false);
         awardGivePanel.gameObject.SetActive(false);
         levelUpPanel.gameObject.SetActive(false);
+        fightUp.gameObject.SetActive(false);
     }
 
     void Start() {
@@ -167,13 +173,15 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     /// <summary>
-    /// 服务器推送的数据变化: 更新角色, 升级时显示升级界面与等级引导
+    /// 服务器推送的数据变化: 更新角色(战力提升时提示), 升级时显示升级界面与等级引导
     /// </summary>
     void onChange(JsonData msg) {
         IDictionary change = msg["change"];
         if (change.Contains("role")) {
             int level = Data.role.level;
+            int cpi = Data.role.cpi;
             Data.role.initData(msg["change"]["role"]);
+            fightUp.show(Data.role.cpi, Data.role.cpi - cpi);
             if (Data.role.level > level) {
                 levelUpPanel.show(true);
                 gameGuide.checkShow("level:" + Data.role.level);
