@@ -277,12 +277,12 @@ public class MiscTests
     }
 
     /// <summary>The mystery on the event LIST names at the role's place, its event panels hidden as the prefab keeps them.</summary>
-    private static GameServer ToMysteryEvent(string list, string more)
+    private static GameServer ToMysteryEvent(string list, string more, int level = 5)
     {
         UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/MysteryPanel")).transform;
         foreach (string hidden in new[] { "buffPanel", "clickGamePanel", "digPanel", "monsterPanel", "caravanPanel", "givePanel", "quickAutoPanel" })
             prefab.Find(hidden).gameObject.SetActive(false);
-        GameServer server = IndexTests.LoginToIndex(5, "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"master\": 1, \"mod\": \"hero101\", \"quality\": 3, \"pos\": 1}}}, " +
+        GameServer server = IndexTests.LoginToIndex(level, "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"master\": 1, \"mod\": \"hero101\", \"quality\": 3, \"pos\": 1}}}, " +
             "\"Rich.getinfo\": {\"id\": 1, \"total\": 3, \"position\": 0, \"done\": 0, \"num\": 5, \"list\": [LIST], \"block\": [], \"effect\": {}}, ".Replace("LIST", list) + more);
         Play.Click("IndexMain/parent/IndexPanel/mysteryBtn");
         Assert.True(Play.Until(() => Play.Text("IndexMain/parent/MysteryPanel/nameTxt") == "迷雾森林"));
@@ -367,6 +367,21 @@ public class MiscTests
         Assert.True(Play.Until(() => Play.Text("IndexMain/fightUp/fightTxt") == "1500"));
         Play.Wait(5.5f);
         Assert.Null(Play.Find("IndexMain/fightUp"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J59TheMysterysAutoPlayIsAskedAfterItsRulesAndItsRunIsShown()
+    {
+        GameServer server = ToMysteryEvent("\"\", \"\", \"\"", "\"Rich.autoplay\": {\"position\": 2, \"num\": 4, \"run\": [{\"point\": 1, \"res\": \"1:coin:100\"}, {\"point\": 1, \"res\": \"\"}]}", 10);
+        const string M = "IndexMain/parent/MysteryPanel";
+        Play.Click(M + "/autoBtn");
+        Assert.NotNull(Play.Find(M + "/autoRulePanel"));
+        Play.Click(M + "/ruleOkBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("Rich.autoplay")));
+        Assert.True(Play.Until(() => Play.Find(M + "/autoPanel") != null));
+        Assert.Equal("自动探索", Play.Text(M + "/autoPanel/bg/yellowLight/titleTxt"));
+        Play.Wait(6);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 }
