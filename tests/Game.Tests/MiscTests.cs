@@ -190,4 +190,198 @@ public class MiscTests
         Assert.Equal(new[] { "Rich.getinfo", "Rich.play {\"point\":\"2\"}" }, server.Requests.FindAll(r => r.StartsWith("Rich")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J57TheMazeShowsItsFloorWalksOntoAStoneAndWithoutABadRuneOnlyTips()
+    {
+        // the maze's stones and walls as its prefab holds them, its rune effect hidden until a rune shows
+        UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/MazePanel")).transform;
+        MazePanel maze = prefab.GetComponent<MazePanel>();
+        System.Func<int, int, int, int, UnityEngine.GameObject[]> cells = (grid, rows, cols, odd) => System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(
+            System.Linq.Enumerable.Range(0, rows * cols), k => prefab.Find("grid" + grid + "/" + ((k / cols) * 2 + odd / 2) + "_" + ((k % cols) * 2 + odd % 2)).gameObject));
+        maze.gridArr = cells(1, 7, 8, 0); maze.gapXArr = cells(2, 6, 8, 2); maze.gapYArr = cells(3, 7, 7, 1);
+        maze.fuEffect.gameObject.SetActive(false);
+        string info = "{\"id\": 1, \"type\": 1, \"row\": 0, \"col\": 0, \"box_num\": 0, \"box_max\": 1, \"npc_num\": 0, \"npc_max\": 1, \"search_num_1\": 1, " +
+            "\"list\": \"0_0\", \"events\": [{\"row\": 0, \"col\": 2, \"id\": 1}], \"finish\": {}}";
+        GameServer server = IndexTests.LoginToIndex(5, "\"Maze.getinfo\": " + info + ", \"Maze.run\": " +
+            info.Replace("\"col\": 0", "\"col\": 2").Replace("\"box_num\": 0", "\"box_num\": 1").Replace("\"0_0\"", "\"0_0,0_2\"").Replace("{}}", "{\"0_2\": \"box\"}}"));
+        const string M = "IndexMain/parent/MazePanel";
+        Play.Click("IndexMain/parent/IndexPanel/mazeBtn");
+        Assert.True(Play.Until(() => Play.Text(M + "/titleTxt") == "幽暗密林"));
+        Assert.Equal("第 1 层", Play.Text(M + "/flagTxt"));
+        Assert.Equal("免费搜寻(2)", Play.Text(M + "/awardBtn1/awardTxt"));
+        Assert.Equal("type1", Play.Find(M + "/grid1/0_2").GetComponent<UISprite>().spriteName);
+        Assert.Equal("type1a", Play.Find(M + "/grid1/0_4").GetComponent<UISprite>().spriteName);
+        Assert.Equal("event1", Play.Find(M + "/grid1/0_2/eventObj(Clone)").GetComponent<UISprite>().spriteName);
+        Assert.True(Play.Find(M + "/grid2/1_0") != null && Play.Find(M + "/grid2/1_2") == null);
+        Play.Click(M + "/grid1/0_2");
+        Assert.True(Play.Until(() => Play.Text(M + "/boxCountTxt") == "1/1"));
+        Assert.Equal("1_box", Play.Find(M + "/grid1/0_2/eventObj(Clone)").GetComponent<UISprite>().spriteName);
+        Assert.Equal("type1", Play.Find(M + "/grid1/2_2").GetComponent<UISprite>().spriteName);
+        Play.Click(M + "/clearBtn");
+        Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "当前没有负面符文");
+        Play.Wait(0.2f);
+        Assert.Equal(new[] { "Maze.getinfo", "Maze.run {\"row\":0,\"col\":2}" }, server.Requests.FindAll(r => r.StartsWith("Maze")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J53TheQuestsShowTheServersQuestsAndAClaimedOneGivesWayToTheNext()
+    {
+        // the quest board carries QuestPanel; a quest row has its own reward grid, its go button hidden until shown
+        UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/QuestAndHeroPanel")).transform;
+        QuestScrollItem row = prefab.Find("quest").GetComponent<QuestPanel>().list.itemObject.GetComponent<QuestScrollItem>();
+        row.grid = row.transform.Find("grid").GetComponent<UIGrid>();
+        row.goBtn.SetActive(false);
+        GameServer server = IndexTests.LoginToIndex(5, "\"Quest.getinfo\": {\"list\": {\"1\": {\"num\": 5, \"max\": 5, \"state\": 1}, \"2\": {\"num\": 1, \"max\": 3, \"state\": 0}}}, " +
+            "\"Quest.done\": {\"data\": {\"id\": 1, \"nextid\": 3, \"num\": 5, \"max\": 10, \"state\": 0}, \"change\": {\"role\": {\"coin\": 18500}}}");
+        const string Q = "IndexMain/parent/QuestAndHeroPanel/quest/list/grid/";
+        Play.Click("IndexMain/parent/IndexPanel/questBtn");
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.quest.doneCount == 1));
+        UnityEngine.Transform grid = Play.Find(Q.TrimEnd('/')).transform;
+        Assert.Equal("初出茅庐", grid.GetChild(0).Find("titleTxt").GetComponent<UILabel>().text);
+        Assert.Equal("角色达到 5 级 (5/5)", grid.GetChild(0).Find("questTxt").GetComponent<UILabel>().text);
+        Assert.Equal("在试炼中走 3 步 (1/3)", Play.Text(Q + "itemObject(Clone)/questTxt"));
+        Assert.True(Play.Find(Q + "itemObject(Clone)/goBtn") != null && Play.Find(Q + "itemObject(Clone)/awardBtn") == null);
+        grid.GetChild(0).Find("awardBtn").SendMessage("OnClick");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/IndexPanel/resPanel/coinTxt") == "18500"));
+        Assert.True(Play.Until(() => grid.GetChild(grid.childCount - 1).Find("titleTxt").GetComponent<UILabel>().text == "小有名气"));
+        Assert.Equal("未完成", grid.GetChild(grid.childCount - 1).Find("undoneTxt").GetComponent<UILabel>().text);
+        Assert.Contains("Quest.getinfo", server.Requests);
+        Assert.Contains("Quest.done {\"id\":1}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J59AnAdventureMonsterTalksShowsItsRewardAndItsFightIsSentWhileTheTeamWalksOn()
+    {
+        const string Start = "{\"id\": 2, \"openid\": 2, \"cross\": CROSS, \"first\": 0, \"startTime\": 0, \"point\": 100, \"boxPoint\": 0, \"boxTime\": 0}";
+        GameServer server = IndexTests.LoginToIndex(5, "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"level\": 12, \"cpi\": 980, \"pos\": 1}}}, " +
+            "\"RoleExplore.start\": " + Start.Replace("CROSS", "0") + ", \"RoleExplore.event\": {\"data\": {}, \"push\": {\"RoleExplore.start\": " + Start.Replace("CROSS", "1") + "}}");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/adventrue/Avatar4") != null));
+        Play.Click("IndexMain/adventrue/newRightBtn");
+        Play.Click("IndexMain/fightNotenoughPanel/goBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/adventrue/mapNameTxt") == "1-2 森林小径"));
+        Play.Click("IndexMain/adventrue/eventBtn");
+        const string M = "IndexMain/parent/MonsterAttackPanel";
+        Assert.True(Play.Until(() => Play.Text(M + "/talkTxt") == "站住! 把钱留下"));
+        Assert.Equal("[00FF00]体力药水[-] x1", Play.Text(M + "/bg/itemTxt1"));
+        Play.Click(M + "/okBtn");
+        Assert.Equal("休想!", Play.Text(M + "/talkTxt"));
+        Play.Click(M + "/okBtn");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/adventrue/stone1").GetComponent<UISprite>().spriteName == "Eventpointfinsh"));
+        Assert.Null(Play.Find(M));
+        Play.Wait(3);
+        Assert.Equal(new[] { "RoleExplore.start {\"id\":1}", "RoleExplore.event {\"index\":1}" }, server.Requests.FindAll(r => r.StartsWith("RoleExplore")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    /// <summary>The mystery on the event LIST names at the role's place, its event panels hidden as the prefab keeps them.</summary>
+    private static GameServer ToMysteryEvent(string list, string more, int level = 5)
+    {
+        UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/MysteryPanel")).transform;
+        foreach (string hidden in new[] { "buffPanel", "clickGamePanel", "digPanel", "monsterPanel", "caravanPanel", "givePanel", "quickAutoPanel" })
+            prefab.Find(hidden).gameObject.SetActive(false);
+        GameServer server = IndexTests.LoginToIndex(level, "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"master\": 1, \"mod\": \"hero101\", \"quality\": 3, \"pos\": 1}}}, " +
+            "\"Rich.getinfo\": {\"id\": 1, \"total\": 3, \"position\": 0, \"done\": 0, \"num\": 5, \"list\": [LIST], \"block\": [], \"effect\": {}}, ".Replace("LIST", list) + more);
+        Play.Click("IndexMain/parent/IndexPanel/mysteryBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/MysteryPanel/nameTxt") == "迷雾森林"));
+        return server;
+    }
+
+    [Fact]
+    public void J57TheMysterysDigEventDigsWhenTheTalkEndsAndShowsWhatWasFound()
+    {
+        GameServer server = ToMysteryEvent("\"1:2\", \"\", \"\"", "\"Rich.event\": {\"done\": 1}");
+        const string D = "IndexMain/parent/MysteryPanel/digPanel";
+        Assert.Equal("bigstone2", Play.Find(D + "/mine").GetComponent<UISprite>().spriteName);
+        Assert.Equal("[00C0FF]勇者小明[-]", Play.Text(D + "/nameTxt"));
+        Assert.Equal("挖掘", Play.Text(D + "/btnTxt"));
+        Assert.True(Play.Until(() => Play.Find(D + "/okBtn").GetComponent<UIButton>().isEnabled));
+        Play.Click(D + "/okBtn");
+        Assert.Null(Play.Find(D + "/okBtn"));
+        Assert.True(Play.Until(() => server.Requests.Contains("Rich.event {\"params\":0}")));
+        Play.Wait(1);
+        Assert.Null(Play.Find(D));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J59TheMysterysMonsterTalksShowsItsStrengthAndItsFightIsSent()
+    {
+        GameServer server = ToMysteryEvent("\"2:102\", \"\", \"\"", "\"Rich.event\": {\"done\": 1}");
+        const string M = "IndexMain/parent/MysteryPanel/monsterPanel";
+        Assert.StartsWith("敌方战力: ", Play.Text(M + "/descTxt"));
+        Assert.True(Play.Until(() => Play.Text(M + "/talkTxt") == "此路是我开"));
+        Assert.Equal("[00FF00]山贼[-]", Play.Text(M + "/nameTxt"));
+        Play.Click(M + "/okBtn");
+        Assert.Equal("让开!", Play.Text(M + "/talkTxt"));
+        Play.Click(M + "/okBtn");
+        Assert.Null(Play.Find(M));
+        Assert.True(Play.Until(() => server.Requests.Contains("Rich.event {\"params\":0}")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J57TheQuickAutoSweepsWithTheDiceChosenAndBelowItsVipLevelWarnsInstead()
+    {
+        GameServer server = ToMysteryEvent("\"\", \"\", \"\"", "\"RoleItem.list\": {\"list\": [{\"id\": 1, \"sysid\": \"1001\", \"num\": 4}]}, " +
+            "\"Rich.sweep\": {\"expireTime\": 0}", 20);
+        const string M = "IndexMain/parent/MysteryPanel";
+        Play.Click(M + "/quickAutoBtn");
+        Assert.NotNull(Play.Find("IndexMain/parent/VipWarningPanel"));
+        Assert.Null(Play.Find(M + "/quickAutoPanel/numTxt"));
+        BaseMonoBehaviour.Data.role.vip = 2;
+        Play.Click(M + "/quickAutoBtn");
+        Assert.Equal("共 14 个骰子", Play.Text(M + "/quickAutoPanel/numTxt"));
+        Assert.Equal("第 1 层", Play.Text(M + "/quickAutoPanel/titleTxt"));
+        Play.Find(M + "/quickAutoPanel/slider").GetComponent<UISlider>().value = 1;
+        Assert.Equal("14", Play.Text(M + "/quickAutoPanel/numTxt1"));
+        Play.Click(M + "/quickAutoPanel/okBtn");
+        Assert.True(Play.Until(() => Play.Find(M + "/quickAutoPanel/numTxt") == null));
+        Assert.Contains("Rich.sweep {\"id\":1,\"num\":14}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J57TheMysterysClickGameCountsTheGoblinsTapsUntilItsTimeIsUpAndSendsThem()
+    {
+        GameServer server = ToMysteryEvent("\"3:103\", \"\", \"\"", "\"Rich.event\": {\"done\": 1}");
+        const string C = "IndexMain/parent/MysteryPanel/clickGamePanel";
+        Assert.Equal("剩余 00:10", Play.Text(C + "/timeTxt"));
+        Play.Click(C + "/goblin");
+        for (int i = 0; i < 3; i++) Play.Click(C + "/goblin");
+        Assert.Equal("点击 3 次", Play.Text(C + "/countTxt"));
+        Play.Wait(11.5f);
+        Assert.True(Play.Until(() => server.Requests.Contains("Rich.event {\"params\":3}")));
+        Assert.Equal("哥布林丢下金币逃走了", Play.Text(C + "/talkTxt"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J59ARisingFightPowerIsShownCountingUpAndHidesAgain()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"RoleItem.list\": {\"data\": {\"list\": []}, \"change\": {\"role\": {\"cpi\": 1500}}}");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/fightUp") != null));
+        Assert.Equal("+1500", Play.Text("IndexMain/fightUp/addFightTxt"));
+        Assert.True(Play.Until(() => Play.Text("IndexMain/fightUp/fightTxt") == "1500"));
+        Play.Wait(5.5f);
+        Assert.Null(Play.Find("IndexMain/fightUp"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J59TheMysterysAutoPlayIsAskedAfterItsRulesAndItsRunIsShown()
+    {
+        GameServer server = ToMysteryEvent("\"\", \"\", \"\"", "\"Rich.autoplay\": {\"position\": 2, \"num\": 4, \"run\": [{\"point\": 1, \"res\": \"1:coin:100\"}, {\"point\": 1, \"res\": \"\"}]}", 10);
+        const string M = "IndexMain/parent/MysteryPanel";
+        Play.Click(M + "/autoBtn");
+        Assert.NotNull(Play.Find(M + "/autoRulePanel"));
+        Play.Click(M + "/ruleOkBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("Rich.autoplay")));
+        Assert.True(Play.Until(() => Play.Find(M + "/autoPanel") != null));
+        Assert.Equal("自动探索", Play.Text(M + "/autoPanel/bg/yellowLight/titleTxt"));
+        Play.Wait(6);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }

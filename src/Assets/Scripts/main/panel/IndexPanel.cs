@@ -99,6 +99,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject luckCardBtn;
     public GameObject anniversaryBtn;
     public GameObject cardCollectBtn;
+    public GameObject questBtn;
 
     /// <summary>
     /// 活动入口(按活动排在一个格子里)
@@ -203,6 +204,7 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(mazeBtn).onClick = onClick;
         UIEventListener.Get(mysteryBtn).onClick = onClick;
         UIEventListener.Get(balanceBtn).onClick = onClick;
+        UIEventListener.Get(questBtn).onClick = onClick;
         UIEventListener.Get(headIcon.gameObject).onClick = onClick;
         main.gameGuide.bind(bagBtn, 2);
     }
@@ -342,6 +344,8 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showAnniversaryPanel();
         } else if (go == cardCollectBtn) {
             main.showCardCollectPanel();
+        } else if (go == questBtn) {
+            main.showQuestAndHeroPanel();
         } else if (go == headIcon.gameObject) {
             main.showHeadPicturePanel();
         }
