@@ -213,3 +213,34 @@ public class MergeEquipTests
         Object.DestroyImmediate(equip); // the prefab as the other tests know it
     }
 }
+
+/// <summary>The compose's guides (J21): a material's add button lists where it comes from, the exchange button the stones to exchange.</summary>
+public class ComposeGuideTests
+{
+    [Fact]
+    public void J21TheComposeGuidesListTheMaterialsSourcesAndExchangeAStoneButNotWithTooFewMaterials()
+    {
+        ((GameObject)Resources.Load("panles/NewEquipMergePanel")).GetComponent<NewEquipMergePanel>().weaponToggle.value = true;
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 3, \"sysid\": \"1001\", \"num\": 5}]}, " +
+            "\"RoleMerge.composeInfo\": {\"logs\": [], \"show\": {\"1_1\": {\"key\": 4, \"value\": 30}, \"1_2\": {\"key\": 4, \"value\": 0}, \"1_3\": {\"key\": 4, \"value\": 0}}}, " +
+            "\"RoleMerge.composebuynum\": {\"num\": 1}, \"RoleMerge.composeexchange\": {\"data\": {\"id\": 1}, \"change\": {\"bag\": {\"list\": [{\"id\": 5, \"sysid\": \"stone_1\", \"num\": 1}]}}}");
+        const string C = "IndexMain/parent/NewEquipMergePanel";
+        Play.Click("IndexMain/parent/IndexPanel/equipComposeBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("RoleMerge.composeInfo")));
+        Play.Wait(0.2f);
+        Play.Click(C + "/addBtn4");
+        Transform guides = Play.Find("IndexMain/parent/MergyGuidePanel/scrollView/grid").transform;
+        Assert.Equal("冒险关卡", guides.GetChild(0).Find("titleTxt").GetComponent<UILabel>().text);
+        Assert.True(Play.Until(() => guides.GetChild(1).Find("limitTxt").GetComponent<UILabel>().text == "剩余4次"));
+        Assert.Contains("RoleMerge.composebuynum {\"id\":2}", server.Requests);
+        Play.Click("IndexMain/parent/MergyGuidePanel/closeBtn");
+        Play.Click(C + "/exchangeBtn");
+        Transform stones = Play.Find(C + "/stoneGuidePanel/scroll/grid").transform;
+        Assert.Equal("[00FF00]体力药水[-](5/5)", stones.GetChild(0).Find("needTxt").GetComponent<UILabel>().text);
+        Assert.False(stones.GetChild(1).Find("exchangeBtn").GetComponent<UIButton>().isEnabled); // 5 of 50
+        stones.GetChild(0).Find("exchangeBtn").gameObject.SendMessage("OnClick");
+        Assert.True(Play.Until(() => Play.Text(C + "/stoneTxt") == "[00FF00]1/1"));
+        Assert.Equal(new[] { "RoleMerge.composeexchange {\"id\":1}" }, server.Requests.FindAll(r => r.StartsWith("RoleMerge.composeexchange")));
+        Assert.Empty(Engine.Errors);
+    }
+}
