@@ -244,3 +244,33 @@ public class ComposeGuideTests
         Assert.Empty(Engine.Errors);
     }
 }
+
+/// <summary>The stone merge (J21, MergyStonePanel from IndexPanel's mergyStoneBtn): three awakening stones merge into the next one.</summary>
+public class StoneMergeTests
+{
+    [Fact]
+    public void J21ThreeStonesMergeIntoTheNextAndFewerLeaveTheMergeOff()
+    {
+        // as the prefab holds it (prefabs.txt): the stone's slot is named select_1, the list's item starts unticked
+        MergyStonePanel prefab = ((GameObject)Resources.Load("panles/MergyStonePanel")).GetComponent<MergyStonePanel>();
+        prefab.item1 = prefab.transform.Find("select_1").gameObject;
+        prefab.selectPanel.scroll.itemObject.gou.SetActive(false);
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 30, \"sysid\": \"wake_stone_1\", \"num\": 4}]}, " +
+            "\"RoleMerge.gem\": {\"data\": {}, \"change\": {\"bag\": {\"list\": [{\"id\": 30, \"sysid\": \"wake_stone_1\", \"num\": 1}, {\"id\": 31, \"sysid\": \"wake_stone_2\", \"num\": 1}]}}}");
+        const string S = "IndexMain/parent/MergyStonePanel";
+        Assert.True(Play.Until(() => server.Requests.Contains("RoleItem.list")));
+        Play.Wait(0.2f);
+        Play.Click("IndexMain/parent/IndexPanel/mergyStoneBtn");
+        Assert.False(Play.Find(S + "/okBtn").GetComponent<UIButton>().isEnabled);
+        Play.Click(S + "/select_1");
+        Play.Click(S + "/selectPanel/scroll/grid/itemObject(Clone)");
+        Play.Click(S + "/selectPanel/okBtn");
+        Assert.Equal("成功率: 60%", Play.Text(S + "/percentTxt"));
+        Assert.Equal("4", Play.Text(S + "/countTxt"));
+        Play.Click(S + "/okBtn");
+        Assert.True(Play.Until(() => Play.Text(S + "/countTxt") == "1"));
+        Assert.False(Play.Find(S + "/okBtn").GetComponent<UIButton>().isEnabled); // one stone left
+        Assert.Equal(new[] { "RoleMerge.gem {\"itemid\":\"wake_stone_1\",\"type\":0,\"num\":1}" }, server.Requests.FindAll(r => r.StartsWith("RoleMerge.gem")));
+        Assert.Empty(Engine.Errors);
+    }
+}

@@ -407,6 +407,10 @@ public class IndexMain : BaseMonoBehaviour {
         openPanel("NewEquipMergePanel");
     }
 
+    public void showMergyStonePanel() {
+        openPanel("MergyStonePanel");
+    }
+
     public void hideEquipExchangePanel() {
         hidePanel("EquipExchangePanel");
     }

@@ -77,6 +77,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject heroShareBtn;
     public GameObject equipExchangeBtn;
     public GameObject equipComposeBtn;
+    public GameObject mergyStoneBtn;
     public GameObject settingBtn;
     public GameObject worldBtn;
     public GameObject activityBtn;
@@ -173,6 +174,7 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(heroShareBtn).onClick = onClick;
         UIEventListener.Get(equipExchangeBtn).onClick = onClick;
         UIEventListener.Get(equipComposeBtn).onClick = onClick;
+        UIEventListener.Get(mergyStoneBtn).onClick = onClick;
         UIEventListener.Get(settingBtn).onClick = onClick;
         UIEventListener.Get(worldBtn).onClick = onClick;
         UIEventListener.Get(activityBtn).onClick = onClick;
@@ -284,6 +286,8 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showEquipExchangePanel();
         } else if (go == equipComposeBtn) {
             main.showNewEquipMergePanel();
+        } else if (go == mergyStoneBtn) {
+            main.showMergyStonePanel();
         } else if (go == settingBtn) {
             main.showSettingPanel();
         } else if (go == worldBtn) {
