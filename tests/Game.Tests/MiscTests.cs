@@ -384,4 +384,45 @@ public class MiscTests
         Play.Wait(6);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J56TheCollectBattleListsTheCombinationsHeroesAndAUsedHeroCardShowsTheCombinationItWakes()
+    {
+        // the combination's two hero boxes and the result's five heads, as their prefabs hold them
+        UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/CollectPanel")).transform;
+        prefab.Find("collectBattlePanel/scrollView/itemObject").GetComponent<CollectBattleItem>();
+        prefab.Find("collectBattlePanel/scrollView/itemObject/grid/CollectHeroBox1"); prefab.Find("collectBattlePanel/scrollView/itemObject/grid/CollectHeroBox2");
+        UnityEngine.Transform bag = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/Bag")).transform;
+        for (int i = 1; i <= 5; i++) bag.Find("collectBattleResultPanel/effectGrid/model" + i);
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 3, \"sysid\": \"4101\", \"num\": 1}]}, " +
+            "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 12, \"quality\": 3, \"pos\": 1}}}, " +
+            "\"Collect.getinfo\": {\"list\": {}, \"reward\": {}, \"count\": {}, \"cpis\": {}}, \"RoleTeam.getCombo\": {\"cpis\": {\"1\": 120}}, " +
+            "\"RoleItem.use\": {\"data\": {\"combo\": {\"1\": 2}}, \"change\": {\"bag\": {\"list\": []}}}");
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.hero.Init));
+        Play.Click("IndexMain/parent/IndexPanel/collectBtn");
+        Play.Click("IndexMain/parent/CollectPanel/battleBtn");
+        const string C = "IndexMain/parent/CollectPanel/collectBattlePanel/scrollView/grid/2600001";
+        Assert.True(Play.Until(() => Play.Text(C + "/titleTxt") == "[E040FF]骑士与向导[-]"));
+        Assert.Equal("120", Play.Text(C + "/cpiTxt"));
+        Assert.Equal("[FF0000]1/2[-]", Play.Text(C + "/progressTxt"));
+        Assert.Equal("攻击 +5%", Play.Text(C + "/effectTxt1"));
+        Assert.Equal("出战中", Play.Text(C + "/grid/CollectHeroBox1/battleSign/Label"));
+        Assert.NotNull(Play.Find(C + "/grid/CollectHeroBox2/mask"));
+        Assert.Null(Play.Find(C + "/grid/CollectHeroBox2/battleSign"));
+        Play.Click("IndexMain/parent/CollectPanel/collectBattlePanel/closeBtn");
+        Play.Click("IndexMain/parent/IndexPanel/bagBtn");
+        const string B = "IndexMain/parent/Bag";
+        Assert.True(Play.Until(() => Play.Find(B + "/scroll/item0") != null));
+        Play.Click(B + "/scroll/item0");
+        Play.Click(B + "/detail/useBtn");
+        Assert.True(Play.Until(() => Play.Text(B + "/collectBattleResultPanel/titleTxt") == "骑士与向导"));
+        Assert.Equal("已激活", Play.Text(B + "/collectBattleResultPanel/signTxt"));
+        Assert.Equal("hero102", Play.Find(B + "/collectBattleResultPanel/effectGrid/model2").GetComponent<UISprite>().spriteName);
+        Play.Wait(1);
+        Play.Click(B + "/collectBattleResultPanel/black");
+        Assert.Null(Play.Find(B + "/collectBattleResultPanel"));
+        Assert.Contains("RoleTeam.getCombo", server.Requests);
+        Assert.Contains("RoleItem.use {\"id\":3,\"num\":\"1\"}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
