@@ -274,3 +274,26 @@ public class StoneMergeTests
         Assert.Empty(Engine.Errors);
     }
 }
+
+/// <summary>The profile's quest list (J23, ProfilePanel from IndexPanel's profileBtn): the server's quests, a done one claimed.</summary>
+public class ProfileTests
+{
+    [Fact]
+    public void J23TheProfileListsTheQuestsAndAClaimedOneGivesWayToTheNext()
+    {
+        // as the prefab holds it (prefabs.txt): a quest row has its own reward grid, its go button hidden until shown
+        QuestScrollItem row = ((GameObject)Resources.Load("panles/ProfilePanel")).GetComponent<ProfilePanel>().list.itemObject.GetComponent<QuestScrollItem>();
+        row.grid = row.transform.Find("grid").GetComponent<UIGrid>();
+        row.goBtn.SetActive(false);
+        GameServer server = IndexTests.LoginToIndex(5, "\"Quest.getinfo\": {\"list\": {\"1\": {\"num\": 5, \"max\": 5, \"state\": 1}}}, " +
+            "\"Quest.done\": {\"id\": 1, \"nextid\": 3, \"num\": 5, \"max\": 10, \"state\": 0}");
+        Play.Click("IndexMain/parent/IndexPanel/profileBtn");
+        const string Q = "IndexMain/parent/ProfilePanel/list/grid/itemObject(Clone)";
+        Assert.True(Play.Until(() => Play.Text(Q + "/questTxt") == "角色达到 5 级 (5/5)"));
+        Play.Click(Q + "/awardBtn");
+        Transform grid = Play.Find("IndexMain/parent/ProfilePanel/list/grid").transform;
+        Assert.True(Play.Until(() => grid.GetChild(grid.childCount - 1).Find("titleTxt").GetComponent<UILabel>().text == "小有名气"));
+        Assert.Equal(new[] { "Quest.getinfo", "Quest.done {\"id\":1}" }, server.Requests.FindAll(r => r.StartsWith("Quest.")));
+        Assert.Empty(Engine.Errors);
+    }
+}

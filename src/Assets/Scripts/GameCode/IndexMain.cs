@@ -411,6 +411,10 @@ public class IndexMain : BaseMonoBehaviour {
         openPanel("MergyStonePanel");
     }
 
+    public void showProfilePanel() {
+        openPanel("ProfilePanel");
+    }
+
     public void hideEquipExchangePanel() {
         hidePanel("EquipExchangePanel");
     }

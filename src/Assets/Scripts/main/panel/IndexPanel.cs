@@ -78,6 +78,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject equipExchangeBtn;
     public GameObject equipComposeBtn;
     public GameObject mergyStoneBtn;
+    public GameObject profileBtn;
     public GameObject settingBtn;
     public GameObject worldBtn;
     public GameObject activityBtn;
@@ -175,6 +176,7 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(equipExchangeBtn).onClick = onClick;
         UIEventListener.Get(equipComposeBtn).onClick = onClick;
         UIEventListener.Get(mergyStoneBtn).onClick = onClick;
+        UIEventListener.Get(profileBtn).onClick = onClick;
         UIEventListener.Get(settingBtn).onClick = onClick;
         UIEventListener.Get(worldBtn).onClick = onClick;
         UIEventListener.Get(activityBtn).onClick = onClick;
@@ -288,6 +290,8 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showNewEquipMergePanel();
         } else if (go == mergyStoneBtn) {
             main.showMergyStonePanel();
+        } else if (go == profileBtn) {
+            main.showProfilePanel();
         } else if (go == settingBtn) {
             main.showSettingPanel();
         } else if (go == worldBtn) {
