@@ -109,7 +109,6 @@ public class IndexMain : BaseMonoBehaviour {
         Socket.addCallBack(CMD.Chat_msg, chatPanel.onMsg);
         Socket.addCallBack(CMD.RoleItem_list, onItemList);
         Socket.addCallBack(CMD.RoleHero_getHeros, onHeroList);
-        Socket.addCallBack(CMD.Quest_getinfo, onQuestList);
         Socket.addCallBack(CMD.Quest_done, onQuestDone);
     }
 
@@ -119,7 +118,6 @@ public class IndexMain : BaseMonoBehaviour {
         Socket.removeCallBack(CMD.Chat_msg, chatPanel.onMsg);
         Socket.removeCallBack(CMD.RoleItem_list, onItemList);
         Socket.removeCallBack(CMD.RoleHero_getHeros, onHeroList);
-        Socket.removeCallBack(CMD.Quest_getinfo, onQuestList);
         Socket.removeCallBack(CMD.Quest_done, onQuestDone);
     }
 
@@ -145,6 +143,7 @@ public class IndexMain : BaseMonoBehaviour {
     /// 任务: 取到后打开任务界面, 任务板列出它们
     /// </summary>
     void onQuestList(JsonData msg) {
+        Socket.removeCallBack(CMD.Quest_getinfo, onQuestList);
         Data.quest.initData(msg["data"]);
         Data.quest.init();
         questAndHeroPanel = showPanel("QuestAndHeroPanel", 0).GetComponent<QuestAndHeroPanel>();
@@ -409,6 +408,10 @@ public class IndexMain : BaseMonoBehaviour {
 
     public void showMergyStonePanel() {
         openPanel("MergyStonePanel");
+    }
+
+    public void showProfilePanel() {
+        openPanel("ProfilePanel");
     }
 
     public void hideEquipExchangePanel() {
@@ -910,6 +913,8 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     public void showQuestAndHeroPanel() {
+        // 只有这里要的任务列表才打开任务界面 (ProfilePanel 也要它)
+        Socket.addCallBack(CMD.Quest_getinfo, onQuestList);
         Socket.Send(CMD.Quest_getinfo);
     }
 
