@@ -13,9 +13,9 @@ public class GlobalTools {
     public static bool THRID_SUPPORT;
 
     /// <summary>
-    /// 世界战争联盟: 成员操作后刷新成员列表(而不是打开成员页)
+    /// 世界战争联盟: 主页的成员/领地按钮可用(打开成员页或领地页时关闭, 返回主页时再开)
     /// </summary>
-    public static bool btn;
+    public static bool btn = true;
     public static string GameIP = string.Empty;
     public static short GamePort;
     public static string LogIP = string.Empty;
