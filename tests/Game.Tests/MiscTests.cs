@@ -425,4 +425,19 @@ public class MiscTests
         Assert.Contains("RoleItem.use {\"id\":3,\"num\":\"1\"}", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J58TheMysterysSpringShowsItsBuffAndDrinkingItIsSent()
+    {
+        GameServer server = ToMysteryEvent("\"3:105\", \"\", \"\"", "\"Rich.event\": {\"done\": 1}");
+        const string B = "IndexMain/parent/MysteryPanel/buffPanel";
+        Assert.True(Play.Until(() => Play.Text(B + "/talkTxt") == "一汪清澈的泉水"));
+        Assert.Equal("springwaterword", Play.Find(B + "/waterSign").GetComponent<UISprite>().spriteName);
+        Assert.Equal("生命提升 10%", Play.Text(B + "/descTxt"));
+        Play.Click(B + "/okBtn");
+        Assert.True(Play.Until(() => Play.Find(B) == null));
+        Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "+生命变化 10%");
+        Assert.Contains("Rich.event {\"params\":0}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
