@@ -440,4 +440,22 @@ public class MiscTests
         Assert.Contains("Rich.event {\"params\":0}", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J59BelowTheNextStagesLevelItsPanelSaysSoAndGoSendsNothing()
+    {
+        GameServer server = IndexTests.LoginToIndex(4, "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"level\": 12, \"cpi\": 980, \"pos\": 1}}}");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/adventrue/Avatar4") != null));
+        BaseMonoBehaviour.Data.adventure.id = 1; // the first stage done (the world map's answer brings it)
+        Play.Click("IndexMain/adventrue/newRightBtn");
+        const string F = "IndexMain/fightNotenoughPanel";
+        Assert.Equal("等级不足", Play.Text(F + "/btnTxt"));
+        Assert.Equal("Lv.5", Play.Text(F + "/fightTxt1"));
+        Assert.Equal("Lv.4", Play.Text(F + "/fightTxt2"));
+        Play.Click(F + "/goBtn");
+        Play.Wait(0.5f);
+        Assert.Null(Play.Find(F));
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("RoleExplore.start"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
