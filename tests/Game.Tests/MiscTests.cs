@@ -458,4 +458,25 @@ public class MiscTests
         Assert.DoesNotContain(server.Requests, r => r.StartsWith("RoleExplore.start"));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J55TheSettingsKeepTheMusicAndSendATypedNameAndAnotherLeague()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, "\"Role.getmod\": {\"list\": [101], \"exlist\": [], \"custom\": 0}, \"Role.rename\": {\"name\": \"小明二号\", \"num\": 1}, \"League.changeinfo\": {\"list\": {\"2\": 30, \"3\": 20}}, \"League.change\": {\"id\": 2}");
+        const string S = "IndexMain/parent/SettingPanel";
+        Play.Click("IndexMain/parent/IndexPanel/settingBtn");
+        Assert.True(Play.Until(() => Play.Find(S + "/musicBtn") != null));
+        bool music = Play.Find(S + "/musicBtn").GetComponent<UIToggle>().value;
+        Play.Click(S + "/musicBtn");
+        Assert.Equal(music ? 0 : 1, PlayerPrefsUtility.GetInt("UserInfo.txt?tag=music"));
+        Play.Click(S + "/nameBtn");
+        Play.Type(S + "/namePanel/nameTxt", "小明二号");
+        Play.Click(S + "/namePanel/saveBtn");
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.role.role_name == "小明二号"));
+        Assert.Contains("Role.rename {\"name\":\"小明二号\"}", server.Requests);
+        Play.Click(S + "/leagueBtn");
+        Play.Click(S + "/leaguePanel/orangeBtn2");
+        Assert.True(Play.Until(() => server.Requests.Exists(r => r.StartsWith("League.change {"))));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
