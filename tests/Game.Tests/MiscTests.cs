@@ -425,4 +425,58 @@ public class MiscTests
         Assert.Contains("RoleItem.use {\"id\":3,\"num\":\"1\"}", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J58TheMysterysSpringShowsItsBuffAndDrinkingItIsSent()
+    {
+        GameServer server = ToMysteryEvent("\"3:105\", \"\", \"\"", "\"Rich.event\": {\"done\": 1}");
+        const string B = "IndexMain/parent/MysteryPanel/buffPanel";
+        Assert.True(Play.Until(() => Play.Text(B + "/talkTxt") == "一汪清澈的泉水"));
+        Assert.Equal("springwaterword", Play.Find(B + "/waterSign").GetComponent<UISprite>().spriteName);
+        Assert.Equal("生命提升 10%", Play.Text(B + "/descTxt"));
+        Play.Click(B + "/okBtn");
+        Assert.True(Play.Until(() => Play.Find(B) == null));
+        Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "+生命变化 10%");
+        Assert.Contains("Rich.event {\"params\":0}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J59BelowTheNextStagesLevelItsPanelSaysSoAndGoSendsNothing()
+    {
+        GameServer server = IndexTests.LoginToIndex(4, "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"level\": 12, \"cpi\": 980, \"pos\": 1}}}");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/adventrue/Avatar4") != null));
+        BaseMonoBehaviour.Data.adventure.id = 1; // the first stage done (the world map's answer brings it)
+        Play.Click("IndexMain/adventrue/newRightBtn");
+        const string F = "IndexMain/fightNotenoughPanel";
+        Assert.Equal("等级不足", Play.Text(F + "/btnTxt"));
+        Assert.Equal("Lv.5", Play.Text(F + "/fightTxt1"));
+        Assert.Equal("Lv.4", Play.Text(F + "/fightTxt2"));
+        Play.Click(F + "/goBtn");
+        Play.Wait(0.5f);
+        Assert.Null(Play.Find(F));
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("RoleExplore.start"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J55TheSettingsKeepTheMusicAndSendATypedNameAndAnotherLeague()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, "\"Role.getmod\": {\"list\": [101], \"exlist\": [], \"custom\": 0}, \"Role.rename\": {\"name\": \"小明二号\", \"num\": 1}, \"League.changeinfo\": {\"list\": {\"2\": 30, \"3\": 20}}, \"League.change\": {\"id\": 2}");
+        const string S = "IndexMain/parent/SettingPanel";
+        Play.Click("IndexMain/parent/IndexPanel/settingBtn");
+        Assert.True(Play.Until(() => Play.Find(S + "/musicBtn") != null));
+        bool music = Play.Find(S + "/musicBtn").GetComponent<UIToggle>().value;
+        Play.Click(S + "/musicBtn");
+        Assert.Equal(music ? 0 : 1, PlayerPrefsUtility.GetInt("UserInfo.txt?tag=music"));
+        Play.Click(S + "/nameBtn");
+        Play.Type(S + "/namePanel/nameTxt", "小明二号");
+        Play.Click(S + "/namePanel/saveBtn");
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.role.role_name == "小明二号"));
+        Assert.Contains("Role.rename {\"name\":\"小明二号\"}", server.Requests);
+        Play.Click(S + "/leagueBtn");
+        Play.Click(S + "/leaguePanel/orangeBtn2");
+        Assert.True(Play.Until(() => server.Requests.Exists(r => r.StartsWith("League.change {"))));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
