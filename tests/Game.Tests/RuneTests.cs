@@ -199,8 +199,7 @@ public class MergeEquipTests
         GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [" + bag + "]}, \"RoleMerge.equip\": {\"list\": \"3:2001:1;3:1001:5\"}, " +
             "\"RoleTeam.getinfo\": {\"list\": [{\"type\": 1, \"equip\": {}, \"effect\": {}, \"cpi\": 980}]}");
         const string M = "IndexMain/parent/MergyPanel/equipPanel";
-        Assert.True(Play.Until(() => server.Requests.Contains("RoleItem.list")));
-        Play.Wait(0.2f);
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.bag.getItemCount("2001") == 6));
         Play.Click("IndexMain/parent/IndexPanel/equipBtn");
         Assert.True(Play.Until(() => BaseMonoBehaviour.Data.equip.teamList != null));
         Play.Click("IndexMain/parent/EquipPanel/mergyBtn");
@@ -258,8 +257,7 @@ public class StoneMergeTests
         GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 30, \"sysid\": \"wake_stone_1\", \"num\": 4}]}, " +
             "\"RoleMerge.gem\": {\"data\": {}, \"change\": {\"bag\": {\"list\": [{\"id\": 30, \"sysid\": \"wake_stone_1\", \"num\": 1}, {\"id\": 31, \"sysid\": \"wake_stone_2\", \"num\": 1}]}}}");
         const string S = "IndexMain/parent/MergyStonePanel";
-        Assert.True(Play.Until(() => server.Requests.Contains("RoleItem.list")));
-        Play.Wait(0.2f);
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.bag.getItemCount("wake_stone_1") == 4));
         Play.Click("IndexMain/parent/IndexPanel/mergyStoneBtn");
         Assert.False(Play.Find(S + "/okBtn").GetComponent<UIButton>().isEnabled);
         Play.Click(S + "/select_1");
