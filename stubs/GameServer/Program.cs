@@ -137,27 +137,28 @@ public class GameServer
 
     private List<byte[]> Answer(string text)
     {
-        string c, m;
+        string c, m, data;
         try
         {
             using var doc = JsonDocument.Parse(text);
             var root = doc.RootElement;
             c = root.TryGetProperty("c", out var ce) ? ce.ToString() : "";
             m = root.TryGetProperty("m", out var me) ? me.ToString() : "";
-            string data = root.TryGetProperty("data", out var de) ? " " + de.GetRawText().Replace("\r", "").Replace("\n", " ") : "";
+            data = root.TryGetProperty("data", out var de) ? " " + de.GetRawText().Replace("\r", "").Replace("\n", " ") : "";
             Print(c + "." + m + data);
         }
         catch (JsonException) { Print("(not JSON) " + text); return new List<byte[]>(); }
 
         var reply = new JsonObject { ["c"] = c, ["m"] = m };
-        JsonNode value = Next(c + "." + m);
+        string key = scenario.ContainsKey(c + "." + m + data) ? c + "." + m + data : c + "." + m; // "C.m DATA" first
+        JsonNode value = Next(key);
         if (value is JsonObject o && o.ContainsKey("error")) reply["error"] = o["error"]?.DeepClone();
         else if (value is JsonObject oc && (oc["change"] is JsonObject || oc["push"] is JsonObject)) // not a data field named so
         {
             reply["data"] = oc["data"]?.DeepClone() ?? new JsonObject();
             if (oc.ContainsKey("change")) reply["change"] = oc["change"]?.DeepClone();
         }
-        else reply["data"] = scenario.ContainsKey(c + "." + m) ? value : new JsonObject();
+        else reply["data"] = scenario.ContainsKey(key) ? value : new JsonObject();
         var answers = new List<byte[]> { Gzip(reply.ToJsonString(Relaxed)) };
         if (value is JsonObject op && op["push"] is JsonObject pushes)
             foreach (var push in pushes)
