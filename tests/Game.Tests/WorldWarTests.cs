@@ -19,6 +19,7 @@ public class WorldWarTests
         GameServer server = IndexTests.LoginToIndex(20, world + (more == "" ? "" : ", " + more));
         Play.Click("IndexMain/parent/IndexPanel/worldWarBtn");
         Assert.True(Play.Until(() => Play.Find(W + "/WorldWar/floor/10|12") != null), string.Join(",", server.Requests) + string.Join(";", UnityEngine.Engine.Errors));
+        Assert.True(Play.Until(() => server.Requests.Exists(r => r.StartsWith("WorldWar.tile")))); // the map's move to the city asks its tile
         return server;
     }
 

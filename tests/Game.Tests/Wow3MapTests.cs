@@ -17,6 +17,7 @@ public class Wow3MapTests
         GameServer server = IndexTests.LoginToIndex(20, World + ", " + more);
         Play.Click("IndexMain/parent/IndexPanel/worldWarBtn");
         Assert.True(Play.Until(() => Play.Find(W + "/WorldWar/floor/10|12") != null), string.Join(",", server.Requests) + string.Join(";", UnityEngine.Engine.Errors));
+        Assert.True(Play.Until(() => server.Requests.Exists(r => r.StartsWith("WorldWar.tile")))); // the map's move to the city asks its tile
         return server;
     }
 
