@@ -232,4 +232,17 @@ public class WorldWarTests
         Assert.Single(server.Requests.FindAll(r => r.StartsWith("WorldWar.attack")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J33TheOlderWorldWarPanelsOpenFromTheirButtonsOnIndex()
+    {
+        IndexTests.LoginToIndex(20, "\"RoleItem.list\": {\"list\": []}");
+        foreach (string n in new[] { "Troop", "Attack", "Recall", "Spy", "Collectres", "Declaration", "Appointment", "Military", "Details", "Gen",
+            "Detdefend", "Detdself", "Detenemy", "Detprivate", "Detresources" })
+        {
+            Play.Click("IndexMain/parent/IndexPanel/worldWar" + n + "Btn");
+            Assert.True(Play.Find("IndexMain/parent/WorldWar" + n + "Panel")?.GetComponent("WorldWar" + n + "Panel") != null, n);
+        }
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }

@@ -1007,6 +1007,67 @@ public class IndexMain : BaseMonoBehaviour {
         showPanel("WorldWarRankPanel", 1);
     }
 
+    // 世界战争的旧界面(部队、攻击、召回、侦查、采集、宣战、任命、军事、详情、将领与各类详情): 只打开, 界面本身不请求也不显示数据
+    public void showWorldWarTroopPanel() {
+        openPanel("WorldWarTroopPanel");
+    }
+
+    public void showWorldWarAttackPanel() {
+        openPanel("WorldWarAttackPanel");
+    }
+
+    public void showWorldWarRecallPanel() {
+        openPanel("WorldWarRecallPanel");
+    }
+
+    public void showWorldWarSpyPanel() {
+        openPanel("WorldWarSpyPanel");
+    }
+
+    public void showWorldWarCollectresPanel() {
+        openPanel("WorldWarCollectresPanel");
+    }
+
+    public void showWorldWarDeclarationPanel() {
+        openPanel("WorldWarDeclarationPanel");
+    }
+
+    public void showWorldWarAppointmentPanel() {
+        openPanel("WorldWarAppointmentPanel");
+    }
+
+    public void showWorldWarMilitaryPanel() {
+        openPanel("WorldWarMilitaryPanel");
+    }
+
+    public void showWorldWarDetailsPanel() {
+        openPanel("WorldWarDetailsPanel");
+    }
+
+    public void showWorldWarGenPanel() {
+        openPanel("WorldWarGenPanel");
+    }
+
+    public void showWorldWarDetdefendPanel() {
+        openPanel("WorldWarDetdefendPanel");
+    }
+
+    public void showWorldWarDetdselfPanel() {
+        openPanel("WorldWarDetdselfPanel");
+    }
+
+    public void showWorldWarDetenemyPanel() {
+        openPanel("WorldWarDetenemyPanel");
+    }
+
+    public void showWorldWarDetprivatePanel() {
+        openPanel("WorldWarDetprivatePanel");
+    }
+
+    public void showWorldWarDetresourcesPanel() {
+        openPanel("WorldWarDetresourcesPanel");
+    }
+
     /// <summary>
     /// 世界战争地图移到坐标(x, y)
     /// </summary>

@@ -65,6 +65,21 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject worldWarDiplomacyBtn;
     public GameObject worldWarMarriageBtn;
     public GameObject worldWarRankBtn;
+    public GameObject worldWarTroopBtn;
+    public GameObject worldWarAttackBtn;
+    public GameObject worldWarRecallBtn;
+    public GameObject worldWarSpyBtn;
+    public GameObject worldWarCollectresBtn;
+    public GameObject worldWarDeclarationBtn;
+    public GameObject worldWarAppointmentBtn;
+    public GameObject worldWarMilitaryBtn;
+    public GameObject worldWarDetailsBtn;
+    public GameObject worldWarGenBtn;
+    public GameObject worldWarDetdefendBtn;
+    public GameObject worldWarDetdselfBtn;
+    public GameObject worldWarDetenemyBtn;
+    public GameObject worldWarDetprivateBtn;
+    public GameObject worldWarDetresourcesBtn;
     public GameObject leagueBtn;
     public GameObject leagueMemberBtn;
     public GameObject leagueMessageBtn;
@@ -163,6 +178,21 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(worldWarDiplomacyBtn).onClick = onClick;
         UIEventListener.Get(worldWarMarriageBtn).onClick = onClick;
         UIEventListener.Get(worldWarRankBtn).onClick = onClick;
+        UIEventListener.Get(worldWarTroopBtn).onClick = onClick;
+        UIEventListener.Get(worldWarAttackBtn).onClick = onClick;
+        UIEventListener.Get(worldWarRecallBtn).onClick = onClick;
+        UIEventListener.Get(worldWarSpyBtn).onClick = onClick;
+        UIEventListener.Get(worldWarCollectresBtn).onClick = onClick;
+        UIEventListener.Get(worldWarDeclarationBtn).onClick = onClick;
+        UIEventListener.Get(worldWarAppointmentBtn).onClick = onClick;
+        UIEventListener.Get(worldWarMilitaryBtn).onClick = onClick;
+        UIEventListener.Get(worldWarDetailsBtn).onClick = onClick;
+        UIEventListener.Get(worldWarGenBtn).onClick = onClick;
+        UIEventListener.Get(worldWarDetdefendBtn).onClick = onClick;
+        UIEventListener.Get(worldWarDetdselfBtn).onClick = onClick;
+        UIEventListener.Get(worldWarDetenemyBtn).onClick = onClick;
+        UIEventListener.Get(worldWarDetprivateBtn).onClick = onClick;
+        UIEventListener.Get(worldWarDetresourcesBtn).onClick = onClick;
         UIEventListener.Get(leagueBtn).onClick = onClick;
         UIEventListener.Get(leagueMemberBtn).onClick = onClick;
         UIEventListener.Get(leagueMessageBtn).onClick = onClick;
@@ -260,6 +290,36 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showWorldWarMarriagePanel();
         } else if (go == worldWarRankBtn) {
             main.showWorldWarRankPanel();
+        } else if (go == worldWarTroopBtn) {
+            main.showWorldWarTroopPanel();
+        } else if (go == worldWarAttackBtn) {
+            main.showWorldWarAttackPanel();
+        } else if (go == worldWarRecallBtn) {
+            main.showWorldWarRecallPanel();
+        } else if (go == worldWarSpyBtn) {
+            main.showWorldWarSpyPanel();
+        } else if (go == worldWarCollectresBtn) {
+            main.showWorldWarCollectresPanel();
+        } else if (go == worldWarDeclarationBtn) {
+            main.showWorldWarDeclarationPanel();
+        } else if (go == worldWarAppointmentBtn) {
+            main.showWorldWarAppointmentPanel();
+        } else if (go == worldWarMilitaryBtn) {
+            main.showWorldWarMilitaryPanel();
+        } else if (go == worldWarDetailsBtn) {
+            main.showWorldWarDetailsPanel();
+        } else if (go == worldWarGenBtn) {
+            main.showWorldWarGenPanel();
+        } else if (go == worldWarDetdefendBtn) {
+            main.showWorldWarDetdefendPanel();
+        } else if (go == worldWarDetdselfBtn) {
+            main.showWorldWarDetdselfPanel();
+        } else if (go == worldWarDetenemyBtn) {
+            main.showWorldWarDetenemyPanel();
+        } else if (go == worldWarDetprivateBtn) {
+            main.showWorldWarDetprivatePanel();
+        } else if (go == worldWarDetresourcesBtn) {
+            main.showWorldWarDetresourcesPanel();
         } else if (go == leagueBtn) {
             if (Data.role.league_id == 0) {
                 main.showLeagueSelectPanel();
