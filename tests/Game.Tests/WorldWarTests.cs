@@ -239,7 +239,7 @@ public class WorldWarTests
     {
         IndexTests.LoginToIndex(20, "\"RoleItem.list\": {\"list\": []}");
         foreach (string n in new[] { "Troop", "Attack", "Recall", "Spy", "Collectres", "Declaration", "Appointment", "Military", "Details", "Gen",
-            "Detdefend", "Detdself", "Detenemy", "Detprivate", "Detresources" })
+            "Detdefend", "Detdself", "Detenemy", "Detprivate", "Detresources", "Up", "Write" })
         {
             Play.Click("IndexMain/parent/IndexPanel/worldWar" + n + "Btn");
             Assert.True(Play.Find("IndexMain/parent/WorldWar" + n + "Panel")?.GetComponent("WorldWar" + n + "Panel") != null, n);

@@ -1068,6 +1068,14 @@ public class IndexMain : BaseMonoBehaviour {
         openPanel("WorldWarDetresourcesPanel");
     }
 
+    public void showWorldWarUpPanel() {
+        showPanel("WorldWarUpPanel");
+    }
+
+    public void showWorldWarWritePanel() {
+        openPanel("WorldWarWritePanel");
+    }
+
     /// <summary>
     /// 世界战争地图移到坐标(x, y)
     /// </summary>

@@ -80,6 +80,8 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject worldWarDetenemyBtn;
     public GameObject worldWarDetprivateBtn;
     public GameObject worldWarDetresourcesBtn;
+    public GameObject worldWarUpBtn;
+    public GameObject worldWarWriteBtn;
     public GameObject leagueBtn;
     public GameObject leagueMemberBtn;
     public GameObject leagueMessageBtn;
@@ -193,6 +195,8 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(worldWarDetenemyBtn).onClick = onClick;
         UIEventListener.Get(worldWarDetprivateBtn).onClick = onClick;
         UIEventListener.Get(worldWarDetresourcesBtn).onClick = onClick;
+        UIEventListener.Get(worldWarUpBtn).onClick = onClick;
+        UIEventListener.Get(worldWarWriteBtn).onClick = onClick;
         UIEventListener.Get(leagueBtn).onClick = onClick;
         UIEventListener.Get(leagueMemberBtn).onClick = onClick;
         UIEventListener.Get(leagueMessageBtn).onClick = onClick;
@@ -320,6 +324,10 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showWorldWarDetprivatePanel();
         } else if (go == worldWarDetresourcesBtn) {
             main.showWorldWarDetresourcesPanel();
+        } else if (go == worldWarUpBtn) {
+            main.showWorldWarUpPanel();
+        } else if (go == worldWarWriteBtn) {
+            main.showWorldWarWritePanel();
         } else if (go == leagueBtn) {
             if (Data.role.league_id == 0) {
                 main.showLeagueSelectPanel();
