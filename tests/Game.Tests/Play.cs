@@ -54,7 +54,7 @@ public static class Play
 
     public static void Wait(float seconds)
     {
-        for (int i = 0; i < seconds / Time.FrameLength; i++) { Engine.Frame(); Thread.Sleep(5); }
+        for (int i = 0; i < seconds / Time.FrameLength; i++) { Engine.Frame(); Thread.Sleep(33); } // paced as the player, so that answers arrive under load
     }
 
     /// <summary>An object by names joined with '/' from a scene root, as it is (nothing materialized).</summary>

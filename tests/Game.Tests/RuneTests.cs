@@ -225,8 +225,7 @@ public class ComposeGuideTests
             "\"RoleMerge.composebuynum\": {\"num\": 1}, \"RoleMerge.composeexchange\": {\"data\": {\"id\": 1}, \"change\": {\"bag\": {\"list\": [{\"id\": 5, \"sysid\": \"stone_1\", \"num\": 1}]}}}");
         const string C = "IndexMain/parent/NewEquipMergePanel";
         Play.Click("IndexMain/parent/IndexPanel/equipComposeBtn");
-        Assert.True(Play.Until(() => server.Requests.Contains("RoleMerge.composeInfo")));
-        Play.Wait(0.2f);
+        Assert.True(Play.Until(() => Play.Find(C)?.GetComponent<NewEquipMergePanel>().guideInfo != null));
         Play.Click(C + "/addBtn4");
         Transform guides = Play.Find("IndexMain/parent/MergyGuidePanel/scrollView/grid").transform;
         Assert.Equal("冒险关卡", guides.GetChild(0).Find("titleTxt").GetComponent<UILabel>().text);
