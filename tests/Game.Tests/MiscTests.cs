@@ -479,4 +479,100 @@ public class MiscTests
         Assert.True(Play.Until(() => server.Requests.Exists(r => r.StartsWith("League.change {"))));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J58TheMysterysCaravanShowsItsTradeWithItsMerchantFacingTheTeamAndATradeIsSent()
+    {
+        GameServer server = ToMysteryEvent("\"3:106\", \"\", \"\"", "\"Rich.event\": {\"done\": 1}");
+        const string C = "IndexMain/parent/MysteryPanel/caravanPanel";
+        Assert.Equal("[FFFFFF]商队[-]", Play.Text(C + "/typeTxt"));
+        Assert.Equal("200", Play.Text(C + "/moneyTxt"));
+        Assert.Equal("好货便宜卖, 要不要看看?", Play.Text(C + "/talkTxt"));
+        Assert.Equal("[00FF00]商人[-]", Play.Text(C + "/nameTxt"));
+        Assert.True(Play.Find(C + "/avatarPanel/avatar1") != null && Play.Find(C + "/avatarPanel/avatarRight") != null);
+        Assert.True(Play.Find(C + "/avatarPanel/avatar2") == null && Play.Find(C + "/giveBtn1") == null && Play.Find(C + "/outBtn") != null);
+        Play.Click(C + "/giveBtn2");
+        Assert.True(Play.Until(() => Play.Find(C) == null));
+        Assert.Contains("Rich.event {\"params\":1}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J57TheMysterysMiniMapShowsTheEventsAheadAndADiceWalksTheTeamToTheCaravan()
+    {
+        // the mini map's moving sign and the team's leader sit beside its row of events, as the prefab holds them
+        UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/MysteryPanel")).transform;
+        MiniMap map = prefab.GetComponent<MysteryPanel>().events;
+        map.mapEvent = prefab.Find("mapEvent").gameObject;
+        map.eventSign = prefab.Find("mapEvent/eventSign").GetComponent<UISprite>();
+        map.eventAvatar = prefab.Find("mapEvent/eventAvatar").GetComponent<BaseAvatar>();
+        GameServer server = ToMysteryEvent("\"\", \"\", \"3:106\"", "\"Rich.event\": {\"done\": 1}, " +
+            "\"Rich.play\": {\"id\": 1, \"total\": 3, \"oldposition\": 0, \"position\": 2, \"point\": 2, \"done\": 0, \"num\": 4}");
+        const string M = "IndexMain/parent/MysteryPanel";
+        UnityEngine.Transform events = Play.Find(M + "/events").transform;
+        Assert.Equal(3, events.childCount);
+        Assert.Equal("event6", events.GetChild(2).Find("specialIcon").GetComponent<UISprite>().spriteName);
+        Play.Click(M + "/diceBtn");
+        Assert.True(Play.Until(() => Play.Text(M + "/caravanPanel/typeTxt") == "[FFFFFF]商队[-]"));
+        Assert.Equal(1, events.childCount);
+        Assert.Equal("进度 100%", Play.Text(M + "/percentTxt"));
+        Assert.Contains("Rich.play {\"id\":0}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J58TheAutoRunEndsInItsReportAndGoingBackWithoutDiceOnlyTips()
+    {
+        // one report, which the mystery and its auto run share, as the prefab holds it
+        UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/MysteryPanel")).transform;
+        MysteryPanel mystery = prefab.GetComponent<MysteryPanel>();
+        AutoReportPanel report = mystery.autoPanel.autoReportPanel;
+        if (report.mysterPanel != null && report.mysterPanel.transform.parent == report.transform) UnityEngine.Object.DestroyImmediate(report.mysterPanel.gameObject);
+        report.mysterPanel = mystery; report.autoPanel = mystery.autoPanel; mystery.autoReportPanel = report;
+        GameServer server = ToMysteryEvent("\"\", \"\", \"\"", "\"Rich.autoplay\": {\"position\": 2, \"num\": 0, \"give\": \"1:coin:100\", \"state\": 0, " +
+            "\"run\": [{\"point\": 1, \"res\": \"1:coin:100\"}, {\"point\": 1, \"res\": \"\"}]}, " +
+            "\"Rich.reset\": {\"id\": 1, \"total\": 3, \"position\": 0, \"done\": 1, \"num\": 0, \"list\": [\"\", \"\", \"\"], \"block\": [], \"effect\": {}}", 10);
+        const string R = "IndexMain/parent/MysteryPanel/autoPanel/autoReportPanel";
+        Play.Click("IndexMain/parent/MysteryPanel/autoBtn");
+        Play.Click("IndexMain/parent/MysteryPanel/ruleOkBtn");
+        Assert.True(Play.Until(() => Play.Text(R + "/descTxt") == "骰子已用完"));
+        Assert.Equal("第 1 层 [00FF00]体力药水[-]", Play.Text(R + "/positionTxt"));
+        Assert.Equal("x100", Play.Text(R + "/boxGrid/ItemBox1/countTxt"));
+        Play.Click(R + "/resetBtn");
+        Assert.True(Play.Until(() => System.Array.Exists(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "骰子不足")));
+        Play.Wait(0.2f);
+        Assert.Null(Play.Find("IndexMain/parent/MysteryPanel/autoPanel"));
+        Assert.Equal(new[] { "Rich.autoplay", "Rich.reset {\"id\":1}" }, server.Requests.FindAll(r => r.StartsWith("Rich.autoplay") || r.StartsWith("Rich.reset")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J59APlayersCombatLogsShowInHisInfoAndItsReplayIsAsked()
+    {
+        // the player's formation items show heroes; they are no formation's places (as in HeroTests.J15)
+        UnityEngine.Transform info = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/PlayerInfoPanel")).transform;
+        for (int i = 1; i <= 15; i++)
+        {
+            UnityEngine.Transform item = info.Find("bg/formation/HeroInfoItem" + i);
+            if (item.GetComponent<HeroInfoItem>().formation != null) UnityEngine.Object.DestroyImmediate(item.GetComponent<HeroInfoItem>().formation.gameObject);
+            FormationDragItem drag = item.GetComponent<FormationDragItem>();
+            foreach (UnityEngine.Component grown in new UnityEngine.Component[] { drag.self, drag.scroll, drag.formation, drag.firePanel }) if (grown != null) UnityEngine.Object.DestroyImmediate(grown.gameObject);
+        }
+        GameServer server = IndexTests.LoginToIndex(12, "\"Chat.logs\": {\"list1\": [{\"type\": 1, \"uid\": \"20001\", \"name\": \"路人甲\", \"msg\": \"大家好\"}]}, " +
+            "\"Role.info\": {\"uid\": \"20001\", \"role_name\": \"路人甲\", \"open\": 5, \"level\": 15, \"quality\": 3, \"heros\": [], \"equip\": [], \"combat_logs\": " +
+            "[{\"combatid\": \"c1\", \"type\": \"竞技场\", \"win\": 1, \"time\": 1764990000, \"uid\": \"20002\", \"role_name\": \"路人乙\", \"level\": 12, \"mod\": \"head3\", \"quality\": 2}]}");
+        Play.Click("IndexMain/parent/IndexPanel/chatBtn");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/chatPanel/list1/grid/leftObject(Clone)") != null));
+        Play.Wait(0.5f);
+        Play.Click("IndexMain/chatPanel/list1/grid/leftObject(Clone)");
+        Play.Click("IndexMain/chatPanel/menu/lookBtn");
+        const string L = "IndexMain/parent/PlayerInfoPanel/combatLogScrollView/grid/itemObject(Clone)";
+        Assert.True(Play.Until(() => Play.Text(L + "/nameTxt") == "[00FF00]路人乙[-]"));
+        Assert.Equal("winmark", Play.Find(L + "/winImg").GetComponent<UISprite>().spriteName);
+        Assert.Equal("竞技场", Play.Text(L + "/typeTxt"));
+        Assert.Equal("12", Play.Text(L + "/levelTxt"));
+        Play.Click(L + "/replayBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("Arena.combatlog {\"id\":\"c1\"}")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
