@@ -575,4 +575,56 @@ public class MiscTests
         Assert.True(Play.Until(() => server.Requests.Contains("Arena.combatlog {\"id\":\"c1\"}")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J59TheEquipmentSelectCountsTheSlotsEquipmentAndReturns()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 2, \"sysid\": \"2001\", \"num\": 1}]}, " +
+            "\"RoleTeam.getinfo\": {\"list\": [{\"type\": 1, \"equip\": {}, \"effect\": {}, \"cpi\": 980}]}");
+        const string S = "IndexMain/parent/EquipPanel/selectPanel";
+        Play.Click("IndexMain/parent/IndexPanel/equipBtn");
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.equip.teamList != null));
+        Play.Click("IndexMain/parent/EquipPanel/weapon");
+        Assert.Equal("共 1 件", Play.Text(S + "/countTxt"));
+        Assert.Equal("[FFFFFF]铁剑[-] + 0", Play.Text(S + "/scroll/grid/itemObject(Clone)/itemName"));
+        Play.Click(S + "/returnBtn");
+        Assert.Null(Play.Find(S));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J59TheQuickMergeWithoutFiveCardsOfAStarOnlyTips()
+    {
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"data\": {\"list\": [{\"id\": 1, \"sysid\": \"4102\", \"num\": 1}]}, \"change\": {\"role\": {\"server_day\": 9}}}, " +
+            "\"RoleTeam.getinfo\": {\"list\": [{\"type\": 1, \"equip\": {}, \"effect\": {}, \"cpi\": 980}]}");
+        const string Q = "IndexMain/parent/MergyPanel/herosPanel/quickPanel";
+        Play.Click("IndexMain/parent/IndexPanel/equipBtn");
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.equip.teamList != null));
+        Play.Click("IndexMain/parent/EquipPanel/mergyBtn");
+        Play.Click("IndexMain/parent/MergyPanel/heroToggle");
+        Play.Click("IndexMain/parent/MergyPanel/herosPanel/autoBtn");
+        Assert.Equal("一星:[ff0000]1/5[-]", Play.Text(Q + "/countTxt1"));
+        Play.Click(Q + "/btn1");
+        Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "同星级英雄卡不足 5 张");
+        Play.Wait(0.2f);
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("RoleMerge.hero"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J57AGoldDiceBeyondTheDaysBuysOnlyTips()
+    {
+        GameServer server = IndexTests.LoginToIndex(5, "\"Rich.getinfo\": {\"id\": 1, \"total\": 3, \"position\": 0, \"done\": 1, \"num\": 5, \"payUsed\": 1, " +
+            "\"list\": [\"\", \"\", \"\"], \"block\": [], \"effect\": {}}");
+        const string M = "IndexMain/parent/MysteryPanel";
+        Play.Click("IndexMain/parent/IndexPanel/mysteryBtn");
+        Assert.True(Play.Until(() => Play.Text(M + "/nameTxt") == "迷雾森林"));
+        Play.Click(M + "/goldBtn");
+        Play.Click(M + "/dicePanel/Grid/dice3");
+        Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "已达上限");
+        Assert.Null(Play.Find(M + "/dicePanel"));
+        Play.Wait(0.2f);
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("Rich.play"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
