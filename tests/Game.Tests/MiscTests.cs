@@ -627,4 +627,16 @@ public class MiscTests
         Assert.DoesNotContain(server.Requests, r => r.StartsWith("Rich.play"));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J59TheFightScreensTestAttackHitsTheOtherSide()
+    {
+        IndexTests.LoginToIndex(5, "\"RoleItem.list\": {\"list\": []}");
+        Play.Click("IndexMain/parent/IndexPanel/fightBtn");
+        SuperAvatar[] heroes = Play.Find("IndexMain/parent/FightPanel").GetComponentsInChildren<SuperAvatar>();
+        foreach (SuperAvatar hero in heroes) hero.hitTail.loop = false; // as the prefab's hit animation, which plays once
+        Play.Click("IndexMain/parent/FightPanel/testBtn");
+        Assert.True(Play.Until(() => System.Array.Exists(heroes, a => a.hp < 100)));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }

@@ -1077,6 +1077,13 @@ public class IndexMain : BaseMonoBehaviour {
     }
 
     /// <summary>
+    /// 战斗演示: 两队固定的英雄, testBtn 轮流攻击
+    /// </summary>
+    public void showFightPanel() {
+        openPanel("FightPanel");
+    }
+
+    /// <summary>
     /// 世界战争地图移到坐标(x, y)
     /// </summary>
     public void showWorldWarPos(int x, int y) {

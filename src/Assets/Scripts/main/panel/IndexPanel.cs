@@ -82,6 +82,7 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject worldWarDetresourcesBtn;
     public GameObject worldWarUpBtn;
     public GameObject worldWarWriteBtn;
+    public GameObject fightBtn;
     public GameObject leagueBtn;
     public GameObject leagueMemberBtn;
     public GameObject leagueMessageBtn;
@@ -197,6 +198,7 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(worldWarDetresourcesBtn).onClick = onClick;
         UIEventListener.Get(worldWarUpBtn).onClick = onClick;
         UIEventListener.Get(worldWarWriteBtn).onClick = onClick;
+        UIEventListener.Get(fightBtn).onClick = onClick;
         UIEventListener.Get(leagueBtn).onClick = onClick;
         UIEventListener.Get(leagueMemberBtn).onClick = onClick;
         UIEventListener.Get(leagueMessageBtn).onClick = onClick;
@@ -328,6 +330,8 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showWorldWarUpPanel();
         } else if (go == worldWarWriteBtn) {
             main.showWorldWarWritePanel();
+        } else if (go == fightBtn) {
+            main.showFightPanel();
         } else if (go == leagueBtn) {
             if (Data.role.league_id == 0) {
                 main.showLeagueSelectPanel();
