@@ -1,4 +1,5 @@
 using Xunit;
+using System.Linq;
 
 /// <summary>The world war's main city (science, missions), fort and map menu, opened from the world war's map.</summary>
 public class Wow3MapTests
@@ -12,9 +13,25 @@ public class Wow3MapTests
         "\"WorldWar.getChatList\": {\"type\": 1, \"list\": []}, \"WorldWar.tips\": {\"list\": {}, \"count\": 0, \"msg1\": 0, \"msg2\": 0, \"msg3\": 0}, " +
         "\"WorldWar.warlist\": {\"list\": []}, \"WorldWar.getMarkList\": {\"list\": []}";
 
-    private static GameServer OpenWorldWar(string more)
+    /// <summary>The map menu's info rows carry their class in the prefab (stubs/UnityPlayer/prefabs.txt): they wake with the menu, before it fills them.</summary>
+    internal static void MenuRows()
     {
-        GameServer server = IndexTests.LoginToIndex(20, World + ", " + more);
+        UnityEngine.Transform grid = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/WorldWarPanel")).transform.Find("WorldWar/menu/tipDown/Grid");
+        for (int i = 1; i <= 7; i++) if (grid.Find("ring" + i).GetComponents<WorldWarMenuItem>().Length == 0) grid.Find("ring" + i).gameObject.AddComponent<WorldWarMenuItem>();
+    }
+
+    /// <summary>A prefab's field pointing at another of its objects (prefabs.txt): the placeholder grown for it goes.</summary>
+    private static void Point<T>(T owner, string field, UnityEngine.Component at) where T : UnityEngine.Component
+    {
+        var f = typeof(T).GetField(field);
+        if (f.GetValue(owner) is UnityEngine.Component grown && grown.transform.parent == owner.transform) UnityEngine.Object.DestroyImmediate(grown.gameObject);
+        f.SetValue(owner, at);
+    }
+
+    private static GameServer OpenWorldWar(string more, string world = World)
+    {
+        MenuRows();
+        GameServer server = IndexTests.LoginToIndex(20, world + ", " + more);
         Play.Click("IndexMain/parent/IndexPanel/worldWarBtn");
         Assert.True(Play.Until(() => Play.Find(W + "/WorldWar/floor/10|12") != null), string.Join(",", server.Requests) + string.Join(";", UnityEngine.Engine.Errors));
         return server;
@@ -85,6 +102,157 @@ public class Wow3MapTests
         Assert.True(Play.Until(() => System.Array.Exists(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "资源或令牌不足")));
         Play.Wait(0.5f);
         Assert.All(server.Requests.GetRange(sent, server.Requests.Count - sent), r => Assert.StartsWith("WorldWar.income", r));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J41AnOwnTilesFortressIsBuiltWithAName()
+    {
+        GameServer server = OpenWorldWar("\"WorldWar.tile\": [{\"error\": \"WorldWar.Busy\"}, {\"type\": 2, \"x\": 12, \"y\": 13, \"uid\": \"10001\", \"role_name\": \"勇者小明\", " +
+            "\"city\": 1, \"id\": 2, \"durable\": 100, \"durable_max\": 100, \"guard_list\": []}], \"WorldWar.fortress\": {\"x\": 12, \"y\": 13, \"expire\": 1765003600}", World.Replace("\"license_num\": 8", "\"license_num\": 12"));
+        const string F = W + "/WorldWar/floor/12|13", B = W + "/WorldWar/fortressPanel/buildPanel/Wow3BuildOkPanel";
+        Play.Click(F);
+        Assert.True(Play.Until(() => Play.Text(F + "/menu/mBtn4/btnTxt4") == "建造"));
+        Play.Click(F + "/menu/mBtn4");
+        Play.Click(W + "/WorldWar/fortressPanel/buildPanel/buildBtn");
+        Assert.Equal("确定在此建造要塞吗?荒地 \n[ffff00]Lv1[-][00ff00](12,13)[-]", Play.Text(B + "/tipTxt"));
+        Play.Type(B + "/Input", "南要塞");
+        Play.Click(B + "/okBtn");
+        Assert.True(Play.Until(() => Play.Find(F + "/cancelPrefab(Clone)") != null));
+        Assert.Contains("WorldWar.fortress {\"x\":12,\"y\":13,\"name\":\"南要塞\"}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    /// <summary>The fort (its tile's fBtn): a troop recalled, and its empty place marching a troop there, whose siege the server then shows.</summary>
+    [Fact]
+    public void J41AFortsTroopIsRecalledAndATroopMarchesToItsEmptyPlace()
+    {
+        ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/Wow3FortPanel")).transform.Find("map").gameObject.SetActive(false);
+        GameServer server = OpenWorldWar("\"WorldWar.tile\": [{\"error\": \"WorldWar.Busy\"}, {\"type\": 7, \"x\": 12, \"y\": 14, \"uid\": \"10001\", \"role_name\": \"勇者小明\", " +
+            "\"fortress_id\": 3, \"city\": 1, \"id\": 3, \"name\": \"北要塞\", \"durable\": 80, \"durable_max\": 100, \"guard_list\": []}], \"WorldWar.fortressInfo\": {\"id\": 3, \"name\": \"北要塞\", " +
+            "\"level\": 2, \"x\": 12, \"y\": 14, \"bonus\": 0, \"buildup\": 0, \"troop\": [{\"id\": 2, \"power\": 900, \"speed\": 10, \"num\": 200, \"max\": 500, \"place\": 3, \"posmax\": 3, \"heros\": []}]}, " +
+            "\"WorldWar.retreat\": {\"troop\": 2}, " + Troop("{}") + ", \"WorldWar.conscriptinfo\": {\"troopid\": 1, \"heros\": {}}, \"WorldWar.evaluate\": {\"val\": 120, \"total\": 300, \"team_num\": 1}, " +
+            "\"WorldWar.attack\": {\"data\": {\"taskid\": 9}, \"push\": {\"WorldWar.attackCity\": {\"type\": 1}}}");
+        const string T = W + "/WorldWar/floor/12|14", F = "IndexMain/parent/Wow3FortPanel/bottom/Scroll View-/Grid2", B = "IndexMain/parent/Wow3BattlePanel";
+        Play.Click(T);
+        Assert.True(Play.Until(() => Play.Find(T + "/menu/fBtn") != null));
+        Play.Click(T + "/menu/fBtn");
+        Assert.True(Play.Until(() => Play.Text(F + "/Wow3BattleItem1/numTxt") == "200/500"));
+        Assert.Equal("可建造", Play.Text(F + "/Wow3BattleItem2/blackTxt"));
+        Play.Click(F + "/Wow3BattleItem1/backBtn");
+        Play.Click("DialogManager/okBtn");
+        Assert.True(Play.Until(() => Play.Find(F) == null));
+        Assert.Contains("WorldWar.retreat {\"troop\":2}", server.Requests);
+        Play.Click(T);
+        Assert.True(Play.Until(() => Play.Find(T + "/menu/fBtn") != null));
+        Play.Click(T + "/menu/fBtn");
+        Assert.True(Play.Until(() => Play.Find(F + "/Wow3BattleItem2/black") != null));
+        Play.Click(F + "/Wow3BattleItem2/black");
+        Assert.True(Play.Until(() => Play.Text(B + "/bottom/tipTxt") == "选择驻扎要塞的部队"));
+        Play.Click(B + "/itemScrollView/grid/itemObject(Clone)");
+        Assert.True(Play.Until(() => Play.Text(B + "/ensurePanel/tip1/tipTxt") == "敌方兵力 300, 部队 1 支, 评估: [00ff00]优势[-]"));
+        Play.Click(B + "/ensurePanel/gotoBtn");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/Wow3SiegeAnimationPanel/siege")?.GetComponent<UISprite>().spriteName == "siege1"));
+        Assert.Contains("WorldWar.attack {\"x\":12,\"y\":14,\"type\":10,\"troop\":1}", server.Requests);
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    /// <summary>A troop of the main city (5 places) whose hero, with the given stamina and recruiting, stands in place 1.</summary>
+    private static string Troop(string heros) => "\"WorldWar.troop\": {\"rnum\": 50, \"rmax\": 100, \"rexpire\": 0, \"bonus\": 0, \"list\": [{\"id\": 1, \"power\": 1200, \"speed\": 10, \"leader\": 1, " +
+        "\"num\": 300, \"max\": 500, \"state\": 0, \"place\": 0, \"posmax\": 5, \"heros\": []}], \"heros\": " + heros + ", \"fortress\": []}, " +
+        "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"quality\": 3}}}";
+    private static string Hero(int stamina) => "{\"1\": {\"num\": 100, \"max\": 200, \"conscript\": 50, \"expire\": 1765000300, \"troopid\": 1, \"stamina\": " + stamina + ", \"level\": 12, \"pos\": 1}}";
+
+    [Fact]
+    public void J41ATroopWhoseHeroLacksStaminaDoesNotMarch()
+    {
+        GameServer server = OpenWorldWar("\"WorldWar.tile\": [{\"error\": \"WorldWar.Busy\"}, {\"type\": 2, \"x\": 11, \"y\": 12, \"uid\": \"20001\", \"role_name\": \"路人甲\", " +
+            "\"city\": 1, \"id\": 1, \"durable\": 80, \"durable_max\": 100, \"guard_list\": []}], " + Troop(Hero(5)) + ", \"WorldWar.conscriptinfo\": {\"troopid\": 1, \"heros\": {\"1\": 1}}");
+        const string B = "IndexMain/parent/Wow3BattlePanel";
+        Play.Click(W + "/WorldWar/floor/11|12");
+        Assert.True(Play.Until(() => Play.Find(W + "/WorldWar/floor/11|12/menu/mBtn5") != null));
+        Play.Click(W + "/WorldWar/floor/11|12/menu/mBtn5");
+        Assert.True(Play.Until(() => Play.Find(B + "/itemScrollView/grid/itemObject(Clone)") != null));
+        Play.Click(B + "/itemScrollView/grid/itemObject(Clone)");
+        Assert.True(Play.Until(() => Play.Text(B + "/ensurePanel/titleTxt") == "攻城确认"));
+        Play.Click(B + "/ensurePanel/gotoBtn");
+        Assert.True(Play.Until(() => System.Array.Exists(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "英雄体力不足")));
+        Play.Wait(0.5f);
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("WorldWar.attack"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    /// <summary>The main city's troop (as the prefab holds it: four troop rows, the speed-up's five hero rows pointing at their panels) speeds up its recruiting hero.</summary>
+    [Fact]
+    public void J41ATroopsRecruitingIsSpedUp()
+    {
+        UnityEngine.Transform main = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/Wow3MainPanel")).transform;
+        for (int i = 1; i <= 4; i++) main.Find("sciencePanel/downGrid/mainItem" + i);
+        var acc = main.Find("armyPanel/recruitAccPanel").GetComponent<Wow3RecruitAccPanel>();
+        Point(acc, "armyPanel", main.Find("armyPanel").GetComponent<Wow3ArmyPanel>());
+        for (int i = 1; i <= 5; i++)
+        {
+            UnityEngine.Transform item = acc.transform.Find("Grid/item" + i);
+            if (item.GetComponents<Wow3RecruitAccItem>().Length == 0) Point(item.gameObject.AddComponent<Wow3RecruitAccItem>(), "recruitAccPanel", acc);
+        }
+        GameServer server = OpenWorldWar("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.tech\": {\"list\": []}, " + Troop(Hero(100)) + ", " +
+            "\"WorldWar.conscriptinfo\": {\"troopid\": 1, \"rnum\": 50, \"rmax\": 100, \"heros\": {\"1\": 1}}, \"WorldWar.speed\": {\"troopid\": 1, \"reserve\": 1, \"rnum\": 0, \"rmax\": 100, " +
+            "\"rexpire\": 0, \"list\": [{\"heroid\": 1, \"num\": 150, \"conscript\": 0, \"expire\": 0}]}");
+        const string A = M + "/armyPanel";
+        Play.Click(W + "/bottomMenu/Grid/mBtn1");
+        Assert.True(Play.Until(() => Play.Text(M + "/sciencePanel/downGrid/mainItem1/numTxt") == "300/500"));
+        Play.Click(M + "/sciencePanel/downGrid/mainItem1");
+        Assert.True(Play.Until(() => Play.Text(A + "/upGrid/upItem1/numTxt") == "100/200"));
+        Play.Click(A + "/accBtn");
+        Assert.Equal("[00C0FF]艾伦[-]", Play.Text(A + "/recruitAccPanel/Grid/item1/infobg/FormationItem/heroNameTxt"));
+        Play.Click(A + "/recruitAccPanel/accBtn");
+        Assert.True(Play.Until(() => Play.Text(A + "/upGrid/upItem1/numTxt") == "150/200"));
+        Assert.Contains(server.Requests, r => r.StartsWith("WorldWar.speed {\"troopid\":1,\"list\":\"1:"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    /// <summary>The policy opens on the exchange once traded (exchange 1): a resource for itself or none only tips; a moved slider trades.</summary>
+    [Fact]
+    public void J39TheExchangeTradesWoodForStoneButNotForItselfOrNothing()
+    {
+        GameServer server = OpenWorldWar("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.income\": {\"data\": {\"res\": \"1:wood:100\", \"res_max\": 10000, \"rune_max\": 1000}, " +
+            "\"change\": {\"role\": {\"wood\": 5000, \"rock\": 1000}}}", World.Replace("\"exchange\": 0", "\"exchange\": 1"));
+        const string E = W + "/Wow3PolicyPanel/exchangePanel";
+        Play.Click(W + "/bottomMenu/openBtn");
+        Play.Click(W + "/bottomMenu/Grid2/mBtn7");
+        Assert.True(Play.Until(() => Play.Text(E + "/resList/res1/wood/woodTxt1") == "+100/h"));
+        Assert.Equal("5000", Play.Text(E + "/up/woodFTxt"));
+        Play.Click(E + "/up/woodTTxt");
+        Assert.True(Play.Until(() => System.Array.Exists(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "该资源尚未解锁")));
+        Play.Click(E + "/okBtn1");
+        Assert.True(Play.Until(() => System.Array.Exists(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "请先选择兑换数量")));
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("WorldWar.exchange"));
+        Play.Find(E + "/up/sliderBack1").GetComponent<UISlider>().value = 0.5f;
+        Play.Click(E + "/okBtn1");
+        Assert.Equal("确定用 2500 木材 兑换 2500 石料 吗?", Play.Text("DialogManager/context"));
+        Play.Click("DialogManager/okBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.exchange {\"source\":\"wood\",\"target\":\"rock\",\"num\":2500}")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    /// <summary>The targets' login rewards (the prefab's seven day rows): day 2, reached, is claimed and goes last.</summary>
+    [Fact]
+    public void J39ALoginRewardReachedIsClaimed()
+    {
+        UnityEngine.Transform grid = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/Wow3TargetPanel")).transform.Find("loginRewardPanel/grid");
+        for (int i = 1; i <= 7; i++) grid.Find("item" + i);
+        string days = string.Join(", ", System.Linq.Enumerable.Range(1, 7).Select(d => "{\"id\": " + d + ", \"res\": \"1:coin:" + d * 1000 + "\", \"state\": " + (d == 1 ? 2 : d == 2 ? 1 : 0) + "}"));
+        GameServer server = OpenWorldWar("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.loginReward\": {\"id\": 2, \"res\": \"1:coin:2000\", \"state\": 2}, " +
+            "\"WorldWar.getTargetList\": {\"type\": 1, \"start\": \"2026-12-01\", \"end\": \"2026-12-20\", \"close\": \"2026-12-21\", \"list\": []}",
+            World.Replace("\"login\": {\"reward\": []}", "\"login\": {\"open\": 1, \"end_time\": \"2026-12-20\", \"days\": 2, \"reward\": [" + days + "]}"));
+        const string L = "IndexMain/parent/Wow3TargetPanel/loginRewardPanel";
+        Play.Click(W + "/targetBtn");
+        Play.Click("IndexMain/parent/Wow3TargetPanel/menuBg/Scroll View/btnGrid/tabBtn4");
+        Assert.True(Play.Until(() => Play.Text(L + "/grid/item1/titleTxt") == "目标 2"));
+        Assert.Equal("已领取", Play.Text(L + "/grid/item7/getTxt"));
+        Play.Click(L + "/grid/item1/getBtn");
+        Assert.True(Play.Until(() => Play.Text(L + "/grid/item1/titleTxt") == "目标 3"));
+        Assert.Contains("WorldWar.loginReward {\"day\":2}", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 }

@@ -95,6 +95,15 @@ public class Wow3ArmyPanel : BaseMonoBehaviour
     {
         upInfoList.Clear();
         downInfoList.Clear();
+        // 英雄的资料(征兵加速的条目显示名字、星级与兵种), 同出征确认
+        for (int i = 0; i < Data.hero.heroList.Count; i++)
+        {
+            HeroInfo hero = (HeroInfo)Data.hero.heroList[i];
+            if (Data.worldWar.troop.heroList.Contains(hero.pid))
+            {
+                ((WorldWarData.NewTroopHeroInfo)Data.worldWar.troop.heroList[hero.pid]).hInfo = hero;
+            }
+        }
         for (int pos = 1; pos <= _info.posmax; pos++)
         {
             WorldWarData.NewTroopHeroInfo info = new WorldWarData.NewTroopHeroInfo();

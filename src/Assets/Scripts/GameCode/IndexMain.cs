@@ -1105,8 +1105,13 @@ public class IndexMain : BaseMonoBehaviour {
         openPanel("Wow3FirendPanel");
     }
 
+    /// <summary>
+    /// 要塞: 其部队与空位(空位出征到要塞, 用地图菜单的地块)
+    /// </summary>
     public void showWow3FortPanel(Wow3FortressPanel fortressPanel) {
-        showPanel("Wow3FortPanel", fortressPanel);
+        Wow3FortPanel panel = openPanel("Wow3FortPanel").GetComponent<Wow3FortPanel>();
+        panel.map = _worldWarPanel.map;
+        panel.SendMessage("show", fortressPanel);
     }
 
     /// <summary>
