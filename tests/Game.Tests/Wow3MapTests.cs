@@ -108,8 +108,8 @@ public class Wow3MapTests
     [Fact]
     public void J41AnOwnTilesFortressIsBuiltWithAName()
     {
-        GameServer server = OpenWorldWar("\"WorldWar.tile\": [{\"error\": \"WorldWar.Busy\"}, {\"type\": 2, \"x\": 12, \"y\": 13, \"uid\": \"10001\", \"role_name\": \"勇者小明\", " +
-            "\"city\": 1, \"id\": 2, \"durable\": 100, \"durable_max\": 100, \"guard_list\": []}], \"WorldWar.fortress\": {\"x\": 12, \"y\": 13, \"expire\": 1765003600}", World.Replace("\"license_num\": 8", "\"license_num\": 12"));
+        GameServer server = OpenWorldWar("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.tile {\\\"x\\\":12,\\\"y\\\":13}\": {\"type\": 2, \"x\": 12, \"y\": 13, \"uid\": \"10001\", \"role_name\": \"勇者小明\", " +
+            "\"city\": 1, \"id\": 2, \"durable\": 100, \"durable_max\": 100, \"guard_list\": []}, \"WorldWar.fortress\": {\"x\": 12, \"y\": 13, \"expire\": 1765003600}", World.Replace("\"license_num\": 8", "\"license_num\": 12"));
         const string F = W + "/WorldWar/floor/12|13", B = W + "/WorldWar/fortressPanel/buildPanel/Wow3BuildOkPanel";
         Play.Click(F);
         Assert.True(Play.Until(() => Play.Text(F + "/menu/mBtn4/btnTxt4") == "建造"));
@@ -123,15 +123,14 @@ public class Wow3MapTests
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
-    /// <summary>The fort (its tile's fBtn): a troop recalled, and its empty place marching a troop there, whose siege the server then shows.</summary>
+    /// <summary>The fort (its tile's fBtn): a troop recalled; then, upgrading, sped up, and its empty place marching a troop there, whose siege the server then shows.</summary>
     [Fact]
-    public void J41AFortsTroopIsRecalledAndATroopMarchesToItsEmptyPlace()
+    public void J41AFortsTroopIsRecalledItsUpgradeSpedUpAndATroopMarchesToItsEmptyPlace()
     {
         ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/Wow3FortPanel")).transform.Find("map").gameObject.SetActive(false);
-        GameServer server = OpenWorldWar("\"WorldWar.tile\": [{\"error\": \"WorldWar.Busy\"}, {\"type\": 7, \"x\": 12, \"y\": 14, \"uid\": \"10001\", \"role_name\": \"勇者小明\", " +
-            "\"fortress_id\": 3, \"city\": 1, \"id\": 3, \"name\": \"北要塞\", \"durable\": 80, \"durable_max\": 100, \"guard_list\": []}], \"WorldWar.fortressInfo\": {\"id\": 3, \"name\": \"北要塞\", " +
-            "\"level\": 2, \"x\": 12, \"y\": 14, \"bonus\": 0, \"buildup\": 0, \"troop\": [{\"id\": 2, \"power\": 900, \"speed\": 10, \"num\": 200, \"max\": 500, \"place\": 3, \"posmax\": 3, \"heros\": []}]}, " +
-            "\"WorldWar.retreat\": {\"troop\": 2}, " + Troop("{}") + ", \"WorldWar.conscriptinfo\": {\"troopid\": 1, \"heros\": {}}, \"WorldWar.evaluate\": {\"val\": 120, \"total\": 300, \"team_num\": 1}, " +
+        GameServer server = OpenWorldWar("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.tile {\\\"x\\\":12,\\\"y\\\":14}\": {\"type\": 7, \"x\": 12, \"y\": 14, \"uid\": \"10001\", \"role_name\": \"勇者小明\", " +
+            "\"fortress_id\": 3, \"city\": 1, \"id\": 3, \"name\": \"北要塞\", \"durable\": 80, \"durable_max\": 100, \"guard_list\": []}, \"WorldWar.fortressInfo\": [" + Fort(0) + ", " + Fort(1765003600) + "], " +
+            "\"WorldWar.retreat\": {\"troop\": 2}, \"WorldWar.speedFortress\": {}, " + Troop("{}") + ", \"WorldWar.conscriptinfo\": {\"troopid\": 1, \"heros\": {}}, \"WorldWar.evaluate\": {\"val\": 120, \"total\": 300, \"team_num\": 1}, " +
             "\"WorldWar.attack\": {\"data\": {\"taskid\": 9}, \"push\": {\"WorldWar.attackCity\": {\"type\": 1}}}");
         const string T = W + "/WorldWar/floor/12|14", F = "IndexMain/parent/Wow3FortPanel/bottom/Scroll View-/Grid2", B = "IndexMain/parent/Wow3BattlePanel";
         Play.Click(T);
@@ -147,6 +146,10 @@ public class Wow3MapTests
         Assert.True(Play.Until(() => Play.Find(T + "/menu/fBtn") != null));
         Play.Click(T + "/menu/fBtn");
         Assert.True(Play.Until(() => Play.Find(F + "/Wow3BattleItem2/black") != null));
+        Play.Click("IndexMain/parent/Wow3FortPanel/bottom/quickBtn");
+        Assert.Equal("花费 30 钻石立即完成要塞升级, 确定吗?", Play.Text("DiamondsDialog/context"));
+        Play.Click("DiamondsDialog/okBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.speedFortress {\"x\":12,\"y\":14}")));
         Play.Click(F + "/Wow3BattleItem2/black");
         Assert.True(Play.Until(() => Play.Text(B + "/bottom/tipTxt") == "选择驻扎要塞的部队"));
         Play.Click(B + "/itemScrollView/grid/itemObject(Clone)");
@@ -157,6 +160,10 @@ public class Wow3MapTests
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
+    /// <summary>The fort at (12, 14): its troop 2, and its upgrade ending at buildup (0: none).</summary>
+    private static string Fort(int buildup) => "{\"id\": 3, \"name\": \"北要塞\", \"level\": 2, \"x\": 12, \"y\": 14, \"bonus\": 0, \"buildup\": " + buildup + ", " +
+        "\"troop\": [{\"id\": 2, \"power\": 900, \"speed\": 10, \"num\": 200, \"max\": 500, \"place\": 3, \"posmax\": 3, \"heros\": []}]}";
+
     /// <summary>A troop of the main city (5 places) whose hero, with the given stamina and recruiting, stands in place 1.</summary>
     private static string Troop(string heros) => "\"WorldWar.troop\": {\"rnum\": 50, \"rmax\": 100, \"rexpire\": 0, \"bonus\": 0, \"list\": [{\"id\": 1, \"power\": 1200, \"speed\": 10, \"leader\": 1, " +
         "\"num\": 300, \"max\": 500, \"state\": 0, \"place\": 0, \"posmax\": 5, \"heros\": []}], \"heros\": " + heros + ", \"fortress\": []}, " +
@@ -166,8 +173,8 @@ public class Wow3MapTests
     [Fact]
     public void J41ATroopWhoseHeroLacksStaminaDoesNotMarch()
     {
-        GameServer server = OpenWorldWar("\"WorldWar.tile\": [{\"error\": \"WorldWar.Busy\"}, {\"type\": 2, \"x\": 11, \"y\": 12, \"uid\": \"20001\", \"role_name\": \"路人甲\", " +
-            "\"city\": 1, \"id\": 1, \"durable\": 80, \"durable_max\": 100, \"guard_list\": []}], " + Troop(Hero(5)) + ", \"WorldWar.conscriptinfo\": {\"troopid\": 1, \"heros\": {\"1\": 1}}");
+        GameServer server = OpenWorldWar("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.tile {\\\"x\\\":11,\\\"y\\\":12}\": {\"type\": 2, \"x\": 11, \"y\": 12, \"uid\": \"20001\", " +
+            "\"role_name\": \"路人甲\", \"city\": 1, \"id\": 1, \"durable\": 80, \"durable_max\": 100, \"guard_list\": []}, " + Troop(Hero(5)) + ", \"WorldWar.conscriptinfo\": {\"troopid\": 1, \"heros\": {\"1\": 1}}");
         const string B = "IndexMain/parent/Wow3BattlePanel";
         Play.Click(W + "/WorldWar/floor/11|12");
         Assert.True(Play.Until(() => Play.Find(W + "/WorldWar/floor/11|12/menu/mBtn5") != null));
