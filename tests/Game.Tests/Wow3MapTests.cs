@@ -168,7 +168,7 @@ public class Wow3MapTests
     private static string Troop(string heros) => "\"WorldWar.troop\": {\"rnum\": 50, \"rmax\": 100, \"rexpire\": 0, \"bonus\": 0, \"list\": [{\"id\": 1, \"power\": 1200, \"speed\": 10, \"leader\": 1, " +
         "\"num\": 300, \"max\": 500, \"state\": 0, \"place\": 0, \"posmax\": 5, \"heros\": []}], \"heros\": " + heros + ", \"fortress\": []}, " +
         "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"quality\": 3}}}";
-    private static string Hero(int stamina) => "{\"1\": {\"num\": 100, \"max\": 200, \"conscript\": 50, \"expire\": 1765000300, \"troopid\": 1, \"stamina\": " + stamina + ", \"level\": 12, \"pos\": 1}}";
+    private static string Hero(int stamina, int conscript = 50) => "{\"1\": {\"num\": 100, \"max\": 200, \"conscript\": " + conscript + ", \"expire\": 1765000300, \"troopid\": 1, \"stamina\": " + stamina + ", \"level\": 12, \"pos\": 1}}";
 
     [Fact]
     public void J41ATroopWhoseHeroLacksStaminaDoesNotMarch()
@@ -215,6 +215,49 @@ public class Wow3MapTests
         Play.Click(A + "/recruitAccPanel/accBtn");
         Assert.True(Play.Until(() => Play.Text(A + "/upGrid/upItem1/numTxt") == "150/200"));
         Assert.Contains(server.Requests, r => r.StartsWith("WorldWar.speed {\"troopid\":1,\"list\":\"1:"));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    /// <summary>The main city's troop recruits (its recruit panel as the prefab holds it: pointing at the army panel and its tip, no fort; each hero row's slider
+    /// with its thumb): nothing picked only tips; the slider moved to the full recruits the hero's missing 100.</summary>
+    [Fact]
+    public void J41ATroopRecruitsWhatItsSliderPicksButNothingWithoutIt()
+    {
+        UnityEngine.Transform main = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/Wow3MainPanel")).transform, r = main.Find("armyPanel/Wow3RecruitPanel");
+        for (int i = 1; i <= 4; i++) main.Find("sciencePanel/downGrid/mainItem" + i);
+        if (r.GetComponents<Wow3RecruitPanel>().Length == 0)
+        {
+            var army = main.Find("armyPanel").GetComponent<Wow3ArmyPanel>();
+            var recruit = r.gameObject.AddComponent<Wow3RecruitPanel>();
+            Point(recruit, "fortPanel", null);
+            Point(recruit, "armyPanel", army);
+            Point(recruit, "tipPanel", army.tipPanel);
+            Point(army, "recruitPanel", recruit);
+            for (int i = 1; i <= 5; i++)
+            {
+                UnityEngine.Transform blue = r.Find("Grid/item" + i + "/infobg/sliderBack/blue");
+                blue.GetComponent<UISlider>().thumb = blue.Find("thumb");
+                Point(r.Find("Grid/item" + i).gameObject.AddComponent<Wow3RecruitItem>(), "recruitPanel", recruit);
+            }
+        }
+        GameServer server = OpenWorldWar("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.tech\": {\"list\": []}, " + Troop(Hero(100, 0)) + ", " +
+            "\"WorldWar.conscriptinfo\": {\"troopid\": 1, \"rnum\": 50, \"rmax\": 100, \"heros\": {\"1\": 1}}, \"WorldWar.income\": {\"data\": {}, \"change\": {\"role\": {\"wood\": 5000, \"food\": 5000}}}, " +
+            "\"WorldWar.conscript\": {\"troopid\": 1, \"reserve\": 0, \"list\": [{\"heroid\": 1, \"num\": 100, \"conscript\": 100, \"expire\": 1765000600}]}");
+        const string R = M + "/armyPanel/Wow3RecruitPanel";
+        Play.Click(W + "/bottomMenu/Grid/mBtn1");
+        Assert.True(Play.Until(() => Play.Text(M + "/sciencePanel/downGrid/mainItem1/numTxt") == "300/500"));
+        Play.Click(M + "/sciencePanel/downGrid/mainItem1");
+        Assert.True(Play.Until(() => Play.Text(M + "/armyPanel/upGrid/upItem1/numTxt") == "100/200"));
+        Play.Click(M + "/armyPanel/recruitBtn");
+        Assert.Equal("兵力: 100/200", Play.Text(R + "/Grid/item1/infobg/num1Txt"));
+        Play.Click(R + "/recruitBtn");
+        Assert.True(Play.Until(() => System.Array.Exists(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "预备兵不足")));
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("WorldWar.conscript "));
+        Play.Find(R + "/Grid/item1/infobg/sliderBack/blue").GetComponent<UISlider>().value = 1;
+        Assert.Equal("征兵: 100", Play.Text(R + "/Grid/item1/infobg/num2Txt"));
+        Play.Click(R + "/recruitBtn");
+        Assert.True(Play.Until(() => Play.Find(R) == null));
+        Assert.Contains("WorldWar.conscript {\"troopid\":1,\"list\":\"1:100\",\"reserve\":0}", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
