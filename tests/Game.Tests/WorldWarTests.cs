@@ -178,8 +178,8 @@ public class WorldWarTests
     [Fact]
     public void J34ATileIsAttackedByATroopWhichMarchesAndIsRecalled()
     {
-        string world = World.Replace("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}", "\"WorldWar.tile\": [{\"error\": \"WorldWar.Busy\"}, {\"type\": 2, \"x\": 11, \"y\": 12, " +
-            "\"uid\": \"20001\", \"role_name\": \"路人甲\", \"city\": 1, \"id\": 1, \"name\": \"铁矿\", \"durable\": 80, \"durable_max\": 100, \"guard_list\": []}]")
+        string world = World.Replace("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}", "\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.tile {\\\"x\\\":11,\\\"y\\\":12}\": {\"type\": 2, \"x\": 11, \"y\": 12, " +
+            "\"uid\": \"20001\", \"role_name\": \"路人甲\", \"city\": 1, \"id\": 1, \"name\": \"铁矿\", \"durable\": 80, \"durable_max\": 100, \"guard_list\": []}")
             .Replace("\"WorldWar.warlist\": {\"list\": []}", "\"WorldWar.warlist\": [{\"list\": []}, {\"list\": [{\"id\": 1, \"state\": 1, \"num\": 300, \"leader\": 1, " +
             "\"taskid\": 9, \"x\": 11, \"y\": 12, \"uid\": \"10001\", \"role_name\": \"勇者小明\", \"mod\": \"head1\", \"side\": 1, \"quality\": 3}]}]");
         GameServer server = OpenWorldWar("\"WorldWar.troop\": {\"rnum\": 0, \"rmax\": 100, \"list\": [{\"id\": 1, \"power\": 1200, \"speed\": 10, \"num\": 300, \"max\": 500, " +
@@ -205,8 +205,8 @@ public class WorldWarTests
     [Fact]
     public void J34OnItsOwnMineATroopSpiesButCollectsNotWithoutALicence()
     {
-        string world = World.Replace("\"license_num\": 8", "\"license_num\": 0").Replace("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}", "\"WorldWar.tile\": [{\"error\": \"WorldWar.Busy\"}, " +
-            "{\"type\": 2, \"x\": 11, \"y\": 12, \"uid\": \"10001\", \"role_name\": \"勇者小明\", \"grow\": 0, \"city\": 1, \"id\": 1, \"durable\": 100, \"durable_max\": 100, \"guard_list\": []}]");
+        string world = World.Replace("\"license_num\": 8", "\"license_num\": 0").Replace("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}", "\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.tile {\\\"x\\\":11,\\\"y\\\":12}\": " +
+            "{\"type\": 2, \"x\": 11, \"y\": 12, \"uid\": \"10001\", \"role_name\": \"勇者小明\", \"grow\": 0, \"city\": 1, \"id\": 1, \"durable\": 100, \"durable_max\": 100, \"guard_list\": []}");
         GameServer server = OpenWorldWar("\"WorldWar.troop\": {\"list\": [{\"id\": 1, \"power\": 1200, \"speed\": 10, \"num\": 300, \"max\": 500, \"posmax\": 3, \"heros\": []}], " +
             "\"heros\": {}, \"fortress\": []}, \"WorldWar.conscriptinfo\": {\"troopid\": 1, \"heros\": {}}, \"RoleHero.getHeros\": {\"list\": {}}", world);
         const string B = "IndexMain/parent/Wow3BattlePanel";

@@ -88,9 +88,9 @@ public class Wow3MapTests
     [Fact]
     public void J41AnOwnTilesMenuBuildsAFortressWhoseBuildWithTooFewLicencesOnlyTips()
     {
-        GameServer server = OpenWorldWar("\"WorldWar.tile\": [{\"error\": \"WorldWar.Busy\"}, {\"type\": 2, \"x\": 11, \"y\": 12, \"uid\": \"10001\", \"role_name\": \"勇者小明\", " +
+        GameServer server = OpenWorldWar("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.tile {\\\"x\\\":11,\\\"y\\\":12}\": {\"type\": 2, \"x\": 11, \"y\": 12, \"uid\": \"10001\", \"role_name\": \"勇者小明\", " +
             "\"alliance\": \"\", \"alliance_id\": \"\", \"build\": 0, \"giveup\": 0, \"grow\": 0, \"fortress_id\": 0, \"city\": 1, \"id\": 2, \"name\": \"铁矿\", \"step\": 0, \"total\": 0, " +
-            "\"durable\": 100, \"durable_max\": 100, \"protect\": 0, \"revive_expire\": 0, \"guard_list\": []}]");
+            "\"durable\": 100, \"durable_max\": 100, \"protect\": 0, \"revive_expire\": 0, \"guard_list\": []}");
         const string F = W + "/WorldWar/floor/11|12";
         Play.Click(F);
         Assert.True(Play.Until(() => Play.Text(F + "/menu/mBtn4/btnTxt4") == "建造"));
@@ -293,7 +293,8 @@ public class Wow3MapTests
         for (int i = 1; i <= 7; i++) grid.Find("item" + i);
         string days = string.Join(", ", System.Linq.Enumerable.Range(1, 7).Select(d => "{\"id\": " + d + ", \"res\": \"1:coin:" + d * 1000 + "\", \"state\": " + (d == 1 ? 2 : d == 2 ? 1 : 0) + "}"));
         GameServer server = OpenWorldWar("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.loginReward\": {\"id\": 2, \"res\": \"1:coin:2000\", \"state\": 2}, " +
-            "\"WorldWar.getTargetList\": {\"type\": 1, \"start\": \"2026-12-01\", \"end\": \"2026-12-20\", \"close\": \"2026-12-21\", \"list\": []}",
+            "\"WorldWar.getTargetList\": {\"type\": 1, \"start\": \"2026-12-01\", \"end\": \"2026-12-20\", \"close\": \"2026-12-21\", \"list\": []}, " +
+            "\"WorldWar.cityRankEvent\": {\"end_time\": \"2026-12-20 20:00\", \"close_time\": \"2026-12-21 20:00\", \"rank\": []}",
             World.Replace("\"login\": {\"reward\": []}", "\"login\": {\"open\": 1, \"end_time\": \"2026-12-20\", \"days\": 2, \"reward\": [" + days + "]}"));
         const string L = "IndexMain/parent/Wow3TargetPanel/loginRewardPanel";
         Play.Click(W + "/targetBtn");
