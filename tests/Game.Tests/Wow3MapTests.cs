@@ -44,8 +44,7 @@ public class Wow3MapTests
             "\"WorldWar.troop\": {\"rnum\": 0, \"rmax\": 100, \"rexpire\": 0, \"bonus\": 0, \"list\": [], \"heros\": {}, \"fortress\": []}, " +
             "\"WorldWar.upgradeTech\": {\"id\": 4, \"level\": 1, \"expire\": 1765000600}, \"WorldWar.speedTech\": {\"data\": {}, \"push\": {\"WorldWar.techdone\": {\"id\": 4, \"level\": 2}}}");
         Play.Click(W + "/bottomMenu/Grid/mBtn1");
-        // the sciences shown again on their answer ask for the troops a second time
-        Assert.True(Play.Until(() => server.Requests.FindAll(r => r == "WorldWar.troop {\"go\":0}").Count == 2));
+        Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.tech")));
         Play.Click(M + "/sciencePanel/item4567");
         Assert.True(Play.Until(() => Play.Text(M + "/popupPanel/levelTxt") == "1/10"));
         Assert.Equal("5%", Play.Text(M + "/popupPanel/effecTxt1/numTxt"));
