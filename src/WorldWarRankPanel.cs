@@ -63,6 +63,11 @@ public class WorldWarRankPanel : BaseMonoBehaviour {
 		
 		groupRankPanel = transform.Find("groupRankPanel").GetComponent<WorldWarRankRankPanel>();
 		myRankPanel = transform.Find("myRankPanel").GetComponent<WorldWarRankRankPanel>();
+		UIEventListener.Get(closeBtn).onClick = OnClick;
+		UIEventListener.Get(bottomItem1).onClick = OnClick;
+		UIEventListener.Get(bottomItem2).onClick = OnClick;
+		UIEventListener.Get(bottomItem3).onClick = OnClick;
+		UIEventListener.Get(bottomItem4).onClick = OnClick;
 
 	}
 

@@ -247,4 +247,18 @@ public class WorldWarTests
         }
         Assert.Empty(UnityEngine.Engine.Errors);
     }
+
+    [Fact]
+    public void J35TheRankPanelsTabsSwitchAndItCloses()
+    {
+        IndexTests.LoginToIndex(20, "\"RoleItem.list\": {\"list\": []}");
+        const string R = "IndexMain/parent/WorldWarRankPanel";
+        Play.Click("IndexMain/parent/IndexPanel/worldWarRankBtn");
+        Play.Click(R + "/ScrollView2/bottomGrid/bottomItem2");
+        Assert.NotNull(Play.Find(R + "/ScrollView2/bottomGrid/bottomItem2/selectSign"));
+        Assert.Null(Play.Find(R + "/ScrollView2/bottomGrid/bottomItem1/selectSign"));
+        Play.Click(R + "/closeBtn");
+        Assert.Null(Play.Find(R));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
 }
