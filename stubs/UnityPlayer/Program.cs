@@ -119,7 +119,7 @@ public static class Program
     /// ("prefab RESOURCE PATH +CLASS [-FIELD...]..."), or the object at PATH starts inactive ("prefab RESOURCE PATH off").
     /// Copies made later carry them.
     /// </summary>
-    private static string Prefab(string resource, string text)
+    public static string Prefab(string resource, string text)
     {
         string[] words = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (resource == null || words.Length == 0) return "prefab needs RESOURCE [OBJECT/]FIELD PATH...";

@@ -20,6 +20,12 @@ public static class Play
         Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + (Port + 1));
         Environment.SetEnvironmentVariable("UNITY_PLAYER_DATA", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId));
         Engine.GameAssembly = typeof(BaseMonoBehaviour).Assembly;
+        // the prefab content, as the player takes it (cat stubs/UnityPlayer/prefabs.txt - | ...)
+        foreach (string line in File.ReadAllLines(Path.Combine(Resources.Root, "../../../stubs/UnityPlayer/prefabs.txt")))
+        {
+            string[] parts = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 3 && parts[0] == "prefab") Program.Prefab(parts[1], parts[2]);
+        }
     }
 
     /// <summary>Starts the game-server stand-in with a scenario ({port} stands for its port) and the game from a scene.</summary>
