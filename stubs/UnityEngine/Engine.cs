@@ -131,18 +131,24 @@ namespace UnityEngine
 
         // Life cycle
 
-        internal static MethodInfo Method(Type type, string name, int args)
+        /// <summary>The method of that name and count of parameters; of those taking one, the one that takes the value's type, as Unity picks.</summary>
+        internal static MethodInfo Method(Type type, string name, int args, object value = null)
         {
+            MethodInfo first = null;
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (m.Name == name && m.GetParameters().Length == args && !m.ContainsGenericParameters) return m;
-            return null;
+                    if (m.Name == name && m.GetParameters().Length == args && !m.ContainsGenericParameters)
+                    {
+                        if (value == null || m.GetParameters()[0].ParameterType.IsInstanceOfType(value)) return m;
+                        first = first ?? m;
+                    }
+            return first;
         }
 
         /// <summary>Calls a method by name, as Unity's messages do: with the value when it takes one.</summary>
         internal static bool Call(MonoBehaviour mb, string name, object value)
         {
-            MethodInfo m = Method(mb.GetType(), name, value == null ? 0 : 1) ?? Method(mb.GetType(), name, value == null ? 1 : 0);
+            MethodInfo m = Method(mb.GetType(), name, value == null ? 0 : 1, value) ?? Method(mb.GetType(), name, value == null ? 1 : 0);
             if (m == null) return false;
             Invoke(mb, m, m.GetParameters().Length == 0 ? null : new[] { value });
             return true;

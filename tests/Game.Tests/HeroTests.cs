@@ -62,10 +62,10 @@ public class HeroTests
     }
 
     [Fact]
-    public void J15J17TheFormationShowsTheHeroesAndAHeroDraggedOntoAnOpenPlaceGoesInButNotOntoALockedOne()
+    public void J15J17TheFormationShowsTheHeroesAPickedOnesCardAndAHeroDraggedOntoAnOpenPlaceGoesInButNotOntoALockedOne()
     {
         GameServer server = ToHeros(12, "\"RoleTeam.sethero\": {\"data\": {\"combo\": []}, \"change\": {\"hero\": {\"2\": " +
-            "{\"pid\": 2, \"sysid\": 102, \"name\": \"莉娜\", \"level\": 8, \"quality\": 2, \"cpi\": 620, \"pos\": 2}}}}");
+            "{\"pid\": 2, \"sysid\": 102, \"name\": \"莉娜\", \"level\": 8, \"quality\": 2, \"cpi\": 620, \"pos\": 2}}}}, \"Comment.getCount\": {\"count\": 3}");
         string formation = Panel + "/panel1";
         Assert.Equal("[00C0FF]艾伦[-]", Play.Text(formation + "/bg/FormationItem1/heroNameTxt"));
         Assert.Equal("[00C0FF]艾伦[-]  Lv.12", Play.Text(formation + "/heroNameTxt"));
@@ -79,6 +79,11 @@ public class HeroTests
         Assert.Equal("[00FF00]莉娜[-]", Play.Text(formation + "/bg/FormationItem2/heroNameTxt"));
         Assert.Null(Play.Find(formation + "/scroll/grid/heroItem(Clone)"));
         Assert.Equal(new[] { "RoleTeam.sethero {\"pos\":2,\"pid\":2}" }, server.Requests.FindAll(r => r.StartsWith("RoleTeam")));
+
+        Play.Click(formation + "/bg/FormationItem1/con");
+        Play.Click(formation + "/infoBtn");
+        Assert.Equal("[00C0FF]艾伦[-]", Play.Text("IndexMain/parent/CardPanel/heroNameTxt"));
+        Assert.Equal("[f5d174]王国斩 Lv.1[-]", Play.Text("IndexMain/parent/CardPanel/sroll/grid/skillItem(Clone)/skillTxt"));
         Assert.Empty(Engine.Errors);
     }
 
