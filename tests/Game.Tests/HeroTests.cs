@@ -88,9 +88,11 @@ public class HeroTests
     }
 
     [Fact]
-    public void J16TheStarAdvanceAndExpPagesSendTheirRequestsAndShowTheirResults()
+    public void J16TheStarAdvanceAndExpPagesAndARowsExpCardsSendTheirRequestsAndShowTheirResults()
     {
-        GameServer server = ToHeros(12, "\"RoleItem.list\": {\"list\": [{\"id\": 3, \"sysid\": \"4101\", \"num\": 1}, {\"id\": 4, \"sysid\": \"food_1\", \"num\": 10}]}, " +
+        GameServer server = ToHeros(12, "\"RoleItem.list\": {\"list\": [{\"id\": 3, \"sysid\": \"4101\", \"num\": 1}, {\"id\": 4, \"sysid\": \"food_1\", \"num\": 10}, {\"id\": 5, \"sysid\": \"exp_hero_card_1\", \"num\": 1}]}, " +
+            "\"RoleHero.addexp {\\\"pid\\\":1,\\\"sysid\\\":\\\"exp_hero_card_1\\\",\\\"num\\\":1}\": {\"data\": {}, \"change\": {\"bag\": {\"list\": []}, \"hero\": {\"1\": " +
+            "{\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 12, \"exp\": 800, \"quality\": 3, \"cpi\": 1000, \"pos\": 1}}}}, " +
             "\"RoleWake.getinfo\": {\"1\": {\"level\": 0, \"skill_level\": 1, \"stones\": {\"s1\": \"1001\", \"s2\": \"1001\", \"s3\": \"1001\", \"s4\": \"1001\", \"s5\": \"1001\"}}}, " +
             "\"RoleWake.start\": {\"data\": {\"pid\": 1, \"level\": 1, \"skill_level\": 1, \"stones\": {}}, \"change\": {\"hero\": {\"1\": " +
             "{\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 12, \"level_max\": 30, \"quality\": 3, \"atk\": 165, \"pos\": 1, \"skill_level\": 1, \"open_skill\": 1, \"wake_level\": 1, \"star_step\": 1}}}}");
@@ -110,7 +112,16 @@ public class HeroTests
         Press(Panel + "/panel2/foodBtn1", 0.2f);
         Assert.True(Play.Until(() => server.Requests.Exists(r => r.StartsWith("RoleHero.addexp"))));
         Assert.Equal("拥有 4", Play.Text(Panel + "/panel2/foodBtn1/hasTxt"));
-        Assert.Equal(new[] { "RoleWake.start {\"pid\":1}", "RoleUpgrade.start {\"pid\":1}", "RoleHero.addexp {\"pid\":1,\"sysid\":\"food_1\",\"num\":6}" },
+
+        Play.Click(Panel + "/btn4");
+        Play.Click(Panel + "/panel4/list/grid/heroObject(Clone)/expBtn");
+        Assert.Equal("[00C0FF]艾伦[-]", Play.Text(Panel + "/panel4/expPanel/nameTxt"));
+        Play.Click(Panel + "/panel4/expPanel/book1/btn1");
+        Assert.True(Play.Until(() => Play.Text(Panel + "/panel4/expPanel/cpiTxt") == "战力 1000"));
+        Assert.Equal("拥有：0", Play.Text(Panel + "/panel4/expPanel/book1/countTxt"));
+        Assert.Equal(800 / 1500f, Play.Find(Panel + "/panel4/expPanel/line").GetComponent<UISprite>().fillAmount);
+        Assert.Equal(new[] { "RoleWake.start {\"pid\":1}", "RoleUpgrade.start {\"pid\":1}", "RoleHero.addexp {\"pid\":1,\"sysid\":\"food_1\",\"num\":6}",
+            "RoleHero.addexp {\"pid\":1,\"sysid\":\"exp_hero_card_1\",\"num\":1}" },
             server.Requests.FindAll(r => r.StartsWith("RoleWake.start") || r.StartsWith("RoleUpgrade") || r.StartsWith("RoleHero.addexp")));
         Assert.Empty(Engine.Errors);
     }

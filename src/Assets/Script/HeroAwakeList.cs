@@ -8,7 +8,7 @@ public class HeroAwakeList : BaseMonoBehaviour
 	public HeroScrollView list;
 	public HeroWakePanel wakePanel;
 	public HeroUpgradePanel upgradePanel;
-	public HeroExpPanel expPanel;
+	public ExpUsePanel expPanel;
 
 	void OnEnable ()
 	{
@@ -37,7 +37,6 @@ public class HeroAwakeList : BaseMonoBehaviour
 
 	public void showExpPanel (HeroInfo info)
 	{
-		expPanel.gameObject.SetActive (true);
-		expPanel.show ();
+		expPanel.show (info);
 	}
 }
