@@ -125,13 +125,15 @@ public class BagTests
     public void J24ALadderFightIsSentAndTheRankChangeShownAndACardNeedsCardsLeft()
     {
         string info = "{\"id\": 1, \"rank\": RANK, \"gid\": 3, \"last_id\": 1, \"change\": CHANGE, \"cardRest\": REST, \"nowCardId\": 1, " +
-            "\"members\": [{\"id\": \"20001\", \"name\": \"路人甲\", \"quality\": 3, \"cpi\": 3200, \"rank\": 1, \"good\": 2}], \"events\": []}";
+            "\"members\": [{\"id\": \"20001\", \"name\": \"路人甲\", \"quality\": 3, \"cpi\": 3200, \"rank\": 1, \"good\": 2}], \"events\": [{\"id\": 7, \"cardid\": 1, \"fromName\": \"路人甲\", \"quality\": 3}]}";
         GameServer server = IndexTests.LoginToIndex(12, "\"Ladder.getinfo\": " + info.Replace("RANK", "5").Replace("CHANGE", "0").Replace("REST", "0") + ", \"Ladder.getCardLog\": {\"list\": []}, \"Ladder.getFightLog\": {\"list\": []}, " +
             "\"Ladder.fight\": {\"data\": {}, \"push\": {\"Ladder.getinfo\": " + info.Replace("RANK", "1").Replace("CHANGE", "1").Replace("REST", "0") + "}}");
         const string L = "IndexMain/parent/ArenaPanel";
         Play.Click("IndexMain/parent/IndexPanel/ladderBtn");
         Assert.True(Play.Until(() => Play.Text(L + "/player1/cpiTxt") == "3200"));
         Assert.Equal("青铜天梯 第 3 组", Play.Text(L + "/titleTxt"));
+        Play.Click(L + "/list/grid/itemObject(Clone)");
+        Assert.Equal("[00C0FF]路人甲[-]对你用了鼓舞卡", Play.Text(L + "/arenaEventPanel/msgTxt"));
         Play.Click(L + "/player1");
         Play.Click(L + "/cardBtn");
         Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "今日卡牌已用完");
@@ -148,6 +150,7 @@ public class BagTests
         Assert.Null(Play.Find("IndexMain/parent/AwardPanel/okBtn"));
         server.Push("Ladder.getrank", "{\"list\": [{\"id\": \"20001\", \"name\": \"路人甲\", \"quality\": 3, \"level\": 20, \"win\": 12, \"hurt\": 98000}]}");
         Assert.True(Play.Until(() => Play.Text(L + "/rankPanel/list/grid/itemObject(Clone)/winTxt") == "12"));
+        Assert.Equal("青铜天梯: 前 3 名晋级, 后 3 名降级", Play.Text(L + "/rankPanel/tipTxt"));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 

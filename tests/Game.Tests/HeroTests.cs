@@ -154,6 +154,7 @@ public class HeroTests
         Play.Click("IndexMain/chatPanel/menu/lookBtn");
         Assert.True(Play.Until(() => Play.Text("IndexMain/parent/PlayerInfoPanel/nameTxt") == "[00C0FF]路人甲[-]"));
         Assert.Equal("1/5", Play.Text("IndexMain/parent/PlayerInfoPanel/onlineTxt"));
+        Assert.Equal("距下一级还需 13600 经验", Play.Text("IndexMain/parent/PlayerInfoPanel/expTxt"));
         Assert.Equal("[00C0FF]艾伦[-]", Play.Text("IndexMain/parent/PlayerInfoPanel/bg/formation/HeroInfoItem1/heroNameTxt"));
         Assert.Contains("Role.info {\"uid\":\"20001\"}", server.Requests);
         Assert.Empty(Engine.Errors);

@@ -6,12 +6,15 @@ public class MiscTests
     [Fact]
     public void J54SignInSignsTodayAndShowsTheDaysReward()
     {
-        GameServer server = IndexTests.LoginToIndex(5, "\"Sign.getinfo\": {\"round\": 1, \"count\": 3, \"add\": 0, \"list\": {\"1\": 1, \"2\": 1}}, " +
+        GameServer server = IndexTests.LoginToIndex(5, "\"Sign.getinfo\": {\"round\": 1, \"count\": 3, \"add\": 1, \"list\": {\"1\": 1}}, " +
             "\"Sign.start\": {\"pos\": 3, \"count\": 3, \"list\": {\"1\": 1, \"2\": 1}}");
         Play.Click("IndexMain/parent/IndexPanel/signInBtn");
         Assert.True(Play.Until(() => Play.Find("IndexMain/parent/SignInPanel") != null));
         SignInItem day3 = Play.Find("IndexMain/parent/SignInPanel/grid").transform.GetChild(2).GetComponent<SignInItem>();
         Assert.True(day3.today.activeSelf && !day3.gou.activeSelf);
+        day3.transform.parent.GetChild(1).GetComponent<SignInItem>().box.SendMessage("OnClick");
+        Assert.Equal("花费 20 钻石补签?", DiamondsDialog.Instance.context.text);
+        Play.Click("DiamondsDialog/cancelBtn");
         Play.Click("IndexMain/parent/SignInPanel/signBtn");
         Assert.True(Play.Until(() => Play.Find("IndexMain/parent/SignInPanel/panel") != null));
         Assert.Equal("x3", Play.Text("IndexMain/parent/SignInPanel/panel/item/countTxt"));
@@ -262,9 +265,11 @@ public class MiscTests
         Play.Click("IndexMain/adventrue/newRightBtn");
         Play.Click("IndexMain/fightNotenoughPanel/goBtn");
         Assert.True(Play.Until(() => Play.Text("IndexMain/adventrue/mapNameTxt") == "1-2 森林小径"));
+        BaseMonoBehaviour.Data.role.cpi = 3800;
         Play.Click("IndexMain/adventrue/eventBtn");
         const string M = "IndexMain/parent/MonsterAttackPanel";
         Assert.True(Play.Until(() => Play.Text(M + "/talkTxt") == "站住! 把钱留下"));
+        Assert.Equal("敌方战力: 较弱", Play.Text(M + "/descTxt"));
         Assert.Equal("[00FF00]体力药水[-] x1", Play.Text(M + "/bg/itemTxt1"));
         Play.Click(M + "/okBtn");
         Assert.Equal("休想!", Play.Text(M + "/talkTxt"));
