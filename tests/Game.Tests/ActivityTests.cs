@@ -153,7 +153,7 @@ public class ActivityTests
     public void J48TheRechargeWelfareOpensFromTheLimitedWelfareAndClaimsTheBoughtCardsGift()
     {
         GameServer server = IndexTests.LoginToIndex(5, "\"ActTimeLimit.getinfo\": {\"card\": 1, \"done\": 1, \"gift\": 0, \"firstpay\": 1}, " +
-            "\"Vip.getinfo\": {\"logs\": {}, \"cards\": [{\"id\": 1, \"expire\": 1796688000, \"gift\": 1, \"daily\": 0}, {\"id\": 2, \"gift\": 0}, {\"id\": 3, \"gift\": 0}]}, \"Vip.gift\": {\"id\": 1}");
+            "\"Vip.getinfo\": {\"logs\": {}, \"cards\": [{\"id\": 1, \"expire\": 25, \"gift\": 1, \"daily\": 0}, {\"id\": 2, \"gift\": 0}, {\"id\": 3, \"gift\": 0}]}, \"Vip.gift\": {\"id\": 1}");
         WelfarePrefabs();
         const string W = "IndexMain/parent/RechargePanel/panel";
         Play.Click("IndexMain/parent/IndexPanel/giftBtn6");
@@ -161,6 +161,8 @@ public class ActivityTests
         Play.Click("IndexMain/parent/LimitWelfarePanel/item2/getBtn");
         Assert.True(Play.Until(() => Play.Text("IndexMain/parent/RechargePanel/tipNum/numTxt") == "1"));
         Assert.Null(Play.Find(W));
+        Assert.Equal("剩余 25 天", Play.Text("IndexMain/parent/RechargePanel/weekGet/remainTxt"));
+        Assert.Equal("未购买", Play.Text("IndexMain/parent/RechargePanel/monthGet/remainTxt"));
         Play.Click("IndexMain/parent/RechargePanel/welfareBtn");
         Assert.Equal("月卡福利", Play.Text(W + "/titleTxt"));
         Assert.Equal("x10", Play.Text(W + "/cardWelfareSp/bg/Grid/ItemBox1/countTxt"));

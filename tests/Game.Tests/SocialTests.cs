@@ -184,7 +184,7 @@ public class SocialTests
         Play.Click("DialogManager/cancelBtn");
         Play.Click(K + "/exitKnightBtn");
         Play.Click("DialogManager/okBtn");
-        Assert.True(Play.Until(() => server.Requests.Contains("Union.quit")));
+        Assert.True(Play.Until(() => System.Array.Exists(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "已退出骑士团")));
         Assert.Single(server.Requests.FindAll(r => r == "Union.quit"));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
