@@ -108,6 +108,9 @@ public class BagTests
         const string A = "IndexMain/parent/Arena2Panel";
         Play.Click("IndexMain/parent/IndexPanel/arenaBtn");
         Assert.True(Play.Until(() => Play.Text(A + "/selfPlayer/rankTxt") == "120"));
+        Assert.DoesNotContain("Arena.logs", server.Requests);
+        Play.Click(A + "/listBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("Arena.logs")));
         Play.Click(A + "/player1/atkBtn");
         Assert.True(Play.Until(() => Play.Text(A + "/selfPlayer/rankTxt") == "98"));
         Play.Click(A + "/player1/atkBtn");
@@ -132,6 +135,10 @@ public class BagTests
         Play.Click("IndexMain/parent/IndexPanel/ladderBtn");
         Assert.True(Play.Until(() => Play.Text(L + "/player1/cpiTxt") == "3200"));
         Assert.Equal("青铜天梯 第 3 组", Play.Text(L + "/titleTxt"));
+        Assert.DoesNotContain(server.Requests, r => r.StartsWith("Ladder.get") && r.EndsWith("Log"));
+        Play.Click(L + "/hisBtn");
+        Play.Click(L + "/cardListBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("Ladder.getFightLog") && server.Requests.Contains("Ladder.getCardLog")));
         Play.Click(L + "/player1");
         Play.Click(L + "/cardBtn");
         Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "今日卡牌已用完");

@@ -96,6 +96,7 @@ public class HeroTests
         Assert.Equal("对前排敌人造成 340 点伤害", Play.Text(Panel + "/panel3/success/skillTxt"));
 
         Play.Click(Panel + "/btn4");
+        Assert.Null(Play.Find(Panel + "/panel4/upgradePanel"));
         Play.Click(Panel + "/panel4/list/grid/heroObject(Clone)/upBtn");
         Assert.Equal("需要[E040FF]骑士艾伦卡[-]( 1 / 1 )", Play.Text(Panel + "/panel4/upgradePanel/needTxt"));
         Play.Click(Panel + "/panel4/upgradePanel/upBtn");

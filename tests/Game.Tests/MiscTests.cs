@@ -11,7 +11,7 @@ public class MiscTests
         Play.Click("IndexMain/parent/IndexPanel/signInBtn");
         Assert.True(Play.Until(() => Play.Find("IndexMain/parent/SignInPanel") != null));
         SignInItem day3 = Play.Find("IndexMain/parent/SignInPanel/grid").transform.GetChild(2).GetComponent<SignInItem>();
-        Assert.True(day3.today.activeSelf && !day3.gou.activeSelf);
+        Assert.True(day3.today.activeSelf && !day3.gou.activeSelf && !day3.bu.activeSelf);
         Play.Click("IndexMain/parent/SignInPanel/signBtn");
         Assert.True(Play.Until(() => Play.Find("IndexMain/parent/SignInPanel/panel") != null));
         Assert.Equal("x3", Play.Text("IndexMain/parent/SignInPanel/panel/item/countTxt"));
@@ -176,6 +176,7 @@ public class MiscTests
         const string M = "IndexMain/parent/MysteryPanel";
         Play.Click("IndexMain/parent/IndexPanel/mysteryBtn");
         Assert.True(Play.Until(() => Play.Text(M + "/nameTxt") == "迷雾森林"));
+        Assert.Null(Play.Find(M + "/selectPanel"));
         Play.Click(M + "/freshBtn");
         Assert.Equal("第 1 层", Play.Text(M + "/selectPanel/grid/floorItem0/floorTxt"));
         Play.Click(M + "/selectPanel/leftBtn");
@@ -375,12 +376,14 @@ public class MiscTests
     {
         GameServer server = ToMysteryEvent("\"\", \"\", \"\"", "\"Rich.autoplay\": {\"position\": 2, \"num\": 4, \"run\": [{\"point\": 1, \"res\": \"1:coin:100\"}, {\"point\": 1, \"res\": \"\"}]}", 10);
         const string M = "IndexMain/parent/MysteryPanel";
+        Assert.Null(Play.Find(M + "/autoRulePanel") ?? Play.Find(M + "/autoPanel"));
         Play.Click(M + "/autoBtn");
         Assert.NotNull(Play.Find(M + "/autoRulePanel"));
         Play.Click(M + "/ruleOkBtn");
         Assert.True(Play.Until(() => server.Requests.Contains("Rich.autoplay")));
         Assert.True(Play.Until(() => Play.Find(M + "/autoPanel") != null));
         Assert.Equal("自动探索", Play.Text(M + "/autoPanel/bg/yellowLight/titleTxt"));
+        Assert.Null(Play.Find(M + "/autoPanel/autoReportPanel"));
         Play.Wait(6);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
@@ -466,6 +469,7 @@ public class MiscTests
         const string S = "IndexMain/parent/SettingPanel";
         Play.Click("IndexMain/parent/IndexPanel/settingBtn");
         Assert.True(Play.Until(() => Play.Find(S + "/musicBtn") != null));
+        Assert.DoesNotContain("Role.getmod", server.Requests);
         bool music = Play.Find(S + "/musicBtn").GetComponent<UIToggle>().value;
         Play.Click(S + "/musicBtn");
         Assert.Equal(music ? 0 : 1, PlayerPrefsUtility.GetInt("UserInfo.txt?tag=music"));
@@ -477,6 +481,8 @@ public class MiscTests
         Play.Click(S + "/leagueBtn");
         Play.Click(S + "/leaguePanel/orangeBtn2");
         Assert.True(Play.Until(() => server.Requests.Exists(r => r.StartsWith("League.change {"))));
+        Play.Click(S + "/headBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("Role.getmod")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 

@@ -167,6 +167,7 @@ public class WorldWarTests
         Play.Click("IndexMain/parent/IndexPanel/worldWarMarriageBtn");
         Assert.True(Play.Until(() => Play.Text(M + "/ScrollView/grid/itemObject(Clone)/nameTxt1") == "[00FF00]路人甲[-]"));
         Assert.Equal("单身", Play.Text(M + "/Sprite/nameTxt"));
+        Assert.Null(Play.Find(M + "/marryPanel") ?? Play.Find(M + "/buyringPanel"));
         Assert.Equal("在线", Play.Text(M + "/ScrollView/grid/itemObject(Clone)/statusTxt1"));
         Play.Click(M + "/AppBtn");
         Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "没有永恒之戒, 无法征婚");
