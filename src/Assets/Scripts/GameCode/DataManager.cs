@@ -40,9 +40,6 @@ public class DataManager : UnitySingleton<DataManager> {
     public MazeData maze = new MazeData();
 
     /// <summary>
-    /// 服务器列表: 全部、分区1/2/3、自己的
-    /// </summary>
-    /// <summary>
     /// 数据管理器自身(界面里写作 Data.Data)
     /// </summary>
     public new DataManager Data {

@@ -82,7 +82,7 @@ public class ArenaData : BaseData
         public string uid { get; set; }
         public string role_name { get; set; }
         public string mod { get; set; }
-        public string icon_ex { get; set; }
+        public int icon_ex { get; set; }
         public int quality { get; set; }
         public int cpi { get; set; }
         public int rank { get; set; }

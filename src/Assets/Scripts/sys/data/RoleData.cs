@@ -56,7 +56,7 @@ public class RoleData : BaseData {
     public int arena_point { get; set; }
     public int arena_tips { get; set; }
     public int ladder { get; set; }
-    public string icon_ex { get; set; }
+    public int icon_ex { get; set; }
 
     /// <summary>
     /// 骑士团: 水晶, 王权战提示, 申请、驻地、邀请、勋章、职位、争霸

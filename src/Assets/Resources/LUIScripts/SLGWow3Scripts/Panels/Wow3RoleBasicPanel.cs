@@ -140,7 +140,7 @@ public class Wow3RoleBasicPanel : BaseMonoBehaviour {
         inputGo.isSelected = false;
         showIncome(income);
         heroBox.show(Data.role.mod, Data.role.quality, true);
-        aliLogo.SetActive(Data.role.icon_ex == "1");
+        aliLogo.SetActive(Data.role.icon_ex == 1);
     }
 
     void showIncome(string income) {
