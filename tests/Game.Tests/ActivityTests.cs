@@ -374,7 +374,7 @@ public class ActivityTests
         Assert.Equal("发现了一个宝箱", Play.Text("IndexMain/parent/ChestPanel/talkTxt"));
         Play.Click("IndexMain/parent/ChestPanel/bigChest");
         Assert.True(Play.Until(() => Play.Find("IndexMain/adventrue/eventBtn").GetComponent<UISprite>().spriteName == "Eventnextworld"));
-        Assert.Equal(new[] { "RoleExplore.start {\"id\":1}", "RoleExplore.event {\"index\":1}", "RoleExplore.event {\"index\":2}", "RoleExplore.event {\"index\":3}" }, server.Requests.FindAll(r => r.StartsWith("RoleExplore")));
+        Assert.Equal(new[] { "RoleExplore.getinfo", "RoleExplore.start {\"id\":1}", "RoleExplore.event {\"index\":1}", "RoleExplore.event {\"index\":2}", "RoleExplore.event {\"index\":3}" }, server.Requests.FindAll(r => r.StartsWith("RoleExplore")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 }

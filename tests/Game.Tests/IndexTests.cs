@@ -14,7 +14,8 @@ public class IndexTests
     [Fact]
     public void J4TheChatAndTheBagOpenFromIndexShowTheServersAnswerAndCloseBackToIndex()
     {
-        GameServer server = LoginToIndex(5, "\"Chat.logs\": {\"list1\": [{\"type\": 1, \"uid\": \"20001\", \"name\": \"路人甲\", \"msg\": \"大家好\"}]}, " +
+        ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/IndexPanel")).transform.Find("challegePanel").gameObject.SetActive(false); // as its prefab keeps it (prefabs.txt)
+        GameServer server = LoginToIndex(5, "\"ActBeta.getinfo\": {\"beta_pay\": 60, \"beta_gold\": 600}, \"Chat.logs\": {\"list1\": [{\"type\": 1, \"uid\": \"20001\", \"name\": \"路人甲\", \"msg\": \"大家好\"}]}, " +
             "\"RoleItem.list\": {\"list\": [{\"id\": 1, \"sysid\": \"1001\", \"num\": 5}, {\"id\": 2, \"sysid\": \"2001\", \"num\": 1}]}");
         Assert.Equal("勇者小明", Play.Text("IndexMain/parent/IndexPanel/nameTxt"));
         Assert.Equal("18000", Play.Text("IndexMain/parent/IndexPanel/resPanel/coinTxt"));
@@ -38,6 +39,16 @@ public class IndexTests
         Play.Click("IndexMain/parent/Bag/returnBtn");
         Play.Wait(0.5f);
         Assert.Null(Play.Find("IndexMain/parent/IndexPanel/tipPanel"));
+
+        Play.Click("IndexMain/parent/IndexPanel/rechargeReturnBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/RechargeReturnPanel/needCountTxt") == "$40"));
+        Assert.Equal("300", Play.Text("IndexMain/parent/RechargeReturnPanel/returnCountTxt"));
+        Play.Click("IndexMain/parent/RechargeReturnPanel/closeBtn");
+        Assert.Null(Play.Find("IndexMain/parent/RechargeReturnPanel"));
+        Play.Click("IndexMain/parent/IndexPanel/challegeBtn");
+        Assert.NotNull(Play.Find("IndexMain/parent/IndexPanel/challegePanel/bossBtn"));
+        Play.Click("IndexMain/parent/IndexPanel/challegeBtn");
+        Assert.Null(Play.Find("IndexMain/parent/IndexPanel/challegePanel"));
         Assert.Contains("Chat.logs {\"type\":1}", server.Requests);
         Assert.Contains("RoleItem.list", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);

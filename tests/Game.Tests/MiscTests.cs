@@ -272,7 +272,22 @@ public class MiscTests
         Assert.True(Play.Until(() => Play.Find("IndexMain/adventrue/stone1").GetComponent<UISprite>().spriteName == "Eventpointfinsh"));
         Assert.Null(Play.Find(M));
         Play.Wait(3);
-        Assert.Equal(new[] { "RoleExplore.start {\"id\":1}", "RoleExplore.event {\"index\":1}" }, server.Requests.FindAll(r => r.StartsWith("RoleExplore")));
+        Assert.Equal(new[] { "RoleExplore.getinfo", "RoleExplore.start {\"id\":1}", "RoleExplore.event {\"index\":1}" }, server.Requests.FindAll(r => r.StartsWith("RoleExplore")));
+        Assert.Empty(UnityEngine.Engine.Errors);
+    }
+
+    [Fact]
+    public void J59TheRolesStageLoadsAtLoginOnTheMapTheWorldMapAndItsEvent()
+    {
+        GameServer server = IndexTests.LoginToIndex(15, "\"RoleExplore.getinfo\": {\"id\": 2, \"openid\": 3, \"cross\": 0, \"first\": 0, \"startTime\": 0, \"point\": 100, \"boxPoint\": 0, \"boxTime\": 0}");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/adventrue/mapNameTxt") == "1-2 森林小径"));
+        Play.Click("IndexMain/parent/IndexPanel/worldBtn");
+        Assert.NotNull(Play.Find("IndexMain/parent/WorldPanel/bg1/m1/fight"));
+        Assert.Equal("(Lv.10 ~ Lv.20)", Play.Text("IndexMain/parent/WorldPanel/bg1/m2/levelTxt"));
+        Assert.Null(Play.Find("IndexMain/parent/WorldPanel/bg1/m2/fight"));
+        Play.Click("IndexMain/parent/WorldPanel/backBtn");
+        Play.Click("IndexMain/adventrue/eventBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/MonsterAttackPanel/talkTxt") == "站住! 把钱留下"));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 

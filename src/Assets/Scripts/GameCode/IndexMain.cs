@@ -99,6 +99,7 @@ public class IndexMain : BaseMonoBehaviour {
     void Start() {
         Socket.Send(CMD.RoleItem_list);
         Socket.Send(CMD.RoleHero_getHeros);
+        Socket.Send(CMD.RoleExplore_getinfo);
         showIndexPanel();
         gameGuide.checkShow("level:" + Data.role.level);
     }
@@ -109,6 +110,7 @@ public class IndexMain : BaseMonoBehaviour {
         Socket.addCallBack(CMD.Chat_msg, chatPanel.onMsg);
         Socket.addCallBack(CMD.RoleItem_list, onItemList);
         Socket.addCallBack(CMD.RoleHero_getHeros, onHeroList);
+        Socket.addCallBack(CMD.RoleExplore_getinfo, onExploreInfo);
         Socket.addCallBack(CMD.Quest_done, onQuestDone);
     }
 
@@ -118,6 +120,7 @@ public class IndexMain : BaseMonoBehaviour {
         Socket.removeCallBack(CMD.Chat_msg, chatPanel.onMsg);
         Socket.removeCallBack(CMD.RoleItem_list, onItemList);
         Socket.removeCallBack(CMD.RoleHero_getHeros, onHeroList);
+        Socket.removeCallBack(CMD.RoleExplore_getinfo, onExploreInfo);
         Socket.removeCallBack(CMD.Quest_done, onQuestDone);
     }
 
@@ -136,6 +139,16 @@ public class IndexMain : BaseMonoBehaviour {
         Data.hero.init();
         if (Data.hero.fightList != null) {
             adventrue.initHeroList();
+        }
+    }
+
+    /// <summary>
+    /// 进入主场景时取冒险的当前关卡: 冒险地图显示它, 世界地图按它列出区域
+    /// </summary>
+    void onExploreInfo(JsonData msg) {
+        if (((IDictionary)msg["data"]).Contains("id")) {
+            Data.adventure.changeCurrent(msg["data"]);
+            adventrue.show();
         }
     }
 
@@ -432,6 +445,10 @@ public class IndexMain : BaseMonoBehaviour {
 
     public void hideRechargePanel() {
         hidePanel("RechargePanel");
+    }
+
+    public void showRechargeReturn() {
+        openPanel("RechargeReturnPanel");
     }
 
     public void hideRechargeReturn() {

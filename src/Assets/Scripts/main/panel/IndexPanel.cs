@@ -120,6 +120,13 @@ public class IndexPanel : BaseMonoBehaviour {
     public GameObject anniversaryBtn;
     public GameObject cardCollectBtn;
     public GameObject questBtn;
+    public GameObject rechargeReturnBtn;
+    public GameObject challegeBtn;
+
+    /// <summary>
+    /// 挑战菜单(好友、竞技场、首领、联盟), 点击挑战按钮打开或收起
+    /// </summary>
+    public ChallegePanel challegePanel;
 
     /// <summary>
     /// 活动入口(按活动排在一个格子里)
@@ -245,6 +252,8 @@ public class IndexPanel : BaseMonoBehaviour {
         UIEventListener.Get(mysteryBtn).onClick = onClick;
         UIEventListener.Get(balanceBtn).onClick = onClick;
         UIEventListener.Get(questBtn).onClick = onClick;
+        UIEventListener.Get(rechargeReturnBtn).onClick = onClick;
+        UIEventListener.Get(challegeBtn).onClick = onClick;
         UIEventListener.Get(headIcon.gameObject).onClick = onClick;
         main.gameGuide.bind(bagBtn, 2);
     }
@@ -426,6 +435,10 @@ public class IndexPanel : BaseMonoBehaviour {
             main.showCardCollectPanel();
         } else if (go == questBtn) {
             main.showQuestAndHeroPanel();
+        } else if (go == rechargeReturnBtn) {
+            main.showRechargeReturn();
+        } else if (go == challegeBtn) {
+            challegePanel.showOrHide();
         } else if (go == headIcon.gameObject) {
             main.showHeadPicturePanel();
         }
