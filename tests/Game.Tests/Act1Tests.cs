@@ -277,7 +277,7 @@ public class Act1Tests
         Play.Click(P + "IndexPanel/anniversaryBtn");
         Assert.True(Play.Until(() => Play.Text(A + "descTxt") == "周年庆: 每日任务领纪念币, 纪念币兑换好礼"));
         Assert.False(Play.Find(A + "day3").GetComponent<UIButton>().isEnabled);
-        Assert.Null(Play.Find(A + "dayTip2"));
+        Assert.True(Play.Until(() => Play.Find(A + "dayTip2") == null));
         Transform grid = Play.Find(A + "Anniversarylist/grid").transform;
         Assert.Equal("[FFFFFFFF]1/3", grid.GetChild(1).Find("countTxt").GetComponent<UILabel>().text);
         Assert.False(grid.GetChild(1).Find("exchangeBtn").GetComponent<UIButton>().isEnabled);
