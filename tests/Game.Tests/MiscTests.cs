@@ -33,6 +33,7 @@ public class MiscTests
             "\"RoleTeam.getinfo\": {\"list\": [{\"type\": 1, \"equip\": {}, \"effect\": {}, \"cpi\": 980}]}");
         const string T = "IndexMain/parent/TavernPanel";
         Play.Click("IndexMain/parent/IndexPanel/equipBtn");
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.equip.teamList != null));
         Play.Click("IndexMain/parent/EquipPanel/mergyBtn");
         Assert.True(Play.Until(() => Play.Find("IndexMain/parent/MergyPanel") != null));
         // the heroes tab (the prefab's toggle shows it)
@@ -159,6 +160,7 @@ public class MiscTests
             "\"RoleTeam.getinfo\": {\"list\": [{\"type\": 1, \"equip\": {}, \"effect\": {}, \"cpi\": 980}]}");
         const string T = "IndexMain/parent/TavernPanel";
         Play.Click("IndexMain/parent/IndexPanel/equipBtn");
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.equip.teamList != null));
         Play.Click("IndexMain/parent/EquipPanel/mergyBtn");
         Assert.True(Play.Until(() => Play.Find("IndexMain/parent/MergyPanel") != null));
         Play.Find("IndexMain/parent/MergyPanel").GetComponent<MergyPanel>().show(1);
