@@ -9,7 +9,7 @@ public class RuneTests
 
     /// <summary>The world war's map (as WorldWarTests answers it) and 艾伦 in the formation.</summary>
     private const string Scenario = "\"WorldWar.getinfo\": [{\"x\": 10, \"y\": 12, \"city\": 1, \"alliance_id\": \"\", \"license_num\": 8, \"license_buy\": 0, " +
-        "\"license_expire\": 0, \"exchange\": 0, \"target_open\": 1, \"list\": {\"0|0\": [\"1,10,12,勇者城,,1\"]}, \"login\": {\"reward\": []}}, {\"error\": \"WorldWar.Busy\"}], " +
+        "\"license_expire\": 0, \"exchange\": 0, \"target_open\": 1, \"list\": {\"1|1\": [\"1,10,12,勇者城,,1\"]}, \"login\": {\"reward\": []}}, {\"error\": \"WorldWar.Busy\"}], " +
         "\"WorldWar.getChatList\": {\"type\": 1, \"list\": []}, \"WorldWar.tips\": {\"list\": {}, \"count\": 0, \"msg1\": 0, \"msg2\": 0, \"msg3\": 0}, " +
         "\"WorldWar.warlist\": {\"list\": []}, \"WorldWar.getMarkList\": {\"list\": []}, \"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, " +
         "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 12, \"quality\": 3, \"cpi\": 980, \"pos\": 1}}}, ";

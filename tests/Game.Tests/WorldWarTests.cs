@@ -1,4 +1,5 @@
 using Xunit;
+using System.Linq;
 
 /// <summary>The world war: its map opened from Index, and the screens its buttons open.</summary>
 public class WorldWarTests
@@ -9,7 +10,7 @@ public class WorldWarTests
     /// (Wow3UnionApplyPanel.worldWarPanel, Wow3FortPanel.map: a prefab field the engine fills) asks for the world a second
     /// time, and the war list (a placeholder, so shown) asks for the tile (0, 0) off the map: those answers are errors.</summary>
     private const string World = "\"WorldWar.getinfo\": [{\"x\": 10, \"y\": 12, \"city\": 1, \"alliance_id\": \"\", \"license_num\": 8, \"license_buy\": 0, \"license_expire\": 0, " +
-        "\"exchange\": 0, \"target_open\": 1, \"list\": {\"0|0\": [\"1,10,12,勇者城,,1\", \"2,11,12,1,0\"]}, \"login\": {\"reward\": []}}, {\"error\": \"WorldWar.Busy\"}], " +
+        "\"exchange\": 0, \"target_open\": 1, \"list\": {\"1|1\": [\"1,10,12,勇者城,,1\", \"2,11,12,1,0\"]}, \"login\": {\"reward\": []}}, {\"error\": \"WorldWar.Busy\"}], " +
         "\"WorldWar.getChatList\": {\"type\": 1, \"list\": []}, \"WorldWar.tips\": {\"list\": {}, \"count\": 0, \"msg1\": 0, \"msg2\": 0, \"msg3\": 0}, " +
         "\"WorldWar.warlist\": {\"list\": []}, \"WorldWar.getMarkList\": {\"list\": [{\"x\": 11, \"y\": 12, \"id\": 1, \"name\": \"铁矿\", \"type\": 1, \"durable\": 0}]}, " +
         "\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}";
@@ -63,9 +64,13 @@ public class WorldWarTests
     public void J42TheReportButtonListsTheReportsWithTheirPlace()
     {
         GameServer server = OpenWorldWar("\"WorldWar.getReportList\": {\"list\": [{\"id\": 5, \"type\": 1, \"tileid\": 1, \"grab\": 0, \"win\": 1, \"x\": 11, \"y\": 12, \"time\": 1765000000, \"count\": 1, " +
-            "\"attacker\": {\"uid\": \"10001\", \"role_name\": \"勇者小明\"}, \"defender\": {\"uid\": \"20001\", \"role_name\": \"路人甲\"}}]}");
+            "\"attacker\": {\"id\": \"10001\", \"name\": \"勇者小明\", \"leader\": \"艾伦\", \"total\": 300, \"quality\": 3}, \"defender\": {\"id\": \"20001\", \"name\": \"路人甲\", \"total\": 120}}]}");
+        const string R = "IndexMain/parent/Wow3ReportPanel/scrollView/grid/itemObject(Clone)";
         Play.Click(W + "/reportBtn");
-        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/Wow3ReportPanel/scrollView/grid/itemObject(Clone)/posTxt") == "铁矿[FFFF00]Lv.1"));
+        Assert.True(Play.Until(() => Play.Text(R + "/posTxt") == "铁矿[FFFF00]Lv.1"));
+        Assert.Equal("进攻", Play.Text(R + "/typeTxt"));
+        Assert.Equal("[00C0FF]艾伦[-]", Play.Text(R + "/heroLeft/heroNameTxt"));
+        Assert.Equal("兵力 120", Play.Text(R + "/heroRight/numTxt"));
         Assert.Contains("WorldWar.getReportList", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
@@ -100,12 +105,23 @@ public class WorldWarTests
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
+    /// <summary>The map mode as its prefab holds it (prefabs.txt): the detail starts hidden, pointing at its map panel, whose map is the world war's own.
+    /// The role's tile lies in city 1: its capital and town show, each capital on the map with its state.</summary>
     [Fact]
-    public void J39TheMapModeAsksForTheRolesTileAndGoesToTypedCoordinates()
+    public void J39TheMapModeShowsTheCapitalsAndTheRolesCityAndGoesToTypedCoordinates()
     {
-        GameServer server = OpenWorldWar("");
+        GameServer server = OpenWorldWar("\"WorldWar.tile {\\\"x\\\":10,\\\"y\\\":12}\": {\"type\": 1, \"x\": 10, \"y\": 12, \"city\": 1}, \"WorldWar.getFortressList\": {\"list\": []}, " +
+            "\"WorldWar.building {\\\"country\\\":1}\": {\"country\": 1, \"list\": [{\"id\": 1, \"state\": 1}, {\"id\": 10, \"state\": 0}, {\"id\": 11, \"state\": 0}]}, " +
+            "\"WorldWar.building\": {\"country\": 0, \"list\": [" + string.Join(", ", Enumerable.Range(1, 9).Select(i => "{\"id\": " + i + ", \"state\": " + (i == 5 ? 2 : 0) + "}")) + "], \"field\": [\"12-13-1\"]}");
+        var prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/Wow3MapPanel")).GetComponent<Wow3MapPanel>();
+        prefab.detailPanel.gameObject.SetActive(false);
+        Wow3MapTests.Point(prefab.detailPanel, "mapPanel", prefab);
+        Wow3MapTests.Point(prefab, "map", Play.Find(W).GetComponent<WorldWarPanel>().map);
         Play.Click(W + "/markList/lookBtn");
-        Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.tile {\"x\":10,\"y\":12}")));
+        Assert.True(Play.Until(() => Play.Text(W + "/Wow3MapPanel/detailPanel/image/titleTxt") == "北境州"));
+        Assert.Equal(new[] { "[1A5CED]北境城 Lv5", "铁石城 Lv3" }, Play.Find(W + "/Wow3MapPanel/scrollView/grid").GetComponentsInChildren<UILabel>().Select(l => l.text));
+        Assert.Equal("bigcity03", Play.Find(W + "/Wow3MapPanel/mapBg/points/point5").GetComponent<UISprite>().spriteName);
+        Assert.Contains("WorldWar.tile {\"x\":10,\"y\":12}", server.Requests);
         Assert.Equal("前往", Play.Text(W + "/Wow3MapPanel/goBtn/goBtnTxt"));
         Play.Type(W + "/Wow3MapPanel/xPosTxt", "12");
         Play.Type(W + "/Wow3MapPanel/yPosTxt", "14");

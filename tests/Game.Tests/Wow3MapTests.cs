@@ -9,7 +9,7 @@ public class Wow3MapTests
 
     /// <summary>A role at (10, 12) with its city there; the tile (0, 0) asked by the war list is off the map.</summary>
     private const string World = "\"WorldWar.getinfo\": [{\"x\": 10, \"y\": 12, \"city\": 1, \"alliance_id\": \"\", \"license_num\": 8, \"license_buy\": 0, \"license_expire\": 0, " +
-        "\"exchange\": 0, \"target_open\": 1, \"list\": {\"0|0\": [\"1,10,12,勇者城,,1\", \"2,11,12,1,0\"]}, \"login\": {\"reward\": []}}, {\"error\": \"WorldWar.Busy\"}], " +
+        "\"exchange\": 0, \"target_open\": 1, \"list\": {\"1|1\": [\"1,10,12,勇者城,,1\", \"2,11,12,1,0\"]}, \"login\": {\"reward\": []}}, {\"error\": \"WorldWar.Busy\"}], " +
         "\"WorldWar.getChatList\": {\"type\": 1, \"list\": []}, \"WorldWar.tips\": {\"list\": {}, \"count\": 0, \"msg1\": 0, \"msg2\": 0, \"msg3\": 0}, " +
         "\"WorldWar.warlist\": {\"list\": []}, \"WorldWar.getMarkList\": {\"list\": []}";
 
@@ -21,7 +21,7 @@ public class Wow3MapTests
     }
 
     /// <summary>A prefab's field pointing at another of its objects (prefabs.txt): the placeholder grown for it goes.</summary>
-    private static void Point<T>(T owner, string field, UnityEngine.Component at) where T : UnityEngine.Component
+    internal static void Point<T>(T owner, string field, UnityEngine.Component at) where T : UnityEngine.Component
     {
         var f = typeof(T).GetField(field);
         if (f.GetValue(owner) is UnityEngine.Component grown && grown.transform.parent == owner.transform) UnityEngine.Object.DestroyImmediate(grown.gameObject);
@@ -286,20 +286,27 @@ public class Wow3MapTests
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
-    /// <summary>The targets' login rewards (the prefab's seven day rows): day 2, reached, is claimed and goes last.</summary>
+    /// <summary>The targets: one in progress shows its way there; the city rank its two rows with their rewards; the login rewards (the prefab's seven day rows): day 2, reached, is claimed and goes last.</summary>
     [Fact]
-    public void J39ALoginRewardReachedIsClaimed()
+    public void J39J42ATargetInProgressAndTheCityRanksShowAndALoginRewardReachedIsClaimed()
     {
         UnityEngine.Transform grid = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/Wow3TargetPanel")).transform.Find("loginRewardPanel/grid");
         for (int i = 1; i <= 7; i++) grid.Find("item" + i);
         string days = string.Join(", ", System.Linq.Enumerable.Range(1, 7).Select(d => "{\"id\": " + d + ", \"res\": \"1:coin:" + d * 1000 + "\", \"state\": " + (d == 1 ? 2 : d == 2 ? 1 : 0) + "}"));
         GameServer server = OpenWorldWar("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.loginReward\": {\"id\": 2, \"res\": \"1:coin:2000\", \"state\": 2}, " +
-            "\"WorldWar.getTargetList\": {\"type\": 1, \"start\": \"2026-12-01\", \"end\": \"2026-12-20\", \"close\": \"2026-12-21\", \"list\": []}, " +
-            "\"WorldWar.cityRankEvent\": {\"end_time\": \"2026-12-20 20:00\", \"close_time\": \"2026-12-21 20:00\", \"rank\": []}",
+            "\"WorldWar.getTargetList\": {\"type\": 1, \"start\": \"2026-12-01\", \"end\": \"2026-12-20\", \"close\": \"2026-12-21\", \"list\": [{\"id\": 2, \"desc\": \"步兵训练 研究到 2 级\", " +
+            "\"res\": \"1:coin:2000\", \"num\": 1, \"max\": 2, \"state\": 0}]}, \"WorldWar.cityRankEvent\": {\"end_time\": \"2026-12-20 20:00\", \"close_time\": \"2026-12-21 20:00\", " +
+            "\"rank\": [{\"name\": \"晨星盟\", \"score\": 1200}, {\"name\": \"铁血联盟\", \"score\": 800}]}",
             World.Replace("\"login\": {\"reward\": []}", "\"login\": {\"open\": 1, \"end_time\": \"2026-12-20\", \"days\": 2, \"reward\": [" + days + "]}"));
         const string L = "IndexMain/parent/Wow3TargetPanel/loginRewardPanel";
+        const string T = "IndexMain/parent/Wow3TargetPanel";
         Play.Click(W + "/targetBtn");
-        Play.Click("IndexMain/parent/Wow3TargetPanel/menuBg/Scroll View/btnGrid/tabBtn4");
+        Assert.True(Play.Until(() => Play.Text(T + "/wonderPanel/list/item0/countTxt") == "[ffffff]1 / 2[-]"));
+        Assert.NotNull(Play.Find(T + "/wonderPanel/list/item0/goBtn"));
+        Play.Click(T + "/menuBg/Scroll View/btnGrid/tabBtn5");
+        Assert.True(Play.Until(() => Play.Text(T + "/cityRankPanel/Scroll View/Sprite (1)/rank2Obj/rewardNum") == "x300"));
+        Assert.Equal("晨星盟", Play.Text(T + "/cityRankPanel/Scroll View/Sprite/rank1Obj/unionName"));
+        Play.Click(T + "/menuBg/Scroll View/btnGrid/tabBtn4");
         Assert.True(Play.Until(() => Play.Text(L + "/grid/item1/titleTxt") == "目标 2"));
         Assert.Equal("已领取", Play.Text(L + "/grid/item7/getTxt"));
         Play.Click(L + "/grid/item1/getBtn");
