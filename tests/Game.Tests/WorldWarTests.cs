@@ -115,7 +115,6 @@ public class WorldWarTests
             "\"WorldWar.building\": {\"country\": 0, \"list\": [" + string.Join(", ", Enumerable.Range(1, 9).Select(i => "{\"id\": " + i + ", \"state\": " + (i == 5 ? 2 : 0) + "}")) + "], \"field\": [\"12-13-1\"]}");
         var prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/Wow3MapPanel")).GetComponent<Wow3MapPanel>();
         prefab.detailPanel.gameObject.SetActive(false);
-        Wow3MapTests.Point(prefab.detailPanel, "mapPanel", prefab);
         Wow3MapTests.Point(prefab, "map", Play.Find(W).GetComponent<WorldWarPanel>().map);
         Play.Click(W + "/markList/lookBtn");
         Assert.True(Play.Until(() => Play.Text(W + "/Wow3MapPanel/detailPanel/image/titleTxt") == "北境州"));
