@@ -83,11 +83,6 @@ public class Act1Tests
     [Fact]
     public void J44TheGoldActivitiesShowSignLuxAimWishAndExchangeAndSendEachRequest()
     {
-        Transform prefab = Grow("panles/ActGoldPanel", "signPanel/scrollView/itemObject/Grid/ItemBox1", "luxPanel/item1/Grid/ItemBox1", "luxPanel/item2/Grid/ItemBox1",
-            "luxPanel/item3/Grid/ItemBox1", "aimPanel/scrollView/itemObject/Grid/ItemBox1");
-        for (int i = 1; i <= 10; i++) prefab.Find("wishPanel/items/item" + i);
-        for (int i = 1; i <= 6; i++) prefab.Find("wishPanel/Grid1/Sprite" + i).parent.parent.Find("Grid2/Sprite" + i);
-        prefab.Find("exchangePanel").gameObject.SetActive(false);
         GameServer server = IndexTests.LoginToIndex(5, GoldSign);
         const string G = P + "ActGoldPanel/";
         Play.Click(P + "IndexPanel/goldBtn");
@@ -199,7 +194,6 @@ public class Act1Tests
     [Fact]
     public void J45TheFortuneCatKnocksFreeThenForDiamondsAndItsLevelUpShowsCatLevelUpPanel()
     {
-        Grow("panles/ActivityPanel", "FortuneCatPanel/levelUpPanel").Find("FortuneCatPanel/levelUpPanel").gameObject.SetActive(false);
         GameServer server = IndexTests.LoginToIndex(5, "\"ActSplendid.getinfo\": {\"list\": []}, \"ActRank.getinfo\": {\"ranks\": {}}, \"ActNeko.getinfo\": {\"level\": 1, \"exp\": 40, \"num\": 2, \"crit\": 1}, \"ActNeko.knock\": [{\"level\": 2, \"exp\": 10, \"num\": 3, \"crit\": 2}, {\"level\": 2, \"exp\": 30, \"num\": 4, \"crit\": 1}]");
         const string C = P + "ActivityPanel/FortuneCatPanel/";
         Play.Click(P + "IndexPanel/activityBtn");
@@ -230,7 +224,6 @@ public class Act1Tests
     [Fact]
     public void J46TheMagicGirlShowsItsWordsFightsAndExchangesTheWholeWord()
     {
-        Grow("panles/MagicGirlPanel", "awardPanel/itemGrid/ItemBox1", "awardPanel/names/nameTxt1", "awardPanel/wordGrid/wordItem1");
         GameServer server = IndexTests.LoginToIndex(5, MagicGirl("\"1\": 1, \"2\": 1, \"3\": 1, \"4\": 1", 3, 0) + ", \"ActMagicalGirl.fire\": {\"succ\": 1, \"level\": 1, \"num\": 1, \"res\": [\"3:1001:1\"], \"item\": {\"3\": 1}}, " +
             "\"ActMagicalGirl.exchange\": {\"items\": {\"1\": 0, \"2\": 0, \"3\": 0, \"4\": 0}}");
         const string M = P + "MagicGirlPanel/";
@@ -314,7 +307,6 @@ public class Act1Tests
     [Fact]
     public void J46TheCardCollectShowsTheCardsDaysAndClaimsTodayAndAMissedDayForDiamonds()
     {
-        Grow("panles/CardCollectPanel", "cardSelect/stars/star1", "cardSelect/stars/star2", "cardSelect/stars/star3");
         GameServer server = IndexTests.LoginToIndex(5, "\"ActCollectCard.getinfo\": {\"list\": [{\"id\": 51001, \"urgent\": 0, \"tips\": 1, \"end_time\": 600000}], \"show\": {\"id\": 51001, \"day\": 3, \"daily\": 1, \"done\": 0, \"list\": {\"1\": 1}}}, " +
             "\"ActCollectCard.gift\": [{\"id\": 51001, \"day\": 3, \"daily\": 1, \"done\": 0, \"list\": {\"1\": 1, \"2\": 1}}, {\"id\": 51001, \"day\": 3, \"daily\": 1, \"done\": 0, \"list\": {\"1\": 1, \"2\": 1, \"3\": 1}}]");
         const string G = P + "CardCollectPanel/cardSelect/scrollView/grid/";

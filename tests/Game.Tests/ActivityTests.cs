@@ -23,19 +23,6 @@ public class ActivityTests
         return at != null && at.gameObject.activeSelf ? at.gameObject : null;
     }
 
-    /// <summary>The welfare prefabs' content: the old price's digits, the update's reward boxes, the recharge's welfare page kept hidden until its button shows it.</summary>
-    private static void WelfarePrefabs()
-    {
-        UnityEngine.Transform limit = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/LimitWelfarePanel")).transform;
-        limit.Find("oldPrice/num1");
-        limit.Find("oldPrice/num2");
-        limit.Find("oldPrice/num3");
-        UnityEngine.Transform update = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/UpdateWelfarePanel")).transform;
-        update.Find("grid/ItemBox1");
-        update.Find("grid/ItemBox2");
-        ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/RechargePanel")).transform.Find("panel").gameObject.SetActive(false);
-    }
-
     [Fact]
     public void J47TheActivityListShowsTheServersActivitiesOpensEachPageAndSendsATypedKey()
     {
@@ -120,7 +107,6 @@ public class ActivityTests
         GameServer server = IndexTests.LoginToIndex(5, Wonder + ", \"ActRank.getinfo\": {\"ranks\": {}}, \"ActFirstPay.getinfo\": {\"state\": 1, \"expire\": 1796688000}, \"ActFirstPay.reward\": {}, " +
             "\"ActTimeLimit.getinfo\": {\"card\": 1, \"done\": 0, \"gift\": 0, \"firstpay\": 1}, \"ActTimeLimit.reward\": {}, " +
             "\"ActUpdate.getinfo\": {\"title\": \"新版本\", \"content\": \"新增活动\", \"res\": \"3:1001:10;3:1002:5\", \"version\": 2, \"state\": 1}, \"ActUpdate.reward\": {}");
-        WelfarePrefabs();
         const string A = "IndexMain/parent/ActivityPanel", L = "IndexMain/parent/LimitWelfarePanel", U = "IndexMain/parent/UpdateWelfarePanel";
 
         Play.Click("IndexMain/parent/IndexPanel/activityBtn");
@@ -154,7 +140,6 @@ public class ActivityTests
     {
         GameServer server = IndexTests.LoginToIndex(5, "\"ActTimeLimit.getinfo\": {\"card\": 1, \"done\": 1, \"gift\": 0, \"firstpay\": 1}, " +
             "\"Vip.getinfo\": {\"logs\": {}, \"cards\": [{\"id\": 1, \"expire\": 1796688000, \"gift\": 1, \"daily\": 0}, {\"id\": 2, \"gift\": 0}, {\"id\": 3, \"gift\": 0}]}, \"Vip.gift\": {\"id\": 1}");
-        WelfarePrefabs();
         const string W = "IndexMain/parent/RechargePanel/panel";
         Play.Click("IndexMain/parent/IndexPanel/giftBtn6");
         Assert.True(Play.Until(() => Play.Text("IndexMain/parent/LimitWelfarePanel/nowPrice") == "30元"));
@@ -301,18 +286,6 @@ public class ActivityTests
     {
         GameServer server = IndexTests.LoginToIndex(5, Wonder + ", \"ActRank.getinfo\": {\"ranks\": {}}, \"ActGoblin.getinfo\": {\"num\": 1, \"buy\": 0, \"list\": {\"1\": \"1\", \"2\": \"1\"}}, " +
             "\"ActGoblin.buy\": [{\"data\": {\"id\": 1}, \"change\": {\"role\": {\"coin\": 13000}}}, {\"id\": 2}]");
-        // the prefab holds the merchant's goods in its grid
-        UnityEngine.Transform page = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/ActivityPanel")).transform.Find("MerchantPanel");
-        if (!page.TryGetComponent(out MerchantPanel merchant))
-        {
-            page.gameObject.SetActive(false);
-            merchant = page.gameObject.AddComponent<MerchantPanel>();
-            foreach (MerchantItem grown in new[] { merchant.item1, merchant.item2, merchant.item3, merchant.item4 }) UnityEngine.Object.DestroyImmediate(grown.gameObject);
-            merchant.item1 = page.Find("grid/item1").GetComponent<MerchantItem>();
-            merchant.item2 = page.Find("grid/item2").GetComponent<MerchantItem>();
-            merchant.item3 = page.Find("grid/item3").GetComponent<MerchantItem>();
-            merchant.item4 = page.Find("grid/item4").GetComponent<MerchantItem>();
-        }
         const string G = "IndexMain/parent/ActivityPanel/MerchantPanel/grid";
         Play.Click("IndexMain/parent/IndexPanel/activityBtn");
         Play.Click("IndexMain/parent/ActivityPanel/btn1");

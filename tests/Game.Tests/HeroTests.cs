@@ -10,39 +10,8 @@ public class HeroTests
 
     private const string Panel = "IndexMain/parent/HerosPanel";
 
-    /// <summary>
-    /// HerosPanel's pages as its prefab holds them: panel1 to panel5 carry their classes (inactive but the first), the
-    /// formation's places and its list item have no rune panel, the star page's stones lie in their boxes.
-    /// </summary>
-    private static void Prefabs()
-    {
-        Transform heros = ((GameObject)Resources.Load("panles/HerosPanel")).transform;
-        heros.Find("panel1").GetComponent<NewFormationPanel>();
-        heros.Find("panel2").GetComponent<HeroExpPanel>().gameObject.SetActive(false);
-        HeroStonePanel stone = heros.Find("panel3").GetComponent<HeroStonePanel>();
-        stone.gameObject.SetActive(false);
-        heros.Find("panel4").GetComponent<HeroAwakeList>().gameObject.SetActive(false);
-        heros.Find("panel5").GetComponent<HeroGemPanel>().gameObject.SetActive(false);
-        foreach (string path in new[] { "panel1/scroll/heroItem", "panel1/bg/FormationItem1", "panel1/bg/FormationItem2", "panel1/bg/FormationItem6" })
-        {
-            HeroUpItem item = heros.Find(path).GetComponent<HeroUpItem>();
-            if (item.runeSetPanel != null) Object.DestroyImmediate(item.runeSetPanel.gameObject);
-            item.runeSetPanel = null;
-        }
-        foreach (Transform t in new Transform[] { stone.success.transform, stone.success2.transform, stone.skillUp.transform, stone.wakePanel.transform, stone.mergyPanel.transform })
-            t.gameObject.SetActive(false);
-        ItemBox[] boxes = new ItemBox[5];
-        for (int i = 0; i < 5; i++) boxes[i] = heros.Find("panel3/hbg/bgDown/Box" + (i + 1) + "/box").GetComponent<ItemBox>();
-        if (stone.box1 != boxes[0])
-        {
-            foreach (ItemBox box in new[] { stone.box1, stone.box2, stone.box3, stone.box4, stone.box5 }) Object.DestroyImmediate(box.gameObject);
-            stone.box1 = boxes[0]; stone.box2 = boxes[1]; stone.box3 = boxes[2]; stone.box4 = boxes[3]; stone.box5 = boxes[4];
-        }
-    }
-
     private static GameServer ToHeros(int level, string more, int levelMax = 30, string heros = Heros)
     {
-        Prefabs();
         GameServer server = IndexTests.LoginToIndex(level, heros.Replace("MAX", levelMax.ToString()) + ", " + more);
         Assert.True(Play.Until(() => BaseMonoBehaviour.Data.hero.Init));
         BaseMonoBehaviour.Data.role.fight_max = 5;
@@ -135,15 +104,6 @@ public class HeroTests
     [Fact]
     public void J15AnotherPlayerLookedAtFromTheChatShowsHisHeroes()
     {
-        // the player's formation items show heroes; they are no formation's places
-        Transform info = ((GameObject)Resources.Load("panles/PlayerInfoPanel")).transform;
-        for (int i = 1; i <= 15; i++)
-        {
-            Transform item = info.Find("bg/formation/HeroInfoItem" + i);
-            if (item.GetComponent<HeroInfoItem>().formation != null) Object.DestroyImmediate(item.GetComponent<HeroInfoItem>().formation.gameObject);
-            FormationDragItem drag = item.GetComponent<FormationDragItem>();
-            foreach (Component grown in new Component[] { drag.self, drag.scroll, drag.formation, drag.firePanel }) if (grown != null) Object.DestroyImmediate(grown.gameObject);
-        }
         GameServer server = IndexTests.LoginToIndex(12, "\"Chat.logs\": {\"list1\": [{\"type\": 1, \"uid\": \"20001\", \"name\": \"路人甲\", \"msg\": \"大家好\"}]}, " +
             "\"Role.info\": {\"uid\": \"20001\", \"role_name\": \"路人甲\", \"open\": 5, \"level\": 15, \"quality\": 3, \"cpi\": 3200, \"league_id\": 0, " +
             "\"heros\": [{\"pid\": 7, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 15, \"quality\": 3, \"cpi\": 1600, \"pos\": 1}], \"equip\": [], \"combat_logs\": []}");
@@ -162,15 +122,6 @@ public class HeroTests
     [Fact]
     public void J21FiveHeroCardsOfAStarMergeFromTheEquipmentsMergeButtonAndTheHeroGotShows()
     {
-        // the merge screen's equipment page carries its class, the hero page's slots are its ItemBox objects
-        Transform mergy = ((GameObject)Resources.Load("panles/MergyPanel")).transform;
-        MergyEquipPanel equip = mergy.Find("equipPanel").GetComponent<MergyEquipPanel>();
-        MergyHerosPanel heros = mergy.GetComponent<MergyPanel>().herosPanel;
-        heros.item1 = heros.transform.Find("ItemBox1").gameObject;
-        heros.item2 = heros.transform.Find("ItemBox2").gameObject;
-        heros.item3 = heros.transform.Find("ItemBox3").gameObject;
-        heros.item4 = heros.transform.Find("ItemBox4").gameObject;
-        heros.item5 = heros.transform.Find("ItemBox5").gameObject;
         string cards = "";
         for (int i = 1; i <= 5; i++) cards += (i > 1 ? ", " : "") + "{\"id\": " + i + ", \"sysid\": \"4102\", \"num\": 1}";
         GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"data\": {\"list\": [" + cards + "]}, \"change\": {\"role\": {\"server_day\": 9}}}, \"RoleMerge.hero\": {\"heroid\": \"4101\", \"soul\": 10}, " +
@@ -186,7 +137,6 @@ public class HeroTests
         Assert.Equal("x10", Play.Text("IndexMain/parent/MergyPanel/herosPanel/getItem2/countTxt"));
         Assert.Contains("RoleMerge.hero {\"data\":\"1,2,3,4,5\"}", server.Requests);
         Assert.Empty(Engine.Errors);
-        Object.DestroyImmediate(equip); // the prefab as the other tests know it
     }
 
     [Fact]
@@ -285,7 +235,6 @@ public class HeroTests
     [Fact]
     public void J15AHeroPickedInTheFormationIsFiredAndLeavesTheListButOneDroppedOnTheFireSignOnlyTips()
     {
-        ((GameObject)Resources.Load("panles/HerosPanel")).transform.Find("panel1/fireOut"); // the sign a hero is dropped on to fire him
         GameServer server = ToHeros(12, "\"RoleHero.getSellRes\": {\"res\": \"3:4102:1;3:1001:2\"}, \"RoleHero.sell\": {\"data\": {}, \"change\": {\"hero_del\": [2]}}");
         string formation = Panel + "/panel1";
         Drag(formation + "/scroll/grid/heroItem(Clone)", formation + "/fireOut");
@@ -307,8 +256,6 @@ public class HeroTests
     [Fact]
     public void J18AnEquipmentIsExchangedForSoulsAndSixOfAKindMergeIntoANewOneButFewerLeaveTheMergeOff()
     {
-        Transform mergy = ((GameObject)Resources.Load("panles/MergyPanel")).transform;
-        MergyEquipPanel equip = mergy.Find("equipPanel").GetComponent<MergyEquipPanel>();
         string bag = "";
         for (int i = 1; i <= 6; i++) bag += (i > 1 ? ", " : "") + "{\"id\": " + (20 + i) + ", \"sysid\": \"2001\", \"num\": 1, \"level\": 1}";
         string offer = "\"flush_num\": 1, \"list\": [{\"price\": 300, \"status\": STATUS, \"item\": {\"id\": 11, \"sysid\": \"2001\", \"num\": 1, \"level\": 2, \"cpi\": 60}}]";
@@ -339,7 +286,6 @@ public class HeroTests
         Play.Click("IndexMain/parent/MergyPanel/equipPanel/effectBlack");
         Assert.False(Play.Find("IndexMain/parent/MergyPanel/equipPanel/okBtn").GetComponent<UIButton>().isEnabled);
         Assert.Empty(Engine.Errors);
-        Object.DestroyImmediate(equip); // the prefab as the other tests know it
     }
 
     [Fact]
@@ -364,8 +310,6 @@ public class HeroTests
     [Fact]
     public void J18TheComposeShowsItsMaterialsAndLuckAndComposesAnEquipment()
     {
-        // the prefab's weapon tab starts on
-        ((GameObject)Resources.Load("panles/NewEquipMergePanel")).GetComponent<NewEquipMergePanel>().weaponToggle.value = true;
         GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 2, \"sysid\": \"2001\", \"num\": 1}, {\"id\": 3, \"sysid\": \"1001\", \"num\": 2}, " +
             "{\"id\": 4, \"sysid\": \"1002\", \"num\": 1}, {\"id\": 5, \"sysid\": \"stone_1\", \"num\": 1}]}, " +
             "\"RoleMerge.composeInfo\": {\"logs\": [], \"show\": {\"1_1\": {\"key\": 4, \"value\": 30}, \"1_2\": {\"key\": 4, \"value\": 0}, \"1_3\": {\"key\": 4, \"value\": 0}}}, " +

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -21,55 +20,9 @@ public class LandWarTests
     private const string Map = "IndexMain/parent/LandWarList";
     private const string War = "IndexMain/parent/LandWarPanel";
 
-    /// <summary>
-    /// The prefabs' lists (lands, minerals, enemies and friends) as the game's prefabs hold them: the engine
-    /// stand-in's placeholders start them empty.
-    /// </summary>
-    private static void Prefabs()
-    {
-        var first = ((GameObject)Resources.Load("panles/LandWarFirstPanel")).GetComponent<LandWarFirstPanel>();
-        const string Grid = "downFormation/startState/Grid";
-        Fill(first.starList, first.transform, Paths("stars/star{0}", 2));
-        Fill(first.shortNameTxtList, first.transform, Paths("map/shortNameTxt{0}", 2));
-        Fill(first.nameTxtList, first.transform, Paths("map/nameTxt{0}", 2));
-        Fill(first.enemyList, first.transform, Paths(Grid + "1/item{0}", 3));
-        Fill(first.firendList, first.transform, Paths(Grid + "2/item{0}", 3));
-        Fill(first.reduceList, first.transform, Paths(Grid + "1/item{0}/reduceBtn", 3));
-        Fill(first.reduceList, first.transform, Paths(Grid + "2/item{0}/reduceBtn", 3));
-        var map = ((GameObject)Resources.Load("panles/LandWarList")).GetComponent<LandWarList>();
-        Fill(map.cityList, map.transform, Paths("LandWarCity_{0}", 2));
-        var landAward = ((GameObject)Resources.Load("panles/LandWarAwardPanel2")).GetComponent<LandWarAwardPanel2>();
-        landAward.Grid.Find("awardItem1/Grid/ItemBox1");
-        landAward.Grid.Find("awardItem2/Grid/ItemBox1");
-        map.names.Find("nameTxt1");
-        map.names.Find("nameTxt2");
-        var war = ((GameObject)Resources.Load("panles/LandWarPanel")).GetComponent<LandWarPanel>();
-        Fill(war.mineralList, war.transform, Paths("minerals/mineral{0}", 15));
-        foreach (LandWarMineral mineral in war.mineralList) Fill(mineral.starPrefab.starList, mineral.starPrefab.transform, Paths("star{0}", 6));
-    }
-
-    private static string[] Paths(string format, int count)
-    {
-        string[] paths = new string[count];
-        for (int i = 0; i < count; i++) paths[i] = string.Format(format, i + 1);
-        return paths;
-    }
-
-    /// <summary>Adds the prefab's objects at these paths to the list (once: the prefab is loaded once).</summary>
-    private static void Fill<T>(List<T> list, Transform under, string[] paths) where T : class
-    {
-        foreach (string path in paths)
-        {
-            GameObject go = under.Find(path).gameObject;
-            T item = typeof(T) == typeof(GameObject) ? go as T : go.GetComponent(typeof(T)) as T;
-            if (!list.Contains(item)) list.Add(item);
-        }
-    }
-
     /// <summary>From the main screen's knight button to the knights, whose first big button opens the preparation.</summary>
     private static GameServer ToFirstPanel(string info, string more)
     {
-        Prefabs();
         GameServer server = IndexTests.LoginToIndex(20, Union + "\"UnionWar.getinfo\": " + info + (more == "" ? "" : ", " + more));
         Play.Click("IndexMain/parent/IndexPanel/knightBtn");
         Assert.True(Play.Until(() => Play.Find("IndexMain/parent/KnightPanel/bigBtn1") != null));

@@ -32,9 +32,6 @@ public class LeagueTests
     [Fact]
     public void J27ARoleWithoutALeagueJoinsOneThenSeesItsInfoPositionsWelfareGoddessesAndEditsIt()
     {
-        // the edit panel's contact choice, as the prefab holds it
-        UnityEngine.Transform edit = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/LeaguePanel")).transform.Find("info/editPanel");
-        edit.GetComponent<LeagueQQGroup>().selected = edit.GetComponent<LeagueEditPanel>().typeTxt; // a placeholder adds the class
         GameServer server = IndexTests.LoginToIndex(12, "\"League.join\": {\"id\": 2}, " + Info + ", " +
             "\"Friend.getinfo\": {\"friend\": [{\"uid\": \"20001\", \"role_name\": \"路人甲\", \"league_id\": 1}, {\"uid\": \"20004\", \"role_name\": \"路人丁\", \"league_id\": 2}]}, " +
             "\"League.getPosList\": {\"rank\": 3, \"list\": [{\"uid\": \"10001\", \"role_name\": \"勇者小明\", \"mod\": \"head1\", \"quality\": 3, \"pos\": 1}]}, " +
@@ -155,7 +152,6 @@ public class LeagueTests
     [Fact]
     public void J28TheHangShowsItsGainsAndOnceStartedACityTipsAndSendsNothing()
     {
-        Prefabs();
         GameServer server = IndexTests.LoginToIndex(15, Info.Replace("\"id\": 2", "\"id\": 1") + ", " + War + ", \"League.getWarList\": {\"list\": []}, \"League.getAutoinfo\": {\"auto\": 0, \"auto_res\": \"3:1001:10\", \"auto_num\": 4, \"paynum\": 1, \"num\": 20}");
         UnitySingleton<DataManager>.Instance.role.league_id = 1;
         UnitySingleton<DataManager>.Instance.role.glory_level = 1;
@@ -207,24 +203,9 @@ public class LeagueTests
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
-    /// <summary>Prefab content the stand-in cannot guess: the players' hit and skill animations play once, the hang panel's three dots, the event panel beside the win panel.</summary>
-    private static void Prefabs()
-    {
-        LeagueBattleWar battle = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/LeagueBattleWar")).GetComponent<LeagueBattleWar>();
-        foreach (WarPlayerItem player in new[] { battle.player1, battle.player2 }) player.hitTail.loop = player.skillLight.loop = false;
-        UnityEngine.Transform hang = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/WarHangPanel")).transform;
-        for (int i = 1; i <= 3; i++) hang.Find("points/point" + i);
-        hang.Find("grid/ItemBox1");
-        if (battle.winPanel.eventPanel.transform.parent != battle.winPanel.transform) return;
-        // the event panel the win panel shows once closed stands beside it
-        UnityEngine.Object.DestroyImmediate(battle.winPanel.eventPanel.gameObject);
-        battle.winPanel.eventPanel = battle.transform.Find("eventPanel").gameObject.AddComponent<LeagueWarEventPanel>();
-    }
-
     [Fact]
     public void J28AnAttackSendsItsCombatWhoseWinEventGradeUpAndWarEndShowTheirPanels()
     {
-        Prefabs();
         GameServer server = IndexTests.LoginToIndex(12, Info + ", " + War + ", \"League.getEnterInfo\": {\"league\": 1}, \"League.getWarList\": {\"list\": []}, " +
             "\"League.enterWar\": {\"info\": {\"id\": 1, \"attack\": 2, \"defend\": 1, \"status\": 1}, \"league\": 1, \"num\": 1, \"morale\": 100}, " +
             "\"League.combatWar\": {\"point\": 10, \"res\": \"3:1001:5\", \"morale\": 90, \"hurt\": 0, \"type\": 1, \"info\": {\"id\": 1, \"attack\": 2, \"defend\": 1, \"status\": 1, \"defend_kill\": 6}}, " +

@@ -30,6 +30,7 @@ public class MiscTests
             "\"RoleTeam.getinfo\": {\"list\": [{\"type\": 1, \"equip\": {}, \"effect\": {}, \"cpi\": 980}]}");
         const string T = "IndexMain/parent/TavernPanel";
         Play.Click("IndexMain/parent/IndexPanel/equipBtn");
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.equip.teamList != null));
         Play.Click("IndexMain/parent/EquipPanel/mergyBtn");
         Assert.True(Play.Until(() => Play.Find("IndexMain/parent/MergyPanel") != null));
         // the heroes tab (the prefab's toggle shows it)
@@ -102,9 +103,6 @@ public class MiscTests
         Assert.True(Play.Until(() => Play.Text(M + "/nameTxt") == "迷雾森林"));
         Assert.Equal("进度 0%", Play.Text(M + "/percentTxt"));
         Assert.Equal("[00FF00]体力药水[-] 1-2 个", Play.Text(M + "/descTxt1"));
-        // the event panels that the prefab keeps hidden until their event comes
-        foreach (string hidden in new[] { "buffPanel", "clickGamePanel", "digPanel", "monsterPanel", "caravanPanel" })
-            Play.Find(M + "/" + hidden)?.SetActive(false);
         Assert.Equal("路上辛苦, 这些盘缠拿去吧", Play.Text(M + "/givePanel/talkTxt"));
         Assert.Equal("200", Play.Text(M + "/givePanel/moneyTxt"));
         Play.Click(M + "/givePanel/giveBtn1");
@@ -156,6 +154,7 @@ public class MiscTests
             "\"RoleTeam.getinfo\": {\"list\": [{\"type\": 1, \"equip\": {}, \"effect\": {}, \"cpi\": 980}]}");
         const string T = "IndexMain/parent/TavernPanel";
         Play.Click("IndexMain/parent/IndexPanel/equipBtn");
+        Assert.True(Play.Until(() => BaseMonoBehaviour.Data.equip.teamList != null));
         Play.Click("IndexMain/parent/EquipPanel/mergyBtn");
         Assert.True(Play.Until(() => Play.Find("IndexMain/parent/MergyPanel") != null));
         Play.Find("IndexMain/parent/MergyPanel").GetComponent<MergyPanel>().show(1);
@@ -194,13 +193,6 @@ public class MiscTests
     [Fact]
     public void J57TheMazeShowsItsFloorWalksOntoAStoneAndWithoutABadRuneOnlyTips()
     {
-        // the maze's stones and walls as its prefab holds them, its rune effect hidden until a rune shows
-        UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/MazePanel")).transform;
-        MazePanel maze = prefab.GetComponent<MazePanel>();
-        System.Func<int, int, int, int, UnityEngine.GameObject[]> cells = (grid, rows, cols, odd) => System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(
-            System.Linq.Enumerable.Range(0, rows * cols), k => prefab.Find("grid" + grid + "/" + ((k / cols) * 2 + odd / 2) + "_" + ((k % cols) * 2 + odd % 2)).gameObject));
-        maze.gridArr = cells(1, 7, 8, 0); maze.gapXArr = cells(2, 6, 8, 2); maze.gapYArr = cells(3, 7, 7, 1);
-        maze.fuEffect.gameObject.SetActive(false);
         string info = "{\"id\": 1, \"type\": 1, \"row\": 0, \"col\": 0, \"box_num\": 0, \"box_max\": 1, \"npc_num\": 0, \"npc_max\": 1, \"search_num_1\": 1, " +
             "\"list\": \"0_0\", \"events\": [{\"row\": 0, \"col\": 2, \"id\": 1}], \"finish\": {}}";
         GameServer server = IndexTests.LoginToIndex(5, "\"Maze.getinfo\": " + info + ", \"Maze.run\": " +
@@ -228,11 +220,6 @@ public class MiscTests
     [Fact]
     public void J53TheQuestsShowTheServersQuestsAndAClaimedOneGivesWayToTheNext()
     {
-        // the quest board carries QuestPanel; a quest row has its own reward grid, its go button hidden until shown
-        UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/QuestAndHeroPanel")).transform;
-        QuestScrollItem row = prefab.Find("quest").GetComponent<QuestPanel>().list.itemObject.GetComponent<QuestScrollItem>();
-        row.grid = row.transform.Find("grid").GetComponent<UIGrid>();
-        row.goBtn.SetActive(false);
         GameServer server = IndexTests.LoginToIndex(5, "\"Quest.getinfo\": {\"list\": {\"1\": {\"num\": 5, \"max\": 5, \"state\": 1}, \"2\": {\"num\": 1, \"max\": 3, \"state\": 0}}}, " +
             "\"Quest.done\": {\"data\": {\"id\": 1, \"nextid\": 3, \"num\": 5, \"max\": 10, \"state\": 0}, \"change\": {\"role\": {\"coin\": 18500}}}");
         const string Q = "IndexMain/parent/QuestAndHeroPanel/quest/list/grid/";
@@ -279,9 +266,6 @@ public class MiscTests
     /// <summary>The mystery on the event LIST names at the role's place, its event panels hidden as the prefab keeps them.</summary>
     private static GameServer ToMysteryEvent(string list, string more, int level = 5)
     {
-        UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/MysteryPanel")).transform;
-        foreach (string hidden in new[] { "buffPanel", "clickGamePanel", "digPanel", "monsterPanel", "caravanPanel", "givePanel", "quickAutoPanel" })
-            prefab.Find(hidden).gameObject.SetActive(false);
         GameServer server = IndexTests.LoginToIndex(level, "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"master\": 1, \"mod\": \"hero101\", \"quality\": 3, \"pos\": 1}}}, " +
             "\"Rich.getinfo\": {\"id\": 1, \"total\": 3, \"position\": 0, \"done\": 0, \"num\": 5, \"list\": [LIST], \"block\": [], \"effect\": {}}, ".Replace("LIST", list) + more);
         Play.Click("IndexMain/parent/IndexPanel/mysteryBtn");
@@ -388,12 +372,6 @@ public class MiscTests
     [Fact]
     public void J56TheCollectBattleListsTheCombinationsHeroesAndAUsedHeroCardShowsTheCombinationItWakes()
     {
-        // the combination's two hero boxes and the result's five heads, as their prefabs hold them
-        UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/CollectPanel")).transform;
-        prefab.Find("collectBattlePanel/scrollView/itemObject").GetComponent<CollectBattleItem>();
-        prefab.Find("collectBattlePanel/scrollView/itemObject/grid/CollectHeroBox1"); prefab.Find("collectBattlePanel/scrollView/itemObject/grid/CollectHeroBox2");
-        UnityEngine.Transform bag = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/Bag")).transform;
-        for (int i = 1; i <= 5; i++) bag.Find("collectBattleResultPanel/effectGrid/model" + i);
         GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 3, \"sysid\": \"4101\", \"num\": 1}]}, " +
             "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 12, \"quality\": 3, \"pos\": 1}}}, " +
             "\"Collect.getinfo\": {\"list\": {}, \"reward\": {}, \"count\": {}, \"cpis\": {}}, \"RoleTeam.getCombo\": {\"cpis\": {\"1\": 120}}, " +
@@ -500,12 +478,6 @@ public class MiscTests
     [Fact]
     public void J57TheMysterysMiniMapShowsTheEventsAheadAndADiceWalksTheTeamToTheCaravan()
     {
-        // the mini map's moving sign and the team's leader sit beside its row of events, as the prefab holds them
-        UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/MysteryPanel")).transform;
-        MiniMap map = prefab.GetComponent<MysteryPanel>().events;
-        map.mapEvent = prefab.Find("mapEvent").gameObject;
-        map.eventSign = prefab.Find("mapEvent/eventSign").GetComponent<UISprite>();
-        map.eventAvatar = prefab.Find("mapEvent/eventAvatar").GetComponent<BaseAvatar>();
         GameServer server = ToMysteryEvent("\"\", \"\", \"3:106\"", "\"Rich.event\": {\"done\": 1}, " +
             "\"Rich.play\": {\"id\": 1, \"total\": 3, \"oldposition\": 0, \"position\": 2, \"point\": 2, \"done\": 0, \"num\": 4}");
         const string M = "IndexMain/parent/MysteryPanel";
@@ -523,12 +495,6 @@ public class MiscTests
     [Fact]
     public void J58TheAutoRunEndsInItsReportAndGoingBackWithoutDiceOnlyTips()
     {
-        // one report, which the mystery and its auto run share, as the prefab holds it
-        UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/MysteryPanel")).transform;
-        MysteryPanel mystery = prefab.GetComponent<MysteryPanel>();
-        AutoReportPanel report = mystery.autoPanel.autoReportPanel;
-        if (report.mysterPanel != null && report.mysterPanel.transform.parent == report.transform) UnityEngine.Object.DestroyImmediate(report.mysterPanel.gameObject);
-        report.mysterPanel = mystery; report.autoPanel = mystery.autoPanel; mystery.autoReportPanel = report;
         GameServer server = ToMysteryEvent("\"\", \"\", \"\"", "\"Rich.autoplay\": {\"position\": 2, \"num\": 0, \"give\": \"1:coin:100\", \"state\": 0, " +
             "\"run\": [{\"point\": 1, \"res\": \"1:coin:100\"}, {\"point\": 1, \"res\": \"\"}]}, " +
             "\"Rich.reset\": {\"id\": 1, \"total\": 3, \"position\": 0, \"done\": 1, \"num\": 0, \"list\": [\"\", \"\", \"\"], \"block\": [], \"effect\": {}}", 10);
@@ -549,15 +515,6 @@ public class MiscTests
     [Fact]
     public void J59APlayersCombatLogsShowInHisInfoAndItsReplayIsAsked()
     {
-        // the player's formation items show heroes; they are no formation's places (as in HeroTests.J15)
-        UnityEngine.Transform info = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/PlayerInfoPanel")).transform;
-        for (int i = 1; i <= 15; i++)
-        {
-            UnityEngine.Transform item = info.Find("bg/formation/HeroInfoItem" + i);
-            if (item.GetComponent<HeroInfoItem>().formation != null) UnityEngine.Object.DestroyImmediate(item.GetComponent<HeroInfoItem>().formation.gameObject);
-            FormationDragItem drag = item.GetComponent<FormationDragItem>();
-            foreach (UnityEngine.Component grown in new UnityEngine.Component[] { drag.self, drag.scroll, drag.formation, drag.firePanel }) if (grown != null) UnityEngine.Object.DestroyImmediate(grown.gameObject);
-        }
         GameServer server = IndexTests.LoginToIndex(12, "\"Chat.logs\": {\"list1\": [{\"type\": 1, \"uid\": \"20001\", \"name\": \"路人甲\", \"msg\": \"大家好\"}]}, " +
             "\"Role.info\": {\"uid\": \"20001\", \"role_name\": \"路人甲\", \"open\": 5, \"level\": 15, \"quality\": 3, \"heros\": [], \"equip\": [], \"combat_logs\": " +
             "[{\"combatid\": \"c1\", \"type\": \"竞技场\", \"win\": 1, \"time\": 1764990000, \"uid\": \"20002\", \"role_name\": \"路人乙\", \"level\": 12, \"mod\": \"head3\", \"quality\": 2}]}");
@@ -634,7 +591,6 @@ public class MiscTests
         IndexTests.LoginToIndex(5, "\"RoleItem.list\": {\"list\": []}");
         Play.Click("IndexMain/parent/IndexPanel/fightBtn");
         SuperAvatar[] heroes = Play.Find("IndexMain/parent/FightPanel").GetComponentsInChildren<SuperAvatar>();
-        foreach (SuperAvatar hero in heroes) hero.hitTail.loop = false; // as the prefab's hit animation, which plays once
         Play.Click("IndexMain/parent/FightPanel/testBtn");
         Assert.True(Play.Until(() => System.Array.Exists(heroes, a => a.hp < 100)));
         Assert.Empty(UnityEngine.Engine.Errors);

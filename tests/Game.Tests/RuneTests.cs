@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -19,75 +18,8 @@ public class RuneTests
         "\"pro_ex\": {\"1\": {\"prop\": \"hp\", \"value\": 50, \"quality\": 3}}}, {\"id\": 2, \"sysid\": 1001, \"upgrade\": 0, \"enchant\": 0, \"heroid\": 0}, " +
         "{\"id\": 3, \"sysid\": 1002, \"upgrade\": 0, \"enchant\": 0, \"heroid\": 0}]}, \"WorldWar.getHeroRune\": {\"list\": {\"1\": {\"slot\": {\"1\": 1}}}}";
 
-    private static GameObject wired;
-
-    /// <summary>The object carries the class T, the fields named left empty (the player's "prefab RES PATH +T -FIELD...").</summary>
-    private static T Put<T>(Transform at, params string[] empty) where T : Component
-    {
-        T c = at.gameObject.AddComponent<T>();
-        foreach (string name in empty)
-        {
-            FieldInfo f = typeof(T).GetField(name);
-            if (f.GetValue(c) is Component grown && grown.transform.parent == c.transform) Object.DestroyImmediate(grown.gameObject);
-            f.SetValue(c, null);
-        }
-        return c;
-    }
-
-    /// <summary>RunePanel as its prefab holds it (the lines of stubs/UnityPlayer/prefabs.txt): the four pages with their
-    /// classes, one filter bar and one rune detail for all, the set page's places and properties, the list items' classes.</summary>
-    private static void Prefabs()
-    {
-        GameObject prefab = (GameObject)Resources.Load("panles/RunePanel");
-        if (prefab == wired) return;
-        wired = prefab;
-        Transform r = prefab.transform;
-        RuneOtherPanel other = Put<RuneOtherPanel>(r.Find("otherPanel"), "ecmPanel", "devPanel", "decPanel");
-        RuneSetPanel set = Put<RuneSetPanel>(r.Find("panel1"));
-        RuneEcmPanel ecm = Put<RuneEcmPanel>(r.Find("panel2"), "otherPanel");
-        RuneDevPanel dev = Put<RuneDevPanel>(r.Find("panel3"), "otherPanel");
-        RuneDecPanel dec = Put<RuneDecPanel>(r.Find("panel4"), "otherPanel");
-        ecm.otherPanel = dev.otherPanel = dec.otherPanel = other;
-        other.ecmPanel = ecm; other.devPanel = dev; other.decPanel = dec;
-        set.fightAdd = r.Find("panel1/grade/fightAdd").GetComponent<UILabel>();
-        set.heroRuneMsg = new GameObject[4];
-        set.tipSigns = new GameObject[4];
-        for (int i = 0; i < 4; i++)
-        {
-            set.heroRuneMsg[i] = r.Find("panel1/runes/rune" + (i + 1)).gameObject;
-            set.tipSigns[i] = r.Find("panel1/runes/rune" + (i + 1) + "/tipSign").gameObject;
-        }
-        foreach (string p in new[] { "hp", "atk" }) r.Find("panel1/proAddTran/" + p + "/Key").parent.Find(p);
-        for (int i = 1; i <= 15; i++) Put<HeroUpItem>(r.Find("panel1/bg/FormationItem" + i), "formation");
-        set.runeListPanel.gameObject.SetActive(false);
-        RuneMsgPanel msg = Put<RuneMsgPanel>(r.Find("msgPanel"), "runeListPanel");
-        msg.runeListPanel = set.runeListPanel.gameObject;
-        msg.gameObject.SetActive(false);
-        RuneDevSelPanel sel = Put<RuneDevSelPanel>(r.Find("panel3/selPanel"));
-        Put<RuneDevSelectItem>(sel.list.itemPrefab.transform);
-        sel.gameObject.SetActive(false);
-        Transform item = set.runeListPanel.list.itemPrefab.transform;
-        RuneListItem listItem = Put<RuneListItem>(item, "runeHeroNameTxt", "runeMsgPanel");
-        listItem.runeHeroNameTxt = item.Find("heroBg/runeHeroNameTxt").GetComponent<UILabel>();
-        listItem.runeMsgPanel = msg;
-        item = ecm.list.itemPrefab.transform;
-        RuneEcmItem ecmItem = Put<RuneEcmItem>(item, "runeHeroNameTxt", "constTxt", "runeMsgPanel");
-        ecmItem.runeHeroNameTxt = item.Find("heroBg/runeHeroNameTxt").GetComponent<UILabel>();
-        ecmItem.constTxt = item.Find("cost/constTxt").GetComponent<UILabel>();
-        ecmItem.runeMsgPanel = msg;
-        item.Find("secondProList/item1").parent.Find("item2");
-        item = dev.list.itemPrefab.transform;
-        RuneDevItem devItem = Put<RuneDevItem>(item, "runeHeroNameTxt", "runeFightNum", "runeMsgPanel", "runeDevSelectPanel");
-        devItem.runeHeroNameTxt = item.Find("heroBg/runeHeroNameTxt").GetComponent<UILabel>();
-        devItem.runeFightNum = item.Find("fight/runeFightNum").GetComponent<UILabel>();
-        devItem.runeMsgPanel = msg;
-        devItem.runeDevSelectPanel = sel;
-        Put<RuneDecItem>(dec.list.itemPrefab.transform);
-    }
-
     private static GameServer OpenRunes(string runes)
     {
-        Prefabs();
         GameServer server = IndexTests.LoginToIndex(20, Scenario + runes);
         Assert.True(Play.Until(() => BaseMonoBehaviour.Data.hero.Init));
         BaseMonoBehaviour.Data.role.fight_max = 5;
@@ -192,8 +124,6 @@ public class MergeEquipTests
     [Fact]
     public void J21SixEquipmentsOfAKindMergeAndTheEquipmentGotShows()
     {
-        // the merge screen's equipment page carries its class (as in HeroTests' J21)
-        MergyEquipPanel equip = ((GameObject)Resources.Load("panles/MergyPanel")).transform.Find("equipPanel").GetComponent<MergyEquipPanel>();
         string bag = "";
         for (int i = 1; i <= 6; i++) bag += (i > 1 ? ", " : "") + "{\"id\": " + i + ", \"sysid\": \"2001\", \"num\": 1}";
         GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [" + bag + "]}, \"RoleMerge.equip\": {\"list\": \"3:2001:1;3:1001:5\"}, " +
@@ -209,7 +139,6 @@ public class MergeEquipTests
         Assert.Equal("equip2001", Play.Find(M + "/getItem1/icon").GetComponent<UISprite>().spriteName);
         Assert.Equal(new[] { "RoleMerge.equip {\"data\":\"1,2,3,4,5,6\"}" }, server.Requests.FindAll(r => r.StartsWith("RoleMerge.equip")));
         Assert.Empty(UnityEngine.Engine.Errors);
-        Object.DestroyImmediate(equip); // the prefab as the other tests know it
     }
 }
 
@@ -219,7 +148,6 @@ public class ComposeGuideTests
     [Fact]
     public void J21TheComposeGuidesListTheMaterialsSourcesAndExchangeAStoneButNotWithTooFewMaterials()
     {
-        ((GameObject)Resources.Load("panles/NewEquipMergePanel")).GetComponent<NewEquipMergePanel>().weaponToggle.value = true;
         GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 3, \"sysid\": \"1001\", \"num\": 5}]}, " +
             "\"RoleMerge.composeInfo\": {\"logs\": [], \"show\": {\"1_1\": {\"key\": 4, \"value\": 30}, \"1_2\": {\"key\": 4, \"value\": 0}, \"1_3\": {\"key\": 4, \"value\": 0}}}, " +
             "\"RoleMerge.composebuynum\": {\"num\": 1}, \"RoleMerge.composeexchange\": {\"data\": {\"id\": 1}, \"change\": {\"bag\": {\"list\": [{\"id\": 5, \"sysid\": \"stone_1\", \"num\": 1}]}}}");
@@ -249,10 +177,6 @@ public class StoneMergeTests
     [Fact]
     public void J21ThreeStonesMergeIntoTheNextAndFewerLeaveTheMergeOff()
     {
-        // as the prefab holds it (prefabs.txt): the stone's slot is named select_1, the list's item starts unticked
-        MergyStonePanel prefab = ((GameObject)Resources.Load("panles/MergyStonePanel")).GetComponent<MergyStonePanel>();
-        prefab.item1 = prefab.transform.Find("select_1").gameObject;
-        prefab.selectPanel.scroll.itemObject.gou.SetActive(false);
         GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 30, \"sysid\": \"wake_stone_1\", \"num\": 4}]}, " +
             "\"RoleMerge.gem\": {\"data\": {}, \"change\": {\"bag\": {\"list\": [{\"id\": 30, \"sysid\": \"wake_stone_1\", \"num\": 1}, {\"id\": 31, \"sysid\": \"wake_stone_2\", \"num\": 1}]}}}");
         const string S = "IndexMain/parent/MergyStonePanel";
@@ -278,10 +202,6 @@ public class ProfileTests
     [Fact]
     public void J23TheProfileListsTheQuestsAndAClaimedOneGivesWayToTheNext()
     {
-        // as the prefab holds it (prefabs.txt): a quest row has its own reward grid, its go button hidden until shown
-        QuestScrollItem row = ((GameObject)Resources.Load("panles/ProfilePanel")).GetComponent<ProfilePanel>().list.itemObject.GetComponent<QuestScrollItem>();
-        row.grid = row.transform.Find("grid").GetComponent<UIGrid>();
-        row.goBtn.SetActive(false);
         GameServer server = IndexTests.LoginToIndex(5, "\"Quest.getinfo\": {\"list\": {\"1\": {\"num\": 5, \"max\": 5, \"state\": 1}}}, " +
             "\"Quest.done\": {\"id\": 1, \"nextid\": 3, \"num\": 5, \"max\": 10, \"state\": 0}");
         Play.Click("IndexMain/parent/IndexPanel/profileBtn");

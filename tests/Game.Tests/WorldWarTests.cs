@@ -16,7 +16,6 @@ public class WorldWarTests
 
     private static GameServer OpenWorldWar(string more, string world = World)
     {
-        Wow3MapTests.MenuRows();
         GameServer server = IndexTests.LoginToIndex(20, world + (more == "" ? "" : ", " + more));
         Play.Click("IndexMain/parent/IndexPanel/worldWarBtn");
         Assert.True(Play.Until(() => Play.Find(W + "/WorldWar/floor/10|12") != null), string.Join(",", server.Requests) + string.Join(";", UnityEngine.Engine.Errors));

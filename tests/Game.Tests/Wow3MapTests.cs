@@ -13,24 +13,8 @@ public class Wow3MapTests
         "\"WorldWar.getChatList\": {\"type\": 1, \"list\": []}, \"WorldWar.tips\": {\"list\": {}, \"count\": 0, \"msg1\": 0, \"msg2\": 0, \"msg3\": 0}, " +
         "\"WorldWar.warlist\": {\"list\": []}, \"WorldWar.getMarkList\": {\"list\": []}";
 
-    /// <summary>The map menu's info rows carry their class in the prefab (stubs/UnityPlayer/prefabs.txt): they wake with the menu, before it fills them.</summary>
-    internal static void MenuRows()
-    {
-        UnityEngine.Transform grid = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/WorldWarPanel")).transform.Find("WorldWar/menu/tipDown/Grid");
-        for (int i = 1; i <= 7; i++) if (grid.Find("ring" + i).GetComponents<WorldWarMenuItem>().Length == 0) grid.Find("ring" + i).gameObject.AddComponent<WorldWarMenuItem>();
-    }
-
-    /// <summary>A prefab's field pointing at another of its objects (prefabs.txt): the placeholder grown for it goes.</summary>
-    private static void Point<T>(T owner, string field, UnityEngine.Component at) where T : UnityEngine.Component
-    {
-        var f = typeof(T).GetField(field);
-        if (f.GetValue(owner) is UnityEngine.Component grown && grown.transform.parent == owner.transform) UnityEngine.Object.DestroyImmediate(grown.gameObject);
-        f.SetValue(owner, at);
-    }
-
     private static GameServer OpenWorldWar(string more, string world = World)
     {
-        MenuRows();
         GameServer server = IndexTests.LoginToIndex(20, world + ", " + more);
         Play.Click("IndexMain/parent/IndexPanel/worldWarBtn");
         Assert.True(Play.Until(() => Play.Find(W + "/WorldWar/floor/10|12") != null), string.Join(",", server.Requests) + string.Join(";", UnityEngine.Engine.Errors));
@@ -65,8 +49,6 @@ public class Wow3MapTests
     [Fact]
     public void J40TheWorkshopShowsItsSlotsMakesARuneAndSpeedsUpAndPicksTheRuneMade()
     {
-        var shop = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/Wow3WorkshopPanel")).GetComponent<Wow3WorkshopPanel>();
-        for (int i = shop.items.Count + 1; i <= 4; i++) shop.items.Add(shop.transform.Find("item" + i).GetComponent<Wow3WorkshopItem>());
         GameServer server = OpenWorldWar("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.tech\": {\"list\": []}, " +
             "\"WorldWar.workshop\": {\"max\": 4, \"list\": [{\"slot\": 1, \"expire\": 1765000600, \"done\": 0, \"type\": 1}]}, \"WorldWar.makeRune\": {\"slot\": 2, \"type\": 1, \"expire\": 1765003600}, " +
             "\"WorldWar.speedRune\": {\"slot\": 1, \"done\": 1, \"expire\": 0}, \"WorldWar.pickRune\": {\"slot\": 1}");
@@ -128,7 +110,6 @@ public class Wow3MapTests
     [Fact]
     public void J41AFortsTroopIsRecalledItsUpgradeSpedUpAndATroopMarchesToItsEmptyPlace()
     {
-        ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/Wow3FortPanel")).transform.Find("map").gameObject.SetActive(false);
         GameServer server = OpenWorldWar("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.tile {\\\"x\\\":12,\\\"y\\\":14}\": {\"type\": 7, \"x\": 12, \"y\": 14, \"uid\": \"10001\", \"role_name\": \"勇者小明\", " +
             "\"fortress_id\": 3, \"city\": 1, \"id\": 3, \"name\": \"北要塞\", \"durable\": 80, \"durable_max\": 100, \"guard_list\": []}, \"WorldWar.fortressInfo\": [" + Fort(0) + ", " + Fort(1765003600) + "], " +
             "\"WorldWar.retreat\": {\"troop\": 2}, \"WorldWar.speedFortress\": {}, " + Troop("{}") + ", \"WorldWar.conscriptinfo\": {\"troopid\": 1, \"heros\": {}}, \"WorldWar.evaluate\": {\"val\": 120, \"total\": 300, \"team_num\": 1}, " +
@@ -194,15 +175,6 @@ public class Wow3MapTests
     [Fact]
     public void J41ATroopsRecruitingIsSpedUp()
     {
-        UnityEngine.Transform main = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/Wow3MainPanel")).transform;
-        for (int i = 1; i <= 4; i++) main.Find("sciencePanel/downGrid/mainItem" + i);
-        var acc = main.Find("armyPanel/recruitAccPanel").GetComponent<Wow3RecruitAccPanel>();
-        Point(acc, "armyPanel", main.Find("armyPanel").GetComponent<Wow3ArmyPanel>());
-        for (int i = 1; i <= 5; i++)
-        {
-            UnityEngine.Transform item = acc.transform.Find("Grid/item" + i);
-            if (item.GetComponents<Wow3RecruitAccItem>().Length == 0) Point(item.gameObject.AddComponent<Wow3RecruitAccItem>(), "recruitAccPanel", acc);
-        }
         GameServer server = OpenWorldWar("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.tech\": {\"list\": []}, " + Troop(Hero(100)) + ", " +
             "\"WorldWar.conscriptinfo\": {\"troopid\": 1, \"rnum\": 50, \"rmax\": 100, \"heros\": {\"1\": 1}}, \"WorldWar.speed\": {\"troopid\": 1, \"reserve\": 1, \"rnum\": 0, \"rmax\": 100, " +
             "\"rexpire\": 0, \"list\": [{\"heroid\": 1, \"num\": 150, \"conscript\": 0, \"expire\": 0}]}");
@@ -224,23 +196,6 @@ public class Wow3MapTests
     [Fact]
     public void J41ATroopRecruitsWhatItsSliderPicksButNothingWithoutIt()
     {
-        UnityEngine.Transform main = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/Wow3MainPanel")).transform, r = main.Find("armyPanel/Wow3RecruitPanel");
-        for (int i = 1; i <= 4; i++) main.Find("sciencePanel/downGrid/mainItem" + i);
-        if (r.GetComponents<Wow3RecruitPanel>().Length == 0)
-        {
-            var army = main.Find("armyPanel").GetComponent<Wow3ArmyPanel>();
-            var recruit = r.gameObject.AddComponent<Wow3RecruitPanel>();
-            Point(recruit, "fortPanel", null);
-            Point(recruit, "armyPanel", army);
-            Point(recruit, "tipPanel", army.tipPanel);
-            Point(army, "recruitPanel", recruit);
-            for (int i = 1; i <= 5; i++)
-            {
-                UnityEngine.Transform blue = r.Find("Grid/item" + i + "/infobg/sliderBack/blue");
-                blue.GetComponent<UISlider>().thumb = blue.Find("thumb");
-                Point(r.Find("Grid/item" + i).gameObject.AddComponent<Wow3RecruitItem>(), "recruitPanel", recruit);
-            }
-        }
         GameServer server = OpenWorldWar("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.tech\": {\"list\": []}, " + Troop(Hero(100, 0)) + ", " +
             "\"WorldWar.conscriptinfo\": {\"troopid\": 1, \"rnum\": 50, \"rmax\": 100, \"heros\": {\"1\": 1}}, \"WorldWar.income\": {\"data\": {}, \"change\": {\"role\": {\"wood\": 5000, \"food\": 5000}}}, " +
             "\"WorldWar.conscript\": {\"troopid\": 1, \"reserve\": 0, \"list\": [{\"heroid\": 1, \"num\": 100, \"conscript\": 100, \"expire\": 1765000600}]}");
@@ -290,8 +245,6 @@ public class Wow3MapTests
     [Fact]
     public void J39ALoginRewardReachedIsClaimed()
     {
-        UnityEngine.Transform grid = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/Wow3TargetPanel")).transform.Find("loginRewardPanel/grid");
-        for (int i = 1; i <= 7; i++) grid.Find("item" + i);
         string days = string.Join(", ", System.Linq.Enumerable.Range(1, 7).Select(d => "{\"id\": " + d + ", \"res\": \"1:coin:" + d * 1000 + "\", \"state\": " + (d == 1 ? 2 : d == 2 ? 1 : 0) + "}"));
         GameServer server = OpenWorldWar("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.loginReward\": {\"id\": 2, \"res\": \"1:coin:2000\", \"state\": 2}, " +
             "\"WorldWar.getTargetList\": {\"type\": 1, \"start\": \"2026-12-01\", \"end\": \"2026-12-20\", \"close\": \"2026-12-21\", \"list\": []}, " +

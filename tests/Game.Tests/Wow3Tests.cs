@@ -20,8 +20,6 @@ public class Wow3Tests
     /// <summary>The union prefab's sub-panels start hidden until its buttons show them (the prefab lines of stubs/UnityPlayer/prefabs.txt).</summary>
     private static void OpenOwnUnion(out GameServer server)
     {
-        UnityEngine.Transform prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/Wow3UnionPanel")).transform;
-        foreach (string path in new[] { "memberPanel", "applyPanel", "wow3Union0ccupyPanel", "worldWarPanel", "memberPanel/editPanel" }) prefab.Find(path).gameObject.SetActive(false);
         server = IndexTests.LoginToIndex(20, World);
         Play.Click("IndexMain/parent/IndexPanel/worldWarBtn");
         Assert.True(Play.Until(() => Play.Find("IndexMain/parent/WorldWarPanel/WorldWar/floor/10|12") != null));
