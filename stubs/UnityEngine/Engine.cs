@@ -81,9 +81,11 @@ namespace UnityEngine
             foreach (GameObject root in roots.ToArray()) if (!root.keepOnLoad) DestroyNow(root);
             SceneManagement.SceneManager.activeScene = scene;
             Type main = FindType(scene + "Main");
-            GameObject go = Placeholder(scene + "Main", null);
+            // the scene's content that prefab lines hold ("prefab IndexMain chatPanel/menu off") comes with it
+            GameObject held = Resources.Held(scene + "Main");
+            GameObject go = held != null ? CloneHierarchy(held, null, scene + "Main") : Placeholder(scene + "Main", null);
             go.AddComponent<Camera>();
-            if (main != null) go.AddComponent(main);
+            if (main != null && held == null) go.AddComponent(main);
         }
 
         internal static void LoadScene(string scene) { pendingScene = scene; }
@@ -444,11 +446,11 @@ namespace UnityEngine
             return copy;
         }
 
-        private static GameObject CloneHierarchy(GameObject original, Transform parent)
+        private static GameObject CloneHierarchy(GameObject original, Transform parent, string name = null)
         {
             var map = new Dictionary<Object, Object>();
             GameObject clone = CopyTree(original, map);
-            clone.name = original.name + "(Clone)";
+            clone.name = name ?? original.name + "(Clone)";
             foreach (var pair in map.ToArray())
                 if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
             MarkAsset(clone.transform, false);

@@ -213,6 +213,8 @@ namespace UnityEngine
             return null;
         }
         public static Object Load(string path, Type systemTypeInstance) { return Load(path); }
+        /// <summary>A prefab already loaded (a scene's root that prefab lines hold), or null.</summary>
+        internal static GameObject Held(string path) { return loaded.TryGetValue(path, out Object found) ? found as GameObject : null; }
     }
 
     public static class JsonUtility

@@ -200,6 +200,7 @@ public class Act1Tests
         Play.Click(P + "ActivityPanel/btn13");
         Assert.True(Play.Until(() => Play.Text(C + "freeTxt") == "免费次数: 1"));
         Assert.Equal("x1000", Play.Text(C + "nowTxt"));
+        Assert.Null(Play.Find(C + "levelUpPanel"));
         Play.Click(C + "dagu");
         Assert.True(Play.Until(() => Play.Text(C + "levelTxt") == "Lv.2"));
         Assert.True(Play.Until(() => Play.Find(C + "levelUpPanel") != null));
@@ -232,6 +233,7 @@ public class Act1Tests
         Assert.Equal("[00FF00]1", Play.Text(M + "have/haveTxt4"));
         Assert.Equal("剩余次数: 3", Play.Text(M + "bottomTxt1"));
         Assert.NotNull(Play.Find(M + "magicGirlItem2/pillageBtn1"));
+        Assert.True(Play.Find(M + "awardPanel") == null && Play.Find(M + "buyPanel") == null);
         Play.Click(M + "magicGirlItem1/challengeBtn1");
         Assert.True(Play.Until(() => Play.Text(M + "awardPanel/names/nameTxt1") == "[00FF00]体力药水[-]"));
         Assert.Equal("少", Play.Text(M + "awardPanel/wordGrid/wordItem1/wordTxt"));
@@ -270,7 +272,7 @@ public class Act1Tests
         Play.Click(P + "IndexPanel/anniversaryBtn");
         Assert.True(Play.Until(() => Play.Text(A + "descTxt") == "周年庆: 每日任务领纪念币, 纪念币兑换好礼"));
         Assert.False(Play.Find(A + "day3").GetComponent<UIButton>().isEnabled);
-        Assert.Null(Play.Find(A + "dayTip2"));
+        Assert.True(Play.Find(A + "dayTip2") == null && Play.Find(A + "dayTip3") == null);
         Transform grid = Play.Find(A + "Anniversarylist/grid").transform;
         Assert.Equal("[FFFFFFFF]1/3", grid.GetChild(1).Find("countTxt").GetComponent<UILabel>().text);
         Assert.False(grid.GetChild(1).Find("exchangeBtn").GetComponent<UIButton>().isEnabled);

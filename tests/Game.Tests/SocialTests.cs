@@ -81,6 +81,7 @@ public class SocialTests
         Play.Click("IndexMain/parent/IndexPanel/chatBtn");
         Assert.True(Play.Until(() => Play.Find("IndexMain/chatPanel/list1/grid/leftObject(Clone)") != null));
         Play.Wait(0.5f);
+        Assert.True(Play.Find("IndexMain/chatPanel/menu") == null && Play.Find("IndexMain/chatPanel/editPanel") == null);
         Play.Click("IndexMain/chatPanel/list1/grid/leftObject(Clone)");
         Play.Click("IndexMain/chatPanel/menu/friendBtn");
         Play.Click("IndexMain/chatPanel/familyBtn");
@@ -105,6 +106,7 @@ public class SocialTests
         const string F = "IndexMain/parent/FirendPanel";
         Play.Click("IndexMain/parent/IndexPanel/friendBtn");
         Assert.True(Play.Until(() => Play.Text(F + "/countTxt") == "好友: 1/50"), string.Join(",", server.Requests) + string.Join(";", UnityEngine.Engine.Errors) + Play.Text(F + "/countTxt"));
+        Assert.All(new[] { "/firendAddPanel", "/firendAgreePanel", "/firendDelPanel", "/firendBlackPanel" }, p => Assert.Null(Play.Find(F + p)));
         Play.Click(F + "/firendBtn");
         Play.Click(F + "/addBtn");
         Play.Click(F + "/firendAddPanel/searchBtn");
@@ -140,6 +142,7 @@ public class SocialTests
         Play.Click("IndexMain/parent/IndexPanel/friendFightBtn");
         Assert.True(Play.Until(() => Play.Text(F + "/PlayerGrid/playerItem1/nameTxt") == "[FFFFFF]对手1[-]"));
         Assert.Null(Play.Find(F + "/WinGrid/WinItem1/sign"));
+        Assert.Null(Play.Find(F + "/PlayerGrid/playerItem2/loseSign"));
         Play.Click(F + "/PlayerGrid/playerItem1");
         Assert.True(Play.Until(() => Play.Find(F + "/WinGrid/WinItem1/sign") != null));
         Assert.NotNull(Play.Find(F + "/CountGrid/numItem1/gray"));
@@ -157,6 +160,7 @@ public class SocialTests
         const string H = "IndexMain/parent/HeadPicturePanel";
         Play.Click("IndexMain/parent/IndexPanel/headIcon");
         Assert.True(Play.Until(() => Play.Find(H + "/scrollView/grid/itemObject(Clone)") != null));
+        Assert.Null(Play.Find(H + "/scrollView/grid/itemObject(Clone)/defaultSign")); // the second's; the first is the default
         Play.Click(H + "/scrollView/grid/itemObject(Clone)");
         Play.Click(H + "/okBtn");
         Assert.True(Play.Until(() => Play.Find("IndexMain/parent/IndexPanel/headIcon").GetComponent<UISprite>().spriteName == "hero102" && Play.Find(H) == null));
