@@ -83,11 +83,6 @@ public class Act1Tests
     [Fact]
     public void J44TheGoldActivitiesShowSignLuxAimWishAndExchangeAndSendEachRequest()
     {
-        Transform prefab = Grow("panles/ActGoldPanel", "signPanel/scrollView/itemObject/Grid/ItemBox1", "luxPanel/item1/Grid/ItemBox1", "luxPanel/item2/Grid/ItemBox1",
-            "luxPanel/item3/Grid/ItemBox1", "aimPanel/scrollView/itemObject/Grid/ItemBox1");
-        for (int i = 1; i <= 10; i++) prefab.Find("wishPanel/items/item" + i);
-        for (int i = 1; i <= 6; i++) prefab.Find("wishPanel/Grid1/Sprite" + i).parent.parent.Find("Grid2/Sprite" + i);
-        prefab.Find("exchangePanel").gameObject.SetActive(false);
         GameServer server = IndexTests.LoginToIndex(5, GoldSign);
         const string G = P + "ActGoldPanel/";
         Play.Click(P + "IndexPanel/goldBtn");
@@ -199,13 +194,13 @@ public class Act1Tests
     [Fact]
     public void J45TheFortuneCatKnocksFreeThenForDiamondsAndItsLevelUpShowsCatLevelUpPanel()
     {
-        Grow("panles/ActivityPanel", "FortuneCatPanel/levelUpPanel").Find("FortuneCatPanel/levelUpPanel").gameObject.SetActive(false);
         GameServer server = IndexTests.LoginToIndex(5, "\"ActSplendid.getinfo\": {\"list\": []}, \"ActRank.getinfo\": {\"ranks\": {}}, \"ActNeko.getinfo\": {\"level\": 1, \"exp\": 40, \"num\": 2, \"crit\": 1}, \"ActNeko.knock\": [{\"level\": 2, \"exp\": 10, \"num\": 3, \"crit\": 2}, {\"level\": 2, \"exp\": 30, \"num\": 4, \"crit\": 1}]");
         const string C = P + "ActivityPanel/FortuneCatPanel/";
         Play.Click(P + "IndexPanel/activityBtn");
         Play.Click(P + "ActivityPanel/btn13");
         Assert.True(Play.Until(() => Play.Text(C + "freeTxt") == "免费次数: 1"));
         Assert.Equal("x1000", Play.Text(C + "nowTxt"));
+        Assert.Null(Play.Find(C + "levelUpPanel"));
         Play.Click(C + "dagu");
         Assert.True(Play.Until(() => Play.Text(C + "levelTxt") == "Lv.2"));
         Assert.True(Play.Until(() => Play.Find(C + "levelUpPanel") != null));
@@ -230,7 +225,6 @@ public class Act1Tests
     [Fact]
     public void J46TheMagicGirlShowsItsWordsFightsAndExchangesTheWholeWord()
     {
-        Grow("panles/MagicGirlPanel", "awardPanel/itemGrid/ItemBox1", "awardPanel/names/nameTxt1", "awardPanel/wordGrid/wordItem1");
         GameServer server = IndexTests.LoginToIndex(5, MagicGirl("\"1\": 1, \"2\": 1, \"3\": 1, \"4\": 1", 3, 0) + ", \"ActMagicalGirl.fire\": {\"succ\": 1, \"level\": 1, \"num\": 1, \"res\": [\"3:1001:1\"], \"item\": {\"3\": 1}}, " +
             "\"ActMagicalGirl.exchange\": {\"items\": {\"1\": 0, \"2\": 0, \"3\": 0, \"4\": 0}}");
         const string M = P + "MagicGirlPanel/";
@@ -239,6 +233,7 @@ public class Act1Tests
         Assert.Equal("[00FF00]1", Play.Text(M + "have/haveTxt4"));
         Assert.Equal("剩余次数: 3", Play.Text(M + "bottomTxt1"));
         Assert.NotNull(Play.Find(M + "magicGirlItem2/pillageBtn1"));
+        Assert.True(Play.Find(M + "awardPanel") == null && Play.Find(M + "buyPanel") == null);
         Play.Click(M + "magicGirlItem1/challengeBtn1");
         Assert.True(Play.Until(() => Play.Text(M + "awardPanel/names/nameTxt1") == "[00FF00]体力药水[-]"));
         Assert.Equal("少", Play.Text(M + "awardPanel/wordGrid/wordItem1/wordTxt"));
@@ -277,7 +272,7 @@ public class Act1Tests
         Play.Click(P + "IndexPanel/anniversaryBtn");
         Assert.True(Play.Until(() => Play.Text(A + "descTxt") == "周年庆: 每日任务领纪念币, 纪念币兑换好礼"));
         Assert.False(Play.Find(A + "day3").GetComponent<UIButton>().isEnabled);
-        Assert.True(Play.Until(() => Play.Find(A + "dayTip2") == null));
+        Assert.True(Play.Until(() => Play.Find(A + "dayTip2") == null && Play.Find(A + "dayTip3") == null));
         Transform grid = Play.Find(A + "Anniversarylist/grid").transform;
         Assert.Equal("[FFFFFFFF]1/3", grid.GetChild(1).Find("countTxt").GetComponent<UILabel>().text);
         Assert.False(grid.GetChild(1).Find("exchangeBtn").GetComponent<UIButton>().isEnabled);
@@ -314,7 +309,6 @@ public class Act1Tests
     [Fact]
     public void J46TheCardCollectShowsTheCardsDaysAndClaimsTodayAndAMissedDayForDiamonds()
     {
-        Grow("panles/CardCollectPanel", "cardSelect/stars/star1", "cardSelect/stars/star2", "cardSelect/stars/star3");
         GameServer server = IndexTests.LoginToIndex(5, "\"ActCollectCard.getinfo\": {\"list\": [{\"id\": 51001, \"urgent\": 0, \"tips\": 1, \"end_time\": 600000}], \"show\": {\"id\": 51001, \"day\": 3, \"daily\": 1, \"done\": 0, \"list\": {\"1\": 1}}}, " +
             "\"ActCollectCard.gift\": [{\"id\": 51001, \"day\": 3, \"daily\": 1, \"done\": 0, \"list\": {\"1\": 1, \"2\": 1}}, {\"id\": 51001, \"day\": 3, \"daily\": 1, \"done\": 0, \"list\": {\"1\": 1, \"2\": 1, \"3\": 1}}]");
         const string G = P + "CardCollectPanel/cardSelect/scrollView/grid/";
