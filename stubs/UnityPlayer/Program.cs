@@ -116,12 +116,12 @@ public static class Program
     /// it ("prefab RESOURCE [OBJECT/]FIELD PATH...", a FIELD of "-" only grows them; a component or object FIELD points at
     /// the one at PATH, from the prefab's root if it starts with '/'; a plain FIELD takes the VALUE written in place of PATH),
     /// or the object at PATH carries the game's classes CLASS, leaving the fields FIELD of each empty
-    /// ("prefab RESOURCE PATH +CLASS [-FIELD...]..."), or the object at PATH starts inactive ("prefab RESOURCE PATH off").
+    /// ("prefab RESOURCE PATH +CLASS [-FIELD...]...", or "prefab RESOURCE PATH -FIELD..." for the class it carries; "/" is the root), or the object at PATH starts inactive ("prefab RESOURCE PATH off").
     /// Copies made later carry them.
     /// </summary>
     public static string Prefab(string resource, string text)
     {
-        string[] words = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string[] words = text.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(w => w.Replace("%20", " ")).ToArray();
         if (resource == null || words.Length == 0) return "prefab needs RESOURCE [OBJECT/]FIELD PATH...";
         if (!(Resources.Load(resource) is GameObject prefab)) return "not a prefab: " + resource;
         if (words.Length == 2 && words[1] == "off")
@@ -130,9 +130,10 @@ public static class Program
             prefab.transform.Find(words[0]).gameObject.SetActive(false);
             return "prefab " + resource + ": " + words[0] + " starts inactive";
         }
-        if (words.Length >= 2 && words[1].StartsWith("+"))
+        if (words.Length >= 2 && (words[1].StartsWith("+") || words[1].StartsWith("-")))
         {
-            Component added = null;
+            // with no +CLASS, the -FIELDs are those of the class the object carries already
+            Component added = words[1].StartsWith("-") ? prefab.transform.Find(words[0]).GetComponents<Component>().FirstOrDefault(c => c.GetType().GetField(words[1].Substring(1)) != null) : null;
             foreach (string w in words.Skip(1))
             {
                 if (w.StartsWith("+"))
@@ -143,11 +144,11 @@ public static class Program
                     continue;
                 }
                 // the placeholder grown for the field goes: the prefab has none there
-                FieldInfo f = added.GetType().GetField(w.Substring(1));
+                FieldInfo f = added?.GetType().GetField(w.Substring(1));
                 if (f?.GetValue(added) is Component grown && grown.transform.parent == added.transform) UnityEngine.Object.DestroyImmediate(grown.gameObject);
                 f?.SetValue(added, null);
             }
-            return "prefab " + resource + ": " + words[0] + " carries " + string.Join(", ", words.Where(w => w.StartsWith("+")).Select(w => w.Substring(1)));
+            return "prefab " + resource + ": " + words[0] + " carries " + string.Join(", ", words.Where(w => w.StartsWith("+")).Select(w => w.Substring(1)).DefaultIfEmpty(added?.GetType().Name + " without " + string.Join(", ", words.Skip(1))));
         }
         int cut = words[0].LastIndexOf('/');
         Transform owner = cut < 0 ? prefab.transform : prefab.transform.Find(words[0].Substring(0, cut));
@@ -164,7 +165,7 @@ public static class Program
                 // a single reference: the object at PATH is the one the field points at
                 GameObject at = (words[1].StartsWith("/") ? prefab.transform.Find(words[1].Substring(1)) : owner.Find(words[1])).gameObject;
                 // one elsewhere in the prefab: the placeholder grown for the field under OBJECT goes, as with -FIELD
-                if (words[1].StartsWith("/") && f.GetValue(c) is Component grown && grown.transform.parent == owner) UnityEngine.Object.DestroyImmediate(grown.gameObject);
+                if (words[1].StartsWith("/") && (f.GetValue(c) as GameObject ?? (f.GetValue(c) as Component)?.gameObject) is GameObject grown && grown.transform.parent == owner) UnityEngine.Object.DestroyImmediate(grown);
                 f.SetValue(c, f.FieldType == typeof(GameObject) ? at : at.GetComponent(f.FieldType));
                 return "prefab " + resource + ": " + words[0] + " is " + words[1];
             }
