@@ -30,7 +30,7 @@ public class Act1Tests
             "\"ActFestival.gift\": {\"list\": [\"3:1001:1\", \"3:1001:2\", \"3:1001:3\", \"3:1001:4\"], \"cards\": [], \"done\": []}, \"ActFestival.giftres\": {\"type\": 0}, " +
             "\"ActFestival.shop\": {\"list\": [{\"id\": 7, \"desc\": \"祈福券换体力药水\", \"req\": \"3:1001:2\", \"res\": \"3:1001:5\", \"num\": 0, \"max\": 3, \"discount\": 0, \"total\": 0}]}, " +
             "\"ActFestival.exchange\": {\"id\": 7}, \"ActFestival.prayinfo\": {\"logs\": [\"路人甲 祈福获得 体力药水\"]}, \"ActFestival.pray\": {\"text\": \"\", \"daily\": 0}");
-        Grow("panles/ActFestivalPanel", "prayPanel/tipsGrid/tipTxt1", "calendarPanel/Grid/item (1)", "calendarPanel/Grid/item (2)");
+        Grow("panles/ActFestivalPanel", "prayPanel/tipsGrid/tipTxt1");
         const string F = P + "ActFestivalPanel/";
         Play.Click(P + "IndexPanel/festivalBtn");
         Assert.True(Play.Until(() => Play.Text(F + "mainPanel/titleTxt") == "春节祈福"));
@@ -49,6 +49,7 @@ public class Act1Tests
 
         Play.Click(F + "mainPanel/gifBtn");
         Assert.True(Play.Until(() => Play.Find(F + "giftPanel/item1/getBtn1") != null));
+        Assert.Equal("x2", Play.Text(F + "giftPanel/item2/Grid2/ItemBox1/countTxt"));
         Assert.NotNull(Play.Find(F + "giftPanel/item2/rechargeBtn2"));
         Play.Click(F + "giftPanel/item1/getBtn1");
         Assert.True(Play.Until(() => Play.Find(F + "giftPanel/item1/getedTxt1") != null));

@@ -8,12 +8,6 @@ public class KnightTests
     private const string Info = "\"Union.getinfo\": {\"id\": \"u9\", \"name\": \"星辰骑士团\", \"short_name\": \"星辰\", \"level\": 1, \"exp\": 0, \"next_exp\": 200, \"num\": 1, \"max\": 10, " +
         "\"owner\": \"10001\", \"owner_name\": \"勇者小明\", \"notice\": \"\", \"check\": 1, \"lands\": {}}";
 
-    /// <summary>Prefab content the stand-in cannot guess: an item of a list the panel counts by childCount.</summary>
-    private static void PrefabHolds(string prefab, string path)
-    {
-        ((UnityEngine.GameObject)UnityEngine.Resources.Load(prefab)).transform.Find(path);
-    }
-
     [Fact]
     public void J30ARoleWithoutAnOrderAppliesToOneAndCreatesItsOwnWithATypedName()
     {
@@ -38,9 +32,10 @@ public class KnightTests
     }
 
     [Fact]
-    public void J30TheLeaderMustPickWhatToDoWithAMemberBeforeAnythingIsSent()
+    public void J30TheLeaderMustPickWhatToDoWithAMemberBeforeAnythingIsSentMakesTheOrderInviteOnlyAndBuysAtHome()
     {
-        GameServer server = IndexTests.LoginToIndex(12, "\"Union.getinfo\": {\"data\": " + Info.Substring(Info.IndexOf('{')) + ", \"change\": {\"role\": {\"union_pos\": 1}}}, " +
+        GameServer server = IndexTests.LoginToIndex(12, "\"Union.getinfo\": {\"data\": " + Info.Substring(Info.IndexOf('{')).Replace("\"check\": 1", "\"check\": 2") + ", \"change\": {\"role\": {\"union_pos\": 1}}}, " +
+            "\"Union.home\": {\"my_max\": 60000, \"total_max\": 300000, \"next_member_max\": 25, \"shop_free\": 1, \"shop_buy\": 0, \"shop\": [{\"id\": 9001, \"state\": 0}, {\"id\": 9002, \"state\": 0}]}, \"Union.exchange\": {\"id\": 9002}, " +
             "\"Union.getMemberList\": {\"list\": [{\"uid\": \"20001\", \"role_name\": \"路人甲\", \"quality\": 3, \"level\": 14, \"pos\": 4, \"total\": 120, \"daily\": 0, \"online\": 1}]}, " +
             "\"Union.posamount\": {\"num2\": 1, \"num3\": 0, \"max2\": 2, \"max3\": 4}, \"Union.position\": {}");
         const string M = "IndexMain/parent/KnightPanel/memberScrollView/grid/10011001";
@@ -59,17 +54,27 @@ public class KnightTests
         Play.Click(M + "/knightMemberPanel/KnightTipPanel/saveBtn");
         Assert.True(Play.Until(() => server.Requests.FindAll(r => r == "Union.getMemberList").Count == 2));
         Assert.Contains("Union.position {\"uid\":\"20001\",\"pos\":2}", server.Requests);
+        Play.Click("IndexMain/parent/KnightPanel/editBtn");
+        Play.Wait(0.2f);
+        Play.Click("IndexMain/parent/KnightPanel/KnightEditPanel/toggle3");
+        Play.Click("IndexMain/parent/KnightPanel/KnightEditPanel/saveBtn");
+        Assert.True(Play.Until(() => server.Requests.Exists(r => r.StartsWith("Union.modify"))));
+        Assert.Contains("\"check\":3", server.Requests.Find(r => r.StartsWith("Union.modify")));
+        Play.Click("IndexMain/parent/KnightPanel/bigBtn3");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/KnightPanel/KnightHomePanel/grid/Item2/priceTxt") == "80勋章"));
+        Play.Click("IndexMain/parent/KnightPanel/KnightHomePanel/grid/Item2/exchangeBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/KnightPanel/KnightHomePanel/grid/Item2/exchangedTxt") == "已兑换"));
+        Assert.Contains("Union.exchange {\"id\":9002}", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
     [Fact]
     public void J31TheDuelShowsItsMembersAndAwardsAndSendsTheSignUpAndTheAwardsClaim()
     {
-        PrefabHolds("panles/KnightDuelAwardPanel", "awardItemGrid/awardItem1/Grid/ItemBox1");
         string duel = "{\"state\": 0, \"next_time\": 0, \"last\": \"烈焰骑士团\", \"race1\": [{\"left\": \"星辰\", \"right\": \"烈焰\", \"self\": 1, \"win\": 0, \"done\": 0}], \"members\": MEMBERS}";
         string me = "{\"uid\": \"10001\", \"name\": \"勇者小明\", \"quality\": 2, \"pos\": 1, \"weapon_type\": 1}";
         GameServer server = IndexTests.LoginToIndex(12, Info + ", \"UnionRace.getinfo\": " + duel.Replace("MEMBERS", "[]") + ", \"UnionRace.auto\": " + duel.Replace("MEMBERS", "[" + me + "]") + ", " +
-            "\"UnionRace.getrewardlist\": {\"list\": [{\"id\": 1, \"ename\": \"烈焰骑士团\", \"eshort\": \"烈焰\", \"state\": 1}]}, \"UnionRace.reward\": {\"id\": 1}");
+            "\"UnionRace.getrewardlist\": {\"list\": [{\"id\": 1, \"ename\": \"烈焰骑士团\", \"eshort\": \"烈焰\", \"state\": 1}, {\"id\": 2, \"state\": 0}]}, \"UnionRace.reward\": {\"id\": 1}");
         const string D = "IndexMain/parent/KnightDuelPanel";
         Play.Click("IndexMain/parent/IndexPanel/knightBtn");
         Assert.True(Play.Until(() => Play.Find("IndexMain/parent/KnightPanel/bigBtn2") != null));
@@ -101,7 +106,6 @@ public class KnightTests
     [Fact]
     public void J32TheWarSignsUpForALandAndShowsItThenUsesACardAndBuysInTheShop()
     {
-        PrefabHolds("panles/KnightWarSignPanel", "items/item1");
         GameServer server = IndexTests.LoginToIndex(12, "\"KingWar.getinfo\": {\"round\": 3, \"state\": 2, \"check\": 0, \"apply_end_time\": 0, \"res1\": \"4:hero_101:1\", \"res2\": \"4:hero_102:1\", \"res3\": \"4:hero_101:1\"}, " +
             "\"KingWar.getAreaInfo\": {\"areaid\": 1, \"lands\": [{\"name\": \"北风平原\", \"num\": 12}]}, \"KingWar.apply\": {}, " +
             "\"KingWar.getLandInfo\": {\"areaid\": 1, \"star\": 1, \"name\": \"北风平原\", \"rank\": 3, \"list\": [{\"id\": \"20001\", \"role_name\": \"路人甲\", \"quality\": 3, \"cpi\": 3200, \"rank\": 1, \"server\": \"A1\", \"union_short\": \"烈焰\"}]}, " +
@@ -140,9 +144,11 @@ public class KnightTests
     }
 
     [Fact]
-    public void J32BeforeTheDuelsTheLandShowsATipAndWithoutCardsNoCardIsSent()
+    public void J32BeforeTheDuelsTheLandShowsATipAndWithoutCardsNoCardIsSentAndTheRewardRowsShowTheirItems()
     {
-        GameServer server = IndexTests.LoginToIndex(12, "\"KingWar.getinfo\": {\"round\": 3, \"state\": 1, \"check\": 1}, " +
+        string res = "[{\"id\": 1, \"start_rank\": \"1\", \"end_rank\": \"1\", \"res\": \"3:1001:10;3:1002:1\"}, {\"id\": 2, \"start_rank\": \"2\", \"end_rank\": \"3\", \"res\": \"3:1001:5\"}]";
+        GameServer server = IndexTests.LoginToIndex(12, "\"KingWar.getinfo\": {\"round\": 3, \"state\": 1, \"check\": 1}, \"KingWar.getLandRes\": {\"land\": " + res + ", \"emperor\": " + res + "}, " +
+            "\"KingWar.areaRank\": {\"areaid\": 1, \"rank\": 2, \"star\": 2, \"list\": []}, \"KingWar.getAreaRes\": {\"list\": " + res + "}, " +
             "\"KingWar.getLandInfo\": {\"areaid\": 1, \"star\": 1, \"name\": \"北风平原\", \"rank\": 3, \"list\": []}, \"KingWar.getRaceInfo\": " + Race(0));
         const string W = "IndexMain/parent/KnightWarPanel";
         Play.Click("IndexMain/parent/IndexPanel/knightWarBtn");
@@ -160,6 +166,11 @@ public class KnightTests
         Assert.Equal("", Play.Text(W + "/KnightWarDuelPanel/cardOKPanel/heroNameTxt"));
         Assert.DoesNotContain(server.Requests, r => r.StartsWith("KingWar.card"));
         Assert.Single(server.Requests.FindAll(r => r == "KingWar.getRaceInfo"));
+        Play.Click(W + "/KnightWarDuelPanel/rankRewardBtn");
+        Assert.True(Play.Until(() => Play.Text(W + "/KnightWarDuelPanel/rewardPanel/scrollView/grid/itemObject(Clone)/Grid/ItemBox1/countTxt") == "x5"));
+        Play.Click(W + "/bottomBtn4");
+        Play.Click(W + "/KnightWarRankPanel/occupyBtn");
+        Assert.True(Play.Until(() => Play.Text(W + "/KnightWarRankPanel/areaRewardPanel/scrollView/grid/areaItemObject(Clone)/Grid/ItemBox1/countTxt") == "x5"));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 }

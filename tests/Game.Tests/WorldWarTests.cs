@@ -52,10 +52,15 @@ public class WorldWarTests
     public void J37TheMailButtonShowsTheWorldWarMailsOfTheFirstTab()
     {
         GameServer server = OpenWorldWar("\"WorldWar.getmsgList\": {\"type\": 1, \"list\": [{\"fuid\": \"20001\", \"id\": \"m1\", \"from\": \"路人甲\", \"pos\": 0, \"title\": \"结盟\", " +
-            "\"time\": 1765000000, \"text\": \"一起打城吧\", \"res\": \"\", \"done\": 0, \"isnew\": 1}]}");
+            "\"time\": 1765000000, \"text\": \"一起打城吧\", \"res\": \"\", \"done\": 0, \"isnew\": 1}]}, \"WorldWar.getMsgReply\": {\"list\": []}");
         Play.Click(W + "/emailBtn");
         Assert.True(Play.Until(() => Play.Text("IndexMain/parent/Wow3EmailPanel/list/grid/itemObject(Clone)/titleTxt") == "结盟"));
         Assert.Contains("WorldWar.getmsgList {\"type\":1}", server.Requests);
+        Play.Click("IndexMain/parent/Wow3EmailPanel/list/grid/itemObject(Clone)/openBtn");
+        Play.Type("IndexMain/parent/Wow3EmailPanel/boxPanel/inputTxt", "好的");
+        Play.Click("IndexMain/parent/Wow3EmailPanel/boxPanel/replyBtn");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/Wow3EmailPanel/boxPanel") == null)); // the reply closes the one box
+        Assert.Contains("WorldWar.sendMsg {\"type\":1,\"text\":\"好的\",\"to\":\"m1\"}", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
@@ -73,15 +78,20 @@ public class WorldWarTests
     [Fact]
     public void J38AChatMessageIsSentButNotAnEmptyOneAndTheServersMessageShowsInTheChatAndTheStripAbove()
     {
-        GameServer server = OpenWorldWar("\"WorldWar.chat\": {\"data\": {}, \"push\": {\"WorldWar.chatmsg\": {\"type\": 1, \"uid\": \"20001\", \"role_name\": \"路人甲\", \"text\": \"集合\", \"time\": \"\", \"server\": \"\", \"mod\": \"head2\"}}}");
-        Play.Click(W + "/WorldWar/upPanel/chatBtn");
+        string msg = "{\"type\": 1, \"uid\": \"20001\", \"role_name\": \"路人甲\", \"text\": \"集合\", \"time\": \"\", \"server\": \"\", \"mod\": \"head2\"}";
+        GameServer server = OpenWorldWar("\"WorldWar.chat\": {\"data\": {}, \"push\": {\"WorldWar.chatmsg\": " + msg + "}}", World.Replace("{\"type\": 1, \"list\": []}", "{\"type\": 1, \"list\": [" + msg + ", " + msg + "]}"));
+        Assert.True(Play.Until(() => Play.Find(W + "/Wow3MainUpPanel/scroll/grid/item(Clone)") != null));
+        Play.Wait(0.2f);
+        Assert.Equal(2, Play.Find(W + "/Wow3MainUpPanel/scroll/grid").transform.childCount); // each message once
+        Play.Click(W + "/Wow3MainUpPanel/chatBtn");
         const string C = "IndexMain/parent/Wow3ChatPanel";
         Assert.True(Play.Until(() => Play.Find(C) != null));
         Play.Click(C + "/sendBtn");
         Play.Type(C + "/inputTxt", "集合");
         Play.Click(C + "/sendBtn");
         Assert.True(Play.Until(() => Play.Text(C + "/list1/grid/leftObject(Clone)/msgTxt") == "[383838]集合[-]"));
-        Assert.Equal("路人甲: 集合", Play.Text(W + "/WorldWar/upPanel/scroll/grid/item(Clone)"));
+        Assert.True(Play.Until(() => Play.Find(W + "/Wow3MainUpPanel/scroll/grid").transform.childCount == 3));
+        Assert.Equal("路人甲: 集合", Play.Text(W + "/Wow3MainUpPanel/scroll/grid/item(Clone)"));
         Assert.Single(server.Requests.FindAll(r => r.StartsWith("WorldWar.chat ")));
         Assert.Contains("WorldWar.chat {\"type\":1,\"text\":\"集合\"}", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
@@ -107,6 +117,7 @@ public class WorldWarTests
         Play.Click(W + "/markList/lookBtn");
         Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.tile {\"x\":10,\"y\":12}")));
         Assert.Equal("前往", Play.Text(W + "/Wow3MapPanel/goBtn/goBtnTxt"));
+        Assert.Single(server.Requests.FindAll(r => r == "WorldWar.getinfo"));
         Play.Type(W + "/Wow3MapPanel/xPosTxt", "12");
         Play.Type(W + "/Wow3MapPanel/yPosTxt", "14");
         Play.Click(W + "/Wow3MapPanel/goBtn");

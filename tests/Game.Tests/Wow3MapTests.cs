@@ -56,7 +56,7 @@ public class Wow3MapTests
         Play.Click(M + "/popupPanel/okBtn");
         Assert.True(Play.Until(() => Play.Find(M + "/missionPanel/item1") != null));
         Assert.Contains("WorldWar.upgradeTech {\"id\":4}", server.Requests);
-        Play.Click(M + "/missionPanel/accBtn1");
+        Play.Click(M + "/missionPanel/item1/accBtn1");
         Play.Click("DiamondsDialog/okBtn");
         Assert.True(Play.Until(() => Play.Find(M + "/missionPanel/noneTxt") != null));
         Assert.Contains("WorldWar.speedTech {\"id\":4}", server.Requests);

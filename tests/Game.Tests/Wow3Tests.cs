@@ -63,7 +63,7 @@ public class Wow3Tests
     }
 
     [Fact]
-    public void J36TheLeadershipIsNotHandedOverWithoutTheTyped8()
+    public void J36TheLeadershipIsNotHandedOverWithoutTheTyped8AndAnotherBoxThenAppoints()
     {
         OpenOwnUnion(out GameServer server);
         Play.Click(U + "/memberPanel/scrollView/grid/itemObject(Clone)/opreateBtn");
@@ -74,6 +74,10 @@ public class Wow3Tests
         Assert.True(Play.Until(() => System.Array.Exists(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "请输入 8 确认转让"), 2));
         Play.Wait(0.5f);
         Assert.DoesNotContain(server.Requests, r => r.StartsWith("WorldWar.op"));
+        Play.Click(U + "/memberPanel/editPanel/box2"); // one box of the group: box5 goes off
+        Play.Click(U + "/memberPanel/editPanel/okBtn");
+        Assert.True(Play.Until(() => server.Requests.Contains("WorldWar.op {\"type\":1,\"pos\":5,\"uid\":\"20001\"}")));
+        Assert.Single(server.Requests.FindAll(r => r == "WorldWar.getinfo"));
         Play.Click(U + "/memberPanel/returnBtn");
         Assert.Empty(UnityEngine.Engine.Errors);
     }
