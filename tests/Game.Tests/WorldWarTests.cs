@@ -5,11 +5,10 @@ public class WorldWarTests
 {
     private const string W = "IndexMain/parent/WorldWarPanel";
 
-    /// <summary>A role at (10, 12) with its city there, a mark, no wars, no tips. A link of another screen to the world war
-    /// (Wow3UnionApplyPanel.worldWarPanel, Wow3FortPanel.map: a prefab field the engine fills) asks for the world a second
-    /// time, and the war list (a placeholder, so shown) asks for the tile (0, 0) off the map: those answers are errors.</summary>
+    /// <summary>A role at (10, 12) with its city there, a mark, no wars, no tips. The war list (a placeholder, so shown) asks
+    /// for the tile (0, 0) off the map: that answer is an error.</summary>
     private const string World = "\"WorldWar.getinfo\": [{\"x\": 10, \"y\": 12, \"city\": 1, \"alliance_id\": \"\", \"license_num\": 8, \"license_buy\": 0, \"license_expire\": 0, " +
-        "\"exchange\": 0, \"target_open\": 1, \"list\": {\"0|0\": [\"1,10,12,勇者城,,1\", \"2,11,12,1,0\"]}, \"login\": {\"reward\": []}}, {\"error\": \"WorldWar.Busy\"}], " +
+        "\"exchange\": 0, \"target_open\": 1, \"list\": {\"0|0\": [\"1,10,12,勇者城,,1\", \"2,11,12,1,0\"]}, \"login\": {\"reward\": []}}], " +
         "\"WorldWar.getChatList\": {\"type\": 1, \"list\": []}, \"WorldWar.tips\": {\"list\": {}, \"count\": 0, \"msg1\": 0, \"msg2\": 0, \"msg3\": 0}, " +
         "\"WorldWar.warlist\": {\"list\": []}, \"WorldWar.getMarkList\": {\"list\": [{\"x\": 11, \"y\": 12, \"id\": 1, \"name\": \"铁矿\", \"type\": 1, \"durable\": 0}]}, " +
         "\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}";

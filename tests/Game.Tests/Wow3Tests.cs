@@ -5,10 +5,9 @@ public class Wow3Tests
 {
     private const string U = "IndexMain/parent/Wow3UnionPanel";
 
-    /// <summary>A role at (10, 12) without a union, and the union it creates (the role its leader, one application). The union list's
-    /// link to the world war (a prefab field the engine fills) asks for the world a second time: an error.</summary>
+    /// <summary>A role at (10, 12) without a union, and the union it creates (the role its leader, one application).</summary>
     private const string World = "\"WorldWar.getinfo\": [{\"x\": 10, \"y\": 12, \"city\": 1, \"alliance_id\": \"\", \"license_num\": 8, \"license_buy\": 0, \"license_expire\": 0, " +
-        "\"exchange\": 0, \"target_open\": 1, \"list\": {\"0|0\": [\"1,10,12,勇者城,,1\"]}, \"login\": {\"reward\": []}}, {\"error\": \"WorldWar.Busy\"}], \"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, " +
+        "\"exchange\": 0, \"target_open\": 1, \"list\": {\"0|0\": [\"1,10,12,勇者城,,1\"]}, \"login\": {\"reward\": []}}], \"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, " +
         "\"WorldWar.getChatList\": {\"type\": 1, \"list\": []}, \"WorldWar.tips\": {\"list\": {}, \"count\": 0, \"msg1\": 0, \"msg2\": 0, \"msg3\": 0}, \"WorldWar.warlist\": {\"list\": []}, \"WorldWar.getMarkList\": {\"list\": []}, " +
         "\"WorldWar.getAllianceList\": {\"list\": []}, \"WorldWar.alliance\": {\"id\": \"a2\", \"name\": \"晨星盟\", \"level\": \"2\", \"exp\": 60, \"city\": 1, \"owner\": \"10001\", " +
         "\"owner_name\": \"勇者小明\", \"num\": 2, \"max\": 30, \"notice\": \"\", \"city_res\": \"\", \"power\": 50000, \"city_num\": 1, \"pos\": 1, \"apply_num\": 1}, " +
