@@ -6,11 +6,10 @@ public class WorldWarTests
 {
     private const string W = "IndexMain/parent/WorldWarPanel";
 
-    /// <summary>A role at (10, 12) with its city there, a mark, no wars, no tips. A link of another screen to the world war
-    /// (Wow3UnionApplyPanel.worldWarPanel, Wow3FortPanel.map: a prefab field the engine fills) asks for the world a second
-    /// time, and the war list (a placeholder, so shown) asks for the tile (0, 0) off the map: those answers are errors.</summary>
+    /// <summary>A role at (10, 12) with its city there, a mark, no wars, no tips. The war list (a placeholder, so shown) asks
+    /// for the tile (0, 0) off the map: that answer is an error.</summary>
     private const string World = "\"WorldWar.getinfo\": [{\"x\": 10, \"y\": 12, \"city\": 1, \"alliance_id\": \"\", \"license_num\": 8, \"license_buy\": 0, \"license_expire\": 0, " +
-        "\"exchange\": 0, \"target_open\": 1, \"list\": {\"1|1\": [\"1,10,12,勇者城,,1\", \"2,11,12,1,0\"]}, \"login\": {\"reward\": []}}, {\"error\": \"WorldWar.Busy\"}], " +
+        "\"exchange\": 0, \"target_open\": 1, \"list\": {\"1|1\": [\"1,10,12,勇者城,,1\", \"2,11,12,1,0\"]}, \"login\": {\"reward\": []}}], " +
         "\"WorldWar.getChatList\": {\"type\": 1, \"list\": []}, \"WorldWar.tips\": {\"list\": {}, \"count\": 0, \"msg1\": 0, \"msg2\": 0, \"msg3\": 0}, " +
         "\"WorldWar.warlist\": {\"list\": []}, \"WorldWar.getMarkList\": {\"list\": [{\"x\": 11, \"y\": 12, \"id\": 1, \"name\": \"铁矿\", \"type\": 1, \"durable\": 0}]}, " +
         "\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}";
@@ -52,10 +51,15 @@ public class WorldWarTests
     public void J37TheMailButtonShowsTheWorldWarMailsOfTheFirstTab()
     {
         GameServer server = OpenWorldWar("\"WorldWar.getmsgList\": {\"type\": 1, \"list\": [{\"fuid\": \"20001\", \"id\": \"m1\", \"from\": \"路人甲\", \"pos\": 0, \"title\": \"结盟\", " +
-            "\"time\": 1765000000, \"text\": \"一起打城吧\", \"res\": \"\", \"done\": 0, \"isnew\": 1}]}");
+            "\"time\": 1765000000, \"text\": \"一起打城吧\", \"res\": \"\", \"done\": 0, \"isnew\": 1}]}, \"WorldWar.getMsgReply\": {\"list\": []}");
         Play.Click(W + "/emailBtn");
         Assert.True(Play.Until(() => Play.Text("IndexMain/parent/Wow3EmailPanel/list/grid/itemObject(Clone)/titleTxt") == "结盟"));
         Assert.Contains("WorldWar.getmsgList {\"type\":1}", server.Requests);
+        Play.Click("IndexMain/parent/Wow3EmailPanel/list/grid/itemObject(Clone)/openBtn");
+        Play.Type("IndexMain/parent/Wow3EmailPanel/boxPanel/inputTxt", "好的");
+        Play.Click("IndexMain/parent/Wow3EmailPanel/boxPanel/replyBtn");
+        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/Wow3EmailPanel/boxPanel") == null)); // the reply closes the one box
+        Assert.Contains("WorldWar.sendMsg {\"type\":1,\"text\":\"好的\",\"to\":\"m1\"}", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
@@ -77,15 +81,20 @@ public class WorldWarTests
     [Fact]
     public void J38AChatMessageIsSentButNotAnEmptyOneAndTheServersMessageShowsInTheChatAndTheStripAbove()
     {
-        GameServer server = OpenWorldWar("\"WorldWar.chat\": {\"data\": {}, \"push\": {\"WorldWar.chatmsg\": {\"type\": 1, \"uid\": \"20001\", \"role_name\": \"路人甲\", \"text\": \"集合\", \"time\": \"\", \"server\": \"\", \"mod\": \"head2\"}}}");
-        Play.Click(W + "/WorldWar/upPanel/chatBtn");
+        string msg = "{\"type\": 1, \"uid\": \"20001\", \"role_name\": \"路人甲\", \"text\": \"集合\", \"time\": \"\", \"server\": \"\", \"mod\": \"head2\"}";
+        GameServer server = OpenWorldWar("\"WorldWar.chat\": {\"data\": {}, \"push\": {\"WorldWar.chatmsg\": " + msg + "}}", World.Replace("{\"type\": 1, \"list\": []}", "{\"type\": 1, \"list\": [" + msg + ", " + msg + "]}"));
+        Assert.True(Play.Until(() => Play.Find(W + "/Wow3MainUpPanel/scroll/grid/item(Clone)") != null));
+        Play.Wait(0.2f);
+        Assert.Equal(2, Play.Find(W + "/Wow3MainUpPanel/scroll/grid").transform.childCount); // each message once
+        Play.Click(W + "/Wow3MainUpPanel/chatBtn");
         const string C = "IndexMain/parent/Wow3ChatPanel";
         Assert.True(Play.Until(() => Play.Find(C) != null));
         Play.Click(C + "/sendBtn");
         Play.Type(C + "/inputTxt", "集合");
         Play.Click(C + "/sendBtn");
         Assert.True(Play.Until(() => Play.Text(C + "/list1/grid/leftObject(Clone)/msgTxt") == "[383838]集合[-]"));
-        Assert.Equal("路人甲: 集合", Play.Text(W + "/WorldWar/upPanel/scroll/grid/item(Clone)"));
+        Assert.True(Play.Until(() => Play.Find(W + "/Wow3MainUpPanel/scroll/grid").transform.childCount == 3));
+        Assert.Equal("路人甲: 集合", Play.Text(W + "/Wow3MainUpPanel/scroll/grid/item(Clone)"));
         Assert.Single(server.Requests.FindAll(r => r.StartsWith("WorldWar.chat ")));
         Assert.Contains("WorldWar.chat {\"type\":1,\"text\":\"集合\"}", server.Requests);
         Assert.Empty(UnityEngine.Engine.Errors);
@@ -104,23 +113,20 @@ public class WorldWarTests
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
-    /// <summary>The map mode as its prefab holds it (prefabs.txt): the detail starts hidden, pointing at its map panel, whose map is the world war's own.
-    /// The role's tile lies in city 1: its capital and town show, each capital on the map with its state.</summary>
+    /// <summary>The map mode as its prefab holds it (prefabs.txt). The role's tile lies in city 1: its capital and town show, each capital on the map with its state.</summary>
     [Fact]
     public void J39TheMapModeShowsTheCapitalsAndTheRolesCityAndGoesToTypedCoordinates()
     {
         GameServer server = OpenWorldWar("\"WorldWar.tile {\\\"x\\\":10,\\\"y\\\":12}\": {\"type\": 1, \"x\": 10, \"y\": 12, \"city\": 1}, \"WorldWar.getFortressList\": {\"list\": []}, " +
             "\"WorldWar.building {\\\"country\\\":1}\": {\"country\": 1, \"list\": [{\"id\": 1, \"state\": 1}, {\"id\": 10, \"state\": 0}, {\"id\": 11, \"state\": 0}]}, " +
             "\"WorldWar.building\": {\"country\": 0, \"list\": [" + string.Join(", ", Enumerable.Range(1, 9).Select(i => "{\"id\": " + i + ", \"state\": " + (i == 5 ? 2 : 0) + "}")) + "], \"field\": [\"12-13-1\"]}");
-        var prefab = ((UnityEngine.GameObject)UnityEngine.Resources.Load("panles/Wow3MapPanel")).GetComponent<Wow3MapPanel>();
-        prefab.detailPanel.gameObject.SetActive(false);
-        Wow3MapTests.Point(prefab, "map", Play.Find(W).GetComponent<WorldWarPanel>().map);
         Play.Click(W + "/markList/lookBtn");
         Assert.True(Play.Until(() => Play.Text(W + "/Wow3MapPanel/detailPanel/image/titleTxt") == "北境州"));
         Assert.Equal(new[] { "[1A5CED]北境城 Lv5", "铁石城 Lv3" }, Play.Find(W + "/Wow3MapPanel/scrollView/grid").GetComponentsInChildren<UILabel>().Select(l => l.text));
         Assert.Equal("bigcity03", Play.Find(W + "/Wow3MapPanel/mapBg/points/point5").GetComponent<UISprite>().spriteName);
         Assert.Contains("WorldWar.tile {\"x\":10,\"y\":12}", server.Requests);
         Assert.Equal("前往", Play.Text(W + "/Wow3MapPanel/goBtn/goBtnTxt"));
+        Assert.Single(server.Requests.FindAll(r => r == "WorldWar.getinfo"));
         Play.Type(W + "/Wow3MapPanel/xPosTxt", "12");
         Play.Type(W + "/Wow3MapPanel/yPosTxt", "14");
         Play.Click(W + "/Wow3MapPanel/goBtn");

@@ -9,17 +9,9 @@ public class Wow3MapTests
 
     /// <summary>A role at (10, 12) with its city there; the tile (0, 0) asked by the war list is off the map.</summary>
     private const string World = "\"WorldWar.getinfo\": [{\"x\": 10, \"y\": 12, \"city\": 1, \"alliance_id\": \"\", \"license_num\": 8, \"license_buy\": 0, \"license_expire\": 0, " +
-        "\"exchange\": 0, \"target_open\": 1, \"list\": {\"1|1\": [\"1,10,12,勇者城,,1\", \"2,11,12,1,0\"]}, \"login\": {\"reward\": []}}, {\"error\": \"WorldWar.Busy\"}], " +
+        "\"exchange\": 0, \"target_open\": 1, \"list\": {\"1|1\": [\"1,10,12,勇者城,,1\", \"2,11,12,1,0\"]}, \"login\": {\"reward\": []}}], " +
         "\"WorldWar.getChatList\": {\"type\": 1, \"list\": []}, \"WorldWar.tips\": {\"list\": {}, \"count\": 0, \"msg1\": 0, \"msg2\": 0, \"msg3\": 0}, " +
         "\"WorldWar.warlist\": {\"list\": []}, \"WorldWar.getMarkList\": {\"list\": []}";
-
-    /// <summary>A prefab's field pointing at another of its objects (prefabs.txt): the placeholder grown for it goes.</summary>
-    internal static void Point<T>(T owner, string field, UnityEngine.Component at) where T : UnityEngine.Component
-    {
-        var f = typeof(T).GetField(field);
-        if (f.GetValue(owner) is UnityEngine.Component grown && grown.transform.parent == owner.transform) UnityEngine.Object.DestroyImmediate(grown.gameObject);
-        f.SetValue(owner, at);
-    }
 
     private static GameServer OpenWorldWar(string more, string world = World)
     {
@@ -48,7 +40,7 @@ public class Wow3MapTests
         Play.Click(M + "/popupPanel/okBtn");
         Assert.True(Play.Until(() => Play.Find(M + "/missionPanel/item1") != null));
         Assert.Contains("WorldWar.upgradeTech {\"id\":4}", server.Requests);
-        Play.Click(M + "/missionPanel/accBtn1");
+        Play.Click(M + "/missionPanel/item1/accBtn1");
         Play.Click("DiamondsDialog/okBtn");
         Assert.True(Play.Until(() => Play.Find(M + "/missionPanel/noneTxt") != null));
         Assert.Contains("WorldWar.speedTech {\"id\":4}", server.Requests);
