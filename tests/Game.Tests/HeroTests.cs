@@ -261,7 +261,7 @@ public class HeroTests
 
         Play.Click(formation + "/scroll/grid/heroItem(Clone)/con");
         Play.Click(formation + "/sayBtn");
-        Assert.True(Play.Until(() => Play.Text(formation + "/fireOutPanel/getTxt") != "返还"));
+        Assert.True(Play.Until(() => Play.Text(formation + "/fireOutPanel/getTxt") is string t && t != "返还"));
         Assert.Equal("确定遣散[00FF00]莉娜[-]?", Play.Text(formation + "/fireOutPanel/title"));
         Assert.StartsWith("[00C0FF]精灵莉娜卡[-] X 1", Play.Text(formation + "/fireOutPanel/getTxt"));
         Play.Click(formation + "/fireOutPanel/okBtn");
