@@ -13,14 +13,6 @@ public class Act1Tests
         return System.Array.Exists(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == text);
     }
 
-    /// <summary>Prefab content the placeholders cannot guess: the objects at these paths (grids' cells), grown once.</summary>
-    private static Transform Grow(string resource, params string[] paths)
-    {
-        Transform prefab = ((GameObject)Resources.Load(resource)).transform;
-        foreach (string path in paths) prefab.Find(path);
-        return prefab;
-    }
-
     [Fact]
     public void J43TheFestivalShowsItsCalendarGiftShopAndPrayInfoAndSendsTheirRequests()
     {
@@ -30,7 +22,6 @@ public class Act1Tests
             "\"ActFestival.gift\": {\"list\": [\"3:1001:1\", \"3:1001:2\", \"3:1001:3\", \"3:1001:4\"], \"cards\": [], \"done\": []}, \"ActFestival.giftres\": {\"type\": 0}, " +
             "\"ActFestival.shop\": {\"list\": [{\"id\": 7, \"desc\": \"祈福券换体力药水\", \"req\": \"3:1001:2\", \"res\": \"3:1001:5\", \"num\": 0, \"max\": 3, \"discount\": 0, \"total\": 0}]}, " +
             "\"ActFestival.exchange\": {\"id\": 7}, \"ActFestival.prayinfo\": {\"logs\": [\"路人甲 祈福获得 体力药水\"]}, \"ActFestival.pray\": {\"text\": \"\", \"daily\": 0}");
-        Grow("panles/ActFestivalPanel", "prayPanel/tipsGrid/tipTxt1");
         const string F = P + "ActFestivalPanel/";
         Play.Click(P + "IndexPanel/festivalBtn");
         Assert.True(Play.Until(() => Play.Text(F + "mainPanel/titleTxt") == "春节祈福"));
