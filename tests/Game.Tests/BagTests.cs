@@ -142,10 +142,10 @@ public class BagTests
         Play.Click(L + "/list/grid/itemObject(Clone)");
         Assert.Equal("[00C0FF]路人甲[-]对你用了鼓舞卡", Play.Text(L + "/arenaEventPanel/msgTxt"));
         Play.Click(L + "/player1");
-        Play.Click(L + "/cardBtn");
+        Play.Click(L + "/player1/menu/cardBtn");
         Assert.Contains(TipsManager.Instance.GetComponentsInChildren<UILabel>(), l => l.text == "今日卡牌已用完");
         Play.Click(L + "/player1");
-        Play.Click(L + "/atkBtn");
+        Play.Click(L + "/player1/menu/atkBtn");
         Assert.True(Play.Until(() => Play.Text(L + "/rankTxt") == "第 1 名"));
         Assert.Equal(new[] { "Ladder.fight {\"id\":\"20001\"}" }, server.Requests.FindAll(r => r.StartsWith("Ladder.fight") || r.StartsWith("Ladder.card ")));
 

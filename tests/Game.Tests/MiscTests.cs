@@ -383,7 +383,7 @@ public class MiscTests
         Assert.Null(Play.Find(M + "/autoRulePanel") ?? Play.Find(M + "/autoPanel"));
         Play.Click(M + "/autoBtn");
         Assert.NotNull(Play.Find(M + "/autoRulePanel"));
-        Play.Click(M + "/ruleOkBtn");
+        Play.Click(M + "/autoRulePanel/ruleOkBtn");
         Assert.True(Play.Until(() => server.Requests.Contains("Rich.autoplay")));
         Assert.True(Play.Until(() => Play.Find(M + "/autoPanel") != null));
         Assert.Equal("自动探索", Play.Text(M + "/autoPanel/bg/yellowLight/titleTxt"));
@@ -526,7 +526,7 @@ public class MiscTests
             "\"Rich.reset\": {\"id\": 1, \"total\": 3, \"position\": 0, \"done\": 1, \"num\": 0, \"list\": [\"\", \"\", \"\"], \"block\": [], \"effect\": {}}", 10);
         const string R = "IndexMain/parent/MysteryPanel/autoPanel/autoReportPanel";
         Play.Click("IndexMain/parent/MysteryPanel/autoBtn");
-        Play.Click("IndexMain/parent/MysteryPanel/ruleOkBtn");
+        Play.Click("IndexMain/parent/MysteryPanel/autoRulePanel/ruleOkBtn");
         Assert.True(Play.Until(() => Play.Text(R + "/descTxt") == "骰子已用完"));
         Assert.Equal("第 1 层 [00FF00]体力药水[-]", Play.Text(R + "/positionTxt"));
         Assert.Equal("x100", Play.Text(R + "/boxGrid/ItemBox1/countTxt"));
