@@ -148,7 +148,7 @@ public static class Program
                 if (f?.GetValue(added) is Component grown && grown.transform.parent == added.transform) UnityEngine.Object.DestroyImmediate(grown.gameObject);
                 f?.SetValue(added, null);
             }
-            return "prefab " + resource + ": " + words[0] + " carries " + string.Join(", ", words.Where(w => w.StartsWith("+")).Select(w => w.Substring(1)).DefaultIfEmpty(added?.GetType().Name + " without " + string.Join(", ", words.Skip(1))));
+            return "prefab " + resource + ": " + words[0] + (words[1].StartsWith("+") ? " carries " + string.Join(", ", words.Where(w => w.StartsWith("+")).Select(w => w.Substring(1))) : " leaves " + string.Join(", ", words.Skip(1)) + " empty");
         }
         int cut = words[0].LastIndexOf('/');
         Transform owner = cut < 0 ? prefab.transform : prefab.transform.Find(words[0].Substring(0, cut));
