@@ -217,7 +217,7 @@ public class Act1Tests
     [Fact]
     public void J46TheMagicGirlShowsItsWordsFightsAndExchangesTheWholeWord()
     {
-        GameServer server = IndexTests.LoginToIndex(5, MagicGirl("\"1\": 1, \"2\": 1, \"3\": 1, \"4\": 1", 3, 0) + ", \"ActMagicalGirl.fire\": {\"succ\": 1, \"level\": 1, \"num\": 1, \"res\": [\"3:1001:1\"], \"item\": {\"3\": 1}}, " +
+        GameServer server = IndexTests.LoginToIndex(5, MagicGirl("\"1\": 1, \"2\": 1, \"3\": 1, \"4\": 1", 3, 7) + ", \"ActMagicalGirl.fire\": {\"succ\": 1, \"level\": 1, \"num\": 1, \"res\": [\"3:1001:1\"], \"item\": {\"3\": 1}}, " +
             "\"ActMagicalGirl.exchange\": {\"items\": {\"1\": 0, \"2\": 0, \"3\": 0, \"4\": 0}}");
         const string M = P + "MagicGirlPanel/";
         Play.Click(P + "IndexPanel/giftBtn11");
@@ -226,6 +226,15 @@ public class Act1Tests
         Assert.Equal("剩余次数: 3", Play.Text(M + "bottomTxt1"));
         Assert.NotNull(Play.Find(M + "magicGirlItem2/pillageBtn1"));
         Assert.True(Play.Find(M + "awardPanel") == null && Play.Find(M + "buyPanel") == null);
+        // the 8th and 9th buys of the day cost 80 and 90 diamonds, more than the role has
+        Play.Click(M + "addNumBtn1");
+        Play.Click(M + "buyPanel/okBtn");
+        Assert.True(Tipped("请先选择购买数量"));
+        Play.Click(M + "buyPanel/addBtn");
+        Play.Click(M + "buyPanel/addBtn");
+        Assert.Equal("购买 2 次, 花费 [FF0000]170", Play.Text(M + "buyPanel/descTxt"));
+        Assert.False(Play.Find(M + "buyPanel/okBtn").GetComponent<UIButton>().isEnabled);
+        Play.Click(M + "buyPanel/cancelBtn");
         Play.Click(M + "magicGirlItem1/challengeBtn1");
         Assert.True(Play.Until(() => Play.Text(M + "awardPanel/names/nameTxt1") == "[00FF00]体力药水[-]"));
         Assert.Equal("少", Play.Text(M + "awardPanel/wordGrid/wordItem1/wordTxt"));
@@ -264,7 +273,7 @@ public class Act1Tests
         Play.Click(P + "IndexPanel/anniversaryBtn");
         Assert.True(Play.Until(() => Play.Text(A + "descTxt") == "周年庆: 每日任务领纪念币, 纪念币兑换好礼"));
         Assert.False(Play.Find(A + "day3").GetComponent<UIButton>().isEnabled);
-        Assert.True(Play.Until(() => Play.Find(A + "dayTip2") == null && Play.Find(A + "dayTip3") == null));
+        Assert.True(Play.Until(() => Play.Find(A + "dayTip2") == null && Play.Find(A + "dayTip3") == null && Play.Find(A + "mallBtntip") == null));
         Transform grid = Play.Find(A + "Anniversarylist/grid").transform;
         Assert.Equal("[FFFFFFFF]1/3", grid.GetChild(1).Find("countTxt").GetComponent<UILabel>().text);
         Assert.False(grid.GetChild(1).Find("exchangeBtn").GetComponent<UIButton>().isEnabled);

@@ -334,7 +334,8 @@ public class ActivityTests
         Play.Click("IndexMain/adventrue/newRightBtn");
         Assert.Equal("翡翠平原", Play.Text("IndexMain/fightNotenoughPanel/title"));
         Play.Click("IndexMain/fightNotenoughPanel/goBtn");
-        Assert.True(Play.Until(() => Play.Text("IndexMain/adventrue/mapNameTxt") == "1-1 新手村"));
+        // the stage the role logged in on shows until the start's answer brings its first event
+        Assert.True(Play.Until(() => Play.Text("IndexMain/adventrue/mapNameTxt") == "1-1 新手村" && Play.Find("IndexMain/adventrue/eventBtn").GetComponent<UISprite>().spriteName == "Eventall"));
         Play.Click("IndexMain/adventrue/eventBtn");
         Assert.True(Play.Until(() => Play.Text("IndexMain/parent/TalkPanel/talkTxt") == "勇者, 前面的森林里有怪物出没"));
         Play.Click("IndexMain/parent/TalkPanel/okBtn");

@@ -49,6 +49,10 @@ public class HeroTests
         Assert.Null(Play.Find(formation + "/scroll/grid/heroItem(Clone)"));
         Assert.Equal(new[] { "RoleTeam.sethero {\"pos\":2,\"pid\":2}" }, server.Requests.FindAll(r => r.StartsWith("RoleTeam")));
 
+        // another page, then the formation's tab again
+        Play.Click(Panel + "/btn4");
+        Play.Click(Panel + "/btn1");
+        Assert.Null(Play.Find(Panel + "/panel4"));
         Play.Click(formation + "/bg/FormationItem1/con");
         Play.Click(formation + "/infoBtn");
         Assert.Equal("[00C0FF]艾伦[-]", Play.Text("IndexMain/parent/CardPanel/heroNameTxt"));

@@ -4,6 +4,9 @@ public class IndexTests
 {
     internal static GameServer LoginToIndex(int level, string more)
     {
+        // a role that logs in is told its adventure stage, where its own hero fights
+        if (!more.Contains("\"RoleExplore.getinfo\"")) more = "\"RoleExplore.getinfo\": {\"id\": 1}, " + more;
+        if (!more.Contains("\"RoleHero.getHeros\"")) more = "\"RoleHero.getHeros\": {\"list\": {\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 1, \"quality\": 3, \"master\": 1, \"pos\": 1}}}, " + more;
         GameServer server = Play.Start("{" + Play.Servers + "\"Role.getUid\": {\"uid\": \"10001\", \"level\": " + level + ", \"role_name\": \"勇者小明\"}, " +
             "\"Role.logins\": {\"version\": 1, \"client\": 0, \"cache_url\": \"\", \"server_id\": \"1\", \"uid\": \"10001\", \"role_name\": \"勇者小明\", \"level\": " + level + ", \"coin\": 18000}, " + more + "}");
         Play.Login("xiaoming");

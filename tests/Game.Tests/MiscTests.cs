@@ -7,21 +7,23 @@ public class MiscTests
     public void J54SignInSignsTodayAndShowsTheDaysReward()
     {
         GameServer server = IndexTests.LoginToIndex(5, "\"Sign.getinfo\": {\"round\": 1, \"count\": 3, \"add\": 1, \"list\": {\"1\": 1}}, " +
-            "\"Sign.start\": {\"pos\": 3, \"count\": 3, \"list\": {\"1\": 1, \"2\": 1}}");
+            "\"Sign.start\": [{\"pos\": 2, \"count\": 3, \"list\": {\"1\": 1, \"2\": 1}}, {\"pos\": 3, \"count\": 3, \"list\": {\"1\": 1, \"2\": 1, \"3\": 1}}]");
         Play.Click("IndexMain/parent/IndexPanel/signInBtn");
         Assert.True(Play.Until(() => Play.Find("IndexMain/parent/SignInPanel") != null));
         SignInItem day3 = Play.Find("IndexMain/parent/SignInPanel/grid").transform.GetChild(2).GetComponent<SignInItem>();
         Assert.True(day3.today.activeSelf && !day3.gou.activeSelf && !day3.bu.activeSelf);
+        // place i shows the day whose count is i; the missed day 2 is made up as point 2
+        Assert.Equal("x1", day3.transform.parent.GetChild(0).GetComponent<SignInItem>().countTxt.text);
         day3.transform.parent.GetChild(1).GetComponent<SignInItem>().box.SendMessage("OnClick");
         Assert.Equal("花费 20 钻石补签?", DiamondsDialog.Instance.context.text);
-        Play.Click("DiamondsDialog/cancelBtn");
+        Play.Click("DiamondsDialog/okBtn");
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/SignInPanel/panel/item/countTxt") == "x2"));
         Play.Click("IndexMain/parent/SignInPanel/signBtn");
-        Assert.True(Play.Until(() => Play.Find("IndexMain/parent/SignInPanel/panel") != null));
-        Assert.Equal("x3", Play.Text("IndexMain/parent/SignInPanel/panel/item/countTxt"));
+        Assert.True(Play.Until(() => Play.Text("IndexMain/parent/SignInPanel/panel/item/countTxt") == "x3"));
         Assert.Equal("x2", Play.Text("IndexMain/parent/SignInPanel/panel/item1/countTxt"));
         Assert.True(day3.gou.activeSelf);
         Assert.Equal(1, UnitySingleton<DataManager>.Instance.role.signin);
-        Assert.Equal(new[] { "Sign.getinfo", "Sign.start {\"point\":\"0\"}" }, server.Requests.FindAll(r => r.StartsWith("Sign")));
+        Assert.Equal(new[] { "Sign.getinfo", "Sign.start {\"point\":2}", "Sign.start {\"point\":\"0\"}" }, server.Requests.FindAll(r => r.StartsWith("Sign")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 
@@ -46,6 +48,9 @@ public class MiscTests
         Assert.Equal("500", Play.Text(T + "/okPanel/getPrice"));
         Play.Click(T + "/okPanel/recuitBtn");
         Assert.True(Play.Until(() => server.Requests.FindAll(r => r == "RoleMerge.info").Count == 3));
+        // the signed hero shows outside the confirm panel, which is gone
+        Assert.Equal("恭喜签约 [E040FF]艾伦[-]", Play.Text(T + "/recuitPanel/okPanel/nameTxt"));
+        Assert.Null(Play.Find(T + "/okPanel"));
         Play.Click(T + "/keepList/grid/KeepScroll3");
         Assert.True(Play.Until(() => DiamondsDialog.Instance.context.text == "花费 100 钻石开启一个留存位?"));
         Play.Click("DiamondsDialog/okBtn");
@@ -120,13 +125,13 @@ public class MiscTests
     [Fact]
     public void J56TheCollectionShowsItsSetPutsAHeroCardOfTheBagIntoItAndClaimsTheSetsReward()
     {
-        GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 3, \"sysid\": \"4101\", \"num\": 1}]}, " +
+        // a team of two
+        GameServer server = IndexTests.LoginToIndex(12, "\"RoleItem.list\": {\"list\": [{\"id\": 3, \"sysid\": \"4101\", \"num\": 1}]}, \"RoleHero.getHeros\": {\"list\": {" +
+            "\"1\": {\"pid\": 1, \"sysid\": 101, \"name\": \"艾伦\", \"level\": 12, \"quality\": 3, \"master\": 1, \"pos\": 1}, \"2\": {\"pid\": 2, \"sysid\": 102, \"name\": \"莉娜\", \"level\": 8, \"quality\": 2, \"pos\": 2}}}, " +
             "\"Collect.getinfo\": {\"list\": {\"1\": {}}, \"reward\": {}, \"count\": {\"1\": 0}, \"cpis\": {\"1\": 0}}, " +
             "\"Collect.set\": {\"id\": 1, \"count\": 1, \"cpi\": 50, \"chapter\": 1, \"list\": {\"0\": \"4101\"}}, \"Collect.reward\": {\"id\": 1, \"num\": 1}");
         const string C = "IndexMain/parent/CollectPanel";
-        // the team (the hero screens fill it)
-        UnitySingleton<DataManager>.Instance.hero.fightList = new System.Collections.Hashtable { { 1, new HeroInfo() }, { 2, new HeroInfo() } };
-        Play.Wait(0.5f);
+        Assert.True(Play.Until(() => UnitySingleton<DataManager>.Instance.hero.fightList?.Count == 2));
         Play.Click("IndexMain/parent/IndexPanel/collectBtn");
         Assert.True(Play.Until(() => Play.Text(C + "/nameTxt") == "[00C0FF]王国骑士[-]"));
         Assert.Equal("已收集 0", Play.Text(C + "/perTxt"));

@@ -2,7 +2,7 @@ using Xunit;
 
 public class StartTests
 {
-    private const string Logins = "\"Role.logins\": {\"version\": 1, \"client\": 0, \"cache_url\": \"\", \"server_id\": \"1\", \"uid\": \"10001\", \"role_name\": \"勇者小明\", \"level\": 12, \"server_time\": 1765000000}";
+    private const string Logins = "\"Role.logins\": {\"version\": 1, \"client\": 0, \"cache_url\": \"\", \"server_id\": \"1\", \"uid\": \"10001\", \"role_name\": \"勇者小明\", \"level\": 12, \"server_time\": 1765000000}, \"RoleExplore.getinfo\": {\"id\": 1}";
 
     [Fact]
     public void J1StartUpInitsTheSdkLoadsSettingsAndReachesTheDebugLogin()
@@ -37,7 +37,7 @@ public class StartTests
     {
         GameServer server = Play.Start("{" + Play.Servers + "\"Role.getUid\": {\"uid\": \"10002\", \"level\": 1, \"role_name\": \"\"}, " +
             "\"Role.logins\": [{\"version\": 1, \"client\": 0, \"cache_url\": \"\", \"server_id\": \"1\", \"create\": 1}, " +
-            "{\"version\": 1, \"client\": 0, \"cache_url\": \"\", \"server_id\": \"1\", \"uid\": \"10002\", \"role_name\": \"新勇者\", \"level\": 1}], \"Role.register\": {}}");
+            "{\"version\": 1, \"client\": 0, \"cache_url\": \"\", \"server_id\": \"1\", \"uid\": \"10002\", \"role_name\": \"新勇者\", \"level\": 1}], \"Role.register\": {}, \"RoleExplore.getinfo\": {\"id\": 1}}");
 
         Play.Login("newbie");
         Assert.True(Play.Until(() => Play.Find("LoginMain/parent/CreatePanel/username")?.GetComponent<UIInput>().value.Length > 0), string.Join(",", server.Requests) + " " + string.Join(";", UnityEngine.Engine.Errors));

@@ -230,7 +230,7 @@ public class WorldWarTests
         string world = World.Replace("\"license_num\": 8", "\"license_num\": 0").Replace("\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}", "\"WorldWar.tile\": {\"error\": \"WorldWar.Busy\"}, \"WorldWar.tile {\\\"x\\\":11,\\\"y\\\":12}\": " +
             "{\"type\": 2, \"x\": 11, \"y\": 12, \"uid\": \"10001\", \"role_name\": \"勇者小明\", \"grow\": 0, \"city\": 1, \"id\": 1, \"durable\": 100, \"durable_max\": 100, \"guard_list\": []}");
         GameServer server = OpenWorldWar("\"WorldWar.troop\": {\"list\": [{\"id\": 1, \"power\": 1200, \"speed\": 10, \"num\": 300, \"max\": 500, \"posmax\": 3, \"heros\": []}], " +
-            "\"heros\": {}, \"fortress\": []}, \"WorldWar.conscriptinfo\": {\"troopid\": 1, \"heros\": {}}, \"RoleHero.getHeros\": {\"list\": {}}", world);
+            "\"heros\": {}, \"fortress\": []}, \"WorldWar.conscriptinfo\": {\"troopid\": 1, \"heros\": {}}", world);
         const string B = "IndexMain/parent/Wow3BattlePanel";
         const string M = W + "/WorldWar/floor/11|12/menu";
         Play.Click(W + "/WorldWar/floor/11|12");

@@ -151,6 +151,8 @@ public class HerosPanel : BaseMonoBehaviour
 		if (go == returnBtn) {
 			main.hideHerosPanel ();
 			main.showIndexPanel ();
+		}else if (go == btn1) {
+			show (0);
 		}else if (go == btn2) {
 			show (1);
 		}else if (go == btn3) {

@@ -146,10 +146,8 @@ public class IndexMain : BaseMonoBehaviour {
     /// 进入主场景时取冒险的当前关卡: 冒险地图显示它, 世界地图按它列出区域
     /// </summary>
     void onExploreInfo(JsonData msg) {
-        if (((IDictionary)msg["data"]).Contains("id")) {
-            Data.adventure.changeCurrent(msg["data"]);
-            adventrue.show();
-        }
+        Data.adventure.changeCurrent(msg["data"]);
+        adventrue.show();
     }
 
     /// <summary>

@@ -119,6 +119,8 @@ public class SignInPanel : BaseMonoBehaviour {
                     }
                 }
             }
+            // place i shows the day whose count is i (a Hashtable keeps no order)
+            roundList.Sort(System.Collections.Generic.Comparer<gift_sign_in>.Create((a, b) => a.count.CompareTo(b.count)));
          }
         if (roundList.Count != 25)
         {
