@@ -92,7 +92,7 @@ public class AllStrategyPanel : BaseMonoBehaviour {
         {
             leftBtn.SetActive(false);
         }
-        else if (id == Cache.HeroStrategyList.Count)
+        if (id == Cache.HeroStrategyList.Count)
         {
             rightBtn.SetActive(false);
             nextTxt.gameObject.SetActive(false);
