@@ -66,7 +66,7 @@ public class ShareScrollItem : BaseMonoBehaviour {
 	
 		public void showTaken ()
 		{
-				_info.state = 1;
+				_info.state = 2;
 				getBtn.gameObject.SetActive (_info.state != 2);
 				getTxt.gameObject.SetActive (_info.state == 2);
 		}
