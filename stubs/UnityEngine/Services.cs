@@ -55,6 +55,8 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static bool quitting { get; private set; }
         public static void Quit() { quitting = true; }
+        /// <summary>No browser or store on this machine: the address is only printed.</summary>
+        public static void OpenURL(string url) { Console.Error.WriteLine("OpenURL " + url); }
     }
 
     public static class SleepTimeout

@@ -502,6 +502,7 @@ public class LoginMain : BaseMonoBehaviour
             {
                 if (!string.IsNullOrEmpty(goUrl))
                 {
+                    Application.OpenURL(goUrl);
                     showInfo.text = Manager.Language.GetString("LoginMain.titleStr1");
                 }
                 else
