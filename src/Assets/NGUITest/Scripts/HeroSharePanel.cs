@@ -100,6 +100,7 @@ public class HeroSharePanel : BaseMonoBehaviour {
 
 			var hero = Data.hero.fightList[i] as HeroInfo;
 			if (hero != null) {
+				model.gameObject.SetActive(true);
 				model.show(hero.mod);
 				heroNameTxt.text = HeroConstants.getHeroName(hero);
 				noneSign.SetActive(false);
