@@ -60,7 +60,7 @@ public class ResInfo
     }
 	
 	public ResInfo clone(){
-		ResInfo _tar = new ResInfo(){type = type,key = key,num = num,rate = rate};
+		ResInfo _tar = new ResInfo(){type = type,key = key,num = num,rate = rate,prams = prams};
 		return _tar;
 	}
 
