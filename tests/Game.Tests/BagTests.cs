@@ -2,7 +2,8 @@ using Xunit;
 
 public class BagTests
 {
-    private const string Items = "{\"id\": 1, \"sysid\": \"1001\", \"num\": NUM}, {\"id\": 2, \"sysid\": \"1002\", \"num\": 1}, {\"id\": 3, \"sysid\": \"4101\", \"num\": 1}";
+    private const string Items = "{\"id\": 1, \"sysid\": \"1001\", \"num\": NUM}, {\"id\": 2, \"sysid\": \"1002\", \"num\": 1}, {\"id\": 3, \"sysid\": \"4101\", \"num\": 1}, " +
+        "{\"id\": 4, \"sysid\": \"food_1\", \"num\": 2}, {\"id\": 5, \"sysid\": \"exp_hero_card_1\", \"num\": 1}";
 
     [Fact]
     public void J14TheBagListsItemsByTabUsesAndSellsThemAndTheCountsFollowButAnItemAboveTheLevelIsNotUsed()
@@ -12,10 +13,13 @@ public class BagTests
             "\"RoleItem.sell\": {\"data\": {}, \"change\": {\"bag\": {\"list\": [" + Items.Replace("{\"id\": 1, \"sysid\": \"1001\", \"num\": NUM}, ", "") + "]}}}");
         const string B = "IndexMain/parent/Bag";
         Play.Click("IndexMain/parent/IndexPanel/bagBtn");
-        Assert.True(Play.Until(() => Play.Text(B + "/bagText") == "3"));
+        Assert.True(Play.Until(() => Play.Text(B + "/bagText") == "5"));
         Play.Click(B + "/itemBtns/tabBtn2");
         Assert.Equal("item4101", Play.Find(B + "/scroll/item0/hero/icon").GetComponent<UISprite>().spriteName);
         Assert.Null(Play.Find(B + "/scroll/item1"));
+        Play.Click(B + "/itemBtns/tabBtn4"); // two pieces that compose into nothing
+        Assert.NotNull(Play.Find(B + "/scroll/item1"));
+        Assert.Null(Play.Find(B + "/scroll/item2"));
         Play.Click(B + "/itemBtns/tabBtn1");
         Play.Click(Item("item1002"));
         Assert.Equal("[00C0FF]经验书[-]", Play.Text(B + "/detail/nameTxt"));
@@ -27,7 +31,7 @@ public class BagTests
         Play.Click(Item("item1001"));
         Play.Click(B + "/detail/sellBtn");
         Play.Click("DialogManager/okBtn");
-        Assert.True(Play.Until(() => Play.Text(B + "/bagText") == "2"));
+        Assert.True(Play.Until(() => Play.Text(B + "/bagText") == "4"));
         Assert.Equal(new[] { "RoleItem.use {\"id\":1,\"num\":\"1\"}", "RoleItem.sell {\"id\":1,\"num\":4}" }, server.Requests.FindAll(r => r.StartsWith("RoleItem.use") || r.StartsWith("RoleItem.sell")));
         Assert.Empty(UnityEngine.Engine.Errors);
     }

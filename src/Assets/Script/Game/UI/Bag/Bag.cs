@@ -382,8 +382,8 @@ internal class ItemPieceCompare : IComparer {
 	{
 		ItemInfo first = (ItemInfo)x;
 		ItemInfo second = (ItemInfo)y;
-		int firstCount = Convert.ToInt32 (StringUtil.Split (first.baseInfo.compose, ":") [0]);
-		int secondCount = Convert.ToInt32 (StringUtil.Split (second.baseInfo.compose, ":") [0]);
+		int firstCount = string.IsNullOrEmpty (first.baseInfo.compose) ? int.MaxValue : Convert.ToInt32 (StringUtil.Split (first.baseInfo.compose, ":") [0]);
+		int secondCount = string.IsNullOrEmpty (second.baseInfo.compose) ? int.MaxValue : Convert.ToInt32 (StringUtil.Split (second.baseInfo.compose, ":") [0]);
 		int firstValue = first.num >= firstCount? 1 : 0;
 		int secondValue = second.num >= secondCount? 1 : 0;
 		return secondValue - firstValue;
