@@ -30,6 +30,8 @@ public class BagTests
         Assert.True(Play.Until(() => Play.Text(Item("item1001") + "/itemCount") == "x 4"));
         Play.Click(Item("item1001"));
         Play.Click(B + "/detail/sellBtn");
+        Play.Click("DialogManager/cancelBtn"); // declined: nothing is sold
+        Play.Click(B + "/detail/sellBtn");
         Play.Click("DialogManager/okBtn");
         Assert.True(Play.Until(() => Play.Text(B + "/bagText") == "4"));
         Assert.Equal(new[] { "RoleItem.use {\"id\":1,\"num\":\"1\"}", "RoleItem.sell {\"id\":1,\"num\":4}" }, server.Requests.FindAll(r => r.StartsWith("RoleItem.use") || r.StartsWith("RoleItem.sell")));

@@ -96,6 +96,7 @@ public class BagDetailItem : BaseMonoBehaviour {
 			Socket.Send(CMD.RoleItem_merge, param2);
 		} else if (sellBtn.gameObject == go) {
 			Dialog.show("提示", string.Format("您是否确认要出售{0}*{1},出售后可以获得[FFFF00]金币*{2}[-]出售后道具将[FF0000]无法找回[-],请谨慎操作", ItemConstants.getColorNameByQuality(info.baseInfo), info.num, StringUtil.formatCount(info.baseInfo.sell_price * Convert.ToInt32(info.num))),delegate (bool yes) {
+					if (!yes) return;
 					JsonData param = new JsonData();
 					param ["id"] = info.id;
 					param ["num"] = info.num;
