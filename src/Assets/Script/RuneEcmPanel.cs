@@ -66,9 +66,9 @@ public class RuneEcmPanel : BaseMonoBehaviour
             {
                 return 1;
             }
-            else if (b.heroid - a.heroid < 0)
+            else if (b.heroid != a.heroid)
             {
-                return -1;
+                return b.heroid - a.heroid < 0 ? -1 : 1;
             }
             else
             {
