@@ -561,7 +561,7 @@ public class WorldWarMapMenu : BaseMonoBehaviour {
 			cancelBtn.SetActive(false);
 			buildBtn.SetActive(false);
 			cityBtn.SetActive(false);
-			atkBtn.SetActive(true);
+			atkBtn.SetActive(false);
 			holdBtn.SetActive(true);
 			holdBtn.transform.localPosition = atkBtn.transform.localPosition;
 		} else if(sType == menuType.Hold_Checkpoint){				
