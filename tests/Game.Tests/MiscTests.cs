@@ -617,13 +617,18 @@ public class MiscTests
     }
 
     [Fact]
-    public void J59TheFightScreensTestAttackHitsTheOtherSide()
+    public void J59TheFightScreensTestAttackHitsTheOtherSideUntilOneSideHasFallen()
     {
         IndexTests.LoginToIndex(5, "\"RoleItem.list\": {\"list\": []}");
         Play.Click("IndexMain/parent/IndexPanel/fightBtn");
         SuperAvatar[] heroes = Play.Find("IndexMain/parent/FightPanel").GetComponentsInChildren<SuperAvatar>();
         Play.Click("IndexMain/parent/FightPanel/testBtn");
         Assert.True(Play.Until(() => System.Array.Exists(heroes, a => a.hp < 100)));
+        // the fight goes on past the first death until one side has fallen
+        System.Collections.Hashtable army = Play.Find("IndexMain/parent/FightPanel").GetComponent<FightPanel>().addedMonsters;
+        System.Func<int, bool> fallen = first => System.Linq.Enumerable.All(System.Linq.Enumerable.Range(first, 6), k => ((SuperAvatar)army[k]).dead);
+        Assert.True(Play.Until(() => fallen(1) || fallen(101), 300));
+        Play.Wait(2); // and then stops
         Assert.Empty(UnityEngine.Engine.Errors);
     }
 }

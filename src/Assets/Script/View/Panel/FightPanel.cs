@@ -52,7 +52,7 @@ public class FightPanel : BaseMonoBehaviour
 
     private void testAttack(bool left)
     {
-        if (checkAllDead(!left))
+        if (checkAllDead(!left) || checkAllDead(left))
         {
             print("Game Over");
             return;
@@ -304,6 +304,10 @@ public class FightPanel : BaseMonoBehaviour
             {
                 int key = (int)entry.Key;
                 SuperAvatar hero = (SuperAvatar)addedMonsters[key];
+                if (hero.dead)
+                {
+                    continue;
+                }
                 if (pHero == null)
                 {
                     pHero = hero;
@@ -324,6 +328,10 @@ public class FightPanel : BaseMonoBehaviour
             {
                 int key = (int)entry.Key;
                 SuperAvatar hero = (SuperAvatar)addedMonsters[key];
+                if (hero.dead)
+                {
+                    continue;
+                }
                 if (pHero == null)
                 {
                     pHero = hero;
