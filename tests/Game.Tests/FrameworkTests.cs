@@ -80,10 +80,10 @@ public class FrameworkTests
     [Fact]
     public void GameSocketJoinsAMessageSplitAcrossReadsAndSplitsTwoSentTogether()
     {
-        var listener = new TcpListener(IPAddress.Loopback, FreePortPair());
+        var listener = new TcpListener(IPAddress.Loopback, 0); // the system's pick, above 32767
         listener.Start();
         GlobalTools.GameIP = "127.0.0.1";
-        GlobalTools.GamePort = (short)((IPEndPoint)listener.LocalEndpoint).Port;
+        GlobalTools.GamePort = ((IPEndPoint)listener.LocalEndpoint).Port;
         foreach (GameObject root in Engine.Roots) UnityEngine.Object.DestroyImmediate(root);
         GameSocket socket = GameSocket.Instance;
         socket.InitHandler();
@@ -113,7 +113,7 @@ public class FrameworkTests
         listener.Stop();
     }
 
-    /// <summary>A free port and the one after it, below 32768 (the game keeps ports in a short).</summary>
+    /// <summary>A free port and the one after it.</summary>
     internal static int FreePortPair()
     {
         for (int port = 20000 + Environment.ProcessId % 5000 * 2; ; port += 2)

@@ -15,13 +15,13 @@ public class GameSocket : UnitySingleton<GameSocket> {
     private Hashtable handler;
     private ArrayList callbackList;
     public static string IP = string.Empty;
-    public static short PORT = 0;
+    public static int PORT = 0;
 
     public static bool isCompress = true;
     public byte[] cacheBytes;
 
     private string nowIP;
-    private short nowPort;
+    private int nowPort;
 
     public static IndexMain main;
 

@@ -17,7 +17,7 @@ public class GlobalTools {
     /// </summary>
     public static bool btn = true;
     public static string GameIP = string.Empty;
-    public static short GamePort;
+    public static int GamePort;
     public static string LogIP = string.Empty;
     public static short LogPort;
     public static string GameUrl = string.Empty;

@@ -573,7 +573,7 @@ public class ServerSelectPanel : BaseMonoBehaviour
         else
         {
             GlobalTools.GameIP = str[0];
-            GlobalTools.GamePort = System.Convert.ToInt16(str[1]);
+            GlobalTools.GamePort = System.Convert.ToInt32(str[1]);
             Invoke("delayConnect", 0.5f);
         }
 

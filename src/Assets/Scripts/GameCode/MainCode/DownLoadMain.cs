@@ -111,7 +111,7 @@ public class DownLoadMain : BaseMonoBehaviour {
         GlobalTools.GameDebug = !(gameSetting.GetInt("debug") == 0);
         GlobalTools.LoadLocal = !(gameSetting.GetInt("LoadLocal") == 0);
         GlobalTools.GameIP = gameSetting.GetString("ip");
-        GlobalTools.GamePort = (short)gameSetting.GetInt("port");
+        GlobalTools.GamePort = gameSetting.GetInt("port");
         GlobalTools.LogIP = gameSetting.GetString("LogIP");
         GlobalTools.LogPort = (short)gameSetting.GetInt("LogPort");
         Debuger.EnableLog = !(gameSetting.GetInt("showLog") == 0);
