@@ -583,7 +583,7 @@ public class Skill_info
             int pi = (int)d.Key;
             string pk = (string)d.Value;
 
-            if (tmp.Length < pi)
+            while (tmp.Length < pi)
             {
                 tmp = ArrayUtils.MergerArray(tmp, new string[] { "0" });
             }
@@ -609,7 +609,7 @@ public class Skill_info
                 Debuger.Log("Evaluation failed");
             }
             val = fm.Result.AsString;
-            int res = Convert.ToInt32(Convert.ToDouble(val));
+            int res = val == "NaN" ? 0 : Convert.ToInt32(Convert.ToDouble(val));
             _skillDesc = _skillDesc.Replace(pk, res.ToString());
         }
         return _skillDesc;
