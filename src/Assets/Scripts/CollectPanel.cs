@@ -225,6 +225,9 @@ public class CollectPanel : BaseMonoBehaviour
 
     private void showTypeList(int type, bool checkTip = false)
     {
+        if (this.allCArr == null)
+            return;
+
         this._selectInfo = null;
 
         ArrayList list = new ArrayList();
