@@ -1005,7 +1005,7 @@ public class CacheData : JsonData
         get
         {
             if (_equipExchangeRefresh == null)
-                _equipExchangeRefresh = this.getJsonData<equip_exchange_refresh>("equip_exchange_refresh", "num", true);
+                _equipExchangeRefresh = EquipRefreshPayList;
             return _equipExchangeRefresh;
         }
     }
