@@ -168,6 +168,9 @@ public class RuneListPanel : BaseMonoBehaviour
         QualityTypeTxt.text = Manager.Language.GetString("RuneDecPanel.heroTypeTxt1");
         ShapeTypeTxt.text = Manager.Language.GetString("RuneDecPanel.heroNewTxt1");
         SuitTypeTxt.text = Manager.Language.GetString("RuneDecPanel.heroMajorTxt1");
+        mnquality = 0;
+        mnshape = 0;
+        mnsuit = 0;
     }
 
     void QualityClick1(GameObject button)
