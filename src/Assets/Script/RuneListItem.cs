@@ -180,6 +180,7 @@ public class RuneListItem : BaseMonoBehaviour
                 UILabel ecmTxt1 = secondProList.GetChild(i).FindChild("Ecm").GetComponent<UILabel>();
                 if (proHash.Contains(i + 1))
                 {
+                    secondProList.GetChild(i).gameObject.SetActive(true);
                     WorldWarRuneData.RunePro pro = (WorldWarRuneData.RunePro)proHash[i + 1];
                     key1.text = Manager.Language.GetString(string.Format("Equip.prop.{0}", pro.prop), string.Empty);
                     value1.text = ItemConstants.getColorNameByQuality("+" + pro.value.ToString(), pro.quality);

@@ -115,6 +115,7 @@ public class RuneMsgPanel : BaseMonoBehaviour
 				UILabel value = secondProList.GetChild(i).FindChild("Value").GetComponent<UILabel>();
 				UILabel ecm = secondProList.GetChild(i).FindChild("Ecm").GetComponent<UILabel>();
 				if(ht.Contains(i+1)){
+                    secondProList.GetChild(i).gameObject.SetActive(true);
                     WorldWarRuneData.RunePro hd = (WorldWarRuneData.RunePro)ht[i + 1];
 					key.text = Manager.Language.GetString("Equip.prop."+hd.prop);
 
