@@ -136,6 +136,8 @@ public class RuneDecPanel : BaseMonoBehaviour
     {
         if (isSel)
         {
+            selRuneId = new List<int>();
+            resID = string.Empty;
             SelectRuneList(currentQuality,currentShape,currentSuit);
             return;
         }
