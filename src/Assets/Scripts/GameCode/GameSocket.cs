@@ -100,9 +100,21 @@ public class GameSocket : UnitySingleton<GameSocket> {
     }
 
     private void connectCallback(IAsyncResult asyncConnect) {
-        canConnected = clientSocket.Connected;
-        Receive();
-        Debuger.Log("connect to Service!->" + clientSocket.Connected);
+        Socket socket = (Socket) asyncConnect.AsyncState;
+        if (socket != clientSocket) {
+            socket.Close();
+            return;
+        }
+        try {
+            socket.EndConnect(asyncConnect);
+            canConnected = socket.Connected;
+            if (canConnected)
+                Receive();
+        } catch (Exception e) {
+            canConnected = false;
+            Debuger.Log("connect error." + e);
+        }
+        Debuger.Log("connect to Service!->" + canConnected);
     }
 
     public void Update() {
@@ -128,9 +140,12 @@ public class GameSocket : UnitySingleton<GameSocket> {
                 if (main != null && main.inBattle) {
                     break;
                 }
-                CallbackContext context = (CallbackContext) hp[0];
+                CallbackContext context;
+                lock (this) {
+                    context = (CallbackContext) hp[0];
+                    hp.RemoveAt(0);
+                }
                 Debuger.Log("recv(" + (context.change == null ? "0" : "1") + ")->" + context.data.ToJson());
-                hp.RemoveAt(0);
                 if (context.change != null)
                     checkUpdateChangeFun(context.change);
                 context.func(context.data);
