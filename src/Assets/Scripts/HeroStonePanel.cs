@@ -329,7 +329,7 @@ public class HeroStonePanel : BaseMonoBehaviour
 			for (int i=0; i<starBoxList.Count; i++) {
 				GameObject star = (GameObject)starList [i];
 				if (!star.gameObject.activeSelf) {
-					UISpriteAnimation starEffect = (UISpriteAnimation)starEffectList [i - 1];
+					UISpriteAnimation starEffect = i > 0 ? (UISpriteAnimation)starEffectList [i - 1] : null;
 					if (starEffect) {
 						starEffect.ResetToBeginning ();
 						starEffect.Play ();
