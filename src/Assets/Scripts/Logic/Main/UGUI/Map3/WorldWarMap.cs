@@ -317,7 +317,10 @@ public class WorldWarMap : BaseMonoBehaviour
                 tileScript.clearCity();
             }
             WorldWarData.PosInfo posInfo = Data.worldWar.getPosInfo(x, y);
-            posInfo.side = 0;
+            if (posInfo != null)
+            {
+                posInfo.side = 0;
+            }
         }
         else if (type == 8)
         {
@@ -655,14 +658,24 @@ public class WorldWarMap : BaseMonoBehaviour
 
         if (type == 1)
         {
-            getFloorTran(x, y).showCancel(expire);
+            if (getFloorTran(x, y) != null)
+            {
+                getFloorTran(x, y).showCancel(expire);
+            }
         }
         else
         {
-            getFloorTran(x, y).clearCancel();
+            if (getFloorTran(x, y) != null)
+            {
+                getFloorTran(x, y).clearCancel();
+            }
         }
 
         WorldWarData.PosInfo info = Data.worldWar.getPosInfo(x, y);
+        if (info == null)
+        {
+            return;
+        }
         info.pos = new WorldWarData.MarkInfo { x = x, y = y };
         info.showCD = string.Format("1-{0}", expire);
         Data.worldWar.savePosInfo(x, y, info);
