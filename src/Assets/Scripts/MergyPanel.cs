@@ -55,7 +55,7 @@ public class MergyPanel : BaseMonoBehaviour {
     tipHero.show(Data.mergy.heroTip, true);
     tipAutoHero.show(Data.mergy.heroTip, true);
 
-    if(!equipToggle.gameObject.activeSelf)
+    if(!equipToggle.gameObject.activeSelf || Data.role.level < ((menus)Cache.MenusList["MergePanel_EquipMergy"]).level)
     {
       equipPanel.gameObject.SetActive(false);
       count = 1;
