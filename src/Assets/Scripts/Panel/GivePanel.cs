@@ -147,7 +147,7 @@ public class GivePanel : BaseMonoBehaviour
 
         ResInfo res = ResInfo.str2info(info.item);
         moneyTxt.text = StringUtil.format(res.num);
-        showItem(info.event_des);
+        showItem(info.award);
         avatarPanel.show(true, info.model, "sheif",true);
         showTalk(info.event_des);
     }
