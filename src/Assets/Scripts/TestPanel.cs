@@ -15,6 +15,13 @@ public class TestPanel : BaseMonoBehaviour {
 		Time.timeScale = 1;
 		UIEventListener.Get(testBtn).onClick = onClick;
 			mapBytes = Res.LoadMapFromLocal()	;
+		posList = new Hashtable ();
+		avatarList = new Hashtable ();
+		SuperAvatar[] avatars = {avatar1, avatar2, avatar3, avatar4};
+		for (int i = 0; i < avatars.Length; i++) {
+			avatarList [i + 1] = avatars [i];
+			posList [i + 1] = avatars [i].transform.localPosition;
+		}
 	}
 
 	int[] titleArr = null;
