@@ -84,7 +84,6 @@ public class AwardPanel : BaseMonoBehaviour
 		list.Reposition();
 	}
 	private void getLadderRankInfo() {
-		if(lastLadderRank != null) return;
 		Hashtable ladderMap = Cache.LadderRankRewardList;
 		lastLadderRank = new ArrayList();
 		nowLadderRank = new ArrayList();
