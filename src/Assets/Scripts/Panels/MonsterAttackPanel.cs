@@ -107,7 +107,10 @@ public class MonsterAttackPanel : BaseMonoBehaviour
 		this.descTxt.text = string.Format(Manager.Language.GetString("MonsterAttackPanel.descTxt", string.Empty), Cache.getDescByCpi(Data.role.cpi, info.cpi));
 		this.okBtn.isEnabled = false;
 		this.avatarPanel.show(true, info.model_left, info.model, false, new Action(this.showTalk));
-		this.talkTxt.text = string.Empty;
+		if (!string.IsNullOrEmpty(info.event_des))
+		{
+			this.talkTxt.text = string.Empty;
+		}
 		this.nameTxt.text = string.Empty;
 		this.hero.hide();
 		this.showItem(info.award);

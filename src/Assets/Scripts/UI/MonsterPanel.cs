@@ -91,7 +91,11 @@ public class MonsterPanel : BaseMonoBehaviour
         _info = info;
 
         if (string.IsNullOrEmpty(info.event_des))
+        {
+            count = 0;
+            _sayInfo = null;
             talkTxt.text = Manager.Language.GetString("MonsterAttackPanel.talkTxt", "");
+        }
         else
         {
             count = 0;
@@ -102,7 +106,8 @@ public class MonsterPanel : BaseMonoBehaviour
         okBtn.isEnabled = false;
 
         avatarPanel.show(true, info.model_left, info.model, false, showTalk);
-        talkTxt.text = string.Empty;
+        if (!string.IsNullOrEmpty(info.event_des))
+            talkTxt.text = string.Empty;
         nameTxt.text = string.Empty;
         hero.hide();
     }
