@@ -411,7 +411,7 @@ public class SuperAvatar : BaseAvatar {
 		}
 		tp.ignoreTimeScale = false;
 		tp.duration = duration;
-		tp.from = backInit ? init : this.transform.localPosition;
+		tp.from = backInit ? (Vector3)init : this.transform.localPosition;
 		tp.delay = 0;	
 		tp.to = new Vector3(init.x+UnityEngine.Random.Range(-gap/2,gap/2), init.y+ UnityEngine.Random.Range(-gap,gap));
 		tp.ResetToBeginning();
