@@ -118,7 +118,7 @@ public class Wow3ScienceAllpopupPanel: BaseMonoBehaviour {
 		if (!initAwake) {
 			Awake();
 		}
-		DOTween.Kill(transform, false);
+		DOTween.Kill(infoPanel.transform, false);
 		vec3 = vec;
 		gameObject.SetActive(true);
 		infoPanel.transform.position = vec3;
@@ -133,7 +133,7 @@ public class Wow3ScienceAllpopupPanel: BaseMonoBehaviour {
 	}
 	
 	public void hideMovie() {
-		DOTween.Kill(transform, false);
+		DOTween.Kill(infoPanel.transform, false);
 		infoPanel.transform.position = transform.position;
 		infoPanel.transform.localScale = Vector3.one;
 		infoPanel.transform.DOScale(1.1f, 0.1f).SetEase(Ease.Linear).OnComplete(delegate(){

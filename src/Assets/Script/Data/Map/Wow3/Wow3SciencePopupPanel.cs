@@ -155,7 +155,7 @@ public class Wow3SciencePopupPanel : BaseMonoBehaviour
 		if(!initAwake){
 			Awake();
 		}
-        DOTween.Kill(transform);
+        DOTween.Kill(infoPanel.transform);
 		this.vec3=vec;
 		gameObject.SetActive(true);
 		infoPanel.transform.position=vec3;
@@ -168,7 +168,7 @@ public class Wow3SciencePopupPanel : BaseMonoBehaviour
 	}
 	
 	public void hideMovie(){
-        DOTween.Kill(transform);
+        DOTween.Kill(infoPanel.transform);
 		infoPanel.transform.position=transform.position;
 		infoPanel.transform.localScale=Vector3.one;
 		infoPanel.transform.DOScale(1.1f,0.1f).SetEase(Ease.Linear).OnComplete(delegate {
