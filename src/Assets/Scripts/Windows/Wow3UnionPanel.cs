@@ -110,7 +110,7 @@ public class Wow3UnionPanel : BaseMonoBehaviour
             desTxt7
         };
 		var value=((setting_info)Cache.SettingInfo["wow_alliance_exit_cd"]).value;
-		cd = Convert.ToInt16(value)/3600;
+		cd = Convert.ToInt32(value)/3600;
 	}
 
 	private void onClick(GameObject go)
