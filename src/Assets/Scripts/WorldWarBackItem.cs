@@ -238,8 +238,10 @@ public class WorldWarBackItem : BaseMonoBehaviour
 						break;
 				}
 				CancelInvoke ("reduceTime");
-				reduceTime ();
-				InvokeRepeating ("reduceTime", 1f, 1f);
+				if (info.state != 0 || info.place == 0) {
+						reduceTime ();
+						InvokeRepeating ("reduceTime", 1f, 1f);
+				}
 
 				backBtn.SetActive (info.state != 3
 						&& info.state != 0
