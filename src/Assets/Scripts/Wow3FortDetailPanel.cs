@@ -59,9 +59,13 @@ public class Wow3FortDetailPanel : BaseMonoBehaviour
     public void showPanel()
     {
         showTopInfo();
-        for (int i = 0; i < upInfoList.Count; i++)
+        for (int i = 0; i < Mathf.Max(upGrid.childCount, upInfoList.Count); i++)
         {
-            Wow3ArmyItem item = upGrid.Find("upItem" + (i + 1)).GetComponent<Wow3ArmyItem>();
+            Transform slot = upGrid.Find("upItem" + (i + 1));
+            if (slot == null) continue;
+            slot.gameObject.SetActive(i < upInfoList.Count);
+            if (i >= upInfoList.Count) continue;
+            Wow3ArmyItem item = slot.GetComponent<Wow3ArmyItem>();
             item.pos = upInfoList[i].pos;
             item.show(upInfoList[i]);
         }
