@@ -73,6 +73,7 @@ public class Arena2ContributeItem : BaseMonoBehaviour
 				boxList[i].gameObject.SetActive(true);
 				if(itemList[i].baseInfo.type == ItemInfo.TypeHero) {
 					classList[i].spriteName = string.Format("class{0}", itemList[i].baseInfo.appraise);
+					classList[i].gameObject.SetActive(true);
 				}
 			}
 		}

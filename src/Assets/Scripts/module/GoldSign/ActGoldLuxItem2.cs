@@ -121,6 +121,7 @@ public class ActGoldLuxItem2 : BaseMonoBehaviour
 				if(allList[i].baseInfo.type == ItemInfo.TypeHero)
 				{
 					classList[i].spriteName = string.Format("class{0}", allList[i].baseInfo.appraise);
+					classList[i].gameObject.SetActive(true);
 				}
 			}
 		}
