@@ -49,6 +49,7 @@ public class FormationDragItem : UIDragDropItem
                 {
                     self.show(recv.info, false);
                 }
+                HeroInfo recvInfo = recv.info;
                 recv.show(drop, false);
                 JsonData json = new JsonData();
                 if (recv.index > 0)//upgrade index
@@ -59,7 +60,7 @@ public class FormationDragItem : UIDragDropItem
                 else if (self.index > 0)
                 {
                     json["pos"] = self.index;
-                    json["pid"] = recv.info.pid;
+                    json["pid"] = recvInfo.pid;
                 }
                 else//exchange two hero
                 {
