@@ -264,7 +264,7 @@ public class CardPanel : BaseMonoBehaviour
         sayBtn.gameObject.SetActive(true);
 
         comboScrollView.removeItems();
-        if (info.co_skill_1 == 0)
+        if (info.co_skill_1 == 0 && info.co_skill_2 == 0)
         {
             tabBtn3.gameObject.SetActive(false);
         }
@@ -275,7 +275,7 @@ public class CardPanel : BaseMonoBehaviour
             {
                 comboScrollView.addItem(info.co_skill_1);
             }
-            else if (info.co_skill_2 != 0)
+            if (info.co_skill_2 != 0)
             {
                 comboScrollView.addItem(info.co_skill_2);
             }
