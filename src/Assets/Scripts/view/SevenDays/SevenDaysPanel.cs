@@ -464,6 +464,7 @@ public class SevenDaysPanel : BaseMonoBehaviour
 			}
 			Data.role.actCrazy7today = 1;
 		}
+		this.tipDataList.Clear();
 		for (int l = 1; l <= 7; l++)
 		{
 			SevenDaysPanel.TipNumData tipNumData = new SevenDaysPanel.TipNumData();
