@@ -39,7 +39,7 @@ public class ExpBook : BaseMonoBehaviour {
 		Res.showItemIcon(Icon,iteminfo.baseInfo.icon +"",true);
 		long num = Data.bag.getItemCount(sysid);
 		countTxt.text = "拥有：" + Data.bag.getItemCount(sysid);
-		nameTxt.text = "" + ItemConstants.getColorNameByQuality(info.name , info.quality);
+		nameTxt.text = "" + ItemConstants.getColorNameByQuality(iteminfo.baseInfo.name , iteminfo.baseInfo.appraise);
 		btn1.isEnabled = num > 0;
 		btn2.isEnabled = num >= 10;
 	}
