@@ -59,7 +59,7 @@ public class Wow3ReportResultPanel : BaseMonoBehaviour
 
         resList = new List<Transform>();
 
-        for (int i = 1; i < resGrid.transform.childCount; i++)
+        for (int i = 1; i <= resGrid.transform.childCount; i++)
         {
             Transform go = resGrid.transform.FindChild("resItem" + i);
             resList.Add(go);
