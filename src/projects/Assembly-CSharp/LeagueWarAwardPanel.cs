@@ -71,8 +71,10 @@ public class LeagueWarAwardPanel : BaseMonoBehaviour {
 		if (rankList != null) {return;}
 		Hashtable ladderInfo_Hash = Cache.LeagueWarRankRewardList;
 		rankList = new ArrayList();
-		foreach (DictionaryEntry data in ladderInfo_Hash) {
-			league_war_rank_reward info_03e=(league_war_rank_reward)data.Value;
+		ArrayList keys = new ArrayList(ladderInfo_Hash.Keys);
+		keys.Sort();
+		foreach (object key in keys) {
+			league_war_rank_reward info_03e=(league_war_rank_reward)ladderInfo_Hash[key];
 			rankList.Add(info_03e);
 		}
 	}

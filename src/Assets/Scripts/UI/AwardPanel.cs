@@ -87,9 +87,11 @@ public class AwardPanel : BaseMonoBehaviour
 		Hashtable ladderMap = Cache.LadderRankRewardList;
 		lastLadderRank = new ArrayList();
 		nowLadderRank = new ArrayList();
-		foreach (DictionaryEntry tradable in ladderMap)
+		ArrayList keys = new ArrayList(ladderMap.Keys);
+		keys.Sort();
+		foreach (object key in keys)
 		{
-			ladder_rank_reward info = (ladder_rank_reward)tradable.Value;
+			ladder_rank_reward info = (ladder_rank_reward)ladderMap[key];
 			if(Data.ladder.last_id != 0 && info.ladder_rank == Data.ladder.last_id
 				&& Data.role.server_day >= info.start_day && Data.role.server_day <= info.end_day
 				) lastLadderRank.Add(info);
