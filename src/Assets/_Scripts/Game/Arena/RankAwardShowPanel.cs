@@ -55,8 +55,10 @@ public class RankAwardShowPanel : BaseMonoBehaviour {
 		rankList = new ArrayList();
 		int id = rank;
 		id = id == 0 ? 1 : id;
-		foreach(DictionaryEntry de in rankInfo) {
-			arena_rank_reward info = (arena_rank_reward)de.Value;
+		ArrayList keys = new ArrayList(rankInfo.Keys);
+		keys.Sort();
+		foreach(object key in keys) {
+			arena_rank_reward info = (arena_rank_reward)rankInfo[key];
 			if (info.arena_rank == id) {
 				rankList.Add(info);
 			}
