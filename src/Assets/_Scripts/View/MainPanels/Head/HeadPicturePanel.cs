@@ -97,7 +97,7 @@ public class HeadPicturePanel : BaseMonoBehaviour {
 					lastSelect = go;
 				}
 			}
-			if(Data.role.custom == item._id){
+			if(Data.role.custom != 0 && Data.role.custom == item._id){
 				item.tweenScale (go, 1.05f);
 				item.selectSign.SetActive(true);
 				lastSelect = go;
