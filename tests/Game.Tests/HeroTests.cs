@@ -325,8 +325,7 @@ public class HeroTests
         Play.Click(Major + "/okBtn");
         Assert.True(Play.Until(() => Play.Text("TipsManager/Tip(Clone)") == "主修职业已更换"));
         Assert.Contains("RoleTeam.setWeaponType {\"type\":2}", server.Requests);
-        // the first commit shows the red dots once before the server's answer, when there is no major yet
-        Assert.All(Engine.Errors, e => Assert.Contains("HeroMajorPanel1.showTips", e.StackTrace));
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

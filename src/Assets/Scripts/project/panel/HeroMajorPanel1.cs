@@ -251,6 +251,10 @@ public class HeroMajorPanel1 : BaseMonoBehaviour
     /// </summary>
     private void showTips(int type)
     {
+        if (Data.equip.majorInfo == null)
+        {
+            return;
+        }
         for (int i = 1; i <= 5; i++)
         {
             EquipData.MajorList major = Data.equip.majorInfo.getMajorByType(i);

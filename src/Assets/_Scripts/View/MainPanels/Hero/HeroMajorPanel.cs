@@ -235,6 +235,9 @@ public class HeroMajorPanel : BaseMonoBehaviour {
 	}
 
 	void showTips(int type, bool tab2 = false){
+		if (Data.equip.majorInfo == null) {
+			return;
+		}
 		for (int i = 1; i <= 5; i++) {
 			EquipData.MajorList major = Data.equip.majorInfo.getMajorByType (i);
 			weapon_type_level weaponLevel = (weapon_type_level)Cache.WeaponTypeLevelListList[major.level + 1];
