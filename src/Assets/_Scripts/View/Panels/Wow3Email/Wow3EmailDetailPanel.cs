@@ -375,7 +375,7 @@ public class Wow3EmailDetailPanel : BaseMonoBehaviour
 				return false;
 			}
 		}
-		if (temp != string.Empty && Convert.ToInt16(temp) <= 1000)
+		if (temp != string.Empty && Convert.ToInt64(temp) <= 1000)
 		{
 			return true;
 		}
