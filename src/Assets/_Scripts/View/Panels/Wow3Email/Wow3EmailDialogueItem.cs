@@ -172,7 +172,8 @@ public class Wow3EmailDialogueItem : BaseMonoBehaviour
 				return false;
 			}
 		}
-		if (temp != string.Empty && Convert.ToInt16(temp) <= 1000)
+		long value;
+		if (temp != string.Empty && long.TryParse(temp, out value) && value <= 1000)
 		{
 			return true;
 		}
