@@ -313,6 +313,8 @@ public class Wow3BattlePanel : BaseMonoBehaviour
         {
             //得到地块
             var item = Data.worldWar.troop.fortList[i];
+            if (item.x == tileInfo.x && item.y == tileInfo.y && type == 10)
+                continue;
             if (item.troopList.Count != 0)
             {
                 return true;
