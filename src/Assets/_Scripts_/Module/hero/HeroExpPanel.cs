@@ -298,7 +298,7 @@ public class HeroExpPanel : BaseMonoBehaviour
 	private void checkLevelUp()
 	{
 		hero_exp hero_exp = (hero_exp)Cache.HeroExpList[this._selectInfo.level + 1] ?? ((hero_exp)Cache.HeroExpList[this._selectInfo.level]);
-		if (this._selectInfo.expLast >= hero_exp.getExp)
+		if (this._selectInfo.level < this._selectInfo.level_max && this._selectInfo.expLast >= hero_exp.getExp)
 		{
 			this._selectInfo.expLast -= hero_exp.getExp;
 			this._selectInfo.level++;
