@@ -93,7 +93,7 @@ public class WorldWarCurePanel : BaseMonoBehaviour {
 					string _obj=string.Empty;
 					for (int i = 0; i < sliderList.Count; i++) {	
 						if(sliderList[i].num!=0){
-							if(i==0){
+							if(_str==string.Empty){
 								_str=string.Format("{0}:{1}",sliderList[i].wi_info.level,sliderList[i].num );
 								_obj=string.Format("Lv.{0}{1}: {2}",sliderList[i].wi_info.level,sliderList[i].wm_info.name,sliderList[i].num );
 							}
@@ -155,6 +155,7 @@ public class WorldWarCurePanel : BaseMonoBehaviour {
 		}
 
 		showDown();
+		showResourceTxt();
 	}
 	
 	public  void show() {
