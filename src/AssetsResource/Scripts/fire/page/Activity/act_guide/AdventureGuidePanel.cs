@@ -248,7 +248,8 @@ public class AdventureGuidePanel : BaseMonoBehaviour
 
     private void InstantiateItem(GameObject father, act_guide ag_info, int sonIndex)
     {
-        GameObject go = GameObject.Instantiate(item);
+        Transform old = father.transform.Find("sonItem" + (sonIndex + 1));
+        GameObject go = old != null ? old.gameObject : GameObject.Instantiate(item);
         go.transform.SetParent(father.transform);
         go.name = "sonItem" + (sonIndex + 1);
         go.transform.localPosition = new Vector3(0, -23, 0);
