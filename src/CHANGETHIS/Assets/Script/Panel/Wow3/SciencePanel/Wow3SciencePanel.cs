@@ -305,13 +305,13 @@ public class Wow3SciencePanel : BaseMonoBehaviour {
 
 	void checkConscriptState() {
 		IDictionaryEnumerator iter = Data.worldWar.troop.heroList.GetEnumerator();
+		int num1 = 0;
+		int num2 = 0;
+		int num3 = 0;
+		int num4 = 0;
 		while(iter.MoveNext()){
 			int id = System.Convert.ToInt32(iter.Key.ToString());
 			WorldWarData.NewTroopHeroInfo conscriptionInfo = (WorldWarData.NewTroopHeroInfo)iter.Value;
-			int num1 = 0;
-			int num2 = 0;
-			int num3 = 0;
-			int num4 = 0;
 			if (conscriptionInfo.conscript != 0) {
 				if (conscriptionInfo.troopid == 1) {
 					num1++;
@@ -323,18 +323,18 @@ public class Wow3SciencePanel : BaseMonoBehaviour {
 					num4++;
 				}
 			}
-			if(Data.worldWar.troop.troopList[0].state == 1 && num1 == 0) {
-				Data.worldWar.troop.troopList[0].state = 0;
-			}
-			if(Data.worldWar.troop.troopList[1].state == 1 && num2 == 0) {
-				Data.worldWar.troop.troopList[1].state = 0;
-			}
-			if(Data.worldWar.troop.troopList[2].state == 1 && num3 == 0) {
-				Data.worldWar.troop.troopList[2].state = 0;
-			}
-			if(Data.worldWar.troop.troopList[3].state == 1 && num4 == 0) {
-				Data.worldWar.troop.troopList[3].state = 0;
-			}
+		}
+		if(Data.worldWar.troop.troopList.Count > 0 && Data.worldWar.troop.troopList[0].state == 1 && num1 == 0) {
+			Data.worldWar.troop.troopList[0].state = 0;
+		}
+		if(Data.worldWar.troop.troopList.Count > 1 && Data.worldWar.troop.troopList[1].state == 1 && num2 == 0) {
+			Data.worldWar.troop.troopList[1].state = 0;
+		}
+		if(Data.worldWar.troop.troopList.Count > 2 && Data.worldWar.troop.troopList[2].state == 1 && num3 == 0) {
+			Data.worldWar.troop.troopList[2].state = 0;
+		}
+		if(Data.worldWar.troop.troopList.Count > 3 && Data.worldWar.troop.troopList[3].state == 1 && num4 == 0) {
+			Data.worldWar.troop.troopList[3].state = 0;
 		}
 	}
 }
