@@ -355,7 +355,7 @@ public class Wow3NewsPanel : BaseMonoBehaviour
 		cityTxt2.text = string.Format ("[c92828]{0}Lv.{1}", d_wow_alliance_building_info.name, d_wow_alliance_building_info.level);
 
 		UILabel[] ranks = new []{ firstTxt21, twiceTxt21, thirdTxt21 };
-		string[] powerRanks = Data.worldWar.news.news23.power_ranks.Split (';');
+		string[] powerRanks = Data.worldWar.news.news23.power_ranks.Split (new []{ ';' }, StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < ranks.Length; i++) {
 			if (i < powerRanks.Length) {
 				string[] ranksInfo = powerRanks [i].Split (',');
@@ -365,7 +365,7 @@ public class Wow3NewsPanel : BaseMonoBehaviour
 			}
 		}
 		UILabel[] ranks2 = new []{ firstTxt22, twiceTxt22, thirdTxt22 };
-		string[] hurtRanks = Data.worldWar.news.news23.hurt_ranks.Split (';');
+		string[] hurtRanks = Data.worldWar.news.news23.hurt_ranks.Split (new []{ ';' }, StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < ranks2.Length; i++) {
 			if (i < hurtRanks.Length) {
 				string[] ranksInfo = hurtRanks [i].Split (',');
@@ -395,7 +395,7 @@ public class Wow3NewsPanel : BaseMonoBehaviour
 		cityTxt5.text = string.Format ("[c92828]{0}Lv.{1}", d_wow_alliance_building_info.name, d_wow_alliance_building_info.level);
 
 		UILabel[] ranks = new []{ firstTxt21, twiceTxt21, thirdTxt21 };
-		string[] powerRanks = Data.worldWar.news.news23.power_ranks.Split (';');
+		string[] powerRanks = Data.worldWar.news.news23.power_ranks.Split (new []{ ';' }, StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < ranks.Length; i++) {
 			if (i < powerRanks.Length) {
 				string[] ranksInfo = powerRanks [i].Split (',');
@@ -405,7 +405,7 @@ public class Wow3NewsPanel : BaseMonoBehaviour
 			}
 		}
 		UILabel[] ranks2 = new []{ firstTxt22, twiceTxt22, thirdTxt22 };
-		string[] hurtRanks = Data.worldWar.news.news23.hurt_ranks.Split (';');
+		string[] hurtRanks = Data.worldWar.news.news23.hurt_ranks.Split (new []{ ';' }, StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < ranks2.Length; i++) {
 			if (i < hurtRanks.Length) {
 				string[] ranksInfo = hurtRanks [i].Split (',');
