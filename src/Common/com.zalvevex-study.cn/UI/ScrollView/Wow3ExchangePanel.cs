@@ -286,6 +286,7 @@ public class Wow3ExchangePanel : BaseMonoBehaviour {
         if (Socket) {
             Socket.addCallBack(CMD.WorldWar_income, onInCome);
             Socket.addCallBack(CMD.WorldWar_exchange, onExchange);
+            needInitRes = true;
             Socket.Send(CMD.WorldWar_income, null);
         }
     }
