@@ -84,7 +84,7 @@ public class MysteryData : BaseData
 						if(arr.Length>2)
 						{
 							_info.trigger = Convert.ToInt32(arr[2]);
-							_info.level = arr[3];
+							if(arr.Length>3) _info.level = arr[3];
 						}
 						break;
 					case "2":
