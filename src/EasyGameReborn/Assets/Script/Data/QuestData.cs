@@ -36,7 +36,8 @@ public class QuestData : BaseData
                 update("doneCount", getDoneCount());
             }
         } else {
-            doneCount = 0;
+            doneCount = getDoneCount();
+            update("doneCount", doneCount);
         }
         return info;
     }
