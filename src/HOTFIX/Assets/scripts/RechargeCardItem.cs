@@ -42,6 +42,7 @@ public class RechargeCardItem : BaseMonoBehaviour
 
 	public void Awake()
 	{
+        init();
         addDefaultComponents();
 	}
 	
