@@ -95,6 +95,7 @@ public class FriendFightPanel : BaseMonoBehaviour
 			UIEventListener.Get(item.gameObject).onClick = (GameObject go)=>{
 				SoundUtils.PlaySFX(SoundUtils.effect.click);
                 isAutoClick = false;
+                autoChallengeBtn.isEnabled = true;
 				if(isAtk || item.died == 1) return;
 				JsonData sendData = new JsonData();
 				sendData["index"] = Convert.ToInt32(go.name.Substring(10)) - 1;
@@ -291,6 +292,7 @@ public class FriendFightPanel : BaseMonoBehaviour
                             Socket.Send(CMD.FriendWar_getinfo);
                             return;
                         }
+                        bool sent = false;
                         for (int i = autoIndex; i < 6; i++)
                         {
                             PlayerItem1 pItem1 = (PlayerItem1)playerItemList[i];
@@ -302,8 +304,15 @@ public class FriendFightPanel : BaseMonoBehaviour
                                 sendData["auto"] = 1;
                                 autoIndex++;
                                 Socket.Send(CMD.FriendWar_fight, sendData);
+                                sent = true;
                                 break;
                             }
+                        }
+                        if (!sent)
+                        {
+                            isAutoClick = false;
+                            autoChallengeBtn.isEnabled = true;
+                            Socket.Send(CMD.FriendWar_getinfo);
                         }
                     }), true);
                 }), true);
@@ -355,6 +364,7 @@ public class FriendFightPanel : BaseMonoBehaviour
                             Socket.Send(CMD.FriendWar_getinfo);
                             return;
                         }
+                        bool sent = false;
                         for (int i = autoIndex; i < 6; i++)
                         {
                             PlayerItem1 pItem1 = (PlayerItem1)playerItemList[i];
@@ -366,8 +376,15 @@ public class FriendFightPanel : BaseMonoBehaviour
                                 sendData["auto"] = 1;
                                 autoIndex++;
                                 Socket.Send(CMD.FriendWar_fight, sendData);
+                                sent = true;
                                 break;
                             }
+                        }
+                        if (!sent)
+                        {
+                            isAutoClick = false;
+                            autoChallengeBtn.isEnabled = true;
+                            Socket.Send(CMD.FriendWar_getinfo);
                         }
 
                     }), true);
