@@ -76,7 +76,7 @@ public class HeroStoneWakePanel : BaseMonoBehaviour{
         
         _isSkill = isSkill;
         awakeBtn.SetActive(Data.bag.getItemCount(itemInfo.sysid) >= itemInfo.num);
-        getBtn.SetActive(!awakeBtn.activeSelf);
+        getBtn.SetActive(!awakeBtn.activeSelf && !string.IsNullOrEmpty(itemInfo.baseInfo.dungeon_id));
         _pos = pos;
 
         gameObject.SetActive(true);

@@ -267,6 +267,7 @@ public class HeroStoneMergyPanel : BaseMonoBehaviour
                     b.toggle.value = true;
                     downBox.show(itemInfo,false);
                     sInfo = itemInfo;
+                    getBtn.isEnabled = !string.IsNullOrEmpty(itemInfo.baseInfo.dungeon_id);
                     hero_awake_merge merge = mlist[itemId] as hero_awake_merge;
                     if (merge != null)
                     {
