@@ -115,7 +115,7 @@ public class HeroWakePanel : BaseMonoBehaviour {
         hero_awake heroAwake = (hero_awake)Cache.HeroAwakeList[info.wake_id + 1];
         hero_awake curUp = (hero_awake)Cache.HeroAwakeList[info.wake_id];
 
-        System.Reflection.PropertyInfo pInfo = info.baseInfo.GetType().GetProperty("hero_skill_" + heroAwake.open_skill);
+        System.Reflection.PropertyInfo pInfo = heroAwake == null ? null : info.baseInfo.GetType().GetProperty("hero_skill_" + heroAwake.open_skill);
         if (pInfo != null) {
             Skill_info skillInfo = (Skill_info)Cache.SkillInfo[pInfo.GetValue(info.baseInfo, null)];
             skillTxt.text = ItemConstants.getColorNameByQuality(skillInfo.name, skillInfo.appraise) + "";
