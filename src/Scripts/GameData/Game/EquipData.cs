@@ -133,6 +133,11 @@ public class EquipData : BaseData
         equipList.Add(info.baseInfo.equip_type, info);
     }
 
+    private static int slotId(string equipId)
+    {
+        return string.IsNullOrEmpty(equipId) ? 0 : Convert.ToInt32(equipId);
+    }
+
     /// <summary>
     /// 判断装备是否在装备列表
     /// </summary>
@@ -157,27 +162,27 @@ public class EquipData : BaseData
             {
                 continue;
             }
-            if (Convert.ToInt32(equip.equip.s1) == id)
+            if (slotId(equip.equip.s1) == id)
             {
                 return one;
             }
 
-            if (Convert.ToInt32(equip.equip.s2) == id)
+            if (slotId(equip.equip.s2) == id)
             {
                 return one;
             }
 
-            if (Convert.ToInt32(equip.equip.s3) == id)
+            if (slotId(equip.equip.s3) == id)
             {
                 return one;
             }
 
-            if (Convert.ToInt32(equip.equip.s4) == id)
+            if (slotId(equip.equip.s4) == id)
             {
                 return one;
             }
 
-            if (Convert.ToInt32(equip.equip.s5) == id)
+            if (slotId(equip.equip.s5) == id)
             {
                 return one;
             }
