@@ -159,6 +159,7 @@ public class FirendData : BaseData
         {
             blessOutList = new ArrayList();
         }
+        blessOutList.Clear();
         blessCount = 0;
         if (msg != null)
         {
