@@ -200,7 +200,7 @@ public class KnightWarDuelPlayer : BaseMonoBehaviour
         {
             menuShow = false;
             menu.SetActive(false);
-            gameObject.GetComponent<BoxCollider>().enabled = true;
+            gameObject.GetComponent<BoxCollider>().enabled = _info != null;
         }, true);
     }
 
