@@ -415,6 +415,7 @@ public class LeagueBattleWar : BaseMonoBehaviour
 			msg += "       ";
 		}
 		this.showTxt.text = msg;
+		this.talkbg.SetActive(true);
 		TweenScale component = MovieUtils.getComponent<TweenScale>(this.talkbg);
 		component.ignoreTimeScale = false;
 		component.duration = 0.15f;
