@@ -81,6 +81,8 @@ public class LeagueSetPositionPanel : BaseMonoBehaviour
 		base.gameObject.SetActive(true);
 		this.nameTxt1.text = string.Empty;
 		this.nameTxt2.text = string.Empty;
+		this.selectBtn1.isEnabled = true;
+		this.selectBtn2.isEnabled = true;
 		if (Data.league.fei1 != null)
 		{
 			this.nameTxt1.text = Data.league.fei1.role_name;
