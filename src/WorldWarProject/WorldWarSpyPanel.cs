@@ -38,6 +38,7 @@ public class WorldWarSpyPanel : BaseMonoBehaviour
         if (go == closeBtn)
         {
             Debug.Log(closeBtn);
+            gameObject.SetActive(false);
         }
         else if (go == cancelBtn)
         {

@@ -36,6 +36,7 @@ public class WorldWarAttackPanel : BaseMonoBehaviour
         if (go == closeBtn)
         {
             Debug.Log(closeBtn);
+            gameObject.SetActive(false);
         }
         else if (go == okBtn)
         {

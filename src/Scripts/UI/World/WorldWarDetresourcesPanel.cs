@@ -53,6 +53,7 @@ public class WorldWarDetresourcesPanel : BaseMonoBehaviour
 		if(go == closeBtn)
 		{
 			Debug.Log(closeBtn);
+			gameObject.SetActive(false);
 		}else if(go == deleteBtn)
 		{
 			Debug.Log(deleteBtn);
