@@ -124,9 +124,9 @@ public class EquipExchangePanel : BaseMonoBehaviour
 		if (needNum < 0)
 		{
 			var info
-				= (scout_refresh_pay) Cache.ScoutRefreshPayList[Mathf.Abs(needNum) + 1]
-				  ?? (scout_refresh_pay) Cache.ScoutRefreshPayList[Mathf.Abs(needNum)];
-			var num = ResInfo.str2info(info.req).num;
+				= (equip_exchange_refresh) Cache.EquipRefreshPayList[Mathf.Abs(needNum) + 1]
+				  ?? (equip_exchange_refresh) Cache.EquipRefreshPayList[Mathf.Abs(needNum)];
+			var num = ResInfo.str2info(info.gold).num;
 			countTxt.text = string.Format(Manager.Language.GetString("EquipExchangePanel.countTxt"), num);
 		}
 		else
