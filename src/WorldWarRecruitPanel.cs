@@ -247,7 +247,7 @@ public class WorldWarRecruitPanel : BaseMonoBehaviour {
 		//策略
 		
 		List<int> allNum = new List<int>();//将所有等级兵加起来
-		for (int j = 1; j <= Cache.WowTroopMultiList.Count; ++j)
+		for (int j = 1; j <= Cache.WowTroopInfoList.Count; ++j)
         {
 			int tempNum = 0;
 			for (int i = 0; i < Data.worldWar.troopAllInfo.availableList.Count; i++)
