@@ -115,7 +115,7 @@ public class Wow3UnionApplyPanel : BaseMonoBehaviour {
 
     public void reduceTime() {
         cdTxt.text = string.Format(Manager.Language.GetString("Wow3UnionApplyPanel.cdTxt"), StringUtil.timeFormat(cdtime - Data.role.local_time));
-        if (cdtime - Data.role.server_time <= 0) { cdTxt.gameObject.SetActive(false); }
+        if (cdtime - Data.role.local_time <= 0) { cdTxt.gameObject.SetActive(false); }
         else { cdTxt.gameObject.SetActive(true); }
 
     }
