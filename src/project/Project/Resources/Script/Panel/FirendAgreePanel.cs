@@ -67,6 +67,7 @@ public class FirendAgreePanel : BaseMonoBehaviour
 
     private void onIgnore(JsonData msg)
     {
+        Data.firend.notifyList.Clear();
         list.removeItems();
     }
 
