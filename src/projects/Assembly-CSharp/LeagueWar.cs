@@ -409,8 +409,8 @@ public class LeagueWar : BaseMonoBehaviour {
 			talkTxt.value=Data.leagueWar.war;
 		}else
 		{
-			setting_info info_03e=(setting_info)Cache.SettingInfo["league_war_default_des"];
-			talkTxt.value = info_03e.value;
+			setting_info info=(setting_info)Cache.SettingInfo["league_war_default_des"];
+			talkTxt.value = info.value;
 		}
 
 		//判断有无杯主

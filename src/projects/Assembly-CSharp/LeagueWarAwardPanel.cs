@@ -74,8 +74,8 @@ public class LeagueWarAwardPanel : BaseMonoBehaviour {
 		ArrayList keys = new ArrayList(ladderInfo_Hash.Keys);
 		keys.Sort();
 		foreach (object key in keys) {
-			league_war_rank_reward info_03e=(league_war_rank_reward)ladderInfo_Hash[key];
-			rankList.Add(info_03e);
+			league_war_rank_reward info=(league_war_rank_reward)ladderInfo_Hash[key];
+			rankList.Add(info);
 		}
 	}
 }
