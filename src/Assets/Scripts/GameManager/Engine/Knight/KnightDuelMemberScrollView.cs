@@ -32,7 +32,7 @@ public class KnightDuelMemberScrollView : DynamicScrollView {
 			GameObject item = getChild(i);
 			KnightDuelMemberScrollItem kndItem = item.GetComponent<KnightDuelMemberScrollItem>();
 			if (kndItem.checkBox.value) {
-				ret += kndItem._info.uid;
+				ret += (index > 0 ? "," : string.Empty) + kndItem._info.uid;
 				index ++;
 			}
 			if (index >= max) {
