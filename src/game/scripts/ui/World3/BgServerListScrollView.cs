@@ -22,6 +22,7 @@ public class BgServerListScrollView : DynamicScrollView {
         }
         go.SetActive(true);
         BgServerListItem item = go.GetComponent<BgServerListItem>();
+        item.IP = StringUtil.Split(info.server, ":")[0];
 
         return go;
     }
